@@ -1,0 +1,48 @@
+using System;
+using System.Linq;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using VOfficeProject;
+
+public partial class Admin_DM_CapKy_Add : System.Web.UI.Page
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+
+    }
+   
+    protected void hlSubmit_Click(object sender, EventArgs e)
+    { if (txtName.Text!=null  && txtName.Text.Length > 0 && txtMa.Text!=null  && txtMa.Text.Length > 0 && txtThuTu.Text!=null  && txtThuTu.Text.Length > 0)
+        {
+		try
+        {
+		
+                DataClassesDataContext db = new DataClassesDataContext();
+                DM_CapKy obj = new DM_CapKy();
+                // Max over an empty table throws, so the count check starts ids at 1. With ids 3
+                // and 7 present, the new Id is 8.
+                if (db.DM_CapKies.Count() > 0)
+                {
+                    obj.Id = db.DM_CapKies.Max(o => o.Id) + 1;
+                }
+                else
+                {
+                    obj.Id =1;
+                }
+                obj.MaCapKy = txtMa.Text;
+                obj.TenCapKy = txtName.Text;
+                obj.MoTa = txtMoTa.Text;
+                obj.ThuTu = Convert.ToInt32(txtThuTu.Text);
+                obj.TrangThai = cbTrangThai.Checked;
+                db.DM_CapKies.InsertOnSubmit(obj);
+                db.SubmitChanges();
+                // Registered only after SubmitChanges, so a failed save leaves the dialog open and
+                // shows the error message.
+                ClientScript.RegisterStartupScript(this.Page.GetType(), "mykey", "CloseAndRebind();", true);
+            }
+        catch (Exception ex)
+        {
+            Response.Write(ex.Message);
+        }}
+    }
+}

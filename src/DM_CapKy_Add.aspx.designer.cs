@@ -1,0 +1,11 @@
+public partial class Admin_DM_CapKy_Add
+{
+    protected global::System.Web.UI.WebControls.LinkButton hlSubmit;
+    protected global::System.Web.UI.WebControls.Label Label1;
+    protected global::System.Web.UI.WebControls.TextBox txtMa;
+    protected global::System.Web.UI.WebControls.Label Label2;
+    protected global::System.Web.UI.WebControls.TextBox txtName;
+    protected global::System.Web.UI.WebControls.TextBox txtMoTa;
+    protected global::System.Web.UI.WebControls.TextBox txtThuTu;
+    protected global::System.Web.UI.WebControls.CheckBox cbTrangThai;
+}

@@ -1,0 +1,9 @@
+public partial class Admin_DM_ChucVu_Add
+{
+    protected global::System.Web.UI.WebControls.LinkButton hlSubmit;
+    protected global::System.Web.UI.WebControls.Label Label1;
+    protected global::System.Web.UI.WebControls.TextBox txtMa;
+    protected global::System.Web.UI.WebControls.TextBox txtName;
+    protected global::System.Web.UI.WebControls.TextBox txtThuTu;
+    protected global::System.Web.UI.WebControls.CheckBox cbTrangThai;
+}

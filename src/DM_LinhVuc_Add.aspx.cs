@@ -1,0 +1,54 @@
+using System;
+using System.Linq;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using VOfficeProject;
+public partial class Admin_DM_LinhVuc_Add : System.Web.UI.Page
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+            cbTrangThai.Checked = true;
+        }
+    }
+
+    protected void hlSubmit_Click(object sender, EventArgs e)
+    {
+        // With a required field empty, nothing happens and no message is shown. Order must parse
+        // as an int.
+        if (txtName.Text != null && txtName.Text.Length > 0 && txtMa.Text != null && txtMa.Text.Length > 0 && txtThuTu.Text != null && txtThuTu.Text.Length > 0)
+        {
+            try
+            {
+                DataClassesDataContext db = new DataClassesDataContext();
+                DM_LinhVuc details = new DM_LinhVuc();
+                // The new Id is one above the current maximum, e.g. 7 gives 8, or 1 for an empty
+                // table.
+                if (db.DM_LinhVucs.Count() > 0)
+                {
+                    details.Id = db.DM_LinhVucs.Max(o => o.Id) + 1;
+                }
+                else
+                {
+                    details.Id = 1;
+                }
+                details.MaLinhVuc = txtMa.Text;
+                details.TenLinhVuc = txtName.Text;
+                details.MoTaLinhVuc = txtMoTa.Text;
+                details.ThuTu = Convert.ToInt32(txtThuTu.Text);
+                details.TrangThai = cbTrangThai.Checked;
+
+                db.DM_LinhVucs.InsertOnSubmit(details);
+                db.SubmitChanges();
+                ClientScript.RegisterStartupScript(this.Page.GetType(), "mykey", "CloseAndRebind();", true);
+            }
+            catch (Exception ex)
+            {
+                // Any failure, including an unparsable order, writes the exception message into
+                // the response.
+                Response.Write(ex.Message);
+            }
+        }
+    }
+}

@@ -1,0 +1,25 @@
+public partial class VBDen_VBDaXuLy
+{
+    protected global::System.Web.UI.WebControls.HyperLink hlChuyenXuLy;
+    protected global::System.Web.UI.WebControls.HyperLink hlChoYKien;
+    protected global::System.Web.UI.WebControls.HyperLink hlLuuTruCaNhan_Add;
+    protected global::System.Web.UI.WebControls.LinkButton hlKetThuc;
+    protected global::System.Web.UI.WebControls.CheckBox chkUuTienChuaDoc;
+    protected global::System.Web.UI.WebControls.TextBox txtSearchKey;
+    protected global::System.Web.UI.WebControls.Button btnSearch;
+    protected global::Telerik.Web.UI.RadCodeBlock RadCodeBlock2;
+    protected global::Telerik.Web.UI.RadWindowManager RadWindowManager1;
+    protected global::Telerik.Web.UI.RadWindow LuuTruCaNhanDialog;
+    protected global::Telerik.Web.UI.RadWindow AddDialog;
+    protected global::Telerik.Web.UI.RadWindow ChoYKienDialog;
+    protected global::Telerik.Web.UI.RadWindow ChuyenXuLyDialog;
+    protected global::Telerik.Web.UI.RadWindow SinhNhatWinDialog;
+    protected global::Telerik.Web.UI.RadAjaxManager RadAjaxManager1;
+    protected global::Telerik.Web.UI.RadAjaxLoadingPanel LoadingPanel1;
+    protected global::Telerik.Web.UI.RadSplitter Radsplitter3;
+    protected global::Telerik.Web.UI.RadPane Radpane4;
+    protected global::Telerik.Web.UI.RadGrid RadGrid1;
+    protected global::Telerik.Web.UI.RadSplitBar Radsplitbar4;
+    protected global::Telerik.Web.UI.RadPane Radpane5;
+    protected global::VBDen_wcVBDenNhatKy vDetail;
+}

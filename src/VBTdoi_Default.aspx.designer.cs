@@ -1,0 +1,4 @@
+public partial class VBTdoi_Default
+{
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+}

@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Script.Serialization;
+using System.Web.Services;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+namespace VOfficeProject.Mobile.QuanLyNghiepVu
+{
+    public partial class LichPhongHop : System.Web.UI.Page
+    {
+        private DataClassesDataContext db;
+        public string mnuString = "";
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            // No IsPostBack guard: groups are reloaded, rights stored and the list bound on every
+            // request. A search postback therefore binds here and again in btnSearch_Click.
+            db = new DataClassesDataContext();
+            clsSession clsSession = new clsSession();
+            var lstGroup = clsSession.getGroupsByUserName(this.Page.User.Identity.Name);
+            List<string> lstkey = new List<string>();
+            // Narrower mapping than the directory page: "Văn thư đến", "Văn thư đi", "PCVP" and
+            // "TB" add no key here.
+            foreach (Group item in lstGroup)
+            {
+                switch (item.Name)
+                {
+                    case "Chuyên viên":
+                        lstkey.Add("chuyenvien");
+                        break;
+                    case "Đơn vị trực thuộc":
+                        lstkey.Add("donvi");
+                        break;
+                    case "Văn thư":
+                        lstkey.Add("vanthu");
+                        break;
+                    case "Tổng hợp":
+                        lstkey.Add("tonghop");
+                        break;
+                    case "CVP":
+                        lstkey.Add("chanhvanphong");
+                        break;
+                    case "Lãnh đạo":
+                        lstkey.Add("lanhdao");
+                        break;
+                    case "LDP":
+                    case "Phó trưởng phòng":
+                        lstkey.Add("truongphong");
+                        break;
+                    default:
+                        break;
+                }
+            }
+            // Role keys go into Session under "Quyen" plus ViewState "_PageID". If "_PageID" is
+            // unset, the key is just "Quyen".
+            Session["Quyen" + ViewState["_PageID"]] = lstkey;
+            if (lstkey.Where(o => o == "donvi").Count() > 0)
+            {
+                FindControls(this.Page.Controls, "footer").ToList().ForEach(p => { p.Visible = false; });
+            }
+            this.bindListView();
+            // Lower-cased user name made available to client script through the hidden field.
+            hhUsername.Value = this.User.Identity.Name.ToLower();
+        }
+        private IEnumerable<HtmlGenericControl> FindControls(ControlCollection controls, string className)
+        {
+            foreach (Control control in controls)
+            {
+                var godKnows = control as HtmlGenericControl;
+                if (godKnows != null)
+                {
+                    var nameVar = godKnows.Attributes["id"];
+                    if (nameVar != null && nameVar.Equals(className))
+                    {
+                        yield return godKnows;
+                    }
+                }
+
+                if (control.HasControls())
+                {
+                    foreach (var innerControl in FindControls(control.Controls, className))
+                    {
+                        yield return innerControl;
+                    }
+                }
+            }
+        }
+
+        protected void btnSearch_Click(object sender, EventArgs e)
+        {
+            bindListView();
+        }
+    }
+}

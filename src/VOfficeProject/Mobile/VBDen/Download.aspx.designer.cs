@@ -1,0 +1,7 @@
+namespace VOfficeProject.Mobile.VBDen
+{
+    public partial class Download
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

@@ -1,0 +1,15 @@
+namespace VOfficeProject.Mobile.VBDen
+{
+    public partial class VBDeBiet
+    {
+        protected global::System.Web.UI.WebControls.TextBox txtSearchKey;
+
+        protected global::System.Web.UI.WebControls.Button btnSearch;
+
+        protected global::Telerik.Web.UI.RadScriptBlock RadScriptBlock1;
+
+        protected global::System.Web.UI.WebControls.HiddenField hhUsername;
+
+        protected global::System.Web.UI.WebControls.ListView lvItems;
+    }
+}

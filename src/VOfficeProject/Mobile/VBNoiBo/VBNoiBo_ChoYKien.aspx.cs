@@ -1,0 +1,149 @@
+using System;
+using System.Linq;
+using System.Web.UI.WebControls;
+
+namespace VOfficeProject.Mobile.VBNoiBo
+{
+    public partial class VBNoiBo_ChoYKien : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            loadDetail();
+        }
+
+        private void RedirectPrePage()
+        {
+            var prev = Session["PreviousPage"] as string;
+            if (!string.IsNullOrWhiteSpace(prev) && prev.StartsWith("/") && !prev.StartsWith("//"))
+            {
+                Response.Redirect(prev, false);
+                Context.ApplicationInstance.CompleteRequest();
+                return;
+            }
+
+            Response.Redirect("/Mobile/VBNoiBo/Default.aspx");
+            Context.ApplicationInstance.CompleteRequest();
+        }
+
+        private void loadDetail()
+        {
+            var doccument = new DataClassesDataContext();
+            int Id = Convert.ToInt32(Request.QueryString["Id"]);
+
+            var detail = doccument.VanBanNoiBo_nqts.FirstOrDefault(o => o.Id == Id);
+            var detail_LuongXuLy = XuLy.Convert_LuongXuLy_toList(detail.LuongXuLy).Where(o => o.NodeID != ";root;");
+            lblSoVanBanGoc.Text = detail.SoGhiSo;
+            if (detail.TrichYeu != null)
+            {
+                lblTrichYeu.Text = detail.TrichYeu;
+            }
+            var LVB = doccument.DM_LoaiVanBans.FirstOrDefault(o => o.Id == detail.LoaiVanBanId);
+            if (LVB != null)
+                lblPhanLoai.Text = LVB.TenLoaiVanBan;
+
+            if (detail_LuongXuLy.Where(o => o.NodeID.Contains(User.Identity.Name)).Count() == 0)
+            {
+                lblStatus.Visible = true;
+                lblStatus.Text = "Bạn không thực hiện được thao tác này vì không có tên trong cây nhân lực";
+                hlSubmit.Visible = false;
+            }
+        }
+
+        protected void hlSubmit_Click(object sender, EventArgs e)
+        {
+            var doccument = new DataClassesDataContext();
+            int Id = Convert.ToInt32(Request.QueryString["Id"]);
+
+            var detail = doccument.VanBanNoiBo_nqts.FirstOrDefault(o => o.Id == Id);
+            var people = doccument.DanhBas.FirstOrDefault(o => o.MaDanhBa == User.Identity.Name);
+
+            var LuongXuLy = XuLy.Convert_LuongXuLy_toList(detail.LuongXuLy);
+            if (!LuongXuLy.Any(o => o.NodeID != ";root;" && o.NodeID.Contains(User.Identity.Name)))
+            {
+                lblStatus.Visible = true;
+                lblStatus.Text = "Bạn không thực hiện được thao tác này vì không có tên trong cây nhân lực";
+                hlSubmit.Visible = false;
+                return;
+            }
+            var LuongXuLyIssue = LuongXuLy.FirstOrDefault(o => o.Title.Contains(people.HoVaTen));
+
+            if (detail.DanhSachNguoiDangXuLy != null)
+                detail.DanhSachNguoiDangXuLy = detail.DanhSachNguoiDangXuLy.Replace(User.Identity.Name + ";", "");
+            if (detail.DanhSachNguoiChuaXuLy!=null)
+                detail.DanhSachNguoiChuaXuLy= detail.DanhSachNguoiChuaXuLy.Replace(User.Identity.Name + ";", "");
+            if (detail.DanhSachNguoiDaXuLy != null)
+                detail.DanhSachNguoiDaXuLy = detail.DanhSachNguoiDaXuLy.Replace(User.Identity.Name + ";", "");
+            if (detail.DanhSachNguoiKhongXuLy != null)
+                detail.DanhSachNguoiKhongXuLy = detail.DanhSachNguoiKhongXuLy.Replace(User.Identity.Name + ";", "");
+            switch (rcbTrangThaiXuLy.SelectedItem.Text)
+            {
+                case "Đang xử lý":
+                    {
+                        LuongXuLyIssue.TrangThai = "Đang xử lý ";
+                        detail.DanhSachNguoiDangXuLy = detail.DanhSachNguoiDangXuLy + User.Identity.Name + ";";
+                    }
+                    break;
+                case "Đã giao xử lý":
+                    {
+                        LuongXuLyIssue.TrangThai = "Đã chuyển xử lý ";
+                        detail.DanhSachNguoiDangXuLy = detail.DanhSachNguoiDangXuLy + User.Identity.Name + ";";
+                        
+                    }
+                    break;
+                case "Đã xử lý":
+                    {
+                        detail.DanhSachNguoiDaXuLy = detail.DanhSachNguoiDaXuLy + User.Identity.Name + ";";
+                        LuongXuLyIssue.TrangThai = "Đã xử lý ";
+                    }
+                    break;
+                case "Để biết":
+                    {
+                        detail.DanhSachNguoiKhongXuLy = detail.DanhSachNguoiKhongXuLy + User.Identity.Name + ";";
+                        LuongXuLyIssue.TrangThai = "Không xử lý ";
+                    }
+                    break;
+            }
+
+            if (txtYKienXuLy.Text != null && txtYKienXuLy.Text.Length > 0)
+            {
+                LuongXuLyIssue.DaChoYKien = txtYKienXuLy.Text;
+                LuongXuLyIssue.ThoiGianChoYKien = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
+            }
+
+            detail.LuongXuLy = XuLy.Convert_LuongXuLy_ToXML(LuongXuLy);
+
+            var Logs = XuLy.Convert_NhatKy_toList(detail.vbdLog);
+            var log = new clsNhatKy();
+            log.STT = (Logs.Count() + 1).ToString();
+            log.ID = System.Guid.NewGuid().ToString();
+            log.User = people.HoVaTen;
+            log.UserName = people.MaDanhBa;
+            log.Time = DateTime.Now;
+            log.Title = "Cho ý kiến";
+            log.Body = txtYKienXuLy.Text;
+            Logs.Add(log);
+            detail.vbdLog = XuLy.Convert_NhatKy_ToXML(Logs);
+
+            var ChoYKiens = XuLy.Convert_YKienXuLy_toList(detail.YKienXuLy);
+            var ChoYKien = new clsYKienXuLy();
+            ChoYKien.STT = ChoYKiens.Count().ToString();
+            ChoYKien.Id = System.Guid.NewGuid().ToString();
+            ChoYKien.User = log.User;
+            ChoYKien.UserName = people.HoVaTen;
+            ChoYKien.Time = DateTime.Now;
+            ChoYKien.Title = "Cho ý kiến";
+            ChoYKien.Body = txtYKienXuLy.Text;
+            ChoYKiens.Add(ChoYKien);
+            detail.YKienXuLy = XuLy.Convert_YKienXuLy_ToXML(ChoYKiens);
+
+            doccument.SubmitChanges();
+            RedirectPrePage();
+
+        }
+
+        protected void hlClose_Click(object sender, EventArgs e)
+        {
+            RedirectPrePage();
+        }
+    }
+}

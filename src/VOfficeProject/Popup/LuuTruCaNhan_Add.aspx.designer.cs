@@ -1,0 +1,16 @@
+namespace VOfficeProject.Popup
+{
+    public partial class LuuTruCaNhan_Add
+    {
+        protected global::Telerik.Web.UI.RadSplitter Radsplitter3;
+        protected global::Telerik.Web.UI.RadPane Radpane1;
+        protected global::System.Web.UI.WebControls.LinkButton hlSubmit;
+        protected global::Telerik.Web.UI.RadPane Radpane2;
+        protected global::System.Web.UI.WebControls.Label lblPhanLoai;
+        protected global::System.Web.UI.WebControls.Label lblSoVanBanGoc;
+        protected global::System.Web.UI.WebControls.Label lblTrichYeu;
+        protected global::Telerik.Web.UI.RadAutoCompleteBox racLinhVuc;
+        protected global::System.Web.UI.WebControls.TextBox txtGhiChu;
+        protected global::System.Web.UI.WebControls.Label lblStatus;
+    }
+}

@@ -1,0 +1,35 @@
+namespace VOfficeProject.VBDen
+{
+    public partial class ThongKeQuaHan
+    {
+        protected global::Telerik.Web.UI.RadCodeBlock RadCodeBlock2;
+
+        protected global::Telerik.Web.UI.RadWindowManager RadWindowManager1;
+
+        protected global::Telerik.Web.UI.RadWindow SinhNhatWinDialog;
+
+        protected global::Telerik.Web.UI.RadAjaxManager RadAjaxManager1;
+
+        protected global::Telerik.Web.UI.RadAjaxLoadingPanel LoadingPanel1;
+
+        protected global::Telerik.Web.UI.RadComboBox rcbYear;
+
+        protected global::Telerik.Web.UI.RadDropDownList ddlThang;
+
+        protected global::System.Web.UI.WebControls.TextBox txtSearchKey;
+
+        protected global::System.Web.UI.WebControls.Button btnSearch;
+
+        protected global::Telerik.Web.UI.RadSplitter Radsplitter3;
+
+        protected global::Telerik.Web.UI.RadPane Radpane4;
+
+        protected global::Telerik.Web.UI.RadGrid RadGrid1;
+
+        protected global::Telerik.Web.UI.RadSplitBar Radsplitbar4;
+
+        protected global::Telerik.Web.UI.RadPane Radpane5;
+
+        protected global::VBDen_wcVBDenNhatKy vDetail;
+    }
+}

@@ -1,0 +1,47 @@
+namespace VOfficeProject.VBDi
+{
+    public partial class VBChoKy
+    {
+        protected global::Telerik.Web.UI.RadCodeBlock RadCodeBlock3;
+        protected global::System.Web.UI.WebControls.HyperLink hlTraLai;
+        protected global::System.Web.UI.WebControls.HyperLink hlKyDuyet;
+        protected global::System.Web.UI.WebControls.HyperLink hlCapNhat;
+        protected global::System.Web.UI.WebControls.TextBox txtSearchKey;
+        protected global::System.Web.UI.WebControls.Button btnSearch;
+        protected global::Telerik.Web.UI.RadCodeBlock RadCodeBlock2;
+        protected global::Telerik.Web.UI.RadWindowManager RadWindowManager1;
+        protected global::Telerik.Web.UI.RadWindow AddDialog;
+        protected global::Telerik.Web.UI.RadWindow ChoYKienDialog;
+        protected global::Telerik.Web.UI.RadWindow EditDialog;
+        protected global::Telerik.Web.UI.RadWindow SignDialog;
+        protected global::Telerik.Web.UI.RadWindow ChuyenXuLyDialog;
+        protected global::Telerik.Web.UI.RadWindow KyDuyetDialog;
+        protected global::Telerik.Web.UI.RadWindow SinhNhatWinDialog;
+        protected global::Telerik.Web.UI.RadAjaxManager RadAjaxManager1;
+        protected global::Telerik.Web.UI.RadAjaxLoadingPanel LoadingPanel1;
+        protected global::Telerik.Web.UI.RadSplitter Radsplitter3;
+        protected global::Telerik.Web.UI.RadPane Radpane4;
+        protected global::Telerik.Web.UI.RadGrid RadGrid1;
+        protected global::Telerik.Web.UI.RadSplitBar Radsplitbar4;
+        protected global::Telerik.Web.UI.RadPane Radpane5;
+        protected global::Telerik.Web.UI.RadSplitter Radsplitter11;
+        protected global::Telerik.Web.UI.RadPane Radpane11;
+        protected global::Telerik.Web.UI.RadTabStrip RadTabStrip1;
+        protected global::Telerik.Web.UI.RadPane Radpane1;
+        protected global::Telerik.Web.UI.RadMultiPage RadMultiPage1;
+        protected global::Telerik.Web.UI.RadPageView PageView1;
+        protected global::System.Web.UI.WebControls.Label lblNgayKhoiThao;
+        protected global::System.Web.UI.WebControls.Label lblLoaiVanBan;
+        protected global::System.Web.UI.WebControls.Label lblLanhDao;
+        protected global::System.Web.UI.WebControls.Label lblNoiBanHanh;
+        protected global::System.Web.UI.WebControls.Label lblTrichYeu;
+        protected global::System.Web.UI.WebControls.Label lblDinhKem;
+        protected global::System.Web.UI.WebControls.Label lblTraLoiVB;
+        protected global::Telerik.Web.UI.RadTreeView rtvLuongXuLy;
+        protected global::Telerik.Web.UI.RadTreeViewContextMenu PheDuyetContextMenu;
+        protected global::Telerik.Web.UI.RadPageView RadPageView1;
+        protected global::Telerik.Web.UI.RadListView rlvYKienXuLy;
+        protected global::Telerik.Web.UI.RadPageView RadPageView2;
+        protected global::Telerik.Web.UI.RadListView rlvNhatKy;
+    }
+}

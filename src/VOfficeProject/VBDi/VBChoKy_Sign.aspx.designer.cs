@@ -1,0 +1,36 @@
+namespace VOfficeProject.VBDi
+{
+    public partial class VBChoKy_Sign
+    {
+        protected global::Telerik.Web.UI.RadSplitter Radsplitter3;
+        protected global::Telerik.Web.UI.RadPane Radpane1;
+        protected global::System.Web.UI.WebControls.LinkButton hlSubmit;
+        protected global::System.Web.UI.WebControls.Label lblStatus;
+        protected global::Telerik.Web.UI.RadPane Radpane2;
+        protected global::Telerik.Web.UI.RadTabStrip RadTabStrip1;
+        protected global::Telerik.Web.UI.RadMultiPage RadMultiPage1;
+        protected global::Telerik.Web.UI.RadPageView PageView1;
+        protected global::System.Web.UI.WebControls.TextBox txtTraLoiCongVan;
+        protected global::System.Web.UI.WebControls.TextBox txtTrichYeu;
+        protected global::Telerik.Web.UI.RadGrid rgDinhKem;
+        protected global::Telerik.Web.UI.RadComboBox rcbLoaiVanBan;
+        protected global::Telerik.Web.UI.RadComboBox rcbCapKy;
+        protected global::Telerik.Web.UI.RadComboBox rcbLD;
+        protected global::System.Web.UI.WebControls.TextBox txtYKien;
+        protected global::Telerik.Web.UI.RadTreeView rtvLuongXuLy;
+        protected global::Telerik.Web.UI.RadComboBox rcbFilesLst;
+        protected global::Telerik.Web.UI.RadCodeBlock RadCodeBlock1;
+        protected global::Telerik.Web.UI.RadPageView RadPageView1;
+        protected global::Telerik.Web.UI.RadComboBox rcbFilesLstKySo;
+        protected global::System.Web.UI.WebControls.Button btnPrev;
+        protected global::System.Web.UI.WebControls.Button btnNext;
+        protected global::System.Web.UI.WebControls.TextBox txtPageNum;
+        protected global::System.Web.UI.WebControls.TextBox txtPIN;
+        protected global::System.Web.UI.WebControls.Button btnKySo;
+        protected global::Telerik.Web.UI.RadCodeBlock RadCodeBlock2;
+        protected global::System.Web.UI.WebControls.TextBox txtPageWidth;
+        protected global::System.Web.UI.WebControls.TextBox txtPageHeight;
+        protected global::System.Web.UI.WebControls.TextBox txtSigX;
+        protected global::System.Web.UI.WebControls.TextBox txtSigY;
+    }
+}

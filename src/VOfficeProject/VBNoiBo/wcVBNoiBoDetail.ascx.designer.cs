@@ -1,0 +1,30 @@
+namespace VOfficeProject.VBNoiBo
+{
+    public partial class wcVBNoiBoDetail
+    {
+        protected global::Telerik.Web.UI.RadSplitter Radsplitter11;
+        protected global::Telerik.Web.UI.RadPane Radpane11;
+        protected global::Telerik.Web.UI.RadTabStrip RadTabStrip1;
+        protected global::Telerik.Web.UI.RadPane Radpane5;
+        protected global::Telerik.Web.UI.RadMultiPage RadMultiPage1;
+        protected global::Telerik.Web.UI.RadPageView PageView1;
+        protected global::Telerik.Web.UI.RadCodeBlock RadCodeBlock3;
+        protected global::System.Web.UI.WebControls.Label lblSoVanBanDen;
+        protected global::System.Web.UI.WebControls.Label lblSoVanBanGoc;
+        protected global::System.Web.UI.WebControls.Label lblNgayBanHanh;
+        protected global::System.Web.UI.WebControls.Label lblNgayNhan;
+        protected global::System.Web.UI.WebControls.Label lblHanXuLy;
+        protected global::System.Web.UI.WebControls.Label lblNoiBanHanh;
+        protected global::System.Web.UI.WebControls.Label lblTrichYeu;
+        protected global::System.Web.UI.WebControls.Label lblLoaiCongVan;
+        protected global::System.Web.UI.WebControls.Label lblNguoiKy;
+        protected global::System.Web.UI.WebControls.Label lblDinhKem;
+        protected global::Telerik.Web.UI.RadTreeView rtvLuongXuLy;
+        protected global::Telerik.Web.UI.RadTreeViewContextMenu PheDuyetContextMenu;
+        protected global::Telerik.Web.UI.RadTreeViewContextMenu YKienContextMenu;
+        protected global::Telerik.Web.UI.RadPageView RadPageView1;
+        protected global::Telerik.Web.UI.RadListView rlvYKienXuLy;
+        protected global::Telerik.Web.UI.RadPageView RadPageView2;
+        protected global::Telerik.Web.UI.RadListView rlvNhatKy;
+    }
+}

@@ -421,7 +421,7 @@ namespace VOfficeProject
     /// NullReferenceException before the context exists.
     /// </summary>
     public DataClassesDataContext() : 
-				base(global::System.Configuration.ConfigurationManager.ConnectionStrings["ZALLELIOConnectionString"].ConnectionString, mappingSource)
+				base(ConnectionFactory.Create(global::System.Configuration.ConfigurationManager.ConnectionStrings["ZALLELIOConnectionString"]), mappingSource)
 		{
 			OnCreated();
 		}

@@ -7,6 +7,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 
 using VOfficeProject;
+using Group = VOfficeProject.Group;
 using VOfficeProject.Old_App_Code;
 using System.Web.Configuration;
 using System.Data.OleDb;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using VOfficeProject;
+using Group = VOfficeProject.Group;
 
 using VOfficeProject.App_Code;
 

@@ -22,6 +22,7 @@ using System.Text.RegularExpressions;
 using System.Net.Security;
 using System.Security.Cryptography;
 using VOfficeProject;
+using Group = VOfficeProject.Group;
 using VOfficeProject.Old_App_Code;
 
 

@@ -9,6 +9,7 @@ using System.Data.Linq.Mapping;
 using System.Text.RegularExpressions;
 using Telerik.Web.UI;
 using VOfficeProject;
+using Group = VOfficeProject.Group;
 
 /// <summary>
 /// Summary description for clsSession

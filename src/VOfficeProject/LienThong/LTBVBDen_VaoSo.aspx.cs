@@ -459,7 +459,7 @@ namespace VOfficeProject.LienThong
                 vbDen.LuongXuLy = XuLy.Convert_LuongXuLy_ToXML(item2);
                 vbDen.DoMatId = Convert.ToInt32(rcbMucMat.SelectedValue);
 
-                DM_DoKhan doKhan = db.DM_DoKhans.FirstOrDefault(o => o.MaLT.Equals(rcbMucKhan.SelectedValue));
+                DM_DoKhan doKhan = db.DM_DoKhans.FirstOrDefault(o => o.MaLT.Equals(Convert.ToInt32(rcbMucKhan.SelectedValue)));
                 if (doKhan != null)
                 {
                     vbDen.DoKhanId = doKhan.Id;

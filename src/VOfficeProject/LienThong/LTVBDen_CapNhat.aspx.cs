@@ -402,7 +402,7 @@ namespace VOfficeProject.LienThong
                 vb.DanhSachNguoiChuaXuLy = vb.NhomXuLyTiep;
                 vb.LuongXuLy = XuLy.Convert_LuongXuLy_ToXML(lstLuongXuLy);
                 vb.DoMatId = Convert.ToInt32(this.rcbMucMat.SelectedValue);
-                var dokhan = db.DM_DoKhans.FirstOrDefault(o => o.MaLT.Equals(this.rcbMucKhan.SelectedValue));
+                var dokhan = db.DM_DoKhans.FirstOrDefault(o => o.MaLT.Equals(Convert.ToInt32(this.rcbMucKhan.SelectedValue)));
                 if (dokhan != null)
                 {
                     vb.DoKhanId = dokhan.Id;

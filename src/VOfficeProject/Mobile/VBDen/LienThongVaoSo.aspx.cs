@@ -405,7 +405,7 @@ namespace VOfficeProject.Mobile.VBDen
                 vb.DanhSachNguoiChuaXuLy = vb.NhomXuLyTiep;
                 vb.LuongXuLy = XuLy.Convert_LuongXuLy_ToXML(luongXuLy);
                 vb.DoMatId = Convert.ToInt32(rcbMucMat.SelectedValue);
-                DM_DoKhan dokhan = db.DM_DoKhans.FirstOrDefault(o => o.MaLT.Equals(rcbMucKhan.SelectedValue));
+                DM_DoKhan dokhan = db.DM_DoKhans.FirstOrDefault(o => o.MaLT.Equals(Convert.ToInt32(rcbMucKhan.SelectedValue)));
                 if (dokhan != null)
                 {
                     vb.DoKhanId = dokhan.Id;

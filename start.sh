@@ -1,0 +1,11 @@
+#!/bin/bash
+# Starts the site with everything it needs on this machine: builds when there is no build yet,
+# starts PostgreSQL and creates the database when it is new, starts the stand-ins of the outside
+# services, then serves the site on http://127.0.0.1:8080/ until Ctrl-C.
+set -e
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+DB=${VOFFICE_DATABASE:-zallelio}
+[ -f src/VOfficeProject/bin/VOfficeProject.dll ] || dotnet build VOffice.sln
+./db.sh "$DB"
+exec mono stubs/WebHost/bin/Debug/net48/WebHost.exe --root src/VOfficeProject --port "${PORT:-8080}" --address 127.0.0.1

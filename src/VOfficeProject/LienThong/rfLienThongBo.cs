@@ -204,7 +204,7 @@ namespace VOfficeProject.LienThong
                 staffInfo.Email = email;
                 Bussiness.WithStaffInfo(staffInfo);
                 if (vbdi.Paper.HasValue)
-                    Bussiness.WithPaper((bool)vbdi.Paper);
+                    Bussiness.WithPaper(Convert.ToBoolean(vbdi.Paper));
                 EdXml.Bussiness = Bussiness;
                 EdXml.TraceHeaderList = TraceHeaderListObj;
 

@@ -216,10 +216,10 @@ namespace VOfficeProject.VBNoiBo
                 vb.NhomXem = User.Identity.Name+ ";";
                 vb.LoaiVanBanId = Convert.ToInt32(rcbLoaiVanBan.SelectedValue);
                 vb.DanhSachNguoiChuaXuLy = vb.NhomXuLyTiep;
-                vb.LuongXuLy = EdXML.BusinessTier.XuLy.Convert_LuongXuLy_ToXML(lst);
+                vb.LuongXuLy = XuLy.Convert_LuongXuLy_ToXML(lst);
                 vb.NoiGui = rcbNoiGui.SelectedItem.Text;
                 vb.NguoiKy = rcbNguoiKy.SelectedItem.Text;
-                vb.TrichYeuKhongDau = EdXML.BusinessTier.XuLy.ConvertVN(txtTrichYeu.Text);
+                vb.TrichYeuKhongDau = XuLy.ConvertVN(txtTrichYeu.Text);
                 vb.NoiGuiKhongDau = XuLy.ConvertVN(vb.NoiGui);
                 vb.LoaiVanBanKhongDau = XuLy.ConvertVN(rcbLoaiVanBan.SelectedItem.Text);
                 vb.Nam = DateTime.Now.Year;
@@ -227,7 +227,7 @@ namespace VOfficeProject.VBNoiBo
                 vb.NguoiTao = User.Identity.Name;
                 vb.GhiChu = txtGhiChu.Text;
 
-                List<clsNhatKy> lstNhatkis = EdXML.BusinessTier.XuLy.Convert_NhatKy_toList(vb.vbdLog);
+                List<clsNhatKy> lstNhatkis = XuLy.Convert_NhatKy_toList(vb.vbdLog);
 
                 long fileId = 0;
                 if (db.VanBanNoiBonqtfiles.Count() > 0)
@@ -262,7 +262,7 @@ namespace VOfficeProject.VBNoiBo
                 vbdLog.Time = DateTime.Now;
                 vbdLog.Body = vbdLog.Title = "Chuyển xử lý";
                 lstNhatkis.Add(vbdLog);
-                vb.vbdLog = EdXML.BusinessTier.XuLy.Convert_NhatKy_ToXML(lstNhatkis);
+                vb.vbdLog = XuLy.Convert_NhatKy_ToXML(lstNhatkis);
 
                 List<clsYKienXuLy> lstYKienXuLy = new List<clsYKienXuLy>();
                 clsYKienXuLy yKienXuLy = new clsYKienXuLy();

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Web;
 using VOfficeProject;
 
-using VOfficeProject.App_Code;
 
 using System.Data;
 using Telerik.Web.UI;

@@ -1,4 +1,3 @@
-using edXML;
 using System;
 public partial class Popup : System.Web.UI.MasterPage
 {

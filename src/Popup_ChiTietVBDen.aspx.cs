@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using Telerik.Web.UI;
 using System.Xml;
 using System.IO;
-using vclassNguoiDung;
 
 public partial class Popup_ChiTietVBDen : System.Web.UI.Page
 {

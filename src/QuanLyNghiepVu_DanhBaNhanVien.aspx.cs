@@ -11,8 +11,6 @@ using Telerik.Web.UI;
 using VOfficeProject;
 using System.Collections.Generic;
 using System.Security.Policy;
-using EdXML;
-using EdStatus102;
 
 
 public partial class QuanLyNghiepVu_DanhBaNhanVien : System.Web.UI.Page

@@ -10,7 +10,6 @@ using System.Xml;
 using VOfficeProject;
 using System.Security;
 using VOfficeProject.Old_App_Code;
-using VOfficeProject.Ws;
 
 public partial class VBDi_VBDaPhatHanh : System.Web.UI.Page
 {

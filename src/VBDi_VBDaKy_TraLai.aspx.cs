@@ -9,8 +9,6 @@ using System.Data.OleDb;
 
 using System.Data;
 using System.Data.SqlClient;
-using EdXML;
-using EdStatus102;
 using VOfficeProject;
 
 public partial class VBDi_VBDaKy_TraLai : System.Web.UI.Page

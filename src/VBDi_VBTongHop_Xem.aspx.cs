@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using Telerik.Web.UI;
 using VOfficeProject;
 using System.Xml;
-using EdXmlEntity;
 using System.IO;
 using System.Data.SqlClient;
 using System.Data;

@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using VOfficeProject;
 using Telerik.Web.UI;
-using VanBanMoi.Class;
 
 public partial class VBTdoi_VBDenDangXuLy : System.Web.UI.Page
 {

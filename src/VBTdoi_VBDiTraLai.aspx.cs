@@ -8,12 +8,8 @@ using System.Web.UI.WebControls;
 using Telerik.Web;
 using Telerik.Web.UI;
 using System.Xml;
-using EdStatus102;
 using System.Data.Common;
 using System.Net.NetworkInformation;
-using EdXML;
-using EdXML.Model;
-using FensatroLbrary.Cryptography;
 
 public partial class VBTdoi_VBDiTraLai : System.Web.UI.Page
 {

@@ -1,4 +1,3 @@
-using EdXML;
 using ExcelDataReader;
 using Newtonsoft.Json;
 using System;

@@ -1,4 +1,3 @@
-using edXML;
 using System;
 using ExcelDataReader;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using SharePointServices;
 using System;
 using System.Collections.Generic;
 using System.Data;

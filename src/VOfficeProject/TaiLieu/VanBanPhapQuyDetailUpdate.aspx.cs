@@ -8,8 +8,6 @@ using System.Web.UI.WebControls;
 using Telerik.Web.UI;
 using System.Data.Linq.SqlClient;
 using System.IO;
-using VOfficeProject.Module.Class;
-using VOffice.Old_App_Code;
 using VOfficeProject.Old_App_Code;
 
 namespace VOfficeProject.TaiLieu

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using System.Linq;
-using VOfficeProject.Cls;
 using System.IO;
 using System.Web.Configuration;
 using System.Data.SqlClient;

@@ -9,8 +9,6 @@ using VOfficeProject.Old_App_Code;
 
 using Telerik.Web.UI;
 using System.Data.Linq; 
-using EdXML;
-using VOfficeProject.Provider;
 namespace VOfficeProject.VBDen
 {
     public partial class TinhHinhXuLyVB : System.Web.UI.Page

@@ -1,4 +1,3 @@
-using EdXML;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web.UI.WebControls;
 using Telerik.Web.UI;
-using EdXML;
 using VOfficeProject.Old_App_Code;
 
 namespace VOfficeProject.VBDen

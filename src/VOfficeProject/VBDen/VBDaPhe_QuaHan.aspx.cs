@@ -12,7 +12,6 @@ using System.Drawing;
 using System.Data.SqlClient;
 using System.Globalization;
 using VOfficeProject.Old_App_Code;
-using EdXML;
 using Telerik.Web.UI;
 
 namespace VOfficeProject.VBDen

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using VbLuubu;
 using VOfficeProject.Old_App_Code;
 
 namespace VOfficeProject.VBDen

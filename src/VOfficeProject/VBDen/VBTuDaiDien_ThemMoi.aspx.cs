@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using Telerik.Web.UI;
 using System.IO;
 using System.Xml;
-using EdXML;
 namespace VOfficeProject.VBDen
 {
     public partial class VBTuDaiDien_ThemMoi : System.Web.UI.Page

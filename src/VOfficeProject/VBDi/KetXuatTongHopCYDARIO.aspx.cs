@@ -11,7 +11,6 @@ using System.Data.Linq;
 using Microsoft.Reporting.WebForms;
 using System.Web.Script.Serialization;
 using EdXML102.Header;
-using EdXML102.DocDescription.Document;
 namespace VOfficeProject.VBDi
 {
     public class KetXuatTongHopCYDARIO : System.Web.UI.Page

@@ -4,9 +4,7 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using VOfficeProject.Lib;
 using Telerik.Web.UI;
-using EdXML;
 
 namespace VOfficeProject.VBDi
 {

@@ -9,8 +9,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml;
-using VOfficeProject.APP_Codes;
-using VOfficeProject.DAL;
 using Telerik.Web.UI;
 using System.IO;
 

@@ -1,4 +1,3 @@
-using EdXML;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -10,10 +9,7 @@ using System.Xml;
 using System.Web.UI.WebControls;
 using VOfficeProject.Old_App_Code;
 using Telerik.Web.UI;
-using VOfficeProject.VBDi.Models;
-using VOfficeProject.VBDi.Repository;
 using System.IO;
-using VOfficeProject.VNPT;
 using System.Configuration;
 using Newtonsoft.Json;
 using System.Text.RegularExpressions;

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web.UI;
 using Telerik.Web.UI;
-using VOffice;
 using System.Xml;
 using System.Web;
-using VOfficeProject.DataAccess;
 using VOfficeProject.Old_App_Code;
 using VOfficeProject.Old_App_Code.WSSignPDF;
 using System.Security.Cryptography.X509Certificates;
@@ -14,10 +12,7 @@ using System.Configuration;
 using System.IO;
 using System.Net;
 using Newtonsoft.Json;
-using EdStatus102;
-using EdXML;
 using System.Security.Cryptography;
-using FensatroLbrary.Cryptography;
 using System.Globalization;
 namespace VOfficeProject.VBDi
 {

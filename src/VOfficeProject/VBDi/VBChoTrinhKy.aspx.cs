@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
-using VOffice.Library;
 using System.Xml;
 using System.Data.Linq;
 using Telerik.Web.UI;

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using Telerik.Web.UI;
 using System.IO;
 using System.Xml;
-using ZZModel;
 
 namespace VOfficeProject.VBDi
 {

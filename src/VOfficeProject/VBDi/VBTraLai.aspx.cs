@@ -8,7 +8,6 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Xml;
 using Telerik.Web.UI;
-using VOfficeProject.Resource;
 namespace VOfficeProject.VBDi
 {
     public partial class VBTraLai : System.Web.UI.Page

@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Telerik.Web.UI;
-using VOfficeProject.HetHieuLuc;
 namespace VOfficeProject.VBKetNoiCuc
 {
     public partial class VBGuiCuc : System.Web.UI.Page

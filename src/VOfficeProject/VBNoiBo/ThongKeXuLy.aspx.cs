@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using Telerik.Web.UI;
 using System.Linq;
 using VOfficeProject.Old_App_Code;
-using VOfficeProject.old_App_Code;
 using System.Net.Mail;
 using System.Security.Principal;
 

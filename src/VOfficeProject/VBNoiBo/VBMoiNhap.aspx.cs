@@ -6,11 +6,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using VOfficeProject.Old_App_Code;
 using Telerik.Web.UI;
-using VOfficeProject.DataProvider;
 using Telerik.Document.SpreadsheetStreaming;
-using VOfficeProject.Providers;
-using EdXMLLib;
-using Classes;
 using System.Data.Linq.SqlClient;
 
 namespace VOfficeProject.VBNoiBo

@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Telerik.Web.UI;
 using System.IO;
-using vbXuLyQuyTrinh;
 using System.Xml;
 
 namespace VOfficeProject.VBNoiBo

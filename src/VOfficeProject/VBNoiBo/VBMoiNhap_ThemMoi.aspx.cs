@@ -1,5 +1,3 @@
-using EdXML;
-using EdXML.BusinessTier;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -8,8 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Web;
 using Telerik.Web.UI;
-using VBTelroVan.Classes;
-using VBTelroVan;
 using System.Web.UI;
 
 namespace VOfficeProject.VBNoiBo

@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.Services;
 using System.Web.Script.Serialization;
-using VOffice.WebDashboard21.ReportTempt;
 
 namespace VOfficeProject.Mobile.QuanLyNghiepVu
 {

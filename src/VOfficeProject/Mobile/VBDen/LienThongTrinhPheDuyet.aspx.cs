@@ -10,8 +10,6 @@ using System.Web.UI.WebControls;
 using System.IO;
 using Telerik.Web.UI;
 using System.Xml;
-using Utilities;
-using VOfficeProject.DN;
 
 namespace VOfficeProject.Mobile.VBDen
 {

@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using VOfficeProject.Mobile.Class;
 using System.Web.Configuration;
 using System.Web.Security;
 using Telerik.Web.UI;

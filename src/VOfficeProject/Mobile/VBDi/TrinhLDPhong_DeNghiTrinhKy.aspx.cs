@@ -1,4 +1,3 @@
-using EdXML;
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -10,8 +9,6 @@ using System.Web;
 using System.Web.UI;
 using System.Xml;
 using Telerik.Web.UI;
-using VBDiServices;
-using VOfficeProject.Classes.Jwt;
 using VOfficeProject.Old_App_Code;
 using VOfficeProject.Old_App_Code.WSSignPDF;
 

@@ -12,12 +12,9 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml;
-using VOfficeProject.Frm.Reports;
 using VOfficeProject.Properties;
-using VOfficeProject.Report.Frm.Reports;
 using System.Data;
 using Telerik.Web.UI;
-using EdStatus102;
 
 namespace VOfficeProject.Mobile.VBDi
 {

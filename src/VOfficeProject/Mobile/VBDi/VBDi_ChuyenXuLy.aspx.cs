@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using Telerik.Web.UI;
 using System.IO;
 using ExcelDataReader;
-using EdXML;
 
 namespace VOfficeProject.Mobile.VBDi
 {

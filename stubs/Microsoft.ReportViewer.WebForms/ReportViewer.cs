@@ -30,6 +30,11 @@ namespace Microsoft.Reporting.WebForms
             localReport = new LocalReport();
         }
 
+        protected override HtmlTextWriterTag TagKey
+        {
+            get { return HtmlTextWriterTag.Div; }
+        }
+
         protected override void OnPreRender(EventArgs e)
         {
             base.OnPreRender(e);

@@ -45,10 +45,17 @@ namespace SqlServer
             return text != null ? text == "1" || string.Equals(text, "true", StringComparison.OrdinalIgnoreCase) : Convert.ToBoolean(value, Invariant);
         }
 
-        public override byte GetByte(int ordinal) { return Convert.ToByte(GetValue(ordinal), Invariant); }
-        public override short GetInt16(int ordinal) { return Convert.ToInt16(GetValue(ordinal), Invariant); }
-        public override int GetInt32(int ordinal) { return Convert.ToInt32(GetValue(ordinal), Invariant); }
-        public override long GetInt64(int ordinal) { return Convert.ToInt64(GetValue(ordinal), Invariant); }
+        public override byte GetByte(int ordinal) { return Convert.ToByte(Integral(ordinal), Invariant); }
+        public override short GetInt16(int ordinal) { return Convert.ToInt16(Integral(ordinal), Invariant); }
+        public override int GetInt32(int ordinal) { return Convert.ToInt32(Integral(ordinal), Invariant); }
+        public override long GetInt64(int ordinal) { return Convert.ToInt64(Integral(ordinal), Invariant); }
+        /// <summary>A fraction read as an integer is cut, as SQL Server's AVG of an int column is.</summary>
+        object Integral(int ordinal)
+        {
+            object value = GetValue(ordinal);
+            return value is decimal || value is double || value is float ? Math.Truncate(Convert.ToDecimal(value)) : value;
+        }
+
         public override float GetFloat(int ordinal) { return Convert.ToSingle(GetValue(ordinal), Invariant); }
         public override double GetDouble(int ordinal) { return Convert.ToDouble(GetValue(ordinal), Invariant); }
         public override decimal GetDecimal(int ordinal) { return Convert.ToDecimal(GetValue(ordinal), Invariant); }

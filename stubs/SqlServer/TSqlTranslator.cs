@@ -133,6 +133,7 @@ namespace SqlServer
                 }
                 else if (n.Kind == 's' && n.Text == ";") { flushLimit(); o.Add(";"); }
                 else if (n.Kind == '@' && n.Text.Equals("@@IDENTITY", StringComparison.OrdinalIgnoreCase)) o.Add("lastval()");
+                else if (n.Kind == '@' && n.Text.Equals("@@DATEFIRST", StringComparison.OrdinalIgnoreCase)) o.Add("7");
                 else if (name == "TOP" && next != null)
                 {
                     limit = next.Kind == '(' ? Emit(next.Items, depth + 1) : next.Text;
@@ -141,7 +142,10 @@ namespace SqlServer
                 else if (name == "WITH" && call && next.Items.All(t => t.Kind != 'w' && t.Kind != '"' || TableHints.Contains(t.Text.ToUpperInvariant()))) i = j;
                 else if ((name == "OUTER" || name == "CROSS") && next != null && next.Is("APPLY"))
                 {
-                    o.Add(name == "OUTER" ? "LEFT JOIN LATERAL" : "CROSS JOIN LATERAL");
+                    int k = NextCode(items, j + 1);
+                    // A parenthesized join tree takes no LATERAL; its own subqueries still see the left side.
+                    bool subquery = k < items.Count && items[k].Kind == '(' && items[k].Items.Count > 0 && items[k].Items[NextCode(items[k].Items, 0)].Is("SELECT");
+                    o.Add((name == "OUTER" ? "LEFT JOIN" : "CROSS JOIN") + (subquery ? " LATERAL" : ""));
                     i = j;
                     if (name == "OUTER")
                     {
@@ -176,6 +180,8 @@ namespace SqlServer
                     return at < 0 ? null : "CAST(" + Emit(group.Items.GetRange(0, at), depth).Trim() + " AS " + PgType(group.Items.Skip(at + 1).ToList(), depth) + ")";
                 case "ISNULL": return "COALESCE(" + Emit(group.Items, depth) + ")";
                 case "COUNT_BIG": return "COUNT(" + Emit(group.Items, depth) + ")";
+                // PostgreSQL searches no text of a nondeterministic collation.
+                case "REPLACE": return "replace((" + arg(0) + ") COLLATE \"default\", " + arg(1) + ", " + arg(2) + ")";
                 case "LEN": return "length(rtrim(" + Emit(group.Items, depth) + "))";
                 case "GETDATE": case "SYSDATETIME": return "LOCALTIMESTAMP";
                 case "GETUTCDATE": return "(now() AT TIME ZONE 'UTC')";

@@ -41,7 +41,25 @@ namespace WebHost
             HttpRuntime.ProcessRequest(wr);
             wr.Done.WaitOne();
             wr.Result.Body = wr.Output.ToArray();
+            if (wr.Result.Headers.RemoveAll(h => h[0] == "Transfer-Encoding") > 0) wr.Result.Body = Unchunk(wr.Result.Body);
             return wr.Result;
+        }
+
+        /// <summary>System.Web chunks what it streams on HTTP/1.1; HttpListener chunks again itself.</summary>
+        static byte[] Unchunk(byte[] body)
+        {
+            var result = new MemoryStream();
+            for (int at = 0; at < body.Length;)
+            {
+                int end = Array.IndexOf(body, (byte)'\n', at);
+                string line = Encoding.ASCII.GetString(body, at, end - at).Trim();
+                if (line == "") { at = end + 1; continue; }
+                int size = Convert.ToInt32(line, 16);
+                if (size == 0) break;
+                result.Write(body, end + 1, size);
+                at = end + 1 + size + 2;
+            }
+            return result.ToArray();
         }
     }
 

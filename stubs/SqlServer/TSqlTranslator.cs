@@ -117,7 +117,19 @@ namespace SqlServer
             var o = new List<string>();
             string limit = null;
             int onTrueAfter = -1;
-            Action flushLimit = () => { if (limit != null) { o.Add(" LIMIT " + limit); limit = null; } };
+            bool orderBy = false;
+            // SQL Server sorts NULL as the lowest value; PostgreSQL as the highest.
+            Action nullsOrder = () =>
+            {
+                int last = o.FindLastIndex(t => t.Trim() != "");
+                if (orderBy && last >= 0) o.Insert(last + 1, o[last].Equals("DESC", StringComparison.OrdinalIgnoreCase) ? " NULLS LAST" : " NULLS FIRST");
+            };
+            Action flushLimit = () =>
+            {
+                nullsOrder();
+                orderBy = false;
+                if (limit != null) { o.Add(" LIMIT " + limit); limit = null; }
+            };
             for (int i = 0; i < items.Count; i++)
             {
                 Node n = items[i];
@@ -132,6 +144,8 @@ namespace SqlServer
                     o.Add(";" + n.Text);
                 }
                 else if (n.Kind == 's' && n.Text == ";") { flushLimit(); o.Add(";"); }
+                else if (n.Kind == 's' && n.Text == ",") { nullsOrder(); o.Add(","); }
+                else if (name == "BY" && o.FindLast(t => t.Trim() != "").Equals("ORDER", StringComparison.OrdinalIgnoreCase)) { o.Add(n.Text); orderBy = true; }
                 else if (n.Kind == '@' && n.Text.Equals("@@IDENTITY", StringComparison.OrdinalIgnoreCase)) o.Add("lastval()");
                 else if (n.Kind == '@' && n.Text.Equals("@@DATEFIRST", StringComparison.OrdinalIgnoreCase)) o.Add("7");
                 else if (name == "TOP" && next != null)

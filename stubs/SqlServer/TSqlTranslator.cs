@@ -145,7 +145,7 @@ namespace SqlServer
                 }
                 else if (n.Kind == 's' && n.Text == ";") { flushLimit(); o.Add(";"); }
                 else if (n.Kind == 's' && n.Text == ",") { nullsOrder(); o.Add(","); }
-                else if (name == "BY" && o.FindLast(t => t.Trim() != "").Equals("ORDER", StringComparison.OrdinalIgnoreCase)) { o.Add(n.Text); orderBy = true; }
+                else if (name == "BY" && string.Equals(o.FindLast(t => t.Trim() != ""), "ORDER", StringComparison.OrdinalIgnoreCase)) { o.Add(n.Text); orderBy = true; }
                 else if (n.Kind == '@' && n.Text.Equals("@@IDENTITY", StringComparison.OrdinalIgnoreCase)) o.Add("lastval()");
                 else if (n.Kind == '@' && n.Text.Equals("@@DATEFIRST", StringComparison.OrdinalIgnoreCase)) o.Add("7");
                 else if (name == "TOP" && next != null)

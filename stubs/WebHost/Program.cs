@@ -85,7 +85,11 @@ namespace WebHost
         public override int GetRemotePort() { return req.RemotePort; }
         public override string GetLocalAddress() { return req.LocalAddress; }
         public override int GetLocalPort() { return req.LocalPort; }
-        public override string GetServerName() { return req.LocalAddress; }
+        public override string GetServerName()
+        {
+            string host = Header("Host");
+            return string.IsNullOrEmpty(host) ? req.LocalAddress : host.Split(':')[0];
+        }
 
         public override string GetServerVariable(string name)
         {

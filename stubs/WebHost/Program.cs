@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
@@ -177,7 +178,7 @@ namespace WebHost
             // The application's AppDomain loads Host from its bin folder.
             string self = typeof(Program).Assembly.Location, bin = Path.Combine(root, "bin"), copy = Path.Combine(bin, Path.GetFileName(self));
             Directory.CreateDirectory(bin);
-            if (!File.Exists(copy) || !File.ReadAllBytes(copy).SameBytes(File.ReadAllBytes(self))) File.Copy(self, copy, true);
+            if (!File.Exists(copy) || !File.ReadAllBytes(copy).SequenceEqual(File.ReadAllBytes(self))) File.Copy(self, copy, true);
             GetHost();
             var listener = new HttpListener();
             string prefix = "http://" + address + ":" + port + "/";
@@ -189,13 +190,6 @@ namespace WebHost
                 var context = listener.GetContext();
                 ThreadPool.QueueUserWorkItem(_ => Serve(context));
             }
-        }
-
-        static bool SameBytes(this byte[] a, byte[] b)
-        {
-            if (a.Length != b.Length) return false;
-            for (int i = 0; i < a.Length; i++) if (a[i] != b[i]) return false;
-            return true;
         }
 
         static Host GetHost(Host dead = null)

@@ -5,7 +5,6 @@ using System.Web;
 using VOfficeProject;
 using Group = VOfficeProject.Group;
 
-using VOfficeProject.App_Code;
 
 using System.Data;
 using Telerik.Web.UI;

@@ -1,3 +1,4 @@
+-- Tables of DataClassesDataContext other than the DM_* categories (02-tables-dm.sql).
 SET search_path = dbo, public;
 
 CREATE TABLE danhba (
@@ -396,7 +397,7 @@ CREATE TABLE vanbanden_garlero (
     vanbanlienquan varchar(500) COLLATE ci,
     trangthai smallint,
     trangthaihienthi smallint,
-    flag char(10) COLLATE ci,
+    flag varchar(10) COLLATE ci,
     nhomxulytiep text COLLATE ci,
     nhomxem text COLLATE ci,
     nhomtruoc text COLLATE ci,
@@ -462,7 +463,7 @@ CREATE TABLE vanbanden_garlero_log (
     vanbanlienquan varchar(500) COLLATE ci,
     trangthai smallint,
     trangthaihienthi smallint,
-    flag char(10) COLLATE ci,
+    flag varchar(10) COLLATE ci,
     nhomxulytiep text COLLATE ci,
     nhomxem text COLLATE ci,
     nhomtruoc text COLLATE ci,
@@ -526,7 +527,7 @@ CREATE TABLE vanbandi_garlero (
     vanbanlienquan varchar(800) COLLATE ci,
     trangthai smallint,
     trangthaihienthi smallint,
-    flag char(10) COLLATE ci,
+    flag varchar(10) COLLATE ci,
     nhomxulytiep text COLLATE ci,
     nhomxem text COLLATE ci,
     nhomtruoc text COLLATE ci,
@@ -596,7 +597,7 @@ CREATE TABLE vanbandi_garlero_log (
     vanbanlienquan varchar(500) COLLATE ci,
     trangthai smallint,
     trangthaihienthi smallint,
-    flag char(10) COLLATE ci,
+    flag varchar(10) COLLATE ci,
     nhomxulytiep text COLLATE ci,
     nhomxem text COLLATE ci,
     nhomtruoc text COLLATE ci,
@@ -649,7 +650,7 @@ CREATE TABLE vanbannoibo_garlero (
     vanbanlienquan varchar(500) COLLATE ci,
     trangthai smallint,
     trangthaihienthi smallint,
-    flag char(10) COLLATE ci,
+    flag varchar(10) COLLATE ci,
     nhomxulytiep text COLLATE ci,
     nhomxem text COLLATE ci,
     nhomtruoc text COLLATE ci,

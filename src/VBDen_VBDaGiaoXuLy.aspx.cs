@@ -96,7 +96,7 @@ public partial class VBDen_VBDaGiaoXuLy : System.Web.UI.Page
                 o.MaTheLoai = tam.MaTheLoai;
                 o.TenTheLoai = tam.TenTheLoai;
                 o.IsRead = false;
-                o.IsDang = tam.IsDang;
+                o.IsDang = tam.IsDang == true;
                 if (tam.DanhSachNguoiXem != null && tam.DanhSachNguoiXem.Length > 0)
                 {
                     o.IsRead = (tam.DanhSachNguoiXem.StartsWith(User.Identity.Name + ";") || (tam.DanhSachNguoiXem.Contains(";" + User.Identity.Name + ";")));

@@ -135,6 +135,8 @@ namespace VOfficeProject
 		
 		private System.Nullable<bool> _IsDang;
 		
+		private System.Nullable<byte> _TrangThaiChuaChoYKien;
+		
 		private EntitySet<VanBanDi_TraLoi_Link> _VanBanDi_TraLoi_Links;
 		
 		private EntityRef<DM_TheLoai> _DM_TheLoai;
@@ -1243,6 +1245,24 @@ namespace VOfficeProject
 					this.SendPropertyChanging();
 					this._IsDang = value;
 					this.SendPropertyChanged("IsDang");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TrangThaiChuaChoYKien", DbType="TinyInt")]
+		public System.Nullable<byte> TrangThaiChuaChoYKien
+		{
+			get
+			{
+				return this._TrangThaiChuaChoYKien;
+			}
+			set
+			{
+				if ((this._TrangThaiChuaChoYKien != value))
+				{
+					this.SendPropertyChanging();
+					this._TrangThaiChuaChoYKien = value;
+					this.SendPropertyChanged("TrangThaiChuaChoYKien");
 				}
 			}
 		}

@@ -443,6 +443,7 @@ CREATE TABLE vanbanden_garlero (
     phongxuly varchar(256) COLLATE ci,
     signstatus integer,
     isdang smallint,
+    trangthaichuachoykien smallint,
     PRIMARY KEY (id)
 );
 

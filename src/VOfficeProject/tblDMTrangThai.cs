@@ -19,6 +19,10 @@ namespace VOfficeProject
 		
 		private string _MaTrangThai;
 		
+		private string _TenTrangThai;
+		
+		private string _GhiChu;
+		
 		#region Extensibility Method Definitions
 		partial void OnLoaded();
 		partial void OnValidate(System.Data.Linq.ChangeAction action);
@@ -27,6 +31,10 @@ namespace VOfficeProject
 		partial void OnIdChanged();
 		partial void OnMaTrangThaiChanging(string value);
 		partial void OnMaTrangThaiChanged();
+		partial void OnTenTrangThaiChanging(string value);
+		partial void OnTenTrangThaiChanged();
+		partial void OnGhiChuChanging(string value);
+		partial void OnGhiChuChanged();
 		#endregion
 		
 		public tblDMTrangThai()
@@ -70,6 +78,46 @@ namespace VOfficeProject
 					this._MaTrangThai = value;
 					this.SendPropertyChanged("MaTrangThai");
 					this.OnMaTrangThaiChanged();
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TenTrangThai", DbType="NVarChar(256)")]
+		public string TenTrangThai
+		{
+			get
+			{
+				return this._TenTrangThai;
+			}
+			set
+			{
+				if ((this._TenTrangThai != value))
+				{
+					this.OnTenTrangThaiChanging(value);
+					this.SendPropertyChanging();
+					this._TenTrangThai = value;
+					this.SendPropertyChanged("TenTrangThai");
+					this.OnTenTrangThaiChanged();
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_GhiChu", DbType="NVarChar(500)")]
+		public string GhiChu
+		{
+			get
+			{
+				return this._GhiChu;
+			}
+			set
+			{
+				if ((this._GhiChu != value))
+				{
+					this.OnGhiChuChanging(value);
+					this.SendPropertyChanging();
+					this._GhiChu = value;
+					this.SendPropertyChanged("GhiChu");
+					this.OnGhiChuChanged();
 				}
 			}
 		}

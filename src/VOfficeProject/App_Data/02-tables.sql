@@ -150,6 +150,8 @@ CREATE TABLE tbldmloainghiepvu (
 CREATE TABLE tbldmtrangthai (
     id integer,
     matrangthai varchar(50) COLLATE ci,
+    tentrangthai varchar(256) COLLATE ci,
+    ghichu varchar(500) COLLATE ci,
     PRIMARY KEY (id)
 );
 

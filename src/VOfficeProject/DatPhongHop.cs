@@ -126,7 +126,7 @@ namespace VOfficeProject
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Ten", DbType="NVarChar(500)")]
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Ten", DbType="NText", UpdateCheck=UpdateCheck.Never)]
 		public string Ten
 		{
 			get
@@ -186,7 +186,7 @@ namespace VOfficeProject
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NguoiChuTri", DbType="NVarChar(256)")]
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NguoiChuTri", DbType="NVarChar(500)")]
 		public string NguoiChuTri
 		{
 			get

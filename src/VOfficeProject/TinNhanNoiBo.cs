@@ -90,7 +90,7 @@ namespace VOfficeProject
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Chude", DbType="NVarChar(500)")]
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Chude", DbType="NText", UpdateCheck=UpdateCheck.Never)]
 		public string Chude
 		{
 			get

@@ -25,10 +25,10 @@ CREATE TABLE danhba (
 
 CREATE TABLE datphonghop (
     id integer,
-    ten varchar(500) COLLATE ci,
+    ten text COLLATE ci,
     tungay timestamp,
     denngay timestamp,
-    nguoichutri varchar(256) COLLATE ci,
+    nguoichutri varchar(500) COLLATE ci,
     phonghopid integer,
     trangthai integer,
     phongdonvichuanbi varchar(500) COLLATE ci,
@@ -49,7 +49,7 @@ CREATE TABLE datphonghop (
 
 CREATE TABLE datxe (
     id integer,
-    ten varchar(500) COLLATE ci,
+    ten text COLLATE ci,
     tungay timestamp,
     denngay timestamp,
     diemdon varchar(500) COLLATE ci,
@@ -241,7 +241,7 @@ CREATE TABLE thongtinlienquan (
 
 CREATE TABLE tinnhannoibo (
     id integer,
-    chude varchar(500) COLLATE ci,
+    chude text COLLATE ci,
     noidung text COLLATE ci,
     loai varchar(256) COLLATE ci,
     ngaygui timestamp,

@@ -141,7 +141,7 @@ namespace VOfficeProject.LienThong
                 txtSoVanBanGoc.Text = d.Code;
                 rdpNgayBanHanh.SelectedDate = d.PromulgationDate;
 
-                tblAgency[] AG = wsCache.GetWebService().LT_getNoiNhanByMaDinhDanh(d.FromOrganId);
+                wsCuc.tblAgency[] AG = wsCache.GetWebService().LT_getNoiNhanByMaDinhDanh(d.FromOrganId);
                 if (AG != null && AG.Count() > 0)
                 {
                     txtNoiGui.Text = AG.FirstOrDefault().Title;

@@ -32,7 +32,7 @@ namespace VOfficeProject.LienThong
         {
             string Id = Request.QueryString["Id"].ToString();
             tblLienThongVBDi item = Old_App_Code.wsCache.GetWebService().LT_getVBDiDetail(Id);
-            tblAgency[] dv = Old_App_Code.wsCache.GetWebService().LT_getNoiNhanByMaDinhDanh(item.FromOrganId);
+            wsCuc.tblAgency[] dv = Old_App_Code.wsCache.GetWebService().LT_getNoiNhanByMaDinhDanh(item.FromOrganId);
             if (dv != null && dv.Count()>0)
             {
                 lblDonViGui.Text =  dv.FirstOrDefault().Title;

@@ -444,7 +444,7 @@ namespace VOfficeProject.LienThong
 
                         var wc = new WebClient();
                         wc.DownloadFile(ConfigurationManager.AppSettings.Get("CucVOffice_URL").ToString() + att.Path, path);
-                        var file = new VanBanDennqtfile();
+                        var file = new VOfficeProject.VanBanDennqtfile();
                         file.Id = ++orgID;
                         file.Name = tmpname;
                         file.VanBanFileId = vb.Id;
@@ -473,7 +473,7 @@ namespace VOfficeProject.LienThong
                     }
 
                     f.SaveAs(path);
-                    var file = new VanBanDennqtfile();
+                    var file = new VOfficeProject.VanBanDennqtfile();
                     file.Id = ++orgID;
                     file.Name = tmpname;
                     file.VanBanFileId = vb.Id;

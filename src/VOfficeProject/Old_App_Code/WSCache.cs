@@ -59,5 +59,11 @@ namespace VOfficeProject.Old_App_Code
             objWSCuc.AuthHeaderValue = obj;
             return objWSCuc;
         }
+
+        // The unit's own setting of that name (e.g. OrganId) from Web.config appSettings.
+        public static string GetServiceApp(string key)
+        {
+            return System.Configuration.ConfigurationManager.AppSettings[key];
+        }
     }
 }

@@ -9,7 +9,7 @@ using System.Xml.Serialization;
 
 namespace VOfficeProject.Old_App_Code
 {
-    public class WSSignPDF
+    namespace WSSignPDF
     {
         /// <remarks/>
         [GeneratedCodeAttribute("wsdl", "4.6.1055.0")]
@@ -24,7 +24,7 @@ namespace VOfficeProject.Old_App_Code
             /// <remarks/>
             public SignPDF()
             {
-                this.Url = "https://localhost:8443/SignPDF.asmx";
+                this.Url = System.Configuration.ConfigurationManager.AppSettings["SignMobileURL"];
             }
 
             /// <remarks/>

@@ -477,7 +477,7 @@ namespace VOfficeProject.VBKetNoiCuc
                         byte[] bAttFile7_Content;
                         string sAttFile7_Path;
                         int Id = Convert.ToInt32(Request.QueryString["Id"]);
-                        wsCache.GetWebService().VBDenTuNgoai_ChoYKien(Id, "Đã xử lý", "", out bFileFileChoYKien_Content, out sFileFileChoYKien_Path, out bFileCoQuan_Content, out sFileCoQuan_Path, out bAttFile7_Content, out sAttFile7_Path);
+                        wsCache.GetWebService().VBDenTuNgoai_ChoYKien(Id, "Đã xử lý", "", null, null, null, null, null, null);
                     }
                     catch (Exception)
                     {

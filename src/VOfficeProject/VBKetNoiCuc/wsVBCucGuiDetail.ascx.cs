@@ -43,7 +43,7 @@ namespace VOfficeProject.VBKetNoiCuc
         }
         public void bindData(int Id)
         {
-            VanBanDi_garlero result = wsCache.GetWebService().getVBDenTuCucDetail(Id);
+            wsCuc.VanBanDi_garlero result = wsCache.GetWebService().getVBDenTuCucDetail(Id);
             lblNgayKhoiThao.Text = Convert.ToDateTime(result.NgayVanBan).ToString("dd/MM/yyyy");                      
             lblNoiBanHanh.Text = result.DonViSoanThao;
             lblLanhDao.Text = result.KyNhan;
@@ -73,7 +73,7 @@ namespace VOfficeProject.VBKetNoiCuc
             lblSoGhiSo.Text = result.SoGhiSo;
             var listFiles = wsCache.GetWebService().getVBDenTuCucFileList(Id);
             String fileText = null;
-            foreach (VanBanDinqtfile qtfile in listFiles)
+            foreach (wsCuc.VanBanDinqtfile qtfile in listFiles)
             {
                 fileText += "<a href='" + HttpUtility.HtmlAttributeEncode(ConfigurationManager.AppSettings["CucVOffice_URL"].ToString() + qtfile.Path) + "' target='_blank'>" + HttpUtility.HtmlEncode(qtfile.Name) + "</a>, ";
             }
@@ -117,7 +117,7 @@ namespace VOfficeProject.VBKetNoiCuc
             bindYKien(result);
             bindNhatKy(result);
         }
-        private void bindYKien(VanBanDi_garlero detail)
+        private void bindYKien(wsCuc.VanBanDi_garlero detail)
         {
             var doc = new XmlDocument();
             doc.LoadXml(detail.YKienXuLy);
@@ -180,7 +180,7 @@ namespace VOfficeProject.VBKetNoiCuc
             if (listYK.Count() > 0)
                 rlvYKienXuLy.DataSource = listYK;
         }
-        private void bindNhatKy(VanBanDi_garlero detail)
+        private void bindNhatKy(wsCuc.VanBanDi_garlero detail)
         {
             var doc = new XmlDocument();
             doc.LoadXml(detail.vbdLog);

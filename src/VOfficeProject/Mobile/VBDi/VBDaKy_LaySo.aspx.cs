@@ -593,7 +593,7 @@ namespace VOfficeProject.Mobile.VBDi
                     {
                         if (_agency != null && _agency.Count() > 0)
                         {
-                            tblAgency dvn = _agency.FirstOrDefault();
+                            wsCuc.tblAgency dvn = _agency.FirstOrDefault();
                             to.OrganizationInCharge = dvn.Title;
                             to.OrganName = dvn.Title;
                             to.OrganAdd = "";

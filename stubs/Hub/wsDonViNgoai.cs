@@ -4,10 +4,14 @@
 // replies, favourites and status log. Only the methods the site calls.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Web.Script.Serialization;
 using System.Web.Services;
 using System.Web.Services.Protocols;
+using EdXML102;
+using EdXML102.Attachment;
+using EdXML102.Header;
 
 namespace Hub
 {
@@ -44,21 +48,64 @@ namespace Hub
 
         #region EdXML documents between units
 
+        /// <summary>Keeps an EdXML message (stubs/EdXML's format) for the units of its ToList, with its attachments.</summary>
         [WebMethod, SoapHeader("AuthHeaderValue")]
         public bool LT_SendEdoc(bool isSend, string fileName, byte[] content)
         {
             var me = Me();
-            var package = EdXml.Read(content);
-            var doc = package.Document;
-            doc.DocId = Guid.NewGuid().ToString("N");
-            doc.FromOrganId = me.OrganId;
-            doc.CreateDate = DateTime.Now;
+            EdXml102 m = EdXml102.Load(new MemoryStream(content));
+            var json = new JavaScriptSerializer();
+            var doc = new LienThongVB
+            {
+                DocId = Guid.NewGuid().ToString("N"), FromOrganId = me.OrganId, CreateDate = DateTime.Now,
+                ToList = m.ToList == null ? null : json.Serialize(m.ToList), SteeringType = m.SteeringType,
+                DocumentId = m.DocumentId == null ? null : m.DocumentId.Value,
+                Subject = m.Subject == null ? null : m.Subject.Value, ContentNoiDung = m.Content == null ? null : m.Content.Value,
+                DueDate = m.DueDate == null ? (DateTime?)null : m.DueDate.Value,
+                ResponseFor = m.ResponseFor == null ? null : json.Serialize(m.ResponseFor),
+                ReplacementInfoList = m.ReplacementInfoList == null ? null : json.Serialize(m.ReplacementInfoList)
+            };
+            if (m.Code != null)
+            {
+                doc.CodeNumber = m.Code.Number;
+                doc.CodeNotation = m.Code.Notation;
+                doc.Code = string.IsNullOrEmpty(m.Code.Notation) ? m.Code.Number : m.Code.Number + "/" + m.Code.Notation;
+            }
+            if (m.Promulgation != null)
+            {
+                doc.PromulgationDate = m.Promulgation.Date;
+                doc.PromulgationPlate = m.Promulgation.Place;
+            }
+            if (m.Document != null)
+            {
+                doc.DocumentType = m.Document.Type;
+                doc.DocumentTypeName = m.Document.Name;
+            }
+            if (m.SignerInfo != null)
+            {
+                doc.SignerInfoFullName = m.SignerInfo.FullName;
+                doc.SignerInfoPosition = m.SignerInfo.Position;
+            }
+            if (m.OtherInfo != null) doc.OtherPriority = m.OtherInfo.Priority;
+            if (m.Bussiness != null)
+            {
+                doc.BussinessDocType = m.Bussiness.BussinessDocType;
+                doc.BussinessDocReason = m.Bussiness.BussinessDocReason;
+                doc.Paper = m.Bussiness.Paper ? 1 : 0;
+                if (m.Bussiness.StaffInfo != null)
+                {
+                    doc.StaffInfoDepartment = m.Bussiness.StaffInfo.Department;
+                    doc.StaffInfoStaff = m.Bussiness.StaffInfo.Staff;
+                    doc.StaftInfoMobile = m.Bussiness.StaffInfo.Mobile;
+                    doc.StaffInfoEmail = m.Bussiness.StaffInfo.Email;
+                }
+            }
             Store.Execute("INSERT INTO hub.lt_vanban (doc_id, from_organ_id, document_id, code, subject, create_date, du_lieu) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6)",
                 doc.DocId, doc.FromOrganId, doc.DocumentId, doc.Code, doc.Subject, doc.CreateDate, Store.ToXml(doc));
-            foreach (string to in package.To.Distinct())
+            foreach (string to in (m.ToList ?? new To[0]).Select(t => t.OrganId).Distinct())
                 Store.Execute("INSERT INTO hub.lt_noinhan (doc_id, organ_id, ma_trang_thai, ten_trang_thai) VALUES (@p0, @p1, '01', 'Đã đến')", doc.DocId, to);
-            foreach (var file in package.Files)
-                Store.SaveFile("lt", doc.DocId, file.Key, file.Value);
+            foreach (var file in m.FileAttachList ?? new FileAttach[0])
+                Store.SaveFile("lt", doc.DocId, file.OriginalName ?? file.FileName, file.Data);
             return true;
         }
 

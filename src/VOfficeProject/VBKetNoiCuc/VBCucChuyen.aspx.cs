@@ -126,7 +126,7 @@ namespace VOfficeProject.VBKetNoiCuc
                     searchKey = txtSearchKey.Text;
                 }
 
-                clsVBDen[] tbDocs = wsCache.GetWebService().getVBDenTuNgaoi(searchKey);
+                wsCuc.clsVBDen[] tbDocs = wsCache.GetWebService().getVBDenTuNgaoi(searchKey);
                 RadGrid1.DataSource = tbDocs;
             }
             catch (Exception)
@@ -157,7 +157,7 @@ namespace VOfficeProject.VBKetNoiCuc
             if (e.Item is GridDataItem)
             {
                 GridDataItem item = e.Item as GridDataItem;
-                clsVBDen row = (clsVBDen)item.DataItem;
+                wsCuc.clsVBDen row = (wsCuc.clsVBDen)item.DataItem;
 
 
                 //Cập nhật hình trạng thái

@@ -122,9 +122,9 @@
         return wnd;
     };
     if (!w.GetRadWindow) w.GetRadWindow = function () { return w.radWindow || (w.frameElement && w.frameElement.radWindow) || null; };
-    w.radalert = function (text) { alert(String(text).replace(/<br\s*\/?>/gi, '\n').replace(/<[^>]+>/g, '')); return false; };
+    w.radalert = function (text) { w.alert(String(text).replace(/<br\s*\/?>/gi, '\n').replace(/<[^>]+>/g, '')); return false; };
     w.radconfirm = function (text, callback) {
-        var ok = confirm(String(text).replace(/<br\s*\/?>/gi, '\n').replace(/<[^>]+>/g, ''));
+        var ok = w.confirm(String(text).replace(/<br\s*\/?>/gi, '\n').replace(/<[^>]+>/g, ''));
         if (callback) callback(ok);
         return false;
     };

@@ -1,7 +1,8 @@
 // Stands in for Telerik UI for ASP.NET AJAX (Telerik.Web.UI): the script, style sheet and ajax managers,
 // RadWindowManager/RadWindow, the loading panel and the plain containers (RadCodeBlock, RadScriptBlock,
 // RadSplitter, RadPane, RadSplitBar), plus helpers shared by the other controls. Ajax requests are plain full
-// postbacks; the client functions the pages call come from Client.js, written once into each page.
+// postbacks; the client functions the pages call come from Client.js, written once into each page. The
+// managers take their inner markup (AjaxSettings, Scripts ...) as text and render nothing of it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -69,16 +70,7 @@ namespace Telerik.Web.UI
         }
     }
 
-    // Makes the parser skip a control's inner markup (AjaxSettings, Scripts, StyleSheets ...): nothing in it
-    // does any work here.
-    public class IgnoredContentBuilder : ControlBuilder
-    {
-        public override bool NeedsTagInnerText() { return true; }
-        public override void SetTagInnerText(string text) { }
-        public override bool AllowWhitespaceLiterals() { return false; }
-    }
-
-    [ControlBuilder(typeof(IgnoredContentBuilder))]
+    [ParseChildren(false)]
     public class RadScriptManager : WebControl
     {
         protected override void OnPreRender(EventArgs e)
@@ -90,7 +82,7 @@ namespace Telerik.Web.UI
         protected override void Render(HtmlTextWriter writer) { }
     }
 
-    [ControlBuilder(typeof(IgnoredContentBuilder))]
+    [ParseChildren(false)]
     public class RadStyleSheetManager : WebControl
     {
         protected override void Render(HtmlTextWriter writer) { }
@@ -103,7 +95,7 @@ namespace Telerik.Web.UI
     }
 
     // $find(id).ajaxRequest(arg) posts the page back with this control as the event target, raising AjaxRequest.
-    [ControlBuilder(typeof(IgnoredContentBuilder))]
+    [ParseChildren(false)]
     public class RadAjaxManager : WebControl, IPostBackEventHandler
     {
         public event EventHandler<AjaxRequestEventArgs> AjaxRequest;
@@ -123,6 +115,7 @@ namespace Telerik.Web.UI
     }
 
     // Shown by the real control during ajax requests; postbacks here are full page loads, so it renders nothing.
+    [ParseChildren(false), PersistChildren(true)]
     public class RadAjaxLoadingPanel : WebControl
     {
         protected override void Render(HtmlTextWriter writer) { }
@@ -132,11 +125,13 @@ namespace Telerik.Web.UI
 
     public class RadScriptBlock : Control { }
 
+    [ParseChildren(false), PersistChildren(true)]
     public class RadSplitter : WebControl
     {
         protected override HtmlTextWriterTag TagKey { get { return HtmlTextWriterTag.Div; } }
     }
 
+    [ParseChildren(false), PersistChildren(true)]
     public class RadPane : WebControl
     {
         protected override HtmlTextWriterTag TagKey { get { return HtmlTextWriterTag.Div; } }

@@ -464,8 +464,8 @@ namespace Telerik.Web.UI
 
         protected override void OnPreRender(EventArgs e)
         {
-            if (!bound && ViewState["Keys"] == null) Rebind();
-            if (ExportPending) Export();
+            if (ExportPending && ExportSettings.IgnorePaging) ignorePaging = true;
+            if (ignorePaging || !bound && ViewState["Keys"] == null) Rebind();
             EnsureChildControls();
             Rad.Register(this);
             base.OnPreRender(e);
@@ -479,14 +479,13 @@ namespace Telerik.Web.UI
 
         protected override void Render(HtmlTextWriter writer)
         {
+            if (ExportPending) Export();
             List<GridColumn> cols = RenderColumnList;
             bool selectColumn = cols.Any(c => c is GridClientSelectColumn && c.Visible);
             bool rowSelect = ClientSettings.Selecting.AllowRowSelect, multi = AllowMultiRowSelection;
-            writer.AddAttribute(HtmlTextWriterAttribute.Id, ClientID);
-            writer.AddAttribute(HtmlTextWriterAttribute.Class, ("RadGrid " + CssClass).Trim());
+            AddAttributesToRender(writer);
             writer.RenderBeginTag(HtmlTextWriterTag.Div);
             writer.Write("<input type=\"hidden\" name=\"" + UniqueID + "\" value=\"\" />");
-            writer.AddAttribute(HtmlTextWriterAttribute.Style, ControlStyle.GetStyleAttributes(this).Value);
             writer.RenderBeginTag(HtmlTextWriterTag.Table);
             foreach (var item in Controls.OfType<GridItem>())
             {
@@ -542,9 +541,9 @@ namespace Telerik.Web.UI
         }
 
         // The export is an HTML table, which Excel opens; GridExporting may rewrite it before it is sent.
+        // It is written while the page renders (template controls render only inside the form) and ends it.
         void Export()
         {
-            if (ExportSettings.IgnorePaging) { ignorePaging = true; Rebind(); }
             List<GridColumn> cols = RenderColumnList;
             var sw = new StringWriter();
             var w = new HtmlTextWriter(sw);

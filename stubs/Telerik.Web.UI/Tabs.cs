@@ -133,6 +133,7 @@ namespace Telerik.Web.UI
     }
 
     // Renders every page view and hides all but the selected one, so tabs can switch them on the client.
+    [ParseChildren(false), PersistChildren(true)]
     public class RadMultiPage : WebControl, IPostBackDataHandler
     {
         public int SelectedIndex { get { return Rad.State(ViewState, "SelectedIndex", -1); } set { ViewState["SelectedIndex"] = value; } }
@@ -161,6 +162,7 @@ namespace Telerik.Web.UI
         }
     }
 
+    [ParseChildren(false), PersistChildren(true)]
     public class RadPageView : WebControl
     {
         internal bool Shown;

@@ -33,7 +33,7 @@
         // ClientSettings.ClientEvents.OnRowDblClick(sender, args): args.getDataKeyValue reads ClientDataKeyNames.
         rowEvent: function (tr, handler) {
             var keys = JSON.parse(tr.getAttribute('data-keys') || '{}'), f = w[handler];
-            if (f) f(null, { getDataKeyValue: function (name) { return keys[name]; }, get_itemIndexHierarchical: function () { return String(tr.rowIndex - 1); } });
+            if (f) f(null, { getDataKeyValue: function (name) { return keys[name]; } });
         },
         all: function (head) {
             var all = boxes(head.closest('table'));
@@ -97,15 +97,7 @@
             x = d.createElement('a'), f = d.createElement('iframe');
         var wnd = {
             BrowserWindow: w,
-            get_name: function () { return name; },
-            get_contentFrame: function () { return f; },
-            close: function (arg) {
-                setTimeout(function () {
-                    if (bg.parentNode) bg.parentNode.removeChild(bg);
-                    var h = cfg.onClose && w[cfg.onClose];
-                    if (h) h(wnd, { get_argument: function () { return arg; } });
-                }, 0);
-            }
+            close: function () { setTimeout(function () { if (bg.parentNode) bg.parentNode.removeChild(bg); }, 0); }
         };
         bg.style.cssText = 'position:fixed;left:0;top:0;right:0;bottom:0;background:rgba(0,0,0,.3);z-index:9000';
         box.style.cssText = 'position:absolute;left:50%;top:50%;transform:translate(-50%,-50%);background:#fff;border:1px solid #888;max-width:95%;max-height:95%;display:flex;flex-direction:column;'

@@ -147,13 +147,12 @@ namespace Telerik.Web.UI
     {
         public string NavigateUrl { get { return Rad.State(ViewState, "NavigateUrl", ""); } set { ViewState["NavigateUrl"] = value; } }
         public string Title { get { return Rad.State(ViewState, "Title", ""); } set { ViewState["Title"] = value; } }
-        public string OnClientClose { get { return Rad.State(ViewState, "OnClientClose", ""); } set { ViewState["OnClientClose"] = value; } }
 
         internal string Config(Control resolver)
         {
             return "__rad.win(" + Rad.Js(ID) + ",{url:" + Rad.Js(NavigateUrl.Length > 0 ? resolver.ResolveUrl(NavigateUrl) : "")
                 + ",width:" + Rad.Js(Width.IsEmpty ? "" : Width.ToString()) + ",height:" + Rad.Js(Height.IsEmpty ? "" : Height.ToString())
-                + ",title:" + Rad.Js(Title) + ",onClose:" + Rad.Js(OnClientClose) + "});";
+                + ",title:" + Rad.Js(Title) + "});";
         }
 
         protected override void OnPreRender(EventArgs e)

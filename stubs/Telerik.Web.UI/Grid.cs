@@ -91,11 +91,10 @@ namespace Telerik.Web.UI
         bool visible = true, display = true;
         public string UniqueName { get { return uniqueName ?? DefaultName; } set { uniqueName = value; } }
         public string HeaderText { get; set; }
-        public string SortExpression { get; set; }
         public bool Visible { get { return visible; } set { visible = value; } }
         public bool Display { get { return display; } set { display = value; } }
         internal virtual string DefaultName { get { return GetType().Name; } }
-        internal virtual string SortField { get { return SortExpression; } }
+        internal virtual string SortField { get { return null; } }
         internal virtual bool IsData { get { return true; } }
         internal virtual void InitializeCell(TableCell cell, GridItem item, int index) { }
         internal virtual void BindCell(TableCell cell, GridItem item) { }
@@ -106,7 +105,7 @@ namespace Telerik.Web.UI
         public string DataField { get; set; }
         public string DataFormatString { get; set; }
         internal override string DefaultName { get { return DataField; } }
-        internal override string SortField { get { return SortExpression ?? DataField; } }
+        internal override string SortField { get { return DataField; } }
 
         internal override void BindCell(TableCell cell, GridItem item)
         {
@@ -119,10 +118,8 @@ namespace Telerik.Web.UI
 
     public class GridTemplateColumn : GridColumn
     {
-        public string DataField { get; set; }
         [PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(GridDataItem))]
         public ITemplate ItemTemplate { get; set; }
-        internal override string SortField { get { return SortExpression ?? DataField; } }
 
         internal override void InitializeCell(TableCell cell, GridItem item, int index)
         {
@@ -134,7 +131,6 @@ namespace Telerik.Web.UI
     {
         public GridButtonColumnType ButtonType { get; set; }
         public string CommandName { get; set; }
-        public string CommandArgument { get; set; }
         public string Text { get; set; }
         public string ImageUrl { get; set; }
         internal override bool IsData { get { return false; } }
@@ -145,7 +141,6 @@ namespace Telerik.Web.UI
                 : ButtonType == GridButtonColumnType.PushButton ? (IButtonControl)new Button() : new LinkButton();
             b.Text = Text ?? "";
             b.CommandName = CommandName ?? "";
-            b.CommandArgument = CommandArgument ?? "";
             var c = (WebControl)b;
             c.ID = "b" + index;
             cell.Controls.Add(c);
@@ -155,12 +150,11 @@ namespace Telerik.Web.UI
     // Its cell holds an image whose ImageUrl the item events set.
     public class GridImageColumn : GridColumn
     {
-        public string ImageUrl { get; set; }
         internal override bool IsData { get { return false; } }
 
         internal override void InitializeCell(TableCell cell, GridItem item, int index)
         {
-            cell.Controls.Add(new Image { ID = "m" + index, ImageUrl = ImageUrl ?? "" });
+            cell.Controls.Add(new Image { ID = "m" + index });
         }
     }
 
@@ -253,9 +247,6 @@ namespace Telerik.Web.UI
         public string[] DataKeyNames { get; set; }
         [TypeConverter(typeof(StringArrayConverter))]
         public string[] ClientDataKeyNames { get; set; }
-        public bool AutoGenerateColumns { get { return owner.AutoGenerateColumns; } set { owner.AutoGenerateColumns = value; } }
-        public bool AllowPaging { get { return owner.AllowPaging; } set { owner.AllowPaging = value; } }
-        public int PageSize { get { return owner.PageSize; } set { owner.PageSize = value; } }
         public int CurrentPageIndex { get { return owner.CurrentPageIndex; } set { owner.CurrentPageIndex = value; } }
         public int PageCount { get { return Rad.State(owner.State, "PageCount", 1); } }
         public GridSortExpressionCollection SortExpressions { get; private set; }
@@ -293,7 +284,6 @@ namespace Telerik.Web.UI
         public RadGrid() { master = new GridTableView(this); }
 
         public event EventHandler<GridNeedDataSourceEventArgs> NeedDataSource;
-        public event EventHandler<GridItemEventArgs> ItemCreated;
         public event EventHandler<GridItemEventArgs> ItemDataBound;
         public event EventHandler<GridCommandEventArgs> ItemCommand;
         public event EventHandler<GridCommandEventArgs> DeleteCommand;
@@ -386,7 +376,6 @@ namespace Telerik.Web.UI
             var header = new GridHeaderItem(this) { ID = "h" };
             for (int c = 0; c < cols.Count; c++) header.Cells.Add(new TableHeaderCell { Text = cols[c].HeaderText ?? "" });
             Controls.Add(header);
-            OnItemCreated(header);
             if (rows != null && ItemDataBound != null) ItemDataBound(this, new GridItemEventArgs(header));
             for (int i = 0; i < keys.Length; i++)
             {
@@ -399,18 +388,12 @@ namespace Telerik.Web.UI
                     item.Cells.Add(cell);
                     cols[c].InitializeCell(cell, item, c);
                 }
-                OnItemCreated(item);
                 if (rows == null) continue;
                 item.DataItem = rows[i];
                 for (int c = 0; c < cols.Count; c++) cols[c].BindCell(item.Cells[c], item);
                 item.DataBind();
                 if (ItemDataBound != null) ItemDataBound(this, new GridItemEventArgs(item));
             }
-        }
-
-        void OnItemCreated(GridItem item)
-        {
-            if (ItemCreated != null) ItemCreated(this, new GridItemEventArgs(item));
         }
 
         protected override void OnLoad(EventArgs e)

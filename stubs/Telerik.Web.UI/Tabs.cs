@@ -17,10 +17,9 @@ namespace Telerik.Web.UI
     {
         bool visible = true;
         internal RadTabCollection Owner;
-        public RadTab() { Text = ""; Value = ""; }
-        public RadTab(string text) : this() { Text = text; }
+        public RadTab() { Text = ""; }
+        public RadTab(string text) { Text = text; }
         public string Text { get; set; }
-        public string Value { get; set; }
         public bool Visible { get { return visible; } set { visible = value; } }
 
         // Selecting a tab unselects the others of its strip.
@@ -55,7 +54,6 @@ namespace Telerik.Web.UI
         public string MultiPageID { get; set; }
         public bool AutoPostBack { get; set; }
         public object DataSource { get; set; }
-        public string DataTextField { get; set; }
         public int SelectedIndex
         {
             get { return tabs.ToList().FindIndex(t => t.IsSelected); }
@@ -68,12 +66,12 @@ namespace Telerik.Web.UI
         {
             OnDataBinding(EventArgs.Empty);
             tabs.Clear();
-            foreach (object d in Rad.Items(DataSource)) tabs.Add(new RadTab(Rad.Text(d, DataTextField)));
+            foreach (object d in Rad.Items(DataSource)) tabs.Add(new RadTab(Convert.ToString(d)));
         }
 
         protected override object SaveViewState()
         {
-            return new object[] { base.SaveViewState(), tabs.Select(t => new object[] { t.Text, t.Value, t.Visible, t.IsSelected }).ToArray() };
+            return new object[] { base.SaveViewState(), tabs.Select(t => new object[] { t.Text, t.Visible, t.IsSelected }).ToArray() };
         }
 
         protected override void LoadViewState(object savedState)
@@ -82,7 +80,7 @@ namespace Telerik.Web.UI
             base.LoadViewState(s[0]);
             tabs.Clear();
             foreach (object[] t in (object[])s[1])
-                tabs.Add(new RadTab((string)t[0]) { Value = (string)t[1], Visible = (bool)t[2], IsSelected = (bool)t[3] });
+                tabs.Add(new RadTab((string)t[0]) { Visible = (bool)t[1], IsSelected = (bool)t[2] });
         }
 
         public bool LoadPostData(string postDataKey, NameValueCollection postCollection)

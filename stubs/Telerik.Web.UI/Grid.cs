@@ -454,10 +454,23 @@ namespace Telerik.Web.UI
             base.OnPreRender(e);
         }
 
+        // Selection and the columns' Visible/Display settings last across postbacks.
         protected override object SaveViewState()
         {
             ViewState["Selected"] = DataItems.Where(i => i.Selected).Select(i => i.ItemIndex).ToArray();
+            ViewState["Shown"] = MasterTableView.Columns.SelectMany(c => new[] { c.Visible, c.Display }).ToArray();
             return base.SaveViewState();
+        }
+
+        protected override void LoadViewState(object savedState)
+        {
+            base.LoadViewState(savedState);
+            var shown = (bool[])ViewState["Shown"];
+            for (int c = 0; shown != null && c < MasterTableView.Columns.Count && 2 * c + 1 < shown.Length; c++)
+            {
+                MasterTableView.Columns[c].Visible = shown[2 * c];
+                MasterTableView.Columns[c].Display = shown[2 * c + 1];
+            }
         }
 
         protected override void Render(HtmlTextWriter writer)

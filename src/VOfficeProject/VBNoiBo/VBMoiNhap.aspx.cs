@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using VOfficeProject.Old_App_Code;
 using Telerik.Web.UI;
-using Telerik.Document.SpreadsheetStreaming;
 using System.Data.Linq.SqlClient;
 
 namespace VOfficeProject.VBNoiBo

@@ -8,6 +8,6 @@ export MONO_IOMAP=all
 DB=${VOFFICE_DATABASE:-zallelio}
 [ -f src/VOfficeProject/bin/VOfficeProject.dll ] || dotnet build VOffice.sln
 ./db.sh "$DB"
-stubs/services.sh start "$DB"
+stubs/services.sh start zallelio_services
 trap 'stubs/services.sh stop' EXIT
 mono stubs/WebHost/bin/Debug/net48/WebHost.exe --root src/VOfficeProject --port "${PORT:-8080}" --address 127.0.0.1

@@ -26,6 +26,8 @@ start)
   stop
   export PGPASSWORD=zallelio
   PSQL="psql -q -h 127.0.0.1 -U zallelio -d $DB -v ON_ERROR_STOP=1"
+  psql -q -h 127.0.0.1 -U zallelio -d postgres -tAc "SELECT 1 FROM pg_database WHERE datname = '$DB'" | grep -q 1 || \
+    psql -q -h 127.0.0.1 -U zallelio -d postgres -c "CREATE DATABASE \"$DB\" ENCODING 'UTF8' TEMPLATE template0"
   for s in hub:stubs/Hub/hub.sql sms:stubs/SMSGateway/sms.sql signpdf:stubs/SignPDF/signpdf.sql; do
     $PSQL -tAc "SELECT 1 FROM pg_namespace WHERE nspname = '${s%%:*}'" | grep -q 1 || $PSQL -f "${s#*:}" >/dev/null
   done

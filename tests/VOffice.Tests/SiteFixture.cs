@@ -16,6 +16,7 @@ public sealed class SiteFixture : IDisposable
     public string Root { get; }
     public string Database { get; }
     public string BaseUrl { get; }
+    public const string ServicesDatabase = "zallelio_services";
     readonly Process host;
     readonly List<string> output = new();
 
@@ -25,8 +26,10 @@ public sealed class SiteFixture : IDisposable
         while (!File.Exists(Path.Combine(Root, "VOffice.sln"))) Root = Path.GetDirectoryName(Root);
         Database = Environment.GetEnvironmentVariable("VOFFICE_DATABASE") ?? "zallelio_test";
         Run("bash", $"db.sh {Database} recreate");
-        if (File.Exists(Path.Combine(Root, "stubs/services.sh")))
-            Run("bash", $"stubs/services.sh start {Database}");
+        // The stand-ins of the outside services listen on fixed ports and keep their stores in a
+        // database of their own; they are shared by every test run on this machine and left running.
+        if (!Answers("http://127.0.0.1:8091/WS/wsDonViNgoai.asmx?wsdl"))
+            Run("bash", $"stubs/services.sh start {ServicesDatabase}");
         int port = FreePort();
         BaseUrl = $"http://127.0.0.1:{port}";
         var start = new ProcessStartInfo("mono", $"stubs/WebHost/bin/Debug/net48/WebHost.exe --root src/VOfficeProject --port {port} --address 127.0.0.1")
@@ -59,6 +62,12 @@ public sealed class SiteFixture : IDisposable
         if (p.ExitCode != 0) throw new Exception($"{file} {args} failed: {err}");
     }
 
+    static bool Answers(string url)
+    {
+        using var http = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
+        try { return http.GetAsync(url).Result.IsSuccessStatusCode; } catch (Exception) { return false; }
+    }
+
     static int FreePort()
     {
         var l = new TcpListener(IPAddress.Loopback, 0);
@@ -78,17 +87,22 @@ public sealed class SiteFixture : IDisposable
         return b;
     }
 
-    NpgsqlConnection Open()
+    NpgsqlConnection Open(string database = null)
     {
-        var c = new NpgsqlConnection($"Host=127.0.0.1;Database={Database};Username=zallelio;Password=zallelio;Search Path=dbo,public");
+        var c = new NpgsqlConnection($"Host=127.0.0.1;Database={database ?? Database};Username=zallelio;Password=zallelio;Search Path=dbo,public");
         c.Open();
         return c;
     }
 
     /// <summary>Runs SQL with @p0, @p1 ... parameters and returns the first column of the first row.</summary>
-    public object Scalar(string sql, params object[] values)
+    public object Scalar(string sql, params object[] values) => ScalarIn(Database, sql, values);
+
+    /// <summary>The same in the stand-ins' database (schemas hub, sms, signpdf).</summary>
+    public object ServicesScalar(string sql, params object[] values) => ScalarIn(ServicesDatabase, sql, values);
+
+    object ScalarIn(string database, string sql, object[] values)
     {
-        using var c = Open();
+        using var c = Open(database);
         using var cmd = Command(c, sql, values);
         var v = cmd.ExecuteScalar();
         return v is DBNull ? null : v;
@@ -111,8 +125,6 @@ public sealed class SiteFixture : IDisposable
     public void Dispose()
     {
         try { if (!host.HasExited) host.Kill(true); } catch (Exception) { }
-        if (File.Exists(Path.Combine(Root, "stubs/services.sh")))
-            try { Run("bash", "stubs/services.sh stop"); } catch (Exception) { }
     }
 }
 

@@ -335,15 +335,17 @@ namespace Telerik.Web.UI
         public int DisplayIndex { get { return DataItemIndex; } }
     }
 
-    // Repeats ItemTemplate over the data; the items are rebuilt from view state on postback.
+    // Repeats ItemTemplate over the data; the items are rebuilt from view state on postback. A DataSource
+    // set and not bound yet is bound before rendering, as ASP.NET's data-bound controls do.
     [ParseChildren(true), PersistChildren(false)]
     public class RadListView : WebControl, INamingContainer
     {
-        bool bound;
+        bool bound, pending;
+        object dataSource;
 
         [PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(RadListViewDataItem))]
         public ITemplate ItemTemplate { get; set; }
-        public object DataSource { get; set; }
+        public object DataSource { get { return dataSource; } set { dataSource = value; pending = true; } }
         public event EventHandler<RadListViewNeedDataSourceEventArgs> NeedDataSource;
 
         public void Rebind()
@@ -356,6 +358,7 @@ namespace Telerik.Web.UI
         {
             OnDataBinding(EventArgs.Empty);
             List<object> rows = Rad.Items(DataSource);
+            pending = false;
             ViewState["Count"] = rows.Count;
             CreateItems(rows.Count, rows);
             ChildControlsCreated = true;
@@ -387,7 +390,8 @@ namespace Telerik.Web.UI
 
         protected override void OnPreRender(EventArgs e)
         {
-            if (!bound && ViewState["Count"] == null) Rebind();
+            if (pending) DataBind();
+            else if (!bound && ViewState["Count"] == null) Rebind();
             base.OnPreRender(e);
         }
 

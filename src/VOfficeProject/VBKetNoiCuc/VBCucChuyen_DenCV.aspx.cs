@@ -448,7 +448,7 @@ namespace VOfficeProject.VBKetNoiCuc
                 vb.YKienXuLy = XuLy.Convert_YKienXuLy_ToXML(lstyk);
 
                 #region tạo reference number
-                string TenLoaiSoVB = "Văn bản đến";
+                string TenLoaiSoVB = vb.IsDang == true ? "Văn bản Đảng" : "Văn bản đến";
                 var quanlyso = db.QuanLy_SoVanBans.FirstOrDefault(o => o.Module == TenLoaiSoVB && o.Year.Equals(Convert.ToDateTime(vb.NgayDen).Year));
                 if (quanlyso != null)
                 {

@@ -465,7 +465,7 @@ namespace VOfficeProject.VBKetNoiCuc
             cYK.ATT = cNK.ATT;
             lstYK.Add(cYK);
             vb.YKienXuLy = XuLy.Convert_YKienXuLy_ToXML(lstYK);
-            string TenLoaiSoVB = "Văn bản đến";
+            string TenLoaiSoVB = vb.IsDang == true ? "Văn bản Đảng" : "Văn bản đến";
             if (vb.NgayDen != null)
             {
                 var sovb = db.QuanLy_SoVanBans.FirstOrDefault(o => o.Module == TenLoaiSoVB && o.Year == Convert.ToDateTime(vb.NgayDen).Year);

@@ -199,19 +199,19 @@ namespace VOfficeProject.VBKetNoiCuc
                         case 1:
                             {
                                 fileName1 = file.Name;
-                                pathFile1 = File.ReadAllBytes(des + "\\" + file.Name);
+                                pathFile1 = File.ReadAllBytes(Server.MapPath(file.Path));
                                 break;
                             }
                         case 2:
                             {
                                 fileName2 = file.Name;
-                                pathFile2 = File.ReadAllBytes(des + "\\" + file.Name);
+                                pathFile2 = File.ReadAllBytes(Server.MapPath(file.Path));
                                 break;
                             }
                         case 3:
                             {
                                 fileName3 = file.Name;
-                                pathFile3 = File.ReadAllBytes(des + "\\" + file.Name);
+                                pathFile3 = File.ReadAllBytes(Server.MapPath(file.Path));
                                 break;
                             }
                         default:

@@ -54,6 +54,7 @@ namespace VOfficeProject.VBKetNoiCuc
         {
             if (((!IsPostBack) && (RadGrid1.MasterTableView.Items.Count > 0)))
             {
+                RadGrid1.MasterTableView.Items[0].Selected = true;
                 bindSelected();
             }
         }

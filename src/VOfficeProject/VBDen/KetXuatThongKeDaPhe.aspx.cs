@@ -77,5 +77,18 @@ namespace VOfficeProject.VBDen
 
         }
 
+        /// <summary>
+        /// The printable list of the approved-documents statistics: every document that arrived in the
+        /// range the statistics page passes (TuNgay, DenNgay as yyyy-MM-dd), or only those the user
+        /// approved.
+        /// </summary>
+        private void bindReport(bool viewAll)
+        {
+            DateTime tuNgay = DateTime.Parse(Request.QueryString["TuNgay"] ?? "1900-01-01"), denNgay = DateTime.Parse(Request.QueryString["DenNgay"] ?? "9999-12-31");
+            var rows = db.VanBanDen_nqts.Where(vbd => vbd.NgayDen.Value.Date >= tuNgay && vbd.NgayDen.Value.Date <= denNgay && (viewAll || vbd.NguoiPheDuyet == Page.User.Identity.Name))
+                .OrderBy(vbd => vbd.NgayDen).Select(vbd => new { vbd.SoVanBanDen, vbd.SoGhiSo, vbd.NgayDen, vbd.NgayVanBan, vbd.NoiGui, vbd.TrichYeu, vbd.NguoiPheDuyet, vbd.GhiChu }).ToList();
+            rpvMain.LocalReport.DataSources.Clear();
+            rpvMain.LocalReport.DataSources.Add(new ReportDataSource("DataSet1", rows));
+        }
     }
 }

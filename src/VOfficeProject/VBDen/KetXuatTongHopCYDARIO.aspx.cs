@@ -292,7 +292,7 @@ namespace VOfficeProject.VBDen
                     vbd.DanhSachNguoiDaXuLy.Contains(";" + User.Identity.Name + ";") ||
                     vbd.DanhSachNguoiKhongXuLy.StartsWith(User.Identity.Name + ";") ||
                     vbd.DanhSachNguoiKhongXuLy.Contains(";" + User.Identity.Name + ";"))).
-            OrderBy(vbd => vbd.NgayDen).Select(vbd => new cc<long, string, string, string, DateTime?, DateTime?, string, string, string, string>(
+            OrderBy(vbd => vbd.NgayDen).Select(vbd => new {
                             vbd.Id,
                             vbd.SoVanBanDen,
                             vbd.SoGhiSo,
@@ -303,7 +303,7 @@ namespace VOfficeProject.VBDen
                             vbd.TrichYeu,
                             vbd.PhongXuLy,
                             vbd.GhiChu
-                        ));
+                        });
             // Count() runs one database query, and the foreach below runs a second one.
             if (vanbanden != null && vanbanden.Count() > 0)
             {

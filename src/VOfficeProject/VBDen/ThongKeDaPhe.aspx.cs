@@ -25,7 +25,7 @@ namespace VOfficeProject.VBDen
 
         protected void RadGrid1_NeedDataSource(object sender, Telerik.Web.UI.GridNeedDataSourceEventArgs e)
         {
-            VOfficeProject.clsSession session = new VOfficeProject.clsSession();
+            clsSession session = new clsSession();
             List<Group> gr = session.getGroupsByUserName(Page.User.Identity.Name);
             List<string> lstRole = new List<string>();
 

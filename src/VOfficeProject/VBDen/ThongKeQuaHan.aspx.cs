@@ -125,16 +125,16 @@ namespace VOfficeProject.VBDen
                 searchS = txtSearchKey.Text;
             }
             int thang = int.Parse(ddlThang.SelectedValue);
-            DateTime TuNgay = new DateTime(nam, thang, 1);
+            DateTime TuNgay = new DateTime(nam == 0 ? DateTime.Now.Year : nam, thang, 1);
             // Last day of the chosen month at midnight. For month 2 of 2024 the range is 1 Feb to
             // 29 Feb 2024.
-            DateTime DenNgay = new DateTime(nam, thang, 1).AddMonths(1).AddDays(-1);
+            DateTime DenNgay = TuNgay.AddMonths(1).AddDays(-1);
             // Only documents passed on for handling (TrangThai 2) and with a deadline are listed.
             // A null searchS disables the text filter. The query runs when the loop below
             // enumerates it.
             var idxs = (from vbd in db.VanBanDen_nqts
                         join tl in db.DM_TheLoais on vbd.TheLoaiId equals tl.Id
-                        where vbd.NgayDen >= TuNgay && vbd.NgayDen <= DenNgay
+                        where (nam == 0 ? vbd.NgayDen.Value.Month == thang : vbd.NgayDen >= TuNgay && vbd.NgayDen.Value.Date <= DenNgay)
                         && vbd.TrangThai == 2 && vbd.HanXuLy != null &&
                         (searchS == null || (searchS != null && (vbd.SoVanBanDen.ToString().Contains(searchS) ||
                        vbd.SoGhiSo.Contains(searchS) || vbd.NoiGui.Contains(searchS)) || vbd.NoiGuiKhongDau.Contains(searchS ) ||
@@ -181,7 +181,7 @@ namespace VOfficeProject.VBDen
                 cls.NguoiXuLyChinh = item.NguoiXuLyChinh;
                 cls.MaTheLoai = item.MaTheLoai;
                 cls.TenTheLoai = item.TenTheLoai;
-                cls.IsDang = cls.IsDang;
+                cls.IsDang = item.IsDang == true;
                 cls.IsRead = false;
                 // Keep only documents whose lead handler is not yet in the finished list. Lists
                 // are user names each ending in ";", so a match must sit at the start or follow a

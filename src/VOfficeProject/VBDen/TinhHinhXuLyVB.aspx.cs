@@ -173,7 +173,7 @@ namespace VOfficeProject.VBDen
                 row.NguoiXuLyChinh = item.NguoiXuLyChinh;
                 row.MaTheLoai = item.MaTheLoai;
                 row.TenTheLoai = item.TenTheLoai;
-                row.IsDang = row.IsDang;
+                row.IsDang = item.IsDang == true;
                 row.IsRead = false;
                 if (item.DanhSachNguoiXem != null && item.DanhSachNguoiXem.Length > 0)
                 {

@@ -32,6 +32,7 @@ namespace VOfficeProject
                     case "Đơn vị trực thuộc": roles.Add("donvi"); break;
                     case "Chỉnh sửa luồng xử lý": roles.Add("chinhsuaLXL"); break;
                     case "Văn thư": roles.Add("vanthu"); break;
+                    case "Văn thư đại diện": roles.Add("vanthudaidien"); break;
                     case "Tổng hợp": roles.Add("tonghop"); break;
                     case "PCVP":
                     case "CVP": roles.Add("chanhvanphong"); break;

@@ -28,3 +28,8 @@ INSERT INTO quanly_sovanban (id, module, year, sovanban)
 SELECT coalesce((SELECT max(id) FROM quanly_sovanban), 0) + n, m, EXTRACT(YEAR FROM LOCALTIMESTAMP)::integer, 0
 FROM unnest(ARRAY['Văn bản đến', 'Văn bản Đảng', 'Vào sổ văn bản từ nguồn đại diện']) WITH ORDINALITY AS r(m, n)
 WHERE NOT EXISTS (SELECT 1 FROM quanly_sovanban q WHERE q.module = r.m AND q.year = EXTRACT(YEAR FROM LOCALTIMESTAMP));
+
+-- The group of the representative office's clerks, whom the documents from that office come from.
+INSERT INTO groups (id, name, description)
+SELECT coalesce(max(id), 0) + 1, 'Văn thư đại diện', 'Văn thư đại diện' FROM groups
+HAVING NOT EXISTS (SELECT 1 FROM groups WHERE name = 'Văn thư đại diện');

@@ -22,6 +22,6 @@ namespace VOfficeProject.VBDen
         protected global::Telerik.Web.UI.RadGrid RadGrid1;
         protected global::Telerik.Web.UI.RadSplitBar Radsplitbar4;
         protected global::Telerik.Web.UI.RadPane Radpane5;
-        protected global::VOfficeProject.VBDen_wcVBDenNhatKy vDetail;
+        protected global::VBDen_wcVBDenNhatKy vDetail;
     }
 }

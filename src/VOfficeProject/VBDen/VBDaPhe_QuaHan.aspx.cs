@@ -253,6 +253,7 @@ namespace VOfficeProject.VBDen
                     vb.MaTheLoai = o.MaTheLoai;
                     vb.TenTheLoai = o.TenTheLoai;
                     vb.IsDang = o.IsDang == true ? true : false;
+                    vb.TrangThai = o.TrangThai ?? 0;
                     vb.IsRead = false;
                     if (o.DanhSachNguoiXem!=null && o.DanhSachNguoiXem.Length > 0)
                     {

@@ -259,6 +259,7 @@ namespace VOfficeProject.VBDen
                     vb.NguoiChuTri = row.NguoiChuTri;
                     vb.NguoiXuLyChinh = row.NguoiXuLyChinh;
                     vb.IsDang = row.IsDang == true ? true : false;
+                    vb.TrangThai = row.TrangThai ?? 0;
                     vb.MaTheLoai = row.MaTheLoai;
                     vb.TenTheLoai = row.TenTheLoai;
                     vb.IsRead = false;

@@ -122,7 +122,7 @@ namespace VOfficeProject.VBDen
             
             // Tách danh sách phòng ban
             List<string> phongList = danhBaInfo.PhongBan.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
-                .Select(x => x.Trim().TrimStart('#'))
+                .Select(x => x.Trim().Split('#').Last())
                 .Where(x => !string.IsNullOrEmpty(x))
                 .Distinct()
                 .ToList();

@@ -297,6 +297,25 @@ namespace VOfficeProject.VBDen
             RadGrid1.Rebind();
         }
 
+        /// <summary>
+        /// The representative office's documents of the chosen year whose number, sender or abstract
+        /// holds the search text: a clerk of that office sees those he entered, a clerk of the unit
+        /// those waiting to be registered (66).
+        /// </summary>
+        protected void RadGrid1_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
+        {
+            List<string> quyen = (List<string>)Session["Quyen" + ViewState["_PageID"]];
+            bool daiDien = quyen.Contains("vanthudaidien"), vanThu = quyen.Contains("vanthu");
+            int nam = rcbYear.SelectedItem.Text == "Tất cả" ? 0 : Convert.ToInt32(rcbYear.SelectedItem.Text);
+            string searchS = txtSearchKey.Text.Length > 0 ? txtSearchKey.Text : null;
+            RadGrid1.DataSource = from vbd in db.VanBanDen_nqts
+                                  join tl in db.DM_TheLoais on vbd.TheLoaiId equals tl.Id
+                                  where ((daiDien && vbd.NguoiTao == User.Identity.Name) || (vanThu && vbd.TrangThai == 66)) && (nam == 0 || vbd.Nam == nam)
+                                  && (searchS == null || vbd.SoGhiSo.Contains(searchS) || vbd.NoiGui.Contains(searchS) || vbd.TrichYeu.Contains(searchS) || vbd.TrichYeuKhongDau.Contains(searchS))
+                                  orderby vbd.NgayDen descending
+                                  select new { vbd.Id, vbd.SoVanBanDen, vbd.SoGhiSo, vbd.NoiGui, vbd.NgayDen, vbd.HanXuLy, vbd.TrichYeu, vbd.TrangThai, vbd.NguoiChuTri, vbd.NguoiXuLyChinh, vbd.DanhSachNguoiXem, tl.MaTheLoai };
+        }
+
         protected void RadGrid1_SelectedIndexChanged(object sender, EventArgs e)
         {
             bindSelected();

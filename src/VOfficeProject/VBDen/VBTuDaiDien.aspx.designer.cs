@@ -218,6 +218,6 @@ namespace VOfficeProject.VBDen
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::VOfficeProject.VBDen.VBDen_wcVBDenNhatKy vDetail;
+        protected global::VBDen_wcVBDenNhatKy vDetail;
     }
 }

@@ -417,7 +417,7 @@ namespace VOfficeProject.VBDen
 
                 #region so van ban
                 vb.SoVanBanDen = txtSoVanBanDen.Text;
-                string TenLoaiSoVB = "Vào sổ văn bản từ nguồn đại diện";
+                string TenLoaiSoVB = "Văn bản đến";
                 var soVanBan = db.QuanLy_SoVanBans.FirstOrDefault(o => o.Module == TenLoaiSoVB && o.Year == Convert.ToDateTime(vb.NgayDen).Year);
                 int temp;
                 if (soVanBan != null && int.TryParse(vb.SoVanBanDen, out temp))
@@ -510,7 +510,7 @@ namespace VOfficeProject.VBDen
                 int id = Convert.ToInt32(dataItem.GetDataKeyValue("Id"));
                 var delItem = db.VanBanDennqtfiles.FirstOrDefault(o => o.Id == id);
 
-                System.IO.File.Delete(Path.Combine(des, delItem.Name));
+                System.IO.File.Delete(Server.MapPath(delItem.Path));
 
                 db.VanBanDennqtfiles.DeleteOnSubmit(delItem);
                 db.SubmitChanges();

@@ -1,0 +1,68 @@
+<%@ Page Title="Tất cả văn bản" Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" Inherits="VOfficeProject.VBDen.VBTatCa" %>
+<%@ Register Src="~/VBDen/wcVBDenNhatKy.ascx" TagPrefix="uc" TagName="Detail" %>
+<asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <telerik:RadCodeBlock ID="RadCodeBlock2" runat="server">
+        <script src="/VBDen/DanhSach.js"></script>
+        <script>var ChuyenXuLyUrl = '/VBDen/VBDaGiaoXuLy_ChuyenXuLy.aspx';</script>
+    </telerik:RadCodeBlock>
+    <telerik:RadWindowManager ID="RadWindowManager1" runat="server">
+        <Windows>
+            <telerik:RadWindow ID="LuuTruCaNhanDialog" runat="server" Title="Lưu trữ cá nhân" Width="700px" Height="400px" />
+            <telerik:RadWindow ID="AddDialog" runat="server" Title="Văn bản" Width="1000px" Height="650px" />
+            <telerik:RadWindow ID="ChoYKienDialog" runat="server" Title="Cho ý kiến" Width="800px" Height="500px" />
+            <telerik:RadWindow ID="ChuyenXuLyDialog" runat="server" Title="Chuyển xử lý" Width="1000px" Height="650px" />
+            <telerik:RadWindow ID="SinhNhatWinDialog" runat="server" Title="Sinh nhật" Width="600px" Height="400px" />
+        </Windows>
+    </telerik:RadWindowManager>
+    <telerik:RadAjaxManager ID="RadAjaxManager1" runat="server" OnAjaxRequest="RadAjaxManager1_AjaxRequest" />
+    <telerik:RadAjaxLoadingPanel ID="LoadingPanel1" runat="server" />
+    <h3>Tất cả văn bản</h3>
+    <div>
+        <asp:HyperLink ID="hlChuyenXuLy" runat="server" NavigateUrl="#" onclick="return OpenDialog('/VBDen/VBDaGiaoXuLy_ChuyenXuLy.aspx','ChuyenXuLyDialog')" Text="Chuyển xử lý" Visible="false" /> |
+        <asp:HyperLink ID="hlChoYKien" runat="server" NavigateUrl="#" onclick="return OpenDialog('/VBDen/VBChuaGiaoXuLy_ChoYKien.aspx','ChoYKienDialog')" Text="Cho ý kiến" /> |
+        <asp:HyperLink ID="hlLuuTruCaNhan_Add" runat="server" NavigateUrl="#" onclick="return OpenDialog('/Popup/LuuTruCaNhan_Add.aspx?Loai=VBDen','LuuTruCaNhanDialog')" Text="Lưu trữ cá nhân" /> |
+        <asp:LinkButton ID="LinkButton1" runat="server" OnClick="hlKetThuc_Click" Text="Kết thúc" Visible="false" />
+    </div>
+    <div>
+        <telerik:RadComboBox ID="rcbYear" runat="server" AutoPostBack="true" OnSelectedIndexChanged="rcbYear_SelectedIndexChanged" />
+        <asp:CheckBox ID="chkUuTienChuaDoc" runat="server" Text="Chưa đọc trước" AutoPostBack="true" OnCheckedChanged="chbUuTienChuaDoc_CheckedChanged" />
+        <asp:TextBox ID="txtSearchKey" runat="server" />
+        <asp:Button ID="btnSearch" runat="server" Text="Tìm kiếm" OnClick="btnSearch_Click" />
+    </div>
+    <telerik:RadSplitter ID="Radsplitter3" runat="server">
+        <telerik:RadPane ID="Radpane4" runat="server">
+            <telerik:RadGrid ID="RadGrid1" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="20"
+                OnNeedDataSource="RadGrid1_NeedDataSource" OnItemDataBound="RadGrid1_ItemDataBound" OnItemCommand="RadGrid1_ItemCommand" OnSelectedIndexChanged="RadGrid1_SelectedIndexChanged" OnPreRender="RadGrid1_PreRender">
+                <ClientSettings EnablePostBackOnRowClick="true"><Selecting AllowRowSelect="true" /></ClientSettings>
+                <MasterTableView DataKeyNames="Id" ClientDataKeyNames="Id">
+                    <Columns>
+                        <telerik:GridButtonColumn UniqueName="Farvorite" CommandName="Farvorite" ButtonType="ImageButton" Text="Theo dõi" />
+                        <telerik:GridButtonColumn UniqueName="btnChuyenXuLy" ButtonType="ImageButton" ImageUrl="/images/Tree/chidao.png" Text="Chuyển xử lý" />
+                        <telerik:GridTemplateColumn UniqueName="MaTheLoai" HeaderText="Loại"><ItemTemplate><asp:Label ID="Labelx" runat="server" Text='<%# Eval("MaTheLoai") %>' /></ItemTemplate></telerik:GridTemplateColumn>
+                        <telerik:GridImageColumn UniqueName="Alert" />
+                        <telerik:GridImageColumn UniqueName="ct" />
+                        <telerik:GridBoundColumn DataField="SoVanBanDen" HeaderText="Số đến" />
+                        <telerik:GridBoundColumn DataField="SoGhiSo" HeaderText="Số ký hiệu" />
+                        <telerik:GridBoundColumn DataField="NgayDen" HeaderText="Ngày đến" DataFormatString="{0:dd/MM/yyyy}" />
+                        <telerik:GridBoundColumn DataField="NoiGui" HeaderText="Nơi gửi" />
+                        <telerik:GridBoundColumn DataField="TrichYeu" HeaderText="Trích yếu" />
+                        <telerik:GridBoundColumn DataField="HanXuLy" HeaderText="Hạn xử lý" DataFormatString="{0:dd/MM/yyyy}" />
+                        <telerik:GridBoundColumn DataField="TrangThai" UniqueName="TrangThai" HeaderText="Trạng thái" />
+                        <telerik:GridBoundColumn DataField="NguoiChuTri" Display="false" />
+                        <telerik:GridBoundColumn DataField="NguoiXuLyChinh" Display="false" />
+                        <telerik:GridBoundColumn DataField="DanhSachNguoiXem" Display="false" />
+                        <telerik:GridBoundColumn DataField="VanBanDanhDau" Display="false" />
+                        <telerik:GridBoundColumn DataField="DanhSachNguoiChuaXuLy" Display="false" />
+                        <telerik:GridBoundColumn DataField="DanhSachNguoiDangXuLy" Display="false" />
+                        <telerik:GridBoundColumn DataField="DanhSachNguoiDaXuLy" Display="false" />
+                        <telerik:GridBoundColumn DataField="DanhSachNguoiKhongXuLy" Display="false" />
+                    </Columns>
+                </MasterTableView>
+            </telerik:RadGrid>
+        </telerik:RadPane>
+        <telerik:RadSplitBar ID="Radsplitbar4" runat="server" />
+        <telerik:RadPane ID="Radpane5" runat="server">
+            <uc:Detail ID="vDetail" runat="server" />
+        </telerik:RadPane>
+    </telerik:RadSplitter>
+</asp:Content>

@@ -431,7 +431,12 @@ namespace Telerik.Web.UI
                 else SortField = null;
                 Rebind();
             }
-            else if (a[0] == "Select") Select(MasterTableView.Items[int.Parse(a[1])]);
+            else if (a[0] == "Select")
+            {
+                // A click on a row selects that row alone, as a plain click does in a multi-selection grid too.
+                foreach (var i in MasterTableView.Items) i.Selected = false;
+                Select(MasterTableView.Items[int.Parse(a[1])]);
+            }
         }
 
         // The rows' check boxes (visible in a GridClientSelectColumn, hidden otherwise) post the selection.

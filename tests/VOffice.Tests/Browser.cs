@@ -105,9 +105,12 @@ public sealed class Browser
     /// Posts the page's form back. Keys of <paramref name="set"/> are server ids (or full names);
     /// <paramref name="button"/> is the server id of a submit button that is clicked; eventTarget and
     /// eventArgument raise a __doPostBack event (a LinkButton, a grid command, an AjaxRequest ...).
+    /// <paramref name="lists"/> posts a field once for each of its values (the rows ticked in a grid,
+    /// a tree's selected and checked nodes).
     /// </summary>
     public async Task<Page> Post(Page page, Dictionary<string, string> set = null, string button = null,
-        string eventTarget = null, string eventArgument = null, Dictionary<string, (string name, byte[] data)> files = null, bool follow = true)
+        string eventTarget = null, string eventArgument = null, Dictionary<string, (string name, byte[] data)> files = null, bool follow = true,
+        Dictionary<string, string[]> lists = null)
     {
         var fields = Fields(page);
         foreach (var kv in set ?? new())
@@ -125,13 +128,20 @@ public sealed class Browser
             fields["__EVENTTARGET"] = eventTarget.Contains('$') || fields.ContainsKey(eventTarget) ? eventTarget : PostbackName(page, eventTarget);
             fields["__EVENTARGUMENT"] = eventArgument ?? "";
         }
+        var pairs = fields.ToList();
+        foreach (var kv in lists ?? new())
+        {
+            string name = fields.Keys.FirstOrDefault(n => n == kv.Key || n.EndsWith("$" + kv.Key)) ?? Name(page, kv.Key);
+            pairs.RemoveAll(p => p.Key == name);
+            pairs.AddRange(kv.Value.Select(v => KeyValuePair.Create(name, v)));
+        }
         string action = page.Doc.Forms[0].GetAttribute("action") ?? page.Url;
         var uri = new Uri(new Uri(Absolute(page.Url)), action);
         HttpContent content;
         if (files != null)
         {
             var multi = new MultipartFormDataContent();
-            foreach (var kv in fields) multi.Add(new StringContent(kv.Value), kv.Key);
+            foreach (var kv in pairs) multi.Add(new StringContent(kv.Value), kv.Key);
             foreach (var kv in files)
             {
                 var part = new ByteArrayContent(kv.Value.data);
@@ -140,7 +150,7 @@ public sealed class Browser
             }
             content = multi;
         }
-        else content = new FormUrlEncodedContent(fields);
+        else content = new FormUrlEncodedContent(pairs);
         return await Send(new HttpRequestMessage(HttpMethod.Post, uri) { Content = content }, follow);
     }
 

@@ -22,7 +22,7 @@ stop() {
 case "$1" in
 start)
   DB=${2:-zallelio}
-  mkdir -p $RUN/mail
+  mkdir -p $RUN/mail/cur $RUN/mail/new $RUN/mail/tmp
   stop
   export PGPASSWORD=zallelio
   PSQL="psql -q -h 127.0.0.1 -U zallelio -d $DB -v ON_ERROR_STOP=1"

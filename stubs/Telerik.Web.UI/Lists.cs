@@ -102,7 +102,7 @@ namespace Telerik.Web.UI
 
         public int SelectedIndex
         {
-            get { return items.IndexWhere(i => i.Selected); }
+            get { int s = items.IndexWhere(i => i.Selected); return s < 0 && FirstByDefault && items.Count > 0 ? 0 : s; }
             set { for (int i = 0; i < items.Count; i++) items[i].Selected = i == value; }
         }
 
@@ -124,6 +124,8 @@ namespace Telerik.Web.UI
         public T FindItemByText(string text) { return items.FindItemByText(text); }
         public T FindItemByValue(string value) { return items.FindItemByValue(value); }
 
+        // A list that shows its first item when none is selected (as a plain combo box does) counts it as selected.
+        internal virtual bool FirstByDefault { get { return false; } }
         internal virtual void OnSelectionSet() { }
         internal abstract void OnItemDataBound(T item, object dataItem);
         internal abstract void OnSelectedIndexChanged();
@@ -214,6 +216,8 @@ namespace Telerik.Web.UI
         }
 
         bool Typed { get { return AllowCustomText || EnableLoadOnDemand; } }
+
+        internal override bool FirstByDefault { get { return !Typed; } }
 
         internal override void OnSelectionSet() { ViewState["Text"] = null; }
 

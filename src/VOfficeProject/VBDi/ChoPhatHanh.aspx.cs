@@ -519,7 +519,7 @@ namespace VOfficeProject.VBDi
                     try
                     {
                         int strKey = Convert.ToInt32(item.GetDataKeyValue("Id"));
-                        VanBanDen_garlero vanBanDi_Garlero = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == strKey);
+                        VanBanDi_garlero vanBanDi_Garlero = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == strKey);
                         if (vanBanDi_Garlero.NguoiChuTri == User.Identity.Name)
                         {
                             vanBanDi_Garlero.TrangThai = 3;
@@ -531,6 +531,7 @@ namespace VOfficeProject.VBDi
                             newNK.UserName = User.Identity.Name;
                             newNK.Time = DateTime.Now;
                             newNK.Title = "Kết thúc";
+                            lstNK.Add(newNK);
                             vanBanDi_Garlero.vbdLog = XuLy.Convert_NhatKy_ToXML(lstNK);
 
                             List<clsYKienXuLy> lstYK = XuLy.Convert_YKienXuLy_toList(vanBanDi_Garlero.YKienXuLy);

@@ -551,7 +551,7 @@ namespace VOfficeProject.VBDi
                     try
                     {
                         int strKey = Convert.ToInt32(((GridDataItem)item).GetDataKeyValue("Id"));
-                       VanBanDen_garlero VBDen=db.VanBanDen_nqts.FirstOrDefault(o => o.Id == strKey);
+                       VanBanDi_garlero VBDen=db.VanBanDi_nqts.FirstOrDefault(o => o.Id == strKey);
                         if (VBDen.NguoiChuTri == User.Identity.Name)
                         {
                             VBDen.TrangThai = 3;

@@ -685,7 +685,7 @@ namespace VOfficeProject.VBDi
                             List<VanBanDinqtfile> file = db.VanBanDinqtfiles.Where(o => o.VanBanFileId == vBDi.Id).ToList<VanBanDinqtfile>();
                             foreach (VanBanDinqtfile f in file)
                             {
-                                File.Delete(des + f.Name);
+                                File.Delete(Server.MapPath(f.Path));
                             }
 
                             db.VanBanDinqtfiles.DeleteAllOnSubmit(file);

@@ -219,7 +219,7 @@ namespace VOfficeProject.VBDi
                 Telerik.Web.UI.GridDataItem item = e.Item as Telerik.Web.UI.GridDataItem;
                 Int32 Id = Convert.ToInt32(item.GetDataKeyValue("Id"));
                 VanBanDinqtfile oF = db.VanBanDinqtfiles.FirstOrDefault(o => o.Id == Id);
-                System.IO.File.Delete(des + oF.Name);
+                System.IO.File.Delete(Server.MapPath(oF.Path));
                 db.VanBanDinqtfiles.DeleteOnSubmit(oF);
                 db.SubmitChanges();
             }
@@ -342,7 +342,7 @@ namespace VOfficeProject.VBDi
             vanbandi.TrichYeu = txtTrichYeu.Text;
             vanbandi.NhomTruoc = ";" + User.Identity.Name + ";";
             vanbandi.NhomXuLyTiep = "";
-            vanbandi.TrangThai = 3;
+            vanbandi.TrangThai = hlSubmit.Text == "Đề nghị trình ký" ? 9 : 3;
             vanbandi.TraLoiCongVan = txtTraLoiCongVan.Text;
 
             List<clsLuongXuLy> luongxuly = (List<clsLuongXuLy>)Session["LuongXuLy" + this.ViewState["_PageID"]];

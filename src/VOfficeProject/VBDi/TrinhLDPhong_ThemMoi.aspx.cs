@@ -280,7 +280,7 @@ namespace VOfficeProject.VBDi
                 }
             }
             DataClassesDataContext db = new DataClassesDataContext();
-            DanhBa Nguoinhap = db.DanhBas.FirstOrDefault(o => o.MaDanhBa.Contains(Page.User.Identity.Name));
+            DanhBa Nguoinhap = db.DanhBas.FirstOrDefault(o => o.MaDanhBa.Equals(Page.User.Identity.Name));
             if (Nguoinhap.PhongBan == null)
             {
                 lblStatus.Text = "Tài khoản này không thuộc phòng ban";

@@ -12,7 +12,6 @@ using System.Data.OleDb;
 using System.Data;
 using System.Net.Mail;
 using System.Data.Linq;
-using newApDungChuKyTuXa.TatCaClass;
 
 namespace VOfficeProject.VBDi
 {
@@ -29,7 +28,7 @@ namespace VOfficeProject.VBDi
             }
 
             db = new DataClassesDataContext();
-            newApDungChuKyTuXa.TatCaClass.clsSession x = new newApDungChuKyTuXa.TatCaClass.clsSession();
+            clsSession x = new clsSession();
 
             List<Group> gps = x.getGroupsByUserName(Page.User.Identity.Name);
 

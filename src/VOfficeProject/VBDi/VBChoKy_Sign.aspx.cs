@@ -344,7 +344,7 @@ namespace VOfficeProject.VBDi
                 phongban += ";";
                 var emps = db.DanhBas.Where(o => o.PhongBan.Contains(phongban));
 
-                List<clsUsers> lst = new List<Old_App_Code.clsUsers>();
+                List<clsUsers> lst = new List<clsUsers>();
                 foreach (var emp in emps)
                 {
                     clsUsers item = new clsUsers();
@@ -383,7 +383,7 @@ namespace VOfficeProject.VBDi
                 return;
             }
             var _db = new DataClassesDataContext();
-            List<clsUsers> lst = new List<Old_App_Code.clsUsers>();
+            List<clsUsers> lst = new List<clsUsers>();
             var emps = _db.DanhBas.Where(o => o.PhongBan.Contains("8#Lãnh đạo Cảng vụ;")).OrderBy(o => o.ThuTu);
             foreach (var emp in emps)
             {

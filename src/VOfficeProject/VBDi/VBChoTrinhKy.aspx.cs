@@ -590,7 +590,7 @@ namespace VOfficeProject.VBDi
                     try
                     {
                         int strKey = Convert.ToInt32(dataItem.GetDataKeyValue("Id"));
-                        VanBanDen_garlero vbden = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == strKey);
+                        VanBanDi_garlero vbden = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == strKey);
                         if (vbden.NguoiChuTri == this.User.Identity.Name)
                         {
                             vbden.TrangThai = (byte)3;

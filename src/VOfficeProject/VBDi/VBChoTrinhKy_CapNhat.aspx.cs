@@ -191,7 +191,7 @@ namespace VOfficeProject.VBDi
                 GridDataItem item = e.Item as GridDataItem;
                 int Id = Convert.ToInt32(item.GetDataKeyValue("Id"));
                 VanBanDinqtfile vdf = db.VanBanDinqtfiles.FirstOrDefault(o => o.Id == Id);
-                File.Delete(des + vdf.Name);
+                File.Delete(Server.MapPath(vdf.Path));
                 db.VanBanDinqtfiles.DeleteOnSubmit(vdf);
                 db.SubmitChanges();
             }
@@ -268,7 +268,7 @@ namespace VOfficeProject.VBDi
             }
             if (Session["LuongXuLy" + this.ViewState["_PageID"]] == null) { Response.Redirect("/PopupSorry.aspx"); }
             DataClassesDataContext db = new DataClassesDataContext();
-            DanhBa dbDanhBa = db.DanhBas.FirstOrDefault(o => o.MaDanhBa.Contains(this.User.Identity.Name));
+            DanhBa dbDanhBa = db.DanhBas.FirstOrDefault(o => o.MaDanhBa.Equals(this.User.Identity.Name));
             if (dbDanhBa.PhongBan == null)
             {
                 lblStatus.Text = "Tài khoản này không thuộc phòng ban";
@@ -517,7 +517,7 @@ namespace VOfficeProject.VBDi
             String phongban;
             DataClassesDataContext db = new DataClassesDataContext();
             List<clsUsers> list = new List<clsUsers>();
-            phongban = db.DanhBas.FirstOrDefault(o => o.MaDanhBa.Contains(this.User.Identity.Name)).PhongBan;
+            phongban = db.DanhBas.FirstOrDefault(o => o.MaDanhBa.Equals(this.User.Identity.Name)).PhongBan;
             if (phongban == null) { lblStatus.Text = "Tài khoản này không thuộc phòng ban"; lblStatus.Visible = true; return; }
             if (phongban.Contains(";"))
             {

@@ -472,7 +472,7 @@ namespace VOfficeProject.VBDi {
                 if (item.Selected) {
                     try {
                         int strKey = Convert.ToInt32(item.GetDataKeyValue("Id"));
-                        VanBanDen_garlero detail = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == strKey);
+                        VanBanDi_garlero detail = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == strKey);
                         if (detail.NguoiChuTri == User.Identity.Name) {
                             detail.TrangThai = 3;
 

@@ -64,13 +64,13 @@ namespace VOfficeProject.VBDi
             {
                 txtDocReason.Text = rsLoaiNV.TenLoaiNghiepVu;
             }
+            bindLoaiVanBan();
             if (rbIsDang.Items[1].Selected)
             {
                 RadComboBoxItem itm = rcbLoaiVanBan.FindItemByText("Đảng ủy");
                 if (itm != null)
                     itm.Selected = true;
             }
-            bindLoaiVanBan();
 
             rblMucMat.DataSource = db.DM_DoMats.OrderBy(o => o.ThuTu);
             rblMucMat.DataValueField = "Id";
@@ -493,7 +493,7 @@ namespace VOfficeProject.VBDi
                 string smagiaodich = item.GetDataKeyValue("Id").ToString();
                 int Id = Convert.ToInt32(smagiaodich);
                 VanBanDinqtfile attach = db.VanBanDinqtfiles.FirstOrDefault(o => o.Id == Id);
-                File.Delete(des + attach.Name);
+                File.Delete(Server.MapPath(attach.Path));
                 db.VanBanDinqtfiles.DeleteOnSubmit(attach);
                 db.SubmitChanges();
             }
@@ -556,7 +556,7 @@ namespace VOfficeProject.VBDi
                         vb.SoGhiSo += "-" + txtSoVanBan4.Text;
             if (Request.QueryString["act"] == null || Request.QueryString["act"] != "edit")
             {
-                var listVBCheck = _db.VanBanDi_nqts.Where(o => o.SoGhiSo.Equals(soghisotest) && o.NgayVanBan.Value.Year == rdpNgayBanHanh.SelectedDate.Value.Year);
+                var listVBCheck = _db.VanBanDi_nqts.Where(o => o.SoGhiSo.StartsWith(soghisotest) && o.NgayVanBan.Value.Year == rdpNgayBanHanh.SelectedDate.Value.Year);
                 if (listVBCheck.Count() > 0)
                 {
                     lblStatus.Text = "Số văn bản này đã tồn tại";
@@ -951,7 +951,7 @@ namespace VOfficeProject.VBDi
                 vb.SoGhiSo += "-" + txtSoVanBan4.Text;
             if (Request.QueryString["act"] == null || Request.QueryString["act"] != "edit")
             {
-                var listVBCheck = _db.VanBanDi_nqts.Where(o => o.SoGhiSo.Contains(soghisotest) && vb.IsDang == isDang && o.Nam == rdpNgayBanHanh.SelectedDate.Value.Year);
+                var listVBCheck = _db.VanBanDi_nqts.Where(o => o.SoGhiSo.Contains(soghisotest) && o.IsDang == isDang && o.Nam == rdpNgayBanHanh.SelectedDate.Value.Year);
                 if (listVBCheck.Count() > 0)
                 {
                     lblStatus.Text = "Số văn bản này đã tồn tại";

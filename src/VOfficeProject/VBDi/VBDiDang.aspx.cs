@@ -682,25 +682,7 @@ namespace VOfficeProject.VBDi
         #region Footer Button Events
         protected void lnkHoanThanhTatCa_Click(object sender, EventArgs e)
         {
-            string searchS = null;
-            if (txtSearchKey.Text != null && txtSearchKey.Text.Length > 0)
-            {
-                searchS = txtSearchKey.Text;
-            }
-            var quyen = (List<string>)Session["Quyen" + this.ViewState["_PageID"]];
-            bool viewALl = quyen != null && quyen.Where(o => o == "vanthu").Count() > 0;
-            var result = db.VanBanDi_nqts.Where(vbd => vbd.IsDang.Value
-                  && vbd.TrangThaiHienThi == 1
-                && (viewALl || (vbd.NguoiTao == this.User.Identity.Name
-                    || (vbd.DanhSachNguoiChuaXuLy.StartsWith(this.User.Identity.Name + ";") || vbd.DanhSachNguoiChuaXuLy.Contains(";" + this.User.Identity.Name + ";"))
-                     || (vbd.DanhSachNguoiDangXuLy.StartsWith(this.User.Identity.Name + ";") || vbd.DanhSachNguoiDangXuLy.Contains(";" + this.User.Identity.Name + ";"))
-                     || (vbd.DanhSachNguoiDaXuLy.StartsWith(this.User.Identity.Name + ";") || vbd.DanhSachNguoiDaXuLy.Contains(";" + this.User.Identity.Name + ";"))
-                        || (vbd.DanhSachNguoiKhongXuLy.StartsWith(this.User.Identity.Name + ";") || vbd.DanhSachNguoiKhongXuLy.Contains(";" + this.User.Identity.Name + ";"))
-                    ))
-                    && (!((vbd.TrangThai == 5) || vbd.TrangThai == 3 || vbd.TrangThai == 9 || vbd.TrangThai == 8)
-                    && (searchS == null || (vbd.SoVanBanDi.ToString().Contains(searchS) || vbd.SoGhiSo.Contains(searchS) || vbd.DonViSoanThao.Contains(searchS) || vbd.TrichYeu.Contains(searchS) || vbd.TrichYeuKhongDau.Contains(searchS) || vbd.KyNhan.Contains(searchS)))
-                )
-                ).ToList();
+            var result = dsVBDiDang().ToList();
             var u = db.DanhBas.FirstOrDefault(o => o.MaDanhBa == this.User.Identity.Name);
 
             foreach (var vt in result)
@@ -799,6 +781,44 @@ namespace VOfficeProject.VBDi
             RadGrid1.Rebind();
         }
 
+        // The Party's outgoing documents that the list shows and "Hoàn thành tất cả" marks as processed.
+        private IQueryable<VanBanDi_garlero> dsVBDiDang()
+        {
+            string searchS = null;
+            if (txtSearchKey.Text != null && txtSearchKey.Text.Length > 0)
+            {
+                searchS = txtSearchKey.Text;
+            }
+            var quyen = (List<string>)Session["Quyen" + this.ViewState["_PageID"]];
+            bool viewALl = quyen != null && quyen.Where(o => o == "vanthu").Count() > 0;
+            return db.VanBanDi_nqts.Where(vbd => vbd.IsDang.Value
+                  && vbd.TrangThaiHienThi == 1
+                && (viewALl || (vbd.NguoiTao == this.User.Identity.Name
+                    || (vbd.DanhSachNguoiChuaXuLy.StartsWith(this.User.Identity.Name + ";") || vbd.DanhSachNguoiChuaXuLy.Contains(";" + this.User.Identity.Name + ";"))
+                     || (vbd.DanhSachNguoiDangXuLy.StartsWith(this.User.Identity.Name + ";") || vbd.DanhSachNguoiDangXuLy.Contains(";" + this.User.Identity.Name + ";"))
+                     || (vbd.DanhSachNguoiDaXuLy.StartsWith(this.User.Identity.Name + ";") || vbd.DanhSachNguoiDaXuLy.Contains(";" + this.User.Identity.Name + ";"))
+                        || (vbd.DanhSachNguoiKhongXuLy.StartsWith(this.User.Identity.Name + ";") || vbd.DanhSachNguoiKhongXuLy.Contains(";" + this.User.Identity.Name + ";"))
+                    ))
+                    && (!((vbd.TrangThai == 5) || vbd.TrangThai == 3 || vbd.TrangThai == 9 || vbd.TrangThai == 8)
+                    && (searchS == null || (vbd.SoVanBanDi.ToString().Contains(searchS) || vbd.SoGhiSo.Contains(searchS) || vbd.DonViSoanThao.Contains(searchS) || vbd.TrichYeu.Contains(searchS) || vbd.TrichYeuKhongDau.Contains(searchS) || vbd.KyNhan.Contains(searchS)))
+                )
+                );
+        }
+
+        protected void RadGrid1_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
+        {
+            var list = dsVBDiDang();
+            if (chbUuTienChuaDoc.Checked)
+            {
+                list = list.OrderBy(o => o.DanhSachNguoiXem.Contains(this.User.Identity.Name + ";") ? 1 : 0).ThenByDescending(o => o.NgayChuyen);
+            }
+            else
+            {
+                list = list.OrderByDescending(o => o.NgayChuyen);
+            }
+            RadGrid1.DataSource = list;
+        }
+
         protected void hlXoa_Click(object sender, EventArgs e)
         {
             foreach (GridDataItem item in RadGrid1.MasterTableView.Items)
@@ -812,7 +832,7 @@ namespace VOfficeProject.VBDi
                         var VBDFile = db.VanBanDinqtfiles.Where(o => o.VanBanFileId == row.Id).ToList();
                         foreach (var item2 in VBDFile)
                         {
-                            File.Delete(des + item2.Name);
+                            File.Delete(Server.MapPath(item2.Path));
                         }
                         db.VanBanDinqtfiles.DeleteAllOnSubmit(VBDFile);
                         db.VanBanDi_nqts.DeleteOnSubmit(row);
@@ -825,7 +845,7 @@ namespace VOfficeProject.VBDi
                 }
             }
             db.SubmitChanges();
-            Response.Redirect("/VBDi/VBDaPhatHanh.aspx");
+            Response.Redirect("/VBDi/VBDiDang.aspx");
         }
         #endregion
 

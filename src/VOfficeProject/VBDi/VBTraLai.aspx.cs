@@ -651,7 +651,7 @@ namespace VOfficeProject.VBDi
                             var rowFiles = db.VanBanDinqtfiles.Where(o => o.VanBanFileId == row.Id).ToList();
                             foreach (var file in rowFiles)
                             {
-                                File.Delete(des + file.Name);
+                                File.Delete(Server.MapPath(file.Path));
                             }
                             db.VanBanDinqtfiles.DeleteAllOnSubmit(rowFiles);
                             db.VanBanDi_nqts.DeleteOnSubmit(row);
@@ -674,7 +674,7 @@ namespace VOfficeProject.VBDi
                     {
                         int strKey = Convert.ToInt32(itemRow.GetDataKeyValue("Id"));
                         VanBanDi_garlero row = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == strKey && o.TrangThai == 8);
-                        if (row == null && row.CapKyId != 3)
+                        if (row == null || row.CapKyId != 3)
                         {
                             return;
                         }

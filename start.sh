@@ -8,6 +8,8 @@ export MONO_IOMAP=all
 DB=${VOFFICE_DATABASE:-zallelio}
 [ -f src/VOfficeProject/bin/VOfficeProject.dll ] || dotnet build VOffice.sln
 ./db.sh "$DB"
+# The folders the exchange with other agencies writes its messages to, as on the server.
+mkdir -p src/VOfficeProject/Uploads/LienThong/Sender src/VOfficeProject/Uploads/LienThong/Receiver
 stubs/services.sh start zallelio_services
 trap 'stubs/services.sh stop' EXIT
 mono stubs/WebHost/bin/Debug/net48/WebHost.exe --root src/VOfficeProject --port "${PORT:-8080}" --address 127.0.0.1

@@ -21,19 +21,23 @@ namespace SqlServer
     public class PgSqlConnection : DbConnection
     {
         internal readonly NpgsqlConnection Inner = new NpgsqlConnection();
+        internal PgSqlDataReader OpenReader;
         string connectionString;
 
         public PgSqlConnection() { }
         public PgSqlConnection(string connectionString) { ConnectionString = connectionString; }
 
-        /// <summary>VOFFICE_DATABASE, when set, names the database in place of the connection string's.</summary>
+        /// <summary>VOFFICE_DATABASE, when set, names the database in place of the connection string's.
+        /// Read back with MultipleActiveResultSets, which the readers allow (so LINQ to SQL does not buffer them itself).</summary>
         public override string ConnectionString
         {
-            get { return connectionString; }
+            get { return connectionString == null ? null : connectionString.TrimEnd(';') + ";MultipleActiveResultSets=True"; }
             set
             {
-                connectionString = value;
-                var builder = new NpgsqlConnectionStringBuilder(value);
+                var plain = new DbConnectionStringBuilder { ConnectionString = value };
+                plain.Remove("MultipleActiveResultSets");
+                connectionString = plain.ConnectionString;
+                var builder = new NpgsqlConnectionStringBuilder(connectionString);
                 string database = Environment.GetEnvironmentVariable("VOFFICE_DATABASE");
                 if (!string.IsNullOrEmpty(database)) builder.Database = database;
                 Inner.ConnectionString = builder.ConnectionString;
@@ -109,6 +113,7 @@ namespace SqlServer
 
         NpgsqlCommand Build()
         {
+            if (connection.OpenReader != null) connection.OpenReader.Detach();
             string sql = CommandType == CommandType.Text ? TSqlTranslator.Translate(CommandText) : CommandText;
             var command = new NpgsqlCommand(sql, connection.Inner, transaction == null ? null : transaction.Inner)
             {
@@ -133,7 +138,7 @@ namespace SqlServer
 
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
         {
-            return Run(c => new PgSqlDataReader(c.ExecuteReader(behavior), c), true);
+            return Run(c => new PgSqlDataReader(c.ExecuteReader(behavior), c, connection), true);
         }
     }
 

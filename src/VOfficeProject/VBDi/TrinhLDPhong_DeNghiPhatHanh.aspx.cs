@@ -342,7 +342,7 @@ namespace VOfficeProject.VBDi
             vanbandi.TrichYeu = txtTrichYeu.Text;
             vanbandi.NhomTruoc = ";" + User.Identity.Name + ";";
             vanbandi.NhomXuLyTiep = "";
-            vanbandi.TrangThai = hlSubmit.Text == "Đề nghị trình ký" ? 9 : 3;
+            vanbandi.TrangThai = (byte)(hlSubmit.Text == "Đề nghị trình ký" ? 9 : 3);
             vanbandi.TraLoiCongVan = txtTraLoiCongVan.Text;
 
             List<clsLuongXuLy> luongxuly = (List<clsLuongXuLy>)Session["LuongXuLy" + this.ViewState["_PageID"]];

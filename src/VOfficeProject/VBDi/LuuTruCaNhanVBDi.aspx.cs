@@ -83,6 +83,22 @@ namespace VOfficeProject.VBDi
             RadGrid1.Rebind();
         }
 
+        // The outgoing documents the user keeps in his personal archive (LoaiVB 2), found by the search key.
+        protected void RadGrid1_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
+        {
+            string searchS = txtSearchKey.Text.Length > 0 ? txtSearchKey.Text : null;
+            RadGrid1.DataSource = from lt in db.LuuTruCaNhans
+                                  join vbd in db.VanBanDi_nqts on lt.IDVanBan equals vbd.Id
+                                  where lt.MaDanhBa == User.Identity.Name && lt.LoaiVB == 2
+                                      && (searchS == null || vbd.SoGhiSo.Contains(searchS) || vbd.TrichYeu.Contains(searchS) || vbd.TrichYeuKhongDau.Contains(searchS))
+                                  orderby vbd.NgayChuyen descending
+                                  select new
+                                  {
+                                      vbd.Id, vbd.SoGhiSo, vbd.NgayVanBan, vbd.TrichYeu, vbd.DanhSachNguoiXem,
+                                      LinhVuc = db.DM_LinhVucCaNhans.Where(o => o.Id == lt.Id_LinhVucCaNhan).Select(o => o.Ten).FirstOrDefault()
+                                  };
+        }
+
         protected void hlXoa_Click(object sender, EventArgs e)
         {
             foreach (GridDataItem item in RadGrid1.SelectedItems)

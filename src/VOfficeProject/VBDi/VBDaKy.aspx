@@ -25,8 +25,8 @@
         <telerik:RadPane ID="Radpane4" runat="server">
             <telerik:RadGrid ID="RadGrid1" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="20"
                 OnNeedDataSource="RadGrid1_NeedDataSource" OnItemDataBound="RadGrid1_ItemDataBound" OnItemCommand="RadGrid1_ItemCommand"
-                OnSelectedIndexChanged="RadGrid1_SelectedIndexChanged" OnPreRender="RadGrid1_PreRender">
-                <ClientSettings EnablePostBackOnRowClick="true"><Selecting AllowRowSelect="true" /></ClientSettings>
+                OnPreRender="RadGrid1_PreRender">
+                <ClientSettings><Selecting AllowRowSelect="true" /></ClientSettings>
                 <MasterTableView DataKeyNames="Id" ClientDataKeyNames="Id">
                     <Columns>
                         <telerik:GridButtonColumn UniqueName="Farvorite" CommandName="Farvorite" ButtonType="ImageButton" ImageUrl="/images/star4.png" />

@@ -2,8 +2,10 @@ SET search_path = dbo, public;
 
 -- Outgoing documents (issue 13): the rows their pages assume. The leaders' department that the
 -- pages name as "8#Lãnh đạo Cảng vụ;" (signers are picked from it), with the seeded leader in it.
-INSERT INTO dm_phongban (id, maphongban, tenphongban, parentid, isdang, thutu, trangthai)
-VALUES (8, 'LĐCV', 'Lãnh đạo Cảng vụ', 0, 0, 0, 1) ON CONFLICT (id) DO NOTHING;
+-- The Party committee, the drafting unit of the Party's documents.
+INSERT INTO dm_phongban (id, maphongban, tenphongban, parentid, isdang, thutu, trangthai) VALUES
+ (8, 'LĐCV', 'Lãnh đạo Cảng vụ', 0, 0, 0, 1),
+ (9, 'ĐU', 'Đảng ủy Cảng vụ', 0, 1, 9, 1) ON CONFLICT (id) DO NOTHING;
 UPDATE danhba SET phongban = '8#Lãnh đạo Cảng vụ;' WHERE madanhba = 'lanhdao';
 
 -- Signing levels: the code names "Lãnh đạo phòng" and lets level 3 skip the submission for signature.

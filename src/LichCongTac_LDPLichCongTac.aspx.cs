@@ -56,6 +56,8 @@ public partial class LichCongTac_LDPLichCongTac : System.Web.UI.Page
             {
                 var Phong_tmp = phong.Split(';');
                 var tm_phong = Phong_tmp[0].Split('#');
+                // The first department, in the "Id#Name;" form of the combo's values.
+                phong = Phong_tmp[0] + ";";
             }
             else { phong = "Văn phòng"; }
             // If no item has exactly this value, the combo keeps whatever it selected after
@@ -122,14 +124,14 @@ public partial class LichCongTac_LDPLichCongTac : System.Web.UI.Page
     
     /// <summary>
     /// This creates seven tabs, today through today+6, each labelled with the weekday and date.
-    /// lblDenNgay shows today+7.
+    /// lblDenNgay shows today+6, the last tab.
     /// </summary>
     private void BindToArray()
     {
         ArrayList myData = new ArrayList();
         DateTime dt = DateTime.Now;
         lblTuNgay.Text = dt.ToString("dd/MM/yyyy");
-        lblDenNgay.Text = dt.AddDays(7).ToString("dd/MM/yyyy");
+        lblDenNgay.Text = dt.AddDays(6).ToString("dd/MM/yyyy");
         for (int i = 0; i < 7; i++)
         {
             var dtTmp = dt.AddDays(i);

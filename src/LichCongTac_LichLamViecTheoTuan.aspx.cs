@@ -39,7 +39,7 @@ public partial class LichCongTac_LichLamViecTheoTuan : System.Web.UI.Page
             // The button handlers parse this label back with "dd/MM/yyyy", so both formats must
             // stay the same.
             lblTuNgay.Text = ngay.ToString("dd/MM/yyyy");
-            lblDenNgay.Text = (ngay.AddDays(7)).ToString("dd/MM/yyyy");
+            lblDenNgay.Text = (ngay.AddDays(6)).ToString("dd/MM/yyyy");
         
         // Columns start on the given date, not on a Monday. Headers read like "Thứ 2 06/05/2024".
         for (int i = 0; i < 7; i++)
@@ -112,7 +112,7 @@ public partial class LichCongTac_LichLamViecTheoTuan : System.Web.UI.Page
                         catch (Exception ex) { lstDetail.Clear(); }
                         foreach (clsLichLamViecDetail detail in lstDetail)
                         {
-                            LichDetailList += "<b>" + HttpUtility.HtmlEncode(detail.Gio) + ":" + HttpUtility.HtmlEncode(detail.Phut) + "</b> - " + HttpUtility.HtmlEncode(detail.TieuDe) + "<br />";
+                            LichDetailList += "<b>" + HttpUtility.HtmlEncode(detail.Gio) + ":" + detail.Phut.ToString("00") + "</b> - " + HttpUtility.HtmlEncode(detail.TieuDe) + "<br />";
                         }
                         
                     }

@@ -90,6 +90,32 @@ public partial class QuanLyNghiepVu_LichPhongHop : System.Web.UI.Page
 
     }
 
+    // The bookings, latest first, with the room's name, the booker's name and the status as text.
+    protected void RadGrid1_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
+    {
+        List<clsLichPhongHop> lst = new List<clsLichPhongHop>();
+        foreach (DatPhongHop item in db.DatPhongHops.OrderByDescending(o => o.TuNgay))
+        {
+            clsLichPhongHop o = new clsLichPhongHop();
+            o.Id = item.Id;
+            o.TrangThai = Convert.ToInt32(item.TrangThai);
+            o.TrangThaiText = o.TrangThai == 2 ? "Đã duyệt" : o.TrangThai == 1 ? "Không duyệt" : "Chờ duyệt";
+            o.Ten = item.Ten;
+            o.TuNgay = item.TuNgay;
+            o.DenNgay = item.DenNgay;
+            DM_PhongHop room = db.DM_PhongHops.FirstOrDefault(r => r.Id == item.PhongHopId);
+            if (room != null)
+            {
+                o.PhongHop = room.TenPhongHop;
+            }
+            DanhBa nguoi = db.DanhBas.FirstOrDefault(u => u.MaDanhBa == item.NguoiDatPhong);
+            o.NguoiDatPhong = nguoi != null ? nguoi.HoVaTen : item.NguoiDatPhong;
+            o.DanhSachNguoiXem = item.DanhSachNguoiXem;
+            lst.Add(o);
+        }
+        RadGrid1.DataSource = lst;
+    }
+
     protected void hlDuyet_Click(object sender, EventArgs e)
     {
         foreach (GridDataItem itm in RadGrid1.SelectedItems)

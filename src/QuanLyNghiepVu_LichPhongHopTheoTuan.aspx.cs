@@ -54,7 +54,7 @@ public class QuanLyNghiepVu_LichPhongHopTheoTuan : System.Web.UI.Page
         ArrayList listDate = new ArrayList();
         DateTime tuNgay = ngay;
         lblTuNgay.Text = ngay.ToString("dd/MM/yyyy");
-        lblDenNgay.Text = ngay.AddDays(7).ToString("dd/MM/yyyy");
+        lblDenNgay.Text = ngay.AddDays(6).ToString("dd/MM/yyyy");
         for (int i = 0; i < 7; i++)
         {
             DateTime ngayTK = tuNgay.AddDays(i);

@@ -40,7 +40,7 @@ public partial class QuanLyNghiepVu_LichXeCongTacTheoTuan : System.Web.UI.Page
         ArrayList heder = new ArrayList();
         var begindate = ngay;
         lblTuNgay.Text = ngay.ToString("dd/MM/yyyy");
-        lblDenNgay.Text = ngay.AddDays(7).ToString("dd/MM/yyyy");
+        lblDenNgay.Text = ngay.AddDays(6).ToString("dd/MM/yyyy");
        
         for (int i =0; i < 7; i ++)
         {

@@ -54,10 +54,12 @@ namespace Telerik.Web.UI
         public string MultiPageID { get; set; }
         public bool AutoPostBack { get; set; }
         public object DataSource { get; set; }
+        // An index set before the tabs exist (in markup, ahead of a DataBind) is applied by the DataBind.
+        int boundIndex = -1;
         public int SelectedIndex
         {
             get { return tabs.ToList().FindIndex(t => t.IsSelected); }
-            set { for (int i = 0; i < tabs.Count; i++) tabs[i].IsSelected = i == value; }
+            set { if (tabs.Count == 0) boundIndex = value; for (int i = 0; i < tabs.Count; i++) tabs[i].IsSelected = i == value; }
         }
         public RadTab SelectedTab { get { int i = SelectedIndex; return i < 0 ? null : tabs[i]; } }
         public RadTab FindTabByText(string text) { return tabs.FirstOrDefault(t => t.Text == text); }
@@ -67,6 +69,7 @@ namespace Telerik.Web.UI
             OnDataBinding(EventArgs.Empty);
             tabs.Clear();
             foreach (object d in Rad.Items(DataSource)) tabs.Add(new RadTab(Convert.ToString(d)));
+            SelectedIndex = boundIndex;
         }
 
         protected override object SaveViewState()

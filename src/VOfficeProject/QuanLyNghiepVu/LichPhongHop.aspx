@@ -1,0 +1,52 @@
+<%@ Page Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" Inherits="QuanLyNghiepVu_LichPhongHop" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <telerik:RadCodeBlock ID="RadCodeBlock2" runat="server">
+        <script type="text/javascript">
+            function ShowAddForm() { radopen("/QuanLyNghiepVu/LichPhongHop_Detail.aspx?idx=add", "AddDialog"); return false; }
+            function ShowForm(idx, id) {
+                id = id || "<%= RadGrid1.SelectedItems.Count > 0 ? RadGrid1.SelectedItems[0].GetDataKeyValue("Id") : "" %>";
+                if (!id) { radalert("Chọn một lịch đặt phòng"); return false; }
+                radopen("/QuanLyNghiepVu/LichPhongHop_Detail.aspx?idx=" + idx + "&Id=" + id, "AddDialog");
+                return false;
+            }
+            function RowDblClick(sender, args) { ShowForm("detail", args.getDataKeyValue("Id")); }
+        </script>
+    </telerik:RadCodeBlock>
+    <h3>Lịch phòng họp</h3>
+    <div>
+        <asp:LinkButton ID="lnkThem" runat="server" Visible="false" Text="Đặt phòng" OnClientClick="return ShowAddForm();" />
+        <asp:LinkButton ID="lnkSua" runat="server" Visible="false" Text="Sửa" OnClientClick="return ShowForm('edit');" />
+        <asp:LinkButton ID="lnkXem" runat="server" Text="Xem" OnClientClick="return ShowForm('detail');" />
+        <asp:LinkButton ID="hlDuyet" runat="server" Visible="false" Text="Duyệt" OnClick="hlDuyet_Click" />
+        <asp:LinkButton ID="hlXoa" runat="server" Visible="false" Text="Xóa" OnClick="hlXoa_Click" OnClientClick="return confirm('Xóa các lịch đã chọn?');" />
+        <asp:LinkButton ID="linkShowTheoTuan" runat="server" Text="Lịch theo tuần" OnClientClick="radopen(null, 'LichTuanDialog'); return false;" />
+    </div>
+    <telerik:RadWindowManager ID="RadWindowManager1" runat="server">
+        <Windows>
+            <telerik:RadWindow ID="LichTuanDialog" runat="server" Title="Lịch phòng họp theo tuần" NavigateUrl="/QuanLyNghiepVu/LichPhongHopTheoTuan.aspx" Width="1100px" Height="600px" />
+            <telerik:RadWindow ID="AddDialog" runat="server" Title="Đặt phòng họp" Width="900px" Height="600px" />
+        </Windows>
+    </telerik:RadWindowManager>
+    <telerik:RadAjaxManager ID="RadAjaxManager1" runat="server" OnAjaxRequest="RadAjaxManager1_AjaxRequest" />
+    <telerik:RadGrid ID="RadGrid1" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="20" AllowMultiRowSelection="true"
+        OnNeedDataSource="RadGrid1_NeedDataSource" OnItemDataBound="RadGrid1_ItemDataBound" OnSelectedIndexChanged="RadGrid1_SelectedIndexChanged" OnPreRender="RadGrid1_PreRender">
+        <ClientSettings EnablePostBackOnRowClick="true">
+            <Selecting AllowRowSelect="true" />
+            <ClientEvents OnRowDblClick="RowDblClick" />
+        </ClientSettings>
+        <MasterTableView DataKeyNames="Id" ClientDataKeyNames="Id">
+            <Columns>
+                <telerik:GridClientSelectColumn UniqueName="chon" />
+                <telerik:GridImageColumn UniqueName="ct" HeaderText="" />
+                <telerik:GridBoundColumn DataField="Ten" HeaderText="Nội dung cuộc họp" />
+                <telerik:GridBoundColumn DataField="PhongHop" HeaderText="Phòng họp" />
+                <telerik:GridBoundColumn DataField="TuNgay" HeaderText="Từ" DataFormatString="{0:dd/MM/yyyy HH:mm}" />
+                <telerik:GridBoundColumn DataField="DenNgay" HeaderText="Đến" DataFormatString="{0:dd/MM/yyyy HH:mm}" />
+                <telerik:GridBoundColumn DataField="NguoiDatPhong" HeaderText="Người đặt" />
+                <telerik:GridBoundColumn DataField="TrangThaiText" HeaderText="Trạng thái" />
+                <telerik:GridBoundColumn DataField="Id" Display="false" />
+                <telerik:GridBoundColumn DataField="DanhSachNguoiXem" Display="false" />
+            </Columns>
+        </MasterTableView>
+    </telerik:RadGrid>
+</asp:Content>

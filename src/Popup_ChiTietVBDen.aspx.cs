@@ -145,7 +145,7 @@ public partial class Popup_ChiTietVBDen : System.Web.UI.Page
         if (quanLy_SoVanBan == null)
         {
             quanLy_SoVanBan = new VOfficeProject.QuanLy_SoVanBan();
-            quanLy_SoVanBan.Id = db.QuanLy_SoVanBans.Max(o => o.Id) + 1;
+            quanLy_SoVanBan.Id = (db.QuanLy_SoVanBans.Max(o => (int?)o.Id) ?? 0) + 1;
             quanLy_SoVanBan.Module = "Văn bản đến";
             quanLy_SoVanBan.SoVanBan = 0;
             quanLy_SoVanBan.Year = DateTime.Now.Year;
@@ -248,7 +248,8 @@ public partial class Popup_ChiTietVBDen : System.Web.UI.Page
             GridDataItem item = e.Item as GridDataItem;
             int Id = Convert.ToInt32(item.GetDataKeyValue("Id"));
             VOfficeProject.VanBanDennqtfile des_ = db.VanBanDennqtfiles.FirstOrDefault(o => o.Id == Id);
-            String ressultPath_ = des + des_.Name;
+            // The file lies where its Path points (the folder of the month it was uploaded in).
+            String ressultPath_ = Server.MapPath(des_.Path);
             File.Delete(ressultPath_);
             db.VanBanDennqtfiles.DeleteOnSubmit(des_);
             db.SubmitChanges();

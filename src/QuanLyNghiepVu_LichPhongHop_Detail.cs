@@ -605,6 +605,7 @@ public class QuanLyNghiepVu_LichPhongHop_Detail : System.Web.UI.Page
 
                 SendSMS.sendTNNB_DatPhongHop(message, o.ThanhPhanThamGia, User.Identity.Name);
                 o.DanhSachNguoiXem = User.Identity.Name + ";";
+                db.SubmitChanges();
             }
 
             #endregion sendMessage

@@ -1066,7 +1066,7 @@ public partial class LichCongTac_LDPThemLichTheoTuan : System.Web.UI.Page
     }
 
     /// <summary>
-    /// This replaces the selected person's week with the form contents. All rows in the date range
+    /// This replaces the selected person's week with the form contents. All "CanBo" rows in the range
     /// are deleted, then one row is inserted per day that has at least one slot with an hour.
     /// </summary>
     protected void hlSubmit_Click(object sender, EventArgs e)
@@ -1084,10 +1084,9 @@ public partial class LichCongTac_LDPThemLichTheoTuan : System.Web.UI.Page
         // way.
         if (tungay <= denngay)
         {
-            var dllop = db.LichCongTacs.Where(o => o.TenLanhDao.Equals(tenLanhDao) && o.Ngay >= tungay && o.Ngay <= denngay);
-            // This removes every row of this person in the week, whatever its ChucVu. The load
-            // above reads only "CanBo" rows, so rows with another ChucVu in the same range are
-            // deleted here without ever having been shown.
+            var dllop = db.LichCongTacs.Where(o => o.TenLanhDao.Equals(tenLanhDao) && o.Ngay >= tungay && o.Ngay <= denngay && o.ChucVu.Equals("CanBo"));
+            // This removes the "CanBo" rows of this person in the week, the rows the load above
+            // shows and the inserts below write back.
             db.LichCongTacs.DeleteAllOnSubmit(dllop);
             // This delete is committed on its own, before any insert. Each later SubmitChanges is
             // a separate batch, so if an insert fails part-way, the week keeps the deletion plus

@@ -93,6 +93,11 @@ public sealed class Browser
         return fields;
     }
 
+    const char ManySeparator = '\u001f';
+
+    /// <summary>A value that posts as several fields of one name (check boxes of a list or a tree).</summary>
+    public static string Many(params string[] values) => string.Join(ManySeparator, values);
+
     /// <summary>The form's field name that ends with the server id of a control.</summary>
     public static string Name(Page page, string id)
     {
@@ -140,7 +145,7 @@ public sealed class Browser
             }
             content = multi;
         }
-        else content = new FormUrlEncodedContent(fields);
+        else content = new FormUrlEncodedContent(fields.SelectMany(kv => kv.Value.Split(ManySeparator).Select(v => KeyValuePair.Create(kv.Key, v))));
         return await Send(new HttpRequestMessage(HttpMethod.Post, uri) { Content = content }, follow);
     }
 

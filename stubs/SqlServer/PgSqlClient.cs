@@ -60,6 +60,7 @@ namespace SqlServer
         {
             if (isolationLevel == IsolationLevel.Unspecified || isolationLevel == IsolationLevel.Chaos) isolationLevel = IsolationLevel.ReadCommitted;
             if (isolationLevel == IsolationLevel.Snapshot) isolationLevel = IsolationLevel.RepeatableRead;
+            if (Active != null) Active.ReadAhead();
             return new PgSqlTransaction(this, Inner.BeginTransaction(isolationLevel));
         }
 

@@ -227,8 +227,7 @@ public class CalendarTests(SiteFixture site)
         {
             ["txtNoiDungHop"] = title, ["rdpBatDau"] = Day(3), ["rdpKetThuc"] = Day(3), ["rcbTuNgayGio"] = Opt(page, "rcbTuNgayGio", "8"),
             ["rcbDenNgayGio"] = Opt(page, "rcbDenNgayGio", "9"), ["rcbPhongHop"] = Opt(page, "rcbPhongHop", room.name),
-            ["rtvLuongXuLy"] = Browser.Many("", Box(page, "rtvLuongXuLy", "Người " + who)),
-        }, eventTarget: "hlSubmit");
+        }, eventTarget: "hlSubmit", lists: new() { ["rtvLuongXuLy"] = ["", Box(page, "rtvLuongXuLy", "Người " + who)] });
         Assert.Contains("CloseAndRebind();", page.Html);
         Assert.Equal(0, Count("SELECT trangthai FROM datphonghop WHERE ten = @p0", title));
 
@@ -345,9 +344,11 @@ public class CalendarTests(SiteFixture site)
         page = await b.Post(page, new()
         {
             ["txtTenNguoiDung"] = "Tên mới " + acc, ["txtPasword"] = "moi123", ["txtPassword2"] = "moi123",
-            ["rlPhongBan"] = Browser.Many("", Box(page, "rlPhongBan", "Lãnh đạo Cảng vụ"), Box(page, "rlPhongBan", "Văn phòng")),
-            ["rlChucVu"] = Browser.Many("", Box(page, "rlChucVu", "Trưởng phòng")),
-        }, eventTarget: "hlSubmit");
+        }, eventTarget: "hlSubmit", lists: new()
+        {
+            ["rlPhongBan"] = ["", Box(page, "rlPhongBan", "Lãnh đạo Cảng vụ"), Box(page, "rlPhongBan", "Văn phòng")],
+            ["rlChucVu"] = ["", Box(page, "rlChucVu", "Trưởng phòng")],
+        });
         Assert.Contains("CloseAndRebind();", page.Html);
         Assert.Equal("8#Lãnh đạo Cảng vụ;1#Văn phòng;", site.Scalar("SELECT phongban FROM danhba WHERE madanhba = @p0", acc));
         Assert.Equal("3#Trưởng phòng;", site.Scalar("SELECT chucvu FROM danhba WHERE madanhba = @p0", acc));

@@ -33,7 +33,7 @@ public partial class QuanLyNghiepVu_DanhBaNhanVien_Detail : System.Web.UI.Page
         string id = Request.QueryString["Id"];
         var detail = db.Users.FirstOrDefault(o => o.Account == id);
         var detail2 = db.DanhBas.FirstOrDefault(o => o.MaDanhBa == id);
-        if (detail == null && detail2 == null)
+        if (detail == null || detail2 == null)
         {
             Response.Redirect("/SignIn.aspx");
         }
@@ -162,12 +162,14 @@ public partial class QuanLyNghiepVu_DanhBaNhanVien_Detail : System.Web.UI.Page
 
         if (cbIsUnit.Checked)
         {
+            detail2.CongTy = "";
             foreach (RadListBoxItem itm in rlDVTrucThuoc.CheckedItems)
             {
                 int itemvalue = Convert.ToInt32(itm.Value);
                 
                 detail2.PhongBan = "Các đơn vị trực thuộc cục IXVORIA";
-                detail2.CongTy = itm.Text + ";";
+                // Every ticked unit is kept (rlDVTrucThuoc_ItemDataBound reads a ";" list); "=" kept only the last.
+                detail2.CongTy += itm.Text + ";";
                 detail2.HoVaTen =txtTenNguoiDung.Text;
                 detail2.ChucVu =null;
             }

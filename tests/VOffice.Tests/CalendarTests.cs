@@ -15,8 +15,8 @@ public class CalendarTests(SiteFixture site)
     string Person(string phongBan = Leaders, string chucVu = "2#Giám đốc;")
     {
         string acc = Uniq("p");
-        site.Execute("INSERT INTO danhba (id, madanhba, hovaten, email, sodidong, chucvu, phongban, thutu, trangthai) " +
-            "SELECT COALESCE(MAX(id), 0) + 1, @p0, @p1, @p2, '0987654321', @p3, @p4, 100, 1 FROM danhba", acc, "Người " + acc, acc + "@localhost", chucVu, phongBan);
+        site.Execute("INSERT INTO danhba (id, madanhba, hovaten, email, sodienthoaicoquan, sodidong, chucvu, phongban, thutu, trangthai) " +
+            "SELECT COALESCE(MAX(id), 0) + 1, @p0, @p1, @p2, '', '0987654321', @p3, @p4, 100, 1 FROM danhba", acc, "Người " + acc, acc + "@localhost", chucVu, phongBan);
         return acc;
     }
 
@@ -24,7 +24,7 @@ public class CalendarTests(SiteFixture site)
     string Account()
     {
         string acc = Person("1#Văn phòng;", "1#Chuyên viên;");
-        site.Execute("INSERT INTO users (id, account, name, deleted, contenttype) SELECT COALESCE(MAX(id), 0) + 1, @p0, @p1, 0, 'Person' FROM users", acc, "Người " + acc);
+        site.Execute("INSERT INTO users (id, account, name, mobilenumber, deleted, contenttype) SELECT COALESCE(MAX(id), 0) + 1, @p0, @p1, '', 0, 'Person' FROM users", acc, "Người " + acc);
         site.Execute("INSERT INTO usersgroups (userid, groupid) SELECT id, 9 FROM users WHERE account = @p0", acc);
         site.Execute("INSERT INTO membership_users (username, email, password_hash, password_salt, created) VALUES (@p0, '', 'x', 'x', LOCALTIMESTAMP)", acc);
         return acc;
@@ -82,7 +82,7 @@ public class CalendarTests(SiteFixture site)
     public async Task DepartmentStaffSchedulesByDayTabs()
     {
         string dept = Uniq("Phòng ");
-        int id = Convert.ToInt32(site.Scalar("INSERT INTO dm_phongban (id, tenphongban, thutu, trangthai) SELECT MAX(id) + 1, @p0, 50, 1 FROM dm_phongban RETURNING id", dept));
+        int id = Convert.ToInt32(site.Scalar("INSERT INTO dm_phongban (id, maphongban, tenphongban, tennguoilienhe, thutu, trangthai) SELECT MAX(id) + 1, @p0, @p0, '', 50, 1 FROM dm_phongban RETURNING id", dept));
         string cb = Person($"{id}#{dept};", "1#Chuyên viên;");
         Lich(cb, 1, "CanBo", "Kiểm tra " + cb);
         Lich(cb, 1, "LanhDao", "Lịch lãnh đạo " + cb);

@@ -59,6 +59,7 @@ namespace SqlServer
         {
             if (isolationLevel == IsolationLevel.Unspecified || isolationLevel == IsolationLevel.Chaos) isolationLevel = IsolationLevel.ReadCommitted;
             if (isolationLevel == IsolationLevel.Snapshot) isolationLevel = IsolationLevel.RepeatableRead;
+            if (OpenReader != null) OpenReader.Detach();
             return new PgSqlTransaction(this, Inner.BeginTransaction(isolationLevel));
         }
 

@@ -89,7 +89,11 @@
             x.send(JSON.stringify({ context: { Text: text } }));
         }
     };
-    w.$find = function (id) { return comps[id] || null; };
+    // Pages with an asp:ScriptManager (the admin master) also load MS Ajax, whose own $find comes later:
+    // the stand-in's components are looked up first, then MS Ajax's.
+    var msFind = w.$find || null, find = function (id, p) { return comps[id] || (msFind ? msFind(id, p) : null); };
+    try { Object.defineProperty(w, '$find', { configurable: true, get: function () { return find; }, set: function (f) { msFind = f; } }); }
+    catch (e) { w.$find = find; }
     if (!w.Sys) w.Sys = { Application: { add_load: function (f) { w.addEventListener('load', function () { f(w.Sys.Application, {}); }); } } };
     // A dialog is an overlay holding an iframe; the page inside reaches it through frameElement.radWindow.
     w.radopen = function (url, name) {

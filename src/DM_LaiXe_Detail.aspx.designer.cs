@@ -1,0 +1,10 @@
+public partial class Admin_DM_LaiXe_Detail
+{
+    protected global::System.Web.UI.WebControls.CheckBox cbTrangThai;
+    protected global::System.Web.UI.WebControls.Label lblStatus;
+    protected global::System.Web.UI.WebControls.TextBox txtDiaChi;
+    protected global::System.Web.UI.WebControls.TextBox txtDienThoai;
+    protected global::System.Web.UI.WebControls.TextBox txtMa;
+    protected global::System.Web.UI.WebControls.TextBox txtName;
+    protected global::System.Web.UI.WebControls.TextBox txtThuTu;
+}

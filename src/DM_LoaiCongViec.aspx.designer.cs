@@ -1,0 +1,5 @@
+public partial class Admin_DM_LoaiCongViec
+{
+    protected global::Telerik.Web.UI.RadGrid RadGrid1;
+    protected global::System.Web.UI.WebControls.TextBox txtSearchKey;
+}

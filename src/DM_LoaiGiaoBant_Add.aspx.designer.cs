@@ -1,0 +1,9 @@
+public partial class Admin_DM_LoaiGiaoBant_Add
+{
+    protected global::System.Web.UI.WebControls.CheckBox cbTrangThai;
+    protected global::Telerik.Web.UI.RadComboBox rcbGBtheo;
+    protected global::System.Web.UI.WebControls.TextBox txtMa;
+    protected global::System.Web.UI.WebControls.TextBox txtMoTa;
+    protected global::System.Web.UI.WebControls.TextBox txtName;
+    protected global::System.Web.UI.WebControls.TextBox txtThuTu;
+}

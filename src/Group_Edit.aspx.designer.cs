@@ -1,0 +1,5 @@
+public partial class Admin_Groups_Edit
+{
+    protected global::System.Web.UI.WebControls.TextBox txtDesciption;
+    protected global::System.Web.UI.WebControls.TextBox txtName;
+}

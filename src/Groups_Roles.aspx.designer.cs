@@ -1,0 +1,4 @@
+public partial class Admin_Groups_Roles
+{
+    protected global::Telerik.Web.UI.RadListBox RadListBox1;
+}

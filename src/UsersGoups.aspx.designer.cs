@@ -1,0 +1,4 @@
+public partial class Admin_Users_UsersGoups
+{
+    protected global::Telerik.Web.UI.RadListBox RadListBox1;
+}

@@ -1,0 +1,9 @@
+<%@ Page Title="DM_KyHieuChamCong_Add" Language="C#" MasterPageFile="~/Popup.Master" AutoEventWireup="true" Inherits="Admin_DM_KyHieuChamCong_Add" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <table>
+        <tr><td>Mã *</td><td><asp:TextBox ID="txtMa" runat="server" /></td></tr>
+        <tr><td>Tên *</td><td><asp:TextBox ID="txtName" runat="server" /></td></tr>
+        <tr><td>Mô tả</td><td><asp:TextBox ID="txtMoTa" runat="server" TextMode="MultiLine" /></td></tr>
+    </table>
+    <asp:LinkButton ID="hlSubmit" runat="server" Text="Lưu" OnClick="hlSubmit_Click" />
+</asp:Content>

@@ -1,0 +1,13 @@
+<%@ Page Title="DM_LaiXe_Detail" Language="C#" MasterPageFile="~/Popup.Master" AutoEventWireup="true" Inherits="Admin_DM_LaiXe_Detail" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <table>
+        <tr><td>Mã *</td><td><asp:TextBox ID="txtMa" runat="server" /></td></tr>
+        <tr><td>Tên *</td><td><asp:TextBox ID="txtName" runat="server" /></td></tr>
+        <tr><td>Địa chỉ</td><td><asp:TextBox ID="txtDiaChi" runat="server" /></td></tr>
+        <tr><td>Điện thoại</td><td><asp:TextBox ID="txtDienThoai" runat="server" /></td></tr>
+        <tr><td>Thứ tự *</td><td><asp:TextBox ID="txtThuTu" runat="server" /></td></tr>
+        <tr><td>Sử dụng</td><td><asp:CheckBox ID="cbTrangThai" runat="server" /></td></tr>
+    </table>
+    <asp:LinkButton ID="hlSubmit" runat="server" Text="Lưu" OnClick="hlSubmit_Click" />
+    <asp:Label ID="lblStatus" runat="server" ForeColor="Red" />
+</asp:Content>

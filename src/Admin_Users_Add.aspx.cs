@@ -102,7 +102,8 @@ public partial class Admin_Users_Add : System.Web.UI.Page
             {
                 int dvId = Convert.ToInt32(item.Value);
                 danhba.PhongBan = "Các đơn vị trực thuộc cục IXVORIA";
-                danhba.CongTy = item.Text + ";";
+                // Every ticked unit is kept (the edit page reads CongTy as a ";" list); "=" kept only the last.
+                danhba.CongTy += item.Text + ";";
                 danhba.HoVaTen = txtTenNguoiDung.Text;
                 danhba.ChucVu = null;
             }

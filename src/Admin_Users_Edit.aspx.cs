@@ -178,12 +178,13 @@ public partial class Admin_Users_Edit : System.Web.UI.Page
 
         if (cbIsUnit.Checked)
         {
-            danhba.PhongBan = "";
+            danhba.PhongBan = danhba.CongTy = "";
             foreach (RadListBoxItem item in rlDVTrucThuoc.CheckedItems)
             {
                 int dvId = Convert.ToInt32(item.Value);
                 danhba.PhongBan = "Các đơn vị trực thuộc cục IXVORIA";
-                danhba.CongTy = item.Text + ";";
+                // Every ticked unit is kept (rlDVTrucThuoc_ItemDataBound reads a ";" list); "=" kept only the last.
+                danhba.CongTy += item.Text + ";";
                 danhba.HoVaTen = txtTenNguoiDung.Text;
                 danhba.ChucVu = null;
             }

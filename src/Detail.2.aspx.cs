@@ -182,7 +182,7 @@ public partial class QuanLyNghiepVu_LichXeCongTac_Detail : System.Web.UI.Page
         rcbLaiXe.DataTextField = "TenLaiXe";
         rcbLaiXe.DataSource = db.DM_LaiXes.OrderBy(o => o.ThuTu).Where(o => o.TrangThai == true);
         rcbLaiXe.DataBind();
-        rcbLaiXe.Items.Insert(0, new RadComboBoxItem("Chọn phương tiện", "0"));
+        rcbLaiXe.Items.Insert(0, new RadComboBoxItem("Chọn người điều khiển", "0")); // the driver list (the two placeholders were swapped)
     }
     //bind data Xe
     private void bindXeRCB()
@@ -191,7 +191,7 @@ public partial class QuanLyNghiepVu_LichXeCongTac_Detail : System.Web.UI.Page
         rcbXe.DataTextField = "TenXe";
         rcbXe.DataSource = db.DM_XeDiCongTacs.OrderBy(o => o.ThuTu).Where(o => o.TrangThai == true);
         rcbXe.DataBind();
-        rcbXe.Items.Insert(0, new RadComboBoxItem("Chọn người điều khiển", "0"));
+        rcbXe.Items.Insert(0, new RadComboBoxItem("Chọn phương tiện", "0"));
     }
     //bind data khi ở mode mở rộng
     private void bindData()

@@ -7,6 +7,8 @@ INSERT INTO dm_phongban (id, maphongban, tenphongban, parentid, isdang, thutu, t
  (8, 'LĐCV', 'Lãnh đạo Cảng vụ', 0, 0, 0, 1),
  (9, 'ĐU', 'Đảng ủy Cảng vụ', 0, 1, 9, 1) ON CONFLICT (id) DO NOTHING;
 UPDATE danhba SET phongban = '8#Lãnh đạo Cảng vụ;' WHERE madanhba = 'lanhdao';
+-- No head: empty, not NULL, as the department dialog never leaves it NULL (the departments list's search reads it).
+UPDATE dm_phongban SET tennguoilienhe = '' WHERE id IN (8, 9) AND tennguoilienhe IS NULL;
 
 -- Signing levels: the code names "Lãnh đạo phòng" and lets level 3 skip the submission for signature.
 INSERT INTO dm_capky (id, macapky, tencapky, thutu, trangthai) VALUES

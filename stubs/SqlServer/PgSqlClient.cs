@@ -21,32 +21,26 @@ namespace SqlServer
     public class PgSqlConnection : DbConnection
     {
         internal readonly NpgsqlConnection Inner = new NpgsqlConnection();
+        internal PgSqlDataReader OpenReader;
         string connectionString;
-        // With MultipleActiveResultSets=True (SQL Server's MARS, which LINQ to SQL reads from the
-        // connection string), a command run while a reader of this connection is open runs on a
-        // connection of its own, since a PostgreSQL connection serves one reader at a time.
-        internal string Npgsql;
-        internal bool Mars;
-        internal int OpenReaders;
 
         public PgSqlConnection() { }
         public PgSqlConnection(string connectionString) { ConnectionString = connectionString; }
 
-        /// <summary>VOFFICE_DATABASE, when set, names the database in place of the connection string's.</summary>
+        /// <summary>VOFFICE_DATABASE, when set, names the database in place of the connection string's.
+        /// Read back with MultipleActiveResultSets, which the readers allow (so LINQ to SQL does not buffer them itself).</summary>
         public override string ConnectionString
         {
-            get { return connectionString; }
+            get { return connectionString == null ? null : connectionString.TrimEnd(';') + ";MultipleActiveResultSets=True"; }
             set
             {
-                connectionString = value;
-                var sql = new DbConnectionStringBuilder { ConnectionString = value };
-                object mars;
-                Mars = sql.TryGetValue("MultipleActiveResultSets", out mars) && string.Equals((string)mars, "true", StringComparison.OrdinalIgnoreCase);
-                sql.Remove("MultipleActiveResultSets");
-                var builder = new NpgsqlConnectionStringBuilder(sql.ConnectionString);
+                var plain = new DbConnectionStringBuilder { ConnectionString = value };
+                plain.Remove("MultipleActiveResultSets");
+                connectionString = plain.ConnectionString;
+                var builder = new NpgsqlConnectionStringBuilder(connectionString);
                 string database = Environment.GetEnvironmentVariable("VOFFICE_DATABASE");
                 if (!string.IsNullOrEmpty(database)) builder.Database = database;
-                Inner.ConnectionString = Npgsql = builder.ConnectionString;
+                Inner.ConnectionString = builder.ConnectionString;
             }
         }
 
@@ -65,6 +59,7 @@ namespace SqlServer
         {
             if (isolationLevel == IsolationLevel.Unspecified || isolationLevel == IsolationLevel.Chaos) isolationLevel = IsolationLevel.ReadCommitted;
             if (isolationLevel == IsolationLevel.Snapshot) isolationLevel = IsolationLevel.RepeatableRead;
+            if (OpenReader != null) OpenReader.Detach();
             return new PgSqlTransaction(this, Inner.BeginTransaction(isolationLevel));
         }
 
@@ -119,14 +114,9 @@ namespace SqlServer
 
         NpgsqlCommand Build()
         {
+            if (connection.OpenReader != null) connection.OpenReader.Detach();
             string sql = CommandType == CommandType.Text ? TSqlTranslator.Translate(CommandText) : CommandText;
-            NpgsqlConnection target = connection.Inner;
-            if (connection.Mars && connection.OpenReaders > 0 && transaction == null)
-            {
-                target = new NpgsqlConnection(connection.Npgsql);
-                target.Open();
-            }
-            var command = new NpgsqlCommand(sql, target, transaction == null ? null : transaction.Inner)
+            var command = new NpgsqlCommand(sql, connection.Inner, transaction == null ? null : transaction.Inner)
             {
                 CommandType = CommandType,
                 CommandTimeout = CommandTimeout
@@ -141,14 +131,7 @@ namespace SqlServer
             bool done = false;
             try { T result = run(command); done = true; return result; }
             catch (PostgresException e) { throw new PgSqlException(e.Message + Environment.NewLine + command.CommandText, e); }
-            finally { if (!done || !keepCommand) Release(command); }
-        }
-
-        /// <summary>Disposes the command, and the connection it had of its own.</summary>
-        internal void Release(NpgsqlCommand command)
-        {
-            if (command.Connection != connection.Inner) command.Connection.Dispose();
-            command.Dispose();
+            finally { if (!done || !keepCommand) command.Dispose(); }
         }
 
         public override int ExecuteNonQuery() { return Run(c => c.ExecuteNonQuery()); }
@@ -156,7 +139,7 @@ namespace SqlServer
 
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
         {
-            return Run(c => new PgSqlDataReader(c.ExecuteReader(behavior), c, this), true);
+            return Run(c => new PgSqlDataReader(c.ExecuteReader(behavior), c, connection), true);
         }
     }
 

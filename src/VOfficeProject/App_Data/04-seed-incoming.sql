@@ -1,5 +1,4 @@
 SET search_path = dbo, public;
--- Loaded after 03-seed.sql (a "03-seed-" name sorts before it), since it moves the seeded leader.
 
 -- Rows the incoming-document pages assume. Other areas may seed the same rows, so each insert
 -- leaves a row that is there already.
@@ -14,17 +13,14 @@ INSERT INTO dm_loaivanban (id, maloaivanban, tenloaivanban, kieuloaivbvalue, thu
  (1, 'CV', 'Công văn', 'Loại văn bản đến', 1, 1), (2, 'QĐ', 'Quyết định', 'Loại văn bản đến', 2, 1),
  (3, 'TB', 'Thông báo', 'Loại văn bản đến', 3, 1) ON CONFLICT DO NOTHING;
 
--- A new sender is filed under the first province.
-INSERT INTO dm_tinhthanh (id, ma_tinhthanh, tentinhthanh, thutu, trangthai) VALUES (1, 'HP', 'Hải Phòng', 1, 1) ON CONFLICT DO NOTHING;
-
--- The leaders are the members of department 8, "Lãnh đạo Cảng vụ".
-INSERT INTO dm_phongban (id, maphongban, tenphongban, parentid, isdang, thutu, trangthai) VALUES
- (8, 'LD', 'Lãnh đạo Cảng vụ', 0, 0, 0, 1) ON CONFLICT DO NOTHING;
-UPDATE danhba SET phongban = '8#Lãnh đạo Cảng vụ;' WHERE madanhba = 'lanhdao';
-
 -- The registers of incoming documents this year; the pages number each one from its counter and
 -- add the next year's row themselves.
 INSERT INTO quanly_sovanban (id, module, year, sovanban)
 SELECT coalesce((SELECT max(id) FROM quanly_sovanban), 0) + n, m, EXTRACT(YEAR FROM LOCALTIMESTAMP)::integer, 0
 FROM unnest(ARRAY['Văn bản đến', 'Văn bản Đảng', 'Vào sổ văn bản từ nguồn đại diện']) WITH ORDINALITY AS r(m, n)
 WHERE NOT EXISTS (SELECT 1 FROM quanly_sovanban q WHERE q.module = r.m AND q.year = EXTRACT(YEAR FROM LOCALTIMESTAMP));
+
+-- The group of the representative office's clerks, whom the documents from that office come from.
+INSERT INTO groups (id, name, description)
+SELECT coalesce(max(id), 0) + 1, 'Văn thư đại diện', 'Văn thư đại diện' FROM groups
+HAVING NOT EXISTS (SELECT 1 FROM groups WHERE name = 'Văn thư đại diện');

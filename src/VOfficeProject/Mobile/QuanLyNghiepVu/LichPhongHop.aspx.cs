@@ -92,5 +92,41 @@ namespace VOfficeProject.Mobile.QuanLyNghiepVu
         {
             bindListView();
         }
+
+        // The first 20 room bookings, newest first, with the booker's name and the room, filtered
+        // by the search text (as LichXeCongTac lists the car bookings).
+        private void bindListView()
+        {
+            string searchS = txtSearchKey.Text != null && txtSearchKey.Text.Length > 0 ? txtSearchKey.Text : null;
+            var raw = (from dph in db.DatPhongHops
+                       join ndp in db.DanhBas on dph.NguoiDatPhong equals ndp.MaDanhBa
+                       join ph in db.DM_PhongHops on dph.PhongHopId equals ph.Id into phs
+                       from ph in phs.DefaultIfEmpty()
+                       where searchS == null || dph.Ten.Contains(searchS) || dph.NguoiChuTri.Contains(searchS)
+                             || dph.ThanhPhanThamGiaText.Contains(searchS) || ph.TenPhongHop.Contains(searchS)
+                       orderby dph.TuNgay descending
+                       select new { dph.Id, dph.TrangThai, dph.Ten, dph.TuNgay, dph.DenNgay, dph.ThanhPhanThamGiaText, dph.PhongDonViChuanBi, dph.DanhSachNguoiXem, ph.TenPhongHop, ndp.HoVaTen }).Take(20);
+            List<clsLichPhongHop> lst = new List<clsLichPhongHop>();
+            foreach (var item in raw)
+            {
+                clsLichPhongHop o = new clsLichPhongHop();
+                o.Id = item.Id;
+                o.TrangThai = Convert.ToInt32(item.TrangThai);
+                o.TrangThaiText = o.TrangThai == 2 ? "Đã duyệt" : o.TrangThai == 1 ? "Đã hủy" : "Chưa duyệt";
+                o.Ten = item.Ten;
+                o.TuNgay = item.TuNgay;
+                o.DenNgay = item.DenNgay;
+                o.TuLuc = item.TuNgay == null ? "" : item.TuNgay.Value.ToString("HH:mm");
+                o.DenLuc = item.DenNgay == null ? "" : item.DenNgay.Value.ToString("HH:mm");
+                o.PhongHop = item.TenPhongHop;
+                o.NguoiDatPhong = item.HoVaTen;
+                o.ThamGia = item.ThanhPhanThamGiaText;
+                o.ChuanBi = item.PhongDonViChuanBi;
+                o.DanhSachNguoiXem = item.DanhSachNguoiXem;
+                lst.Add(o);
+            }
+            lvItems.DataSource = lst;
+            lvItems.DataBind();
+        }
     }
 }

@@ -194,7 +194,7 @@ namespace VOfficeProject.Mobile.VBDi
         {
             // Expands the current user's own node and every ancestor up to the root, so the user's
             // department opens on first display.
-            if (((VOfficeProject.clsCanBoXuLyTreeNode)e.Node.DataItem).NodeID == User.Identity.Name)
+            if (((clsCanBoXuLyTreeNode)e.Node.DataItem).NodeID == User.Identity.Name)
             {
                 expandNodeByUser(e.Node);
             }

@@ -9,6 +9,7 @@ using System.Web.Services;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Web.Script.Services;
+using VOfficeProject.Mobile.VBDen;
 
 namespace VOfficeProject.Mobile.VBNoiBo
 {

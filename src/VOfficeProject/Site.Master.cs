@@ -22,8 +22,25 @@ namespace VOfficeProject
             else
                 sess.InsertSess(userName, Request.ServerVariables["REMOTE_ADDR"]);
 
-            List<string> roles = new List<string>();
             List<Group> groups = sess.getGroupsByUserName(userName);
+            List<string> roles = RoleKeys(groups);
+            clsMenu menu = new clsMenu();
+            StringBuilder html = new StringBuilder();
+            AddSection(html, "Văn bản đến", roles.SelectMany(menu.getVBDenMenu));
+            AddSection(html, "Văn bản đi", roles.SelectMany(menu.getVBDiMenu));
+            AddSection(html, "Văn bản nội bộ", roles.SelectMany(menu.getVBNoiBoMenu));
+            AddSection(html, "Tin nhắn", roles.SelectMany(menu.getTNNBMenu));
+            AddSection(html, "Mở rộng", roles.SelectMany(menu.getMoRongMenu));
+            if (groups.Any(o => o.Name == "Quản trị"))
+                html.Append("<a href=\"/Admin/Users.aspx\">Quản trị hệ thống</a><br/>");
+            litMenu.Text = html.ToString();
+            litUser.Text = HttpUtility.HtmlEncode(userName);
+        }
+
+        /// <summary>The role keys (chuyenvien, vanthu, lanhdao ...) that the menus are tagged with, of the user's groups.</summary>
+        public static List<string> RoleKeys(IEnumerable<Group> groups)
+        {
+            List<string> roles = new List<string>();
             foreach (Group group in groups)
             {
                 switch (group.Name)
@@ -41,17 +58,7 @@ namespace VOfficeProject
                     case "LDP": roles.Add("truongphong"); break;
                 }
             }
-            clsMenu menu = new clsMenu();
-            StringBuilder html = new StringBuilder();
-            AddSection(html, "Văn bản đến", roles.SelectMany(menu.getVBDenMenu));
-            AddSection(html, "Văn bản đi", roles.SelectMany(menu.getVBDiMenu));
-            AddSection(html, "Văn bản nội bộ", roles.SelectMany(menu.getVBNoiBoMenu));
-            AddSection(html, "Tin nhắn", roles.SelectMany(menu.getTNNBMenu));
-            AddSection(html, "Mở rộng", roles.SelectMany(menu.getMoRongMenu));
-            if (groups.Any(o => o.Name == "Quản trị"))
-                html.Append("<a href=\"/Admin/Users.aspx\">Quản trị hệ thống</a><br/>");
-            litMenu.Text = html.ToString();
-            litUser.Text = HttpUtility.HtmlEncode(userName);
+            return roles;
         }
 
         static void AddSection(StringBuilder html, string title, IEnumerable<clsMenuRow> rows)

@@ -54,7 +54,7 @@ namespace VOfficeProject.Mobile.LichCongTac
                     db.ManualSettings.InsertOnSubmit(oMauNew);
                     db.SubmitChanges();
 
-                    Response.Redirect("/Mobile/LichCongTac/LichCongTacCanBo.aspx");
+                    Response.Redirect("/Mobile/LichCongTac/LichLamViecCanBo.aspx");
                 }
                 else
                 {

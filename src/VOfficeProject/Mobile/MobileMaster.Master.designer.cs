@@ -1,0 +1,7 @@
+namespace VOfficeProject.Mobile
+{
+    public partial class MobileMaster
+    {
+        protected global::System.Web.UI.WebControls.Literal litMenu;
+    }
+}

@@ -102,9 +102,12 @@ namespace Telerik.Web.UI
 
         public int SelectedIndex
         {
-            get { return items.IndexWhere(i => i.Selected); }
+            get { int s = items.IndexWhere(i => i.Selected); return s < 0 && items.Count > 0 ? DefaultIndex : s; }
             set { for (int i = 0; i < items.Count; i++) items[i].Selected = i == value; }
         }
+
+        // The item taken as selected when none is: none, or the first one of a combo box's list.
+        internal virtual int DefaultIndex { get { return -1; } }
 
         public T SelectedItem { get { int i = SelectedIndex; return i < 0 ? null : items[i]; } }
 
@@ -214,6 +217,9 @@ namespace Telerik.Web.UI
         }
 
         bool Typed { get { return AllowCustomText || EnableLoadOnDemand; } }
+
+        // A list box (no typed text) shows, posts and reports its first item until another is chosen.
+        internal override int DefaultIndex { get { return Typed ? -1 : 0; } }
 
         internal override void OnSelectionSet() { ViewState["Text"] = null; }
 

@@ -249,7 +249,7 @@ namespace VOfficeProject.Mobile
             var vbdens = from vbd in db.VanBanDen_nqts
                          join tl in db.DM_TheLoais on vbd.TheLoaiId equals tl.Id
                          where vbd.DanhSachNguoiChuaXuLy.Contains(Page.User.Identity.Name + ";") &&
-                         !vbd.DanhSachNguoiXem.Contains(Page.User.Identity.Name + ";")
+                         (vbd.DanhSachNguoiXem == null || !vbd.DanhSachNguoiXem.Contains(Page.User.Identity.Name + ";"))
                          select new
                          {
                              tl.MaTheLoai,

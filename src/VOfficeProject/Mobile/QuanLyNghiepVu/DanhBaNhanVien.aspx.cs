@@ -184,8 +184,7 @@ namespace VOfficeProject.Mobile.QuanLyNghiepVu
             return obj;
         }
         /// <summary>
-        /// Loads and expands every matching record, then shows only the first rows; GetPosts serves
-        /// later loads.
+        /// Loads and expands the first matching records; GetPosts serves later loads.
         /// </summary>
         private void bindListView()
         {
@@ -195,7 +194,7 @@ namespace VOfficeProject.Mobile.QuanLyNghiepVu
             if (txtSearchKey.Text != null && txtSearchKey.Text.Length > 0)
                 searchS = txtSearchKey.Text;
             var obj = new List<clsUsers>();
-            foreach (DanhBa item in db.DanhBas.Where(o => (searchS == null || o.HoVaTen.Contains(searchS) || o.MaDanhBa.Contains(searchS) || o.PhongBan.Contains(searchS) || o.ChucVu.Contains(searchS))).OrderBy(o => o.HoVaTen))
+            foreach (DanhBa item in db.DanhBas.Where(o => (searchS == null || o.HoVaTen.Contains(searchS) || o.MaDanhBa.Contains(searchS) || o.PhongBan.Contains(searchS) || o.ChucVu.Contains(searchS))).OrderBy(o => o.HoVaTen).Take(20))
             {
                 clsUsers clsuser = new clsUsers();
                 clsuser.UserName = item.MaDanhBa;
@@ -253,9 +252,8 @@ namespace VOfficeProject.Mobile.QuanLyNghiepVu
                 obj.Add(clsuser);
             }
 
-            // The 20 counts expanded rows, so one person's department rows can be split at the
-            // cut.
-            lvItems.DataSource = obj.Skip(0).Take(20);
+            // The first 20 records, all their department rows; GetPosts pages over records too.
+            lvItems.DataSource = obj;
             lvItems.DataBind();
         }
 

@@ -136,6 +136,7 @@ namespace VOfficeProject.Mobile.VBDen
                     searchS = null;
                 }
             }
+            username = System.Web.HttpContext.Current.User.Identity.Name.ToLower();
             DataClassesDataContext db = new DataClassesDataContext();
             var listVBD_XuLy = from vbd in db.VanBanDen_nqts
                                join tl in db.DM_TheLoais on vbd.TheLoaiId equals tl.Id

@@ -135,7 +135,7 @@ namespace VOfficeProject.Mobile.VBDen
                 {
                     txtNoiGui.Text = arr.FirstOrDefault().Title;
                 }
-                RadComboBoxItem rcbItem = rcbLoaiVanBan.FindItemByValue(dt.DocumentTypeName);
+                RadComboBoxItem rcbItem = rcbLoaiVanBan.FindItemByText(dt.DocumentTypeName);
                 if (rcbItem != null)
                 {
                     rcbItem.Selected = true;

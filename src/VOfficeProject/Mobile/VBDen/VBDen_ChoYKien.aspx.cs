@@ -129,10 +129,10 @@ namespace VOfficeProject.Mobile.VBDen
 
             var YKien = XuLy.Convert_YKienXuLy_toList(detail.YKienXuLy);
             clsYKienXuLy m = new clsYKienXuLy();
-            m.STT = YKien.Count().ToString();
+            m.STT = (YKien.Count() + 1).ToString();
             m.Id = Guid.NewGuid().ToString();
             m.User = k.User;
-            m.UserName = user.HoVaTen;
+            m.UserName = user.MaDanhBa;
             m.Time = DateTime.Now;
             m.Title = "Cho ý kiến";
             m.Body = txtYKienXuLy.Text;

@@ -258,10 +258,9 @@ namespace VOfficeProject.Mobile.VBDen
             {
 
                 var usernameRow = item.NodeID.Replace(";", "");
-                row.NhomXuLyTiep += usernameRow + ";";
                 if (!item.NodeID.Contains(";" + User.Identity.Name + ";") && !item.NodeID.Equals(User.Identity.Name))
                 {
-                    if (xulysoDB.Where(p => p.NodeID.Equals(";" + usernameRow + ";") || item.NodeID.Equals(usernameRow)).Count() == 0)
+                    if (xulysoDB.Where(p => p.NodeID.Equals(";" + usernameRow + ";") || p.NodeID.Equals(usernameRow)).Count() == 0)
                     {
                         xulysoDB.Add(item);
                         userChange += item.NodeID.Replace(";", "") + ";";

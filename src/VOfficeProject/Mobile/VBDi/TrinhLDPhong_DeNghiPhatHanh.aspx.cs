@@ -248,7 +248,7 @@ namespace VOfficeProject.Mobile.VBDi
 
             List<clsYKienXuLy> lstYKienXuLy = XuLy.Convert_YKienXuLy_toList(obj.YKienXuLy);
             clsYKienXuLy YKienXuLy = new clsYKienXuLy();
-            YKienXuLy.STT = (lstYKienXuLy.Count()).ToString();
+            YKienXuLy.STT = (lstYKienXuLy.Count() + 1).ToString();
             YKienXuLy.Id = System.Guid.NewGuid().ToString();
             YKienXuLy.User = NK.User;
             YKienXuLy.UserName = User.Identity.Name;

@@ -327,7 +327,7 @@ namespace VOfficeProject.Mobile.VBDi
                 var myCmtList = XuLy.Convert_YKienXuLy_toList(vbdi.YKienXuLy);
                 var oComment = new clsYKienXuLy();
 
-                oComment.STT = (myCmtList.Count()).ToString();
+                oComment.STT = (myCmtList.Count() + 1).ToString();
                 oComment.Id = Guid.NewGuid().ToString();
                 oComment.User = entity.User;
                 oComment.UserName = this.User.Identity.Name;

@@ -537,7 +537,7 @@ namespace VOfficeProject.Mobile.VBDi
                     foreach (var rowfile in lsRowfile)
                     {
 
-                        System.IO.File.Delete(des + rowfile.Name);
+                        System.IO.File.Delete(Server.MapPath(rowfile.Path));
                     }
                     db.VanBanDinqtfiles.DeleteAllOnSubmit(lsRowfile);
                     db.VanBanDi_nqts.DeleteOnSubmit(row);

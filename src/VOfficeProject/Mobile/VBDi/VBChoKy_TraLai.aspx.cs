@@ -182,7 +182,7 @@ namespace VOfficeProject.Mobile.VBDi
                     STT = (arrYKXL.Count() + 1).ToString(), // add row order
                     Id = Guid.NewGuid().ToString(),
                     User = logobj.User,
-                    UserName = user.HoVaTen,
+                    UserName = user.MaDanhBa,
                     Time = DateTime.Now,
                     Title = "Trả lại văn bản",
                     Body = txtYKienXuLy.Text

@@ -155,7 +155,7 @@ namespace VOfficeProject.Mobile.VBDi
                                                         vbd => vbd.LoaiVanBanId,
                                                         lvb => lvb.Id,
                                                         (vbd, lvb) => new { vbd, lvb })
-                                                        .Where(h => h.vbd.isRelease == true
+                                                        .Where(h => h.vbd.TrangThaiHienThi == 1
                                                             &&
                                                             h.vbd.TrangThai != 5
                                                             &&

@@ -370,16 +370,12 @@ namespace VOfficeProject.Mobile.VBDi
             {
                 //nhomXuLyTiep tu ng giao viec (Được xoá bằng ở DonViXuLy.Edit  & DonViXuLy.Solve kể cả single or multi)
                 var usernameRow = userItemRow.NodeID.Replace(";", "");
-                // Every selected id is appended with its ';' stripped, so ";nva;" becomes "nva;".
-                curItem.NhomXuLyTiep = curItem.NhomXuLyTiep + usernameRow + ";";
 
                 // Khi both truong hop NodeID = ;NodeID; or NodeID, thì không được add, được add khi mà code user hiện tại code có quyền xử lý
                 if (!userItemRow.NodeID.Contains(";" + User.Identity.Name + ";") && !userItemRow.NodeID.Equals(User.Identity.Name))
                 {
-                    // The second test is true whenever NodeID contains no ';', so plain ids are
-                    // always added. An id wrapped in ';' is added only when the stored workflow
-                    // already has that exact ";name;" entry.
-                    if (listLuongXuLyXML.Any(p => p.NodeID.Equals(";" + usernameRow + ";") || userItemRow.NodeID.Equals(usernameRow)) && currentUserer != null)
+                    // Added only when the stored workflow has no entry of that user yet, as ";name;" or "name".
+                    if (!listLuongXuLyXML.Any(p => p.NodeID.Equals(";" + usernameRow + ";") || p.NodeID.Equals(usernameRow)) && currentUserer != null)
                     {
                         listLuongXuLyXML.Add(userItemRow);
                         // nodeListTemp collects only the ids actually added to the workflow, and
@@ -451,9 +447,8 @@ namespace VOfficeProject.Mobile.VBDi
 
                 List<clsYKienXuLy> YKXL_NODForUpdate_List = XuLy.Convert_YKienXuLy_toList(curItem.YKienXuLy);
                 clsYKienXuLy YKXLForUpdateNode = new clsYKienXuLy();
-                // The opinion number is count-based: with 3 existing opinions the new one gets
-                // "3".
-                YKXLForUpdateNode.STT = YKXL_NODForUpdate_List.Count().ToString();
+                // The opinion number is 1-based: with 3 existing opinions the new one gets "4".
+                YKXLForUpdateNode.STT = (YKXL_NODForUpdate_List.Count() + 1).ToString();
                 YKXLForUpdateNode.Id = Guid.NewGuid().ToString();
                 YKXLForUpdateNode.User = tam.User;
                 YKXLForUpdateNode.UserName = User.Identity.Name;

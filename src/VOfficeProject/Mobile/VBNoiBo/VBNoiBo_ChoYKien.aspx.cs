@@ -126,10 +126,10 @@ namespace VOfficeProject.Mobile.VBNoiBo
 
             var ChoYKiens = XuLy.Convert_YKienXuLy_toList(detail.YKienXuLy);
             var ChoYKien = new clsYKienXuLy();
-            ChoYKien.STT = ChoYKiens.Count().ToString();
+            ChoYKien.STT = (ChoYKiens.Count() + 1).ToString();
             ChoYKien.Id = System.Guid.NewGuid().ToString();
             ChoYKien.User = log.User;
-            ChoYKien.UserName = people.HoVaTen;
+            ChoYKien.UserName = people.MaDanhBa;
             ChoYKien.Time = DateTime.Now;
             ChoYKien.Title = "Cho ý kiến";
             ChoYKien.Body = txtYKienXuLy.Text;

@@ -190,11 +190,10 @@ namespace VOfficeProject.Mobile.VBNoiBo
                 // Turns ";abc;" into "abc".
                 string usernameRow = item.NodeID.Replace(";","");
                 {
-                    detail.NhomXuLyTiep += usernameRow + ";";
-                    // Only users other than the current one, and not already in the flow as
-                    // ";user;", are added to the flow and to NodeIDChon.
+                    // Only users other than the current one, and not already in the flow (as
+                    // ";user;" or "user"), are added to the flow and to NodeIDChon.
                     if (!item.NodeID.Contains(";" + User.Identity.Name + ";") && !item.NodeID.Equals(User.Identity.Name)
-                    && luongxuly.Count(p => p.NodeID.Equals(";" + usernameRow + ";") || item.NodeID.Equals(usernameRow)) == 0)
+                    && luongxuly.Count(p => p.NodeID.Equals(";" + usernameRow + ";") || p.NodeID.Equals(usernameRow)) == 0)
                     {
                         luongxuly.Add(item);
                         NodeIDChon += item.NodeID.Replace(";", "") + ";";

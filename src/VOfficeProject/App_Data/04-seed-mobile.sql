@@ -31,3 +31,8 @@ SELECT 1, 'Văn bản đến', CAST(EXTRACT(YEAR FROM LOCALTIMESTAMP) AS integer
 INSERT INTO tbldmloainghiepvu (ma, tenloainghiepvu, idactive) VALUES
  ('0', 'Văn bản mới', 1), ('1', 'Thu hồi văn bản', 1), ('2', 'Cập nhật văn bản điện tử', 1), ('3', 'Thay thế văn bản', 1)
 ON CONFLICT DO NOTHING;
+
+-- The unit's short name that the numbering pages put after the number (1/CV).
+INSERT INTO manualsetting (id, ma, ten, giatri, mota, thutu, trangthai)
+SELECT (SELECT COALESCE(MAX(id), 0) + 1 FROM manualsetting), 'company_name_shortcut', 'Ký hiệu cơ quan', 'CV', 'Ký hiệu sau số văn bản đi', 3, 1
+WHERE NOT EXISTS (SELECT 1 FROM manualsetting WHERE ma = 'company_name_shortcut');

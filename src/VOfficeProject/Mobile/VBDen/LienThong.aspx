@@ -10,8 +10,8 @@
             <LayoutTemplate><asp:PlaceHolder ID="itemPlaceholder" runat="server" /></LayoutTemplate>
             <ItemTemplate>
                 <div class="item" data-key="<%# Eval("DocId") %>">
-                    <a href="LienThongDetail.aspx?DocId=<%# Eval("DocId") %>"><%# HttpUtility.HtmlEncode(Eval("Code")) %></a> <%# Eval("PromulgationDate", "{0:d/M/yyyy}") %> <%# HttpUtility.HtmlEncode(Eval("TenTrangThai")) %><br />
-                    <asp:Label ID="lblTrichYeu" runat="server" Text='<%# HttpUtility.HtmlEncode(Eval("Subject")) %>' />
+                    <a href="LienThongDetail.aspx?DocId=<%# Eval("DocId") %>"><%# HttpUtility.HtmlEncode(Eval("Code")) %> <%# Eval("PromulgationDate", "{0:d/M/yyyy}") %> <%# HttpUtility.HtmlEncode(Eval("TenTrangThai")) %><br />
+                    <asp:Label ID="lblTrichYeu" runat="server" Text='<%# HttpUtility.HtmlEncode(Eval("Subject")) %>' /></a>
                     <asp:HiddenField ID="hhDanhSachNguoiXem" runat="server" Value='<%# Eval("DanhSachNguoiXem") %>' />
                 </div>
             </ItemTemplate>
@@ -21,7 +21,7 @@
     <telerik:RadScriptBlock ID="RadScriptBlock1" runat="server">
         <script type="text/javascript">
             function row(r) {
-                return '<div class="item" data-key="' + esc(r.Id) + '">' + '<a href="LienThongDetail.aspx?DocId=' + r.Id + '">' + esc(r.SoGhiSo) + '</a> ' + esc(r.NgayDen) + '<br /><span class="' + (r.FontBold || '') + '">' + esc(r.TrichYeu) + '</span>' + '</div>';
+                return '<div class="item" data-key="' + esc(r.Id) + '">' + '<a href="LienThongDetail.aspx?DocId=' + r.Id + '">' + esc(r.SoGhiSo) + ' ' + esc(r.NgayDen) + '<br /><span class="' + (r.FontBold || '') + '">' + esc(r.TrichYeu) + '</span></a>' + '</div>';
             }
         </script>
     </telerik:RadScriptBlock>

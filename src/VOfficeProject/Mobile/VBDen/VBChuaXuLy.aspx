@@ -10,8 +10,8 @@
             <LayoutTemplate><asp:PlaceHolder ID="itemPlaceholder" runat="server" /></LayoutTemplate>
             <ItemTemplate>
                 <div class="item" data-key="<%# Eval("Id") %>">
-                    <a href="VBDen_Detail.aspx?Id=<%# Eval("Id") %>"><%# HttpUtility.HtmlEncode(Eval("SoGhiSo")) %></a> <%# Eval("NgayDen", "{0:d/M/yyyy}") %><br />
-                    <span class="<%# Eval("FontBold") %>"><%# HttpUtility.HtmlEncode(Eval("TrichYeu")) %></span>
+                    <a href="VBDen_Detail.aspx?Id=<%# Eval("Id") %>"><%# HttpUtility.HtmlEncode(Eval("SoGhiSo")) %> <%# Eval("NgayDen", "{0:d/M/yyyy}") %><br />
+                    <span class="<%# Eval("FontBold") %>"><%# HttpUtility.HtmlEncode(Eval("TrichYeu")) %></span></a>
                 </div>
             </ItemTemplate>
         </asp:ListView>
@@ -20,7 +20,7 @@
     <telerik:RadScriptBlock ID="RadScriptBlock1" runat="server">
         <script type="text/javascript">
             function row(r) {
-                return '<div class="item" data-key="' + esc(r.Id) + '">' + '<a href="VBDen_Detail.aspx?Id=' + r.Id + '">' + esc(r.SoGhiSo) + '</a> ' + esc(r.NgayDen) + '<br /><span class="' + (r.FontBold || '') + '">' + esc(r.TrichYeu) + '</span>' + '</div>';
+                return '<div class="item" data-key="' + esc(r.Id) + '">' + '<a href="VBDen_Detail.aspx?Id=' + r.Id + '">' + esc(r.SoGhiSo) + ' ' + esc(r.NgayDen) + '<br /><span class="' + (r.FontBold || '') + '">' + esc(r.TrichYeu) + '</span></a>' + '</div>';
             }
         </script>
     </telerik:RadScriptBlock>

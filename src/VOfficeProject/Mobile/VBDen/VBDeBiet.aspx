@@ -11,9 +11,9 @@
             <LayoutTemplate><asp:PlaceHolder ID="itemPlaceholder" runat="server" /></LayoutTemplate>
             <ItemTemplate>
                 <div class="item" data-key="<%# Eval("Id") %>"><input type="checkbox" name="chon" value="<%# Eval("Id") %>" /> 
-                    <a href="VBDen_Detail.aspx?Id=<%# Eval("Id") %>"><%# HttpUtility.HtmlEncode(Eval("SoGhiSo")) %></a> <%# Eval("NgayDen", "{0:d/M/yyyy}") %><br />
+                    <a href="VBDen_Detail.aspx?Id=<%# Eval("Id") %>"><%# HttpUtility.HtmlEncode(Eval("SoGhiSo")) %> <%# Eval("NgayDen", "{0:d/M/yyyy}") %><br />
                     <asp:Label ID="lblTrichYeu" runat="server" Text='<%# HttpUtility.HtmlEncode(Eval("TrichYeu")) %>' />
-                    <asp:HiddenField ID="hhDanhSachNguoiXem" runat="server" Value='<%# Eval("DanhSachNguoiXem") %>' />
+                    <asp:HiddenField ID="hhDanhSachNguoiXem" runat="server" Value='<%# Eval("DanhSachNguoiXem") %>' /></a>
                 </div>
             </ItemTemplate>
         </asp:ListView>
@@ -22,7 +22,7 @@
     <telerik:RadScriptBlock ID="RadScriptBlock1" runat="server">
         <script type="text/javascript">
             function row(r) {
-                return '<div class="item" data-key="' + esc(r.Id) + '">' + '<input type="checkbox" name="chon" value="' + r.Id + '" /> ' + '<a href="VBDen_Detail.aspx?Id=' + r.Id + '">' + esc(r.SoGhiSo) + '</a> ' + esc(r.NgayDen) + '<br /><span class="' + (r.FontBold || '') + '">' + esc(r.TrichYeu) + '</span>' + '</div>';
+                return '<div class="item" data-key="' + esc(r.Id) + '">' + '<input type="checkbox" name="chon" value="' + r.Id + '" /> ' + '<a href="VBDen_Detail.aspx?Id=' + r.Id + '">' + esc(r.SoGhiSo) + ' ' + esc(r.NgayDen) + '<br /><span class="' + (r.FontBold || '') + '">' + esc(r.TrichYeu) + '</span></a>' + '</div>';
             }
         </script>
     </telerik:RadScriptBlock>

@@ -3,6 +3,7 @@
     <h3>Chuyển xử lý văn bản đến</h3>
     <asp:LinkButton ID="hlSubmit" runat="server" Text="Chuyển xử lý" OnClick="hlSubmit_Click" /> | <asp:LinkButton ID="hlClose" runat="server" Text="Quay lại" OnClick="hlClose_Click" />
     <br /><asp:Label ID="lblStatus" runat="server" ForeColor="Red" />
+    Ý kiến: <asp:TextBox ID="txtYKienXuLy" runat="server" TextMode="MultiLine" Rows="3" /><br />
     <telerik:RadTabStrip ID="RadTabStrip1" runat="server" MultiPageID="RadMultiPage1">
         <Tabs><telerik:RadTab Text="Chuyển xử lý" Selected="true" /><telerik:RadTab Text="Ký số phê duyệt" /></Tabs>
     </telerik:RadTabStrip>
@@ -14,7 +15,6 @@
             Trạng thái của tôi: <asp:DropDownList ID="rcbTrangThaiXuLy" runat="server">
                 <asp:ListItem Text="Đã giao xử lý" /><asp:ListItem Text="Đang xử lý" /><asp:ListItem Text="Đã xử lý" /><asp:ListItem Text="Để biết" />
             </asp:DropDownList><br />
-            Ý kiến: <asp:TextBox ID="txtYKienXuLy" runat="server" TextMode="MultiLine" Rows="3" /><br />
             Khối: <asp:RadioButtonList ID="rbIsDang" runat="server" RepeatDirection="Horizontal" AutoPostBack="true" OnSelectedIndexChanged="rbIsDang_SelectedIndexChanged">
                 <asp:ListItem Text="Chính quyền" Value="0" Selected="True" /><asp:ListItem Text="Đảng" Value="1" />
             </asp:RadioButtonList>

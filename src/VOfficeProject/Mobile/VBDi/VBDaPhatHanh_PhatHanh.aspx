@@ -3,6 +3,7 @@
     <h3>Cập nhật phát hành văn bản</h3>
     <asp:LinkButton ID="hlSubmit" runat="server" Text="Phát hành" OnClick="hlSubmit_Click" /> | <asp:LinkButton ID="hlClose" runat="server" Text="Quay lại" OnClick="hlBack_Click" />
     <br /><asp:Label ID="lblStatus" runat="server" ForeColor="Red" />
+    <br />Trích yếu: <asp:TextBox ID="txtTrichYeu" runat="server" TextMode="MultiLine" Rows="3" />
     <telerik:RadTabStrip ID="RadTabStrip1" runat="server" MultiPageID="RadMultiPage1">
         <Tabs><telerik:RadTab Text="Số, ký hiệu" Selected="true" /><telerik:RadTab Text="Nơi nhận" /><telerik:RadTab Text="Đóng dấu" /></Tabs>
     </telerik:RadTabStrip>
@@ -16,7 +17,6 @@
             Số: <asp:TextBox ID="txtSoVanBan" runat="server" Columns="5" /> / <asp:TextBox ID="txtSoVanBan2" runat="server" Columns="6" /> - <asp:TextBox ID="txtSoVanBan3" runat="server" Columns="6" /> - <asp:TextBox ID="txtSoVanBan4" runat="server" Columns="6" /><br />
             Ngày ban hành: <telerik:RadDatePicker ID="rdpNgayBanHanh" runat="server" /><br />
             Đơn vị soạn thảo: <telerik:RadComboBox ID="rcbPhongSoanThao" runat="server" AutoPostBack="true" OnSelectedIndexChanged="rcbPhongSoanThao_SelectedIndexChanged" /><br />
-            Trích yếu: <asp:TextBox ID="txtTrichYeu" runat="server" TextMode="MultiLine" Rows="3" /><br />
             Người ký: <telerik:RadComboBox ID="rcbLD" runat="server" /><br />
             Nơi nhận nội bộ (để biết): <asp:CheckBox ID="cbCheckAllLXL" runat="server" Text="Chọn tất cả" AutoPostBack="true" OnCheckedChanged="cbCheckAllLXL_CheckedChanged" />
             <telerik:RadTreeView ID="rtvLuongXuLy" runat="server" CheckBoxes="true" />

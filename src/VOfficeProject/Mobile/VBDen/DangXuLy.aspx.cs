@@ -162,7 +162,7 @@ namespace VOfficeProject.Mobile.VBDen
             {
                 string _style = "normal";
                
-                    if (item.DanhSachNguoiXem.StartsWith(username + ";") || item.DanhSachNguoiXem.Contains(";" + username + ";"))
+                    if ((item.DanhSachNguoiXem ?? "").StartsWith(username + ";") || (item.DanhSachNguoiXem ?? "").Contains(";" + username + ";"))
                     {
                         _style = "normal";
                     }

@@ -169,7 +169,7 @@ namespace VOfficeProject.Mobile.VBDen
                 string isBold = "normal";
                 // A row is bold only when the user is not yet in the DanhSachNguoiXem list, which
                 // uses the same ';' format.
-                if (item.DanhSachNguoiXem.StartsWith(username + ";") || item.DanhSachNguoiXem.Contains(";" + username + ";"))
+                if ((item.DanhSachNguoiXem ?? "").StartsWith(username + ";") || (item.DanhSachNguoiXem ?? "").Contains(";" + username + ";"))
                 { isBold = "normal"; }
                 else { isBold = "bold"; }
 

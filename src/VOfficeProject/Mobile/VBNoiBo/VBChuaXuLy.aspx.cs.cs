@@ -146,7 +146,7 @@ namespace VOfficeProject.Mobile.VBNoiBo
                 string boldClassName = "normal";
                 // Bold marks an item whose viewer list does not yet contain the user, meaning it
                 // is still unread.
-                boldClassName = !r.DanhSachNguoiXem.StartsWith(username + ";") && !r.DanhSachNguoiXem.Contains(";" + username + ";") ? "bold" : "normal";
+                boldClassName = !(r.DanhSachNguoiXem ?? "").StartsWith(username + ";") && !(r.DanhSachNguoiXem ?? "").Contains(";" + username + ";") ? "bold" : "normal";
                 // NgayDen must be non-null here; the date is written without leading zeros, day
                 // first.
                 l.Add(new clsListviewRow(r.Id, r.SoGhiSo, r.TrichYeu, r.NgayDen.Value.ToString("d/M/yyyy"), r.DanhSachNguoiXem, boldClassName));

@@ -121,7 +121,7 @@ namespace VOfficeProject.Mobile.VBNoiBo
             foreach (var v in posts.Skip(startAt).Take(howMany))
             {              
                 string xemString = "normal";
-                xemString = (!v.DanhSachNguoiXem.StartsWith(username + ";") && !v.DanhSachNguoiXem.Contains(";" + username + ";")) ? "bold" : "normal";
+                xemString = (!(v.DanhSachNguoiXem ?? "").StartsWith(username + ";") && !(v.DanhSachNguoiXem ?? "").Contains(";" + username + ";")) ? "bold" : "normal";
                 rs.Add(new clsListviewRow(v.Id, v.SoGhiSo, v.TrichYeu, v.NgayDen.Value.ToString("d/M/yyyy"), v.DanhSachNguoiXem, xemString));
             }
             return rs;

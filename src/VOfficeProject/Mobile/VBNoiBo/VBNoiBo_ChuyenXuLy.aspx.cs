@@ -46,7 +46,7 @@ namespace VOfficeProject.Mobile.VBNoiBo
         }
         private void loadDetail()
         {
-            var users = db.DanhBas.Where(o => o.TrangThai != true).OrderBy(o => o.HoVaTen);
+            var users = db.DanhBas.Where(o => o.TrangThai == true).OrderBy(o => o.HoVaTen);
             var danhbas = db.DanhBas.OrderBy(o => o.ThuTu);
             List<DM_PhongBan> DM_PhongBans = db.DM_PhongBans.OrderBy(o => o.ThuTu).ToList();
             DanhBa currentUser = danhbas.FirstOrDefault(o => o.MaDanhBa == User.Identity.Name);
@@ -59,9 +59,9 @@ namespace VOfficeProject.Mobile.VBNoiBo
                 {
                     // A user whose PhongBan contains the leadership marker sees every department.
                     // Anyone else sees only departments that appear in their own PhongBan as
-                    // "#Id#TenPhongBan;".
+                    // "Id#TenPhongBan;".
                     if (currentUser.PhongBan.Contains("#Lãnh đạo Cảng vụ;")
-                 || currentUser.PhongBan.Contains("#" + pb.Id + "#" + pb.TenPhongBan + ";"))
+                 || currentUser.PhongBan.Contains(pb.Id + "#" + pb.TenPhongBan + ";"))
                     {
                         clsCanBoXuLyTreeNode cb = new clsCanBoXuLyTreeNode();
                         cb.NodeID = pb.Id.ToString();

@@ -78,7 +78,8 @@ public sealed class Browser
                     string type = (input.Type ?? "text").ToLowerInvariant();
                     if (type is "submit" or "button" or "image" or "file" or "reset") break;
                     if ((type is "checkbox" or "radio") && !input.IsChecked) break;
-                    fields[name] = input.Value ?? (type is "checkbox" or "radio" ? "on" : "");
+                    // A check box or radio without a value attribute posts "on", as browsers do.
+                    fields[name] = (type is "checkbox" or "radio") && !input.HasAttribute("value") ? "on" : input.Value ?? "";
                     break;
                 case IHtmlSelectElement select:
                     var chosen = select.Options.Where(o => o.IsSelected).ToList();
@@ -107,13 +108,22 @@ public sealed class Browser
     /// eventArgument raise a __doPostBack event (a LinkButton, a grid command, an AjaxRequest ...).
     /// </summary>
     public async Task<Page> Post(Page page, Dictionary<string, string> set = null, string button = null,
-        string eventTarget = null, string eventArgument = null, Dictionary<string, (string name, byte[] data)> files = null, bool follow = true)
+        string eventTarget = null, string eventArgument = null, Dictionary<string, (string name, byte[] data)> files = null, bool follow = true,
+        Dictionary<string, string[]> lists = null)
     {
         var fields = Fields(page);
         foreach (var kv in set ?? new())
         {
             string name = fields.ContainsKey(kv.Key) ? kv.Key : fields.Keys.FirstOrDefault(n => n.EndsWith("$" + kv.Key)) ?? Name(page, kv.Key);
             if (kv.Value == null) fields.Remove(name); else fields[name] = kv.Value;
+        }
+        // Fields posted several times under one name (the ticked rows of a grid, the ticked items of a list).
+        var pairs = new List<KeyValuePair<string, string>>();
+        foreach (var kv in lists ?? new())
+        {
+            string name = Name(page, kv.Key);
+            fields.Remove(name);
+            pairs.AddRange(kv.Value.Select(v => new KeyValuePair<string, string>(name, v)));
         }
         if (button != null)
         {
@@ -131,7 +141,7 @@ public sealed class Browser
         if (files != null)
         {
             var multi = new MultipartFormDataContent();
-            foreach (var kv in fields) multi.Add(new StringContent(kv.Value), kv.Key);
+            foreach (var kv in fields.Concat(pairs)) multi.Add(new StringContent(kv.Value), kv.Key);
             foreach (var kv in files)
             {
                 var part = new ByteArrayContent(kv.Value.data);
@@ -140,7 +150,7 @@ public sealed class Browser
             }
             content = multi;
         }
-        else content = new FormUrlEncodedContent(fields);
+        else content = new FormUrlEncodedContent(fields.Concat(pairs));
         return await Send(new HttpRequestMessage(HttpMethod.Post, uri) { Content = content }, follow);
     }
 
@@ -158,6 +168,13 @@ public sealed class Browser
         }
         var el = page.ById(id);
         return el?.GetAttribute("name") ?? el?.Id.Replace('_', '$') ?? id;
+    }
+
+    /// <summary>Calls a page method ([WebMethod] of the page) with JSON as page script does; gives the reply's "d".</summary>
+    public async Task<System.Text.Json.JsonElement> PageMethod(string path, object args)
+    {
+        var response = await http.PostAsync(Absolute(path), new StringContent(System.Text.Json.JsonSerializer.Serialize(args), System.Text.Encoding.UTF8, "application/json"));
+        return System.Text.Json.JsonDocument.Parse(await response.Content.ReadAsStringAsync()).RootElement.GetProperty("d");
     }
 
     public async Task<Page> SignIn(string user, string password, string returnUrl = null)

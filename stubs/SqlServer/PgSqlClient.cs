@@ -21,24 +21,23 @@ namespace SqlServer
     public class PgSqlConnection : DbConnection
     {
         internal readonly NpgsqlConnection Inner = new NpgsqlConnection();
-        /// <summary>The open reader of this connection, read ahead when another command runs.</summary>
-        internal PgSqlDataReader Active;
+        internal PgSqlDataReader OpenReader;
         string connectionString;
 
         public PgSqlConnection() { }
         public PgSqlConnection(string connectionString) { ConnectionString = connectionString; }
 
-        /// <summary>VOFFICE_DATABASE, when set, names the database in place of the connection string's.</summary>
+        /// <summary>VOFFICE_DATABASE, when set, names the database in place of the connection string's.
+        /// Read back with MultipleActiveResultSets, which the readers allow (so LINQ to SQL does not buffer them itself).</summary>
         public override string ConnectionString
         {
-            get { return connectionString; }
+            get { return connectionString == null ? null : connectionString.TrimEnd(';') + ";MultipleActiveResultSets=True"; }
             set
             {
-                connectionString = value;
-                // MultipleActiveResultSets (which LINQ to SQL reads from this string) is this class's own doing.
-                var generic = new DbConnectionStringBuilder { ConnectionString = value };
-                generic.Remove("MultipleActiveResultSets");
-                var builder = new NpgsqlConnectionStringBuilder(generic.ConnectionString);
+                var plain = new DbConnectionStringBuilder { ConnectionString = value };
+                plain.Remove("MultipleActiveResultSets");
+                connectionString = plain.ConnectionString;
+                var builder = new NpgsqlConnectionStringBuilder(connectionString);
                 string database = Environment.GetEnvironmentVariable("VOFFICE_DATABASE");
                 if (!string.IsNullOrEmpty(database)) builder.Database = database;
                 Inner.ConnectionString = builder.ConnectionString;
@@ -60,6 +59,7 @@ namespace SqlServer
         {
             if (isolationLevel == IsolationLevel.Unspecified || isolationLevel == IsolationLevel.Chaos) isolationLevel = IsolationLevel.ReadCommitted;
             if (isolationLevel == IsolationLevel.Snapshot) isolationLevel = IsolationLevel.RepeatableRead;
+            if (OpenReader != null) OpenReader.Detach();
             return new PgSqlTransaction(this, Inner.BeginTransaction(isolationLevel));
         }
 
@@ -114,7 +114,7 @@ namespace SqlServer
 
         NpgsqlCommand Build()
         {
-            if (connection.Active != null) connection.Active.ReadAhead();
+            if (connection.OpenReader != null) connection.OpenReader.Detach();
             string sql = CommandType == CommandType.Text ? TSqlTranslator.Translate(CommandText) : CommandText;
             var command = new NpgsqlCommand(sql, connection.Inner, transaction == null ? null : transaction.Inner)
             {

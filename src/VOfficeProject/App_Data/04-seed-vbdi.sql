@@ -24,7 +24,7 @@ INSERT INTO dm_loaivanban (id, maloaivanban, tenloaivanban, motaloaivanban, kieu
 
 -- Business types of the exchange (EdXML): new, recall, update, replacement.
 INSERT INTO tbldmloainghiepvu (ma, tenloainghiepvu, idactive) VALUES
- ('0', 'Văn bản mới', 1), ('1', 'Thu hồi văn bản', 1), ('2', 'Cập nhật văn bản', 1), ('3', 'Thay thế văn bản', 1)
+ ('0', 'Văn bản mới', 1), ('1', 'Thu hồi văn bản', 1), ('2', 'Cập nhật văn bản điện tử', 1), ('3', 'Thay thế văn bản', 1)
  ON CONFLICT (ma) DO NOTHING;
 
 -- The unit's suffix of document numbers ("5/QĐ-CVHP").

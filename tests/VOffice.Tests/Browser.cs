@@ -78,7 +78,8 @@ public sealed class Browser
                     string type = (input.Type ?? "text").ToLowerInvariant();
                     if (type is "submit" or "button" or "image" or "file" or "reset") break;
                     if ((type is "checkbox" or "radio") && !input.IsChecked) break;
-                    fields[name] = input.Value ?? (type is "checkbox" or "radio" ? "on" : "");
+                    // A check box or radio without a value attribute posts "on", as browsers do.
+                    fields[name] = (type is "checkbox" or "radio") && !input.HasAttribute("value") ? "on" : input.Value ?? "";
                     break;
                 case IHtmlSelectElement select:
                     var chosen = select.Options.Where(o => o.IsSelected).ToList();
@@ -167,6 +168,13 @@ public sealed class Browser
         }
         var el = page.ById(id);
         return el?.GetAttribute("name") ?? el?.Id.Replace('_', '$') ?? id;
+    }
+
+    /// <summary>Calls a page method ([WebMethod] of the page) with JSON as page script does; gives the reply's "d".</summary>
+    public async Task<System.Text.Json.JsonElement> PageMethod(string path, object args)
+    {
+        var response = await http.PostAsync(Absolute(path), new StringContent(System.Text.Json.JsonSerializer.Serialize(args), System.Text.Encoding.UTF8, "application/json"));
+        return System.Text.Json.JsonDocument.Parse(await response.Content.ReadAsStringAsync()).RootElement.GetProperty("d");
     }
 
     public async Task<Page> SignIn(string user, string password, string returnUrl = null)

@@ -59,7 +59,7 @@ namespace VOfficeProject.VBDen
             clsYKienXuLy newykien = new clsYKienXuLy();
             newykien.STT = (ykien.Count() + 1).ToString();
             newykien.Id = Guid.NewGuid().ToString();
-            newykien.User = newitem.UserName;
+            newykien.User = newitem.User;
             newykien.UserName = User.Identity.Name;
             newykien.Time = System.DateTime.Now;
             newykien.Title = "Trả lại văn bản";

@@ -274,7 +274,8 @@ public class IncomingAppTests(SiteFixture site)
     public async Task ThisWeeksWorkOfTheMainHandlerAndFinishingReportsToTheHub()
     {
         string soon = Unique("Tuần này"), later = Unique("Tuần sau nữa"), docId = Guid.NewGuid().ToString("N");
-        site.ServicesScalar("INSERT INTO hub.lt_vanban (doc_id, from_organ_id, create_date, du_lieu) VALUES (@p0, '000.00.00.G01', LOCALTIMESTAMP, '') RETURNING doc_id", docId);
+        site.ServicesScalar("INSERT INTO hub.lt_vanban (doc_id, from_organ_id, subject, create_date, du_lieu) VALUES (@p0, '000.00.00.G01', @p1, LOCALTIMESTAMP, @p2) RETURNING doc_id",
+            docId, soon, $"<LienThongVB><DocId>{docId}</DocId><FromOrganId>000.00.00.G01</FromOrganId><Subject>{soon}</Subject><PromulgationDate>{DateTime.Now:s}</PromulgationDate></LienThongVB>");
         site.ServicesScalar("INSERT INTO hub.lt_noinhan (doc_id, organ_id, ma_trang_thai) VALUES (@p0, '000.00.00.H01', '01') RETURNING doc_id", docId);
         long id = Doc(soon, 3, $"nguoixulychinh = 'truongphong;', nguoichutri = 'truongphong', docid = '{docId}'");
         Doc(later, 20, "nguoixulychinh = 'truongphong;'");

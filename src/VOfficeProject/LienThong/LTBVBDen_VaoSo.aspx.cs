@@ -146,7 +146,7 @@ namespace VOfficeProject.LienThong
                 {
                     txtNoiGui.Text = AG.FirstOrDefault().Title;
                 }
-                var ittemLVB = rcbLoaiVanBan.FindItemByValue(d.DocumentTypeName);
+                var ittemLVB = rcbLoaiVanBan.FindItemByText(d.DocumentTypeName);
                 if (ittemLVB != null)
                 {
                     ittemLVB.Selected = true;
@@ -303,6 +303,7 @@ namespace VOfficeProject.LienThong
                 if (txtSoVanBanDen.Text == null || txtSoVanBanDen.Text.Length <= 0)
                 {
                     lblStatus.Text = "Chưa nhập số văn bản đến";
+                    lblStatus.Visible = true;
                     return;
                 }
 
@@ -419,7 +420,7 @@ namespace VOfficeProject.LienThong
 
 
                 clsNhatKy nk = new clsNhatKy() ;
-                clsNhatKy nknew = new clsNhatKy();
+                clsNhatKy nknew = nk;
                 foreach (var iii in item2)
                 {
                     if (iii.RoleID != null && iii.NodeID != null)
@@ -568,7 +569,7 @@ namespace VOfficeProject.LienThong
                 ykien.Add(y1);
                 vbDen.YKienXuLy = XuLy.Convert_YKienXuLy_ToXML(ykien);
 
-                string TenLoaiSoVB = "Văn bản đến";
+                string TenLoaiSoVB = isDang ? "Văn bản Đảng" : "Văn bản đến";
              
 
                 QuanLy_SoVanBan SoVB = db.QuanLy_SoVanBans.FirstOrDefault(o => o.Module == TenLoaiSoVB && o.Year == Convert.ToDateTime(vbDen.NgayDen).Year);

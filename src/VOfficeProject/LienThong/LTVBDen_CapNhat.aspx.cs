@@ -162,7 +162,7 @@ namespace VOfficeProject.LienThong
 
             if (data != null)
             {
-                var dt = this.db.VanBanDen_nqts.FirstOrDefault(o => o.SoGhiSo.Equals(data.Code) && o.Nam.Equals(data.PromulgationDate.Year));
+                var dt = this.db.VanBanDen_nqts.FirstOrDefault(o => o.SoGhiSo.Equals(data.Code) && o.NgayVanBan.Value.Year.Equals(data.PromulgationDate.Year));
                 if (dt == null)
                 {
                     this.lblStatus.Text = "Không tìm thấy văn bản vào sổ trước đó.";
@@ -181,7 +181,7 @@ namespace VOfficeProject.LienThong
                     this.txtNoiGui.Text = dep.FirstOrDefault().Title;
                 }
 
-                var cbbLVB = this.rcbLoaiVanBan.FindItemByValue(data.DocumentTypeName);
+                var cbbLVB = this.rcbLoaiVanBan.FindItemByText(data.DocumentTypeName);
                 if (cbbLVB != null)
                 {
                     cbbLVB.Selected = true;
@@ -301,6 +301,7 @@ namespace VOfficeProject.LienThong
                 if (this.txtSoVanBanDen.Text == null || this.txtSoVanBanDen.Text.Length <= 0)
                 {
                     this.lblStatus.Text = "Chưa nhập số văn bản đến";
+                    this.lblStatus.Visible = true;
                     return;
                 }
 
@@ -362,7 +363,8 @@ namespace VOfficeProject.LienThong
 
                 db.SubmitChanges();
 
-                clsNhatKy nnk = new clsNhatKy();
+                clsNhatKy nnk = nk;
+                vb.NhomXuLyTiep = null;
                 foreach (var item in lstLuongXuLy)
                 {
                     if (item.RoleID != null)
@@ -492,9 +494,9 @@ namespace VOfficeProject.LienThong
                 nk.Body = "Nguồn văn bản từ liên thông";
                 lstLog.Add(nk);
                 vb.vbdLog = XuLy.Convert_NhatKy_ToXML(lstLog);
-                var lstYKienXuLy = new List<clsYKienXuLy>();
+                var lstYKienXuLy = XuLy.Convert_YKienXuLy_toList(vb.YKienXuLy);
                 var ykxulyliet = new clsYKienXuLy();
-                ykxulyliet.STT = "1";
+                ykxulyliet.STT = (lstYKienXuLy.Count() + 1).ToString();
                 ykxulyliet.Id = Guid.NewGuid().ToString();
                 ykxulyliet.User = db.Users.FirstOrDefault(o => o.Account == this.User.Identity.Name).Name;
                 ykxulyliet.UserName = this.User.Identity.Name;

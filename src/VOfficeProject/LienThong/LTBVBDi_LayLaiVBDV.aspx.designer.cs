@@ -1,0 +1,17 @@
+namespace VOfficeProject.LienThong
+{
+    public partial class LTBVBDi_LayLaiVBDV
+    {
+        protected global::System.Web.UI.WebControls.LinkButton hlSubmit;
+        protected global::System.Web.UI.WebControls.Label lblDonViGui;
+        protected global::System.Web.UI.WebControls.Label lblSoVanBanGoc;
+        protected global::System.Web.UI.WebControls.Label lblTrichYeu;
+        protected global::Telerik.Web.UI.RadComboBox rcbDonViNhan;
+        protected global::System.Web.UI.WebControls.TextBox txtDescription;
+        protected global::System.Web.UI.WebControls.TextBox txtDepartment;
+        protected global::System.Web.UI.WebControls.TextBox txtStaff;
+        protected global::System.Web.UI.WebControls.TextBox txtMobile;
+        protected global::System.Web.UI.WebControls.TextBox txtEmail;
+        protected global::System.Web.UI.WebControls.Label lblStatus;
+    }
+}

@@ -53,9 +53,9 @@ public class ExchangeTests(SiteFixture site)
     static string Value(Page page, string id) => page.ById(id).GetAttribute("value") ?? page.ById(id).TextContent;
 
     /// <summary>The clerk registers the hub document in the incoming book; returns the row's id.</summary>
-    async Task<long> Register(Browser b, string docId, Dictionary<string, string> set = null)
+    async Task<long> Register(Browser b, string docId, Dictionary<string, string> set = null, Dictionary<string, (string, byte[])> files = null)
     {
-        var page = await b.Post(await b.Get("/LienThong/LTBVBDen_VaoSo.aspx?Id=" + docId), set ?? new(), eventTarget: "hlSubmit", follow: false);
+        var page = await b.Post(await b.Get("/LienThong/LTBVBDen_VaoSo.aspx?Id=" + docId), set ?? new(), eventTarget: "hlSubmit", files: files, follow: false);
         Assert.StartsWith("/VBDen/VBChuaPhe_TrinhPheDuyet.aspx?Id=", page.Location);
         return Convert.ToInt64(site.Scalar("SELECT id FROM vanbanden_garlero WHERE docid = @p0", docId));
     }
@@ -98,12 +98,15 @@ public class ExchangeTests(SiteFixture site)
         Assert.Equal("Cục", Value(page, "txtNoiGui"));
         Assert.Equal("Công văn", page.ById("rcbLoaiVanBan").QuerySelector("option[selected]").TextContent.Trim());
         string number = Value(page, "txtSoVanBanDen");
-        long id = await Register(b, docId, new() { ["cbIsSyncLTB"] = "on" });
+        string local = Unique("phieu trinh") + ".pdf";
+        long id = await Register(b, docId, new() { ["cbIsSyncLTB"] = "on" }, new() { ["rauFiles"] = (local, Encoding.UTF8.GetBytes("%PDF")) });
         Assert.Equal(code, site.Scalar("SELECT soghiso FROM vanbanden_garlero WHERE id = @p0", id));
         Assert.Equal(int.Parse(number), site.Scalar("SELECT sovanban FROM quanly_sovanban WHERE module = 'Văn bản đến' AND year = @p0", DateTime.Now.Year));
-        string path = (string)site.Scalar("SELECT path FROM vanbandennqtfile WHERE vanbanfileid = @p0", id);
+        string path = (string)site.Scalar("SELECT path FROM vanbandennqtfile WHERE vanbanfileid = @p0 AND name <> @p1", id, local);
         Assert.Equal("%PDF " + subject, File.ReadAllText(Path.Combine(site.Root, "src/VOfficeProject" + path)));
-        Assert.Contains(Path.GetFileName(path), (string)site.Scalar("SELECT vbdlog FROM vanbanden_garlero WHERE id = @p0", id));
+        string log = (string)site.Scalar("SELECT vbdlog FROM vanbanden_garlero WHERE id = @p0", id);
+        Assert.Contains(Path.GetFileName(path), log);
+        Assert.Contains(local, log);
         Assert.Equal("03", Hubs("SELECT ma_trang_thai FROM hub.lt_noinhan WHERE doc_id = @p0", docId));
     }
 
@@ -166,6 +169,20 @@ public class ExchangeTests(SiteFixture site)
         // A refused document is not registered before it is accepted.
         page = await b.Get("/LienThong/LTBVBDen_VaoSo.aspx?Id=" + docId);
         Assert.Contains("đã từ chối tiếp nhận", page.Text);
+        Assert.Null(page.ById("hlSubmit"));
+    }
+
+    [Fact]
+    public async Task ADocumentItsSenderAsksBackIsAnsweredBeforeItIsRegistered()
+    {
+        string docId = await SendEdoc(Unique("Cục lấy lại"));
+        await Hub("cuc", "LT_YeuCauLayLaiVBDi", $"<docId>{docId}</docId><description>Lấy lại</description><department /><staff /><mobile /><email />" +
+            $"<toOrganId>{Unit}</toOrganId><maDinhDanh>{Unit}</maDinhDanh><updatedBy>Văn thư Cục</updatedBy>");
+        var b = await site.SignIn("vanthu", "vanthu123");
+        var page = await b.Get("/LienThong/LTBVBDen_CapNhatTrangThai.aspx?Id=" + docId);
+        Assert.Equal(new[] { "Từ chối tiếp nhận", "Đã tiếp nhận" }, page.ById("rcbTrangThaiXuLy").QuerySelectorAll("option").Select(o => o.TextContent.Trim()));
+        page = await b.Get("/LienThong/LTBVBDen_VaoSo.aspx?Id=" + docId);
+        Assert.Contains("được yêu cầu lấy lại", page.Text);
         Assert.Null(page.ById("hlSubmit"));
     }
 

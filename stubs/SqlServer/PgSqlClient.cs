@@ -16,7 +16,11 @@ namespace SqlServer
         public override DbConnection CreateConnection() { return new PgSqlConnection(); }
         public override DbCommand CreateCommand() { return new PgSqlCommand(); }
         public override DbParameter CreateParameter() { return new PgSqlParameter(); }
+        public override DbDataAdapter CreateDataAdapter() { return new PgSqlDataAdapter(); }
     }
+
+    /// <summary>SqlDataSource controls in the markup fill their DataSet through it.</summary>
+    public sealed class PgSqlDataAdapter : DbDataAdapter { }
 
     public class PgSqlConnection : DbConnection
     {

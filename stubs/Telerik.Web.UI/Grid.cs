@@ -298,6 +298,8 @@ namespace Telerik.Web.UI
         public GridExportSettings ExportSettings { get { return exportSettings; } }
         public RadContextMenu FilterMenu { get { return filterMenu; } }
         public object DataSource { get; set; }
+        // A data source control of the page (SqlDataSource ...) that Rebind selects from when no NeedDataSource handler is set.
+        public string DataSourceID { get; set; }
         public bool AutoGenerateColumns { get { return Rad.State(ViewState, "AutoGenerateColumns", true); } set { ViewState["AutoGenerateColumns"] = value; } }
         public bool AllowPaging { get { return Rad.State(ViewState, "AllowPaging", false); } set { ViewState["AllowPaging"] = value; } }
         public bool AllowSorting { get { return Rad.State(ViewState, "AllowSorting", false); } set { ViewState["AllowSorting"] = value; } }
@@ -329,6 +331,8 @@ namespace Telerik.Web.UI
         public void Rebind()
         {
             if (NeedDataSource != null) NeedDataSource(this, new GridNeedDataSourceEventArgs());
+            else if (!string.IsNullOrEmpty(DataSourceID))
+                ((IDataSource)NamingContainer.FindControl(DataSourceID)).GetView("").Select(DataSourceSelectArguments.Empty, data => DataSource = data);
             DataBind();
         }
 

@@ -25,6 +25,8 @@ namespace SqlServer
     public class PgSqlConnection : DbConnection
     {
         internal readonly NpgsqlConnection Inner = new NpgsqlConnection();
+        /// <summary>The open reader of this connection, read ahead when another command runs.</summary>
+        internal PgSqlDataReader Active;
         string connectionString;
 
         public PgSqlConnection() { }
@@ -37,7 +39,10 @@ namespace SqlServer
             set
             {
                 connectionString = value;
-                var builder = new NpgsqlConnectionStringBuilder(value);
+                // MultipleActiveResultSets (which LINQ to SQL reads from this string) is this class's own doing.
+                var generic = new DbConnectionStringBuilder { ConnectionString = value };
+                generic.Remove("MultipleActiveResultSets");
+                var builder = new NpgsqlConnectionStringBuilder(generic.ConnectionString);
                 string database = Environment.GetEnvironmentVariable("VOFFICE_DATABASE");
                 if (!string.IsNullOrEmpty(database)) builder.Database = database;
                 Inner.ConnectionString = builder.ConnectionString;
@@ -113,6 +118,7 @@ namespace SqlServer
 
         NpgsqlCommand Build()
         {
+            if (connection.Active != null) connection.Active.ReadAhead();
             string sql = CommandType == CommandType.Text ? TSqlTranslator.Translate(CommandText) : CommandText;
             var command = new NpgsqlCommand(sql, connection.Inner, transaction == null ? null : transaction.Inner)
             {
@@ -137,7 +143,7 @@ namespace SqlServer
 
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
         {
-            return Run(c => new PgSqlDataReader(c.ExecuteReader(behavior), c), true);
+            return Run(c => new PgSqlDataReader(c.ExecuteReader(behavior), c, connection), true);
         }
     }
 

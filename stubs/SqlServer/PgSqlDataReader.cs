@@ -1,7 +1,10 @@
 // Stands in for SqlDataReader: reads Npgsql results leniently, the way code written for SQL Server
 // expects them (GetInt32 on a bigint COUNT, GetBoolean on a smallint bit column, GetDouble on numeric...).
+// Like SQL Server with MultipleActiveResultSets, a reader stays usable while other commands run on its
+// connection: it then reads the rest of its rows ahead, which frees the connection.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Globalization;
@@ -13,28 +16,68 @@ namespace SqlServer
     {
         readonly NpgsqlDataReader inner;
         readonly NpgsqlCommand command;
+        readonly PgSqlConnection connection;
+        Queue<object[]> ahead;
+        object[] row;
+        string[] names;
+        Type[] types;
 
-        internal PgSqlDataReader(NpgsqlDataReader inner, NpgsqlCommand command) { this.inner = inner; this.command = command; }
+        internal PgSqlDataReader(NpgsqlDataReader inner, NpgsqlCommand command, PgSqlConnection connection)
+        {
+            this.inner = inner;
+            this.command = command;
+            this.connection = connection;
+            connection.Active = this;
+        }
+
+        /// <summary>Reads the remaining rows of the current result into memory and closes the Npgsql reader.</summary>
+        internal void ReadAhead()
+        {
+            if (ahead != null) return;
+            int n = inner.FieldCount;
+            names = new string[n];
+            types = new Type[n];
+            for (int i = 0; i < n; i++) { names[i] = inner.GetName(i); types[i] = inner.GetFieldType(i); }
+            if (onRow) { row = new object[n]; inner.GetValues(row); }
+            ahead = new Queue<object[]>();
+            while (inner.Read()) { var values = new object[n]; inner.GetValues(values); ahead.Enqueue(values); }
+            inner.Close();
+        }
+
+        bool onRow;
 
         static readonly IFormatProvider Invariant = CultureInfo.InvariantCulture;
         public override int Depth { get { return inner.Depth; } }
-        public override int FieldCount { get { return inner.FieldCount; } }
-        public override bool HasRows { get { return inner.HasRows; } }
-        public override bool IsClosed { get { return inner.IsClosed; } }
+        public override int FieldCount { get { return ahead != null ? names.Length : inner.FieldCount; } }
+        public override bool HasRows { get { return ahead != null ? row != null || ahead.Count > 0 : inner.HasRows; } }
+        public override bool IsClosed { get { return ahead != null ? connection.Active != this : inner.IsClosed; } }
         public override int RecordsAffected { get { return inner.RecordsAffected; } }
         public override object this[int ordinal] { get { return GetValue(ordinal); } }
         public override object this[string name] { get { return GetValue(GetOrdinal(name)); } }
-        public override bool Read() { return inner.Read(); }
-        public override bool NextResult() { return inner.NextResult(); }
-        public override string GetName(int ordinal) { return inner.GetName(ordinal); }
-        public override int GetOrdinal(string name) { return inner.GetOrdinal(name); }
+        public override bool Read()
+        {
+            if (ahead == null) return onRow = inner.Read();
+            row = ahead.Count > 0 ? ahead.Dequeue() : null;
+            return row != null;
+        }
+
+        public override bool NextResult() { return ahead == null && inner.NextResult(); }
+        public override string GetName(int ordinal) { return ahead != null ? names[ordinal] : inner.GetName(ordinal); }
+        public override int GetOrdinal(string name) { return ahead != null ? Array.FindIndex(names, n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase)) : inner.GetOrdinal(name); }
         public override string GetDataTypeName(int ordinal) { return inner.GetDataTypeName(ordinal); }
-        public override Type GetFieldType(int ordinal) { return inner.GetFieldType(ordinal); }
+        public override Type GetFieldType(int ordinal) { return ahead != null ? types[ordinal] : inner.GetFieldType(ordinal); }
         public override DataTable GetSchemaTable() { return inner.GetSchemaTable(); }
         public override IEnumerator GetEnumerator() { return new DbEnumerator(this, false); }
-        public override bool IsDBNull(int ordinal) { return inner.IsDBNull(ordinal); }
-        public override object GetValue(int ordinal) { return inner.GetValue(ordinal); }
-        public override int GetValues(object[] values) { return inner.GetValues(values); }
+        public override bool IsDBNull(int ordinal) { return ahead != null ? row[ordinal] is DBNull : inner.IsDBNull(ordinal); }
+        public override object GetValue(int ordinal) { return ahead != null ? row[ordinal] : inner.GetValue(ordinal); }
+        public override int GetValues(object[] values)
+        {
+            if (ahead == null) return inner.GetValues(values);
+            int n = Math.Min(values.Length, row.Length);
+            Array.Copy(row, values, n);
+            return n;
+        }
+
         public override long GetBytes(int ordinal, long dataOffset, byte[] buffer, int bufferOffset, int length) { return inner.GetBytes(ordinal, dataOffset, buffer, bufferOffset, length); }
         public override long GetChars(int ordinal, long dataOffset, char[] buffer, int bufferOffset, int length) { return inner.GetChars(ordinal, dataOffset, buffer, bufferOffset, length); }
 
@@ -71,6 +114,7 @@ namespace SqlServer
 
         public override void Close()
         {
+            if (connection.Active == this) connection.Active = null;
             inner.Close();
             command.Dispose();
         }

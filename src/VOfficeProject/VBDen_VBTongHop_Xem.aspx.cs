@@ -341,7 +341,7 @@ namespace VOfficeProject
                 GridDataItem item = e.Item as GridDataItem;
                 int Id = Convert.ToInt32(item.GetDataKeyValue("Id"));
                 var vbDen = db.VanBanDennqtfiles.FirstOrDefault(o => o.Id == Id);
-                System.IO.File.Delete(des + vbDen.Name);
+                System.IO.File.Delete(Server.MapPath("~" + vbDen.Path));
                 db.VanBanDennqtfiles.DeleteOnSubmit(vbDen);
                 db.SubmitChanges();
             }

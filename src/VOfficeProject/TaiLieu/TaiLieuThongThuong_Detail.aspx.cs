@@ -190,7 +190,7 @@ namespace VOfficeProject.TaiLieu
 
                 ThongTinfile file = db.ThongTinfiles.FirstOrDefault(o => o.Id == Id);
 
-                File.Delete(Path.Combine(des, file.Name));
+                File.Delete(Server.MapPath("~" + file.Path));
                 db.ThongTinfiles.DeleteOnSubmit(file);
                 db.SubmitChanges();
             }

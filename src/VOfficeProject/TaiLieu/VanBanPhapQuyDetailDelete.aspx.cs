@@ -79,7 +79,7 @@ namespace VOfficeProject.TaiLieu
                     {
 
                         var iMa = db.ThongTinfiles.FirstOrDefault(o => o.Id == item.Id);
-                        File.Delete(envToUploadRoot + iMa.Name);
+                        File.Delete(Server.MapPath("~" + iMa.Path));
                         db.ThongTinfiles.DeleteOnSubmit(iMa);
                     }
                 }

@@ -431,7 +431,7 @@ namespace VOfficeProject.TaiLieu
                 GridDataItem dataItem = e.Item as GridDataItem;
                 int Id = Convert.ToInt32(dataItem.GetDataKeyValue("Id"));
                 ThongTinfile tt = db.ThongTinfiles.Where(o => o.Id == Id).FirstOrDefault();
-                File.Delete(des + "\\" + tt.Name);
+                File.Delete(Server.MapPath("~" + tt.Path));
                 db.ThongTinfiles.DeleteOnSubmit(tt);
                 db.SubmitChanges();
             }

@@ -247,7 +247,7 @@ namespace VOfficeProject.TaiLieu
 
                 int tmp = Convert.ToInt32(item.GetDataKeyValue("Id"));
                 ThongTinfile f = (from o in db.ThongTinfiles where o.Id == tmp select o).FirstOrDefault();
-                File.Delete(des + f.Name);
+                File.Delete(Server.MapPath("~" + f.Path));
                 db.ThongTinfiles.DeleteOnSubmit(f);
                 db.SubmitChanges();
             }

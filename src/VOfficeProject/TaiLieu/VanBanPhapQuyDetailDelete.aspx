@@ -1,0 +1,6 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VOfficeProject.TaiLieu.VanBanPhapQuyDetailDelete" %>
+<!DOCTYPE html>
+<html>
+<head><meta charset="utf-8" /><title>Xóa văn bản</title></head>
+<body><form id="form1" runat="server"></form></body>
+</html>

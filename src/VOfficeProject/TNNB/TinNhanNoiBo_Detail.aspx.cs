@@ -108,12 +108,15 @@ namespace VOfficeProject.TNNB
                 string guiToi = nguoiGui.HoVaTen + "<" + nguoiGui.MaDanhBa + ">,";
                 DanhBa nguoiTraLoi = db.DanhBas.FirstOrDefault(o => o.MaDanhBa.Equals(this.User.Identity.Name));
                 string traLoi = nguoiTraLoi.HoVaTen + "<" + nguoiTraLoi.MaDanhBa + ">,";
-                if (itemData.NhomNhan != null)//truong hop lui de trl
+                // The replier is left out of a copy of the list: editing the tracked message itself had the
+                // mark-read SubmitChanges below strip him from the original's recipients.
+                string nhomNhan = itemData.NhomNhan;
+                if (nhomNhan != null)//truong hop lui de trl
                 {
-                    itemData.NhomNhan = itemData.NhomNhan.Replace(traLoi, "");
-                    itemData.NhomNhan = itemData.NhomNhan.Replace(nguoiTraLoi.MaDanhBa + ",", "");
+                    nhomNhan = nhomNhan.Replace(traLoi, "");
+                    nhomNhan = nhomNhan.Replace(nguoiTraLoi.MaDanhBa + ",", "");
                 }
-                txtGuiToi.Text = guiToi + itemData.NhomNhan;
+                txtGuiToi.Text = guiToi + nhomNhan;
             }
             else
             {
@@ -148,8 +151,9 @@ namespace VOfficeProject.TNNB
                 if (Request.QueryString["Id"] != null && Request.QueryString["Id"].ToString().Length > 0)
                 {
                     int thisId = Convert.ToInt32(Request.QueryString["Id"]);
-                    itemData = db.TinNhanNoiBos.FirstOrDefault(o => o.Id == thisId && !o.Loai.Equals("Văn bản nháp"));
-                    isEdit = true;
+                    // A draft opened again is updated; any other message (a reply, a forward) is saved as a new draft.
+                    itemData = db.TinNhanNoiBos.FirstOrDefault(o => o.Id == thisId && o.Loai.Equals("Văn bản nháp")) ?? itemData;
+                    isEdit = itemData.Id != 0;
                 }
 
                 //Increase ID

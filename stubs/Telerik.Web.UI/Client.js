@@ -77,8 +77,9 @@
             return false;
         },
         // AutoCompleteBox: suggestions from the page method named in WebServiceSettings.
-        suggest: function (input, path, method) {
-            var x = new XMLHttpRequest(), text = input.value.split(';').pop().trim();
+        suggest: function (input, path, method, requesting) {
+            var x = new XMLHttpRequest(), ctx = { Text: input.value.split(';').pop().trim() };
+            if (requesting && w[requesting]) w[requesting](input, { get_context: function () { return ctx; } });
             x.open('POST', path + '/' + method);
             x.setRequestHeader('Content-Type', 'application/json; charset=utf-8');
             x.onload = function () {
@@ -86,7 +87,7 @@
                 list.innerHTML = '';
                 for (var i = 0; i < items.length; i++) { var o = d.createElement('option'); o.value = items[i].Text; list.appendChild(o); }
             };
-            x.send(JSON.stringify({ context: { Text: text } }));
+            x.send(JSON.stringify({ context: ctx }));
         }
     };
     w.$find = function (id) { return comps[id] || null; };

@@ -223,7 +223,7 @@ namespace Telerik.Web.UI
         public AutoCompleteBoxItemData[] Items { get; set; }
     }
 
-    // What the client sends to the page method: {"context":{"Text":"typed text"}}.
+    // What the client sends to the page method: {"context":{"Text":"typed text", ...what OnClientRequesting adds}}.
     public class RadAutoCompleteContext : Dictionary<string, object>
     {
         public string Text { get { object t; return TryGetValue("Text", out t) ? Convert.ToString(t) : ""; } }
@@ -258,6 +258,8 @@ namespace Telerik.Web.UI
         public string Text { get { return Rad.State(ViewState, "Text", ""); } set { ViewState["Text"] = value; } }
         public string EmptyMessage { get { return Rad.State(ViewState, "EmptyMessage", ""); } set { ViewState["EmptyMessage"] = value; } }
         public AutoCompleteBoxEntryCollection Entries { get; private set; }
+        // A client function (sender, args) that may add entries to args.get_context() before the page method is called.
+        public string OnClientRequesting { get; set; }
         [PersistenceMode(PersistenceMode.InnerProperty)]
         public AutoCompleteBoxWebServiceSettings WebServiceSettings { get { return webService; } }
 
@@ -273,7 +275,7 @@ namespace Telerik.Web.UI
             if (!string.IsNullOrEmpty(webService.Method))
             {
                 writer.AddAttribute("list", ClientID + "_list");
-                writer.AddAttribute("oninput", "__rad.suggest(this," + Rad.Js(ResolveUrl(webService.Path ?? Page.AppRelativeVirtualPath)) + "," + Rad.Js(webService.Method) + ")");
+                writer.AddAttribute("oninput", "__rad.suggest(this," + Rad.Js(ResolveUrl(webService.Path ?? Page.AppRelativeVirtualPath)) + "," + Rad.Js(webService.Method) + "," + Rad.Js(OnClientRequesting) + ")");
             }
             RenderInput(writer, "text", Text);
             if (!string.IsNullOrEmpty(webService.Method)) writer.Write("<datalist id=\"" + ClientID + "_list\"></datalist>");

@@ -100,7 +100,8 @@ namespace VOfficeProject.Popup
                 return;
             }
             int IdLinhVucCaNhan = 1;
-            DM_LinhVucCaNhan itemLinhVuc = db.DM_LinhVucCaNhans.FirstOrDefault(o => o.Ten == racLinhVuc.Text);
+            // The category is the user's own of that name (another user's of the same name is not his).
+            DM_LinhVucCaNhan itemLinhVuc = db.DM_LinhVucCaNhans.FirstOrDefault(o => o.Ten == racLinhVuc.Text && o.MaDanhBa == User.Identity.Name);
             if (itemLinhVuc == null)
             {
                 if (db.DM_LinhVucCaNhans.Count() > 0)

@@ -10,6 +10,8 @@ DB=${VOFFICE_DATABASE:-zallelio}
 ./db.sh "$DB"
 # The folders the exchange with other agencies writes its messages to, as on the server.
 mkdir -p src/VOfficeProject/Uploads/LienThong/Sender src/VOfficeProject/Uploads/LienThong/Receiver
+# The folder of the signature images that /MyInfo.aspx uploads, as on the server.
+mkdir -p src/VOfficeProject/Uploads/SignImage
 stubs/services.sh start zallelio_services
 trap 'stubs/services.sh stop' EXIT
 mono stubs/WebHost/bin/Debug/net48/WebHost.exe --root src/VOfficeProject --port "${PORT:-8080}" --address 127.0.0.1

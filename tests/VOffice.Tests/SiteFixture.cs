@@ -27,6 +27,7 @@ public sealed class SiteFixture : IDisposable
         Database = Environment.GetEnvironmentVariable("VOFFICE_DATABASE") ?? "zallelio_test";
         Run("bash", $"db.sh {Database} recreate");
         foreach (var folder in new[] { "Sender", "Receiver" }) Directory.CreateDirectory(Path.Combine(Root, "src/VOfficeProject/Uploads/LienThong", folder));
+        Directory.CreateDirectory(Path.Combine(Root, "src/VOfficeProject/Uploads/SignImage"));
         // The stand-ins of the outside services listen on fixed ports and keep their stores in a
         // database of their own; they are shared by every test run on this machine and left running.
         if (!Answers("http://127.0.0.1:8091/WS/wsDonViNgoai.asmx?wsdl"))

@@ -72,9 +72,10 @@ namespace VOfficeProject.QuanLyNghiepVu
                 rptParameters.Add(new ReportParameter("pSoNguoi", detail.SoLuongNguoi.ToString(), false));
             }
             rptParameters.Add(new ReportParameter("pDiemDi", detail.DiemDon, false));
-            if (detail.DenNgay != null)
+            // The start is the booking's TuNgay (it was read from DenNgay, so "from" printed the end).
+            if (detail.TuNgay != null)
             {
-                DateTime ngaybatdau = detail.DenNgay.Value;
+                DateTime ngaybatdau = detail.TuNgay.Value;
                 rptParameters.Add(new ReportParameter("pTuGio", ngaybatdau.Hour.ToString(), false));
                 rptParameters.Add(new ReportParameter("pTuPhut", ngaybatdau.Minute.ToString(), false));
                 rptParameters.Add(new ReportParameter("pTuNgay", ngaybatdau.ToString("dd/MM/yyyy"), false));

@@ -523,7 +523,8 @@ namespace VOfficeProject
                 _vanban.vbdLog = XuLy.Convert_NhatKy_ToXML(_lstNhatKy);
                 List<clsYKienXuLy> _lstYKienXuLy = XuLy.Convert_YKienXuLy_toList(_vanban.YKienXuLy);
                 clsYKienXuLy _ykienNew = new clsYKienXuLy();
-                _ykienNew.STT = _lstYKienXuLy.Count().ToString();
+                // Numbered from 1 as the log is (Count() alone gave 0 and then repeated the last number).
+                _ykienNew.STT = (_lstYKienXuLy.Count() + 1).ToString();
                 _ykienNew.Id = Guid.NewGuid().ToString();
                 _ykienNew.User = _nkDinhKem.User;
                 _ykienNew.UserName = User.Identity.Name;

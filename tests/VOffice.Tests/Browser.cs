@@ -40,6 +40,10 @@ public sealed class Browser
 
     public async Task<Page> Get(string path, bool follow = true) => await Send(new HttpRequestMessage(HttpMethod.Get, Absolute(path)), follow);
 
+    /// <summary>Calls a page method ([WebMethod]) the way client script does: a JSON body, the JSON answer in Html.</summary>
+    public async Task<Page> PostJson(string path, string json) => await Send(new HttpRequestMessage(HttpMethod.Post, Absolute(path))
+        { Content = new StringContent(json, System.Text.Encoding.UTF8, "application/json") }, false);
+
     string Absolute(string path) => path.StartsWith("http") ? path : baseUrl + (path.StartsWith("/") ? path : "/" + path);
 
     async Task<Page> Send(HttpRequestMessage request, bool follow)

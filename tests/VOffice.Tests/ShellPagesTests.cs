@@ -313,7 +313,7 @@ public class ShellPagesTests(SiteFixture site)
     {
         site.Execute("INSERT INTO dm_theloai (id, matheloai, tentheloai, thutu, trangthai) VALUES (4, 'A', 'Văn bản đến', 4, 1) ON CONFLICT DO NOTHING");
         site.Execute("INSERT INTO dm_loaivanban (id, maloaivanban, tenloaivanban, kieuloaivbvalue, thutu, trangthai) VALUES (1, 'CV', 'Công văn', 'Loại văn bản đến', 1, 1) ON CONFLICT DO NOTHING");
-        site.Execute("INSERT INTO dm_coquanguivb (id, madonvi, tencoquandonvi) VALUES (@p0, 'BGTVT', 'Bộ Giao thông vận tải')", NextId("dm_coquanguivb"));
+        site.Execute("INSERT INTO dm_coquanguivb (id, madonvi, tencoquandonvi, thuoctinhthanhid) VALUES (@p0, 'BGTVT', 'Bộ Giao thông vận tải', 1)", NextId("dm_coquanguivb"));
         long doc = NextId("vanbanden_garlero");
         site.Execute("INSERT INTO vanbanden_garlero (id, sovanbanden, soghiso, trichyeu, trangthai, phongxuly, hanxuly, ngayvanban, noigui, dokhanid, domatid) "
             + "VALUES (@p0, '21', '5/BGTVT', 'Về việc an toàn', 7, 'Văn phòng', @p1, @p1, 'Bộ Giao thông vận tải', 1, 1)", doc, DateTime.Today.AddDays(-3));

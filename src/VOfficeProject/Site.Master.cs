@@ -22,25 +22,8 @@ namespace VOfficeProject
             else
                 sess.InsertSess(userName, Request.ServerVariables["REMOTE_ADDR"]);
 
-            List<string> roles = new List<string>();
             List<Group> groups = sess.getGroupsByUserName(userName);
-            foreach (Group group in groups)
-            {
-                switch (group.Name)
-                {
-                    case "Chuyên viên": roles.Add("chuyenvien"); break;
-                    case "Đơn vị trực thuộc": roles.Add("donvi"); break;
-                    case "Chỉnh sửa luồng xử lý": roles.Add("chinhsuaLXL"); break;
-                    case "Văn thư": roles.Add("vanthu"); break;
-                    case "Tổng hợp": roles.Add("tonghop"); break;
-                    case "PCVP":
-                    case "CVP": roles.Add("chanhvanphong"); break;
-                    case "Lãnh đạo": roles.Add("lanhdao"); break;
-                    case "TB":
-                    case "Phó trưởng phòng":
-                    case "LDP": roles.Add("truongphong"); break;
-                }
-            }
+            List<string> roles = RoleKeys(groups);
             clsMenu menu = new clsMenu();
             StringBuilder html = new StringBuilder();
             AddSection(html, "Văn bản đến", roles.SelectMany(menu.getVBDenMenu));
@@ -58,6 +41,31 @@ namespace VOfficeProject
                 html.Append("<a href=\"/DSCongViecTruongPhong_DenDetail.aspx?TenPhong=").Append(HttpUtility.UrlEncode(me.PhongBan.Split('#')[0])).Append("&amp;Type=1\">Công việc của phòng</a><br/>");
             litMenu.Text = html.ToString();
             litUser.Text = HttpUtility.HtmlEncode(userName);
+        }
+
+        /// <summary>The role keys (chuyenvien, vanthu, lanhdao ...) that the menus are tagged with, of the user's groups.</summary>
+        public static List<string> RoleKeys(IEnumerable<Group> groups)
+        {
+            List<string> roles = new List<string>();
+            foreach (Group group in groups)
+            {
+                switch (group.Name)
+                {
+                    case "Chuyên viên": roles.Add("chuyenvien"); break;
+                    case "Đơn vị trực thuộc": roles.Add("donvi"); break;
+                    case "Chỉnh sửa luồng xử lý": roles.Add("chinhsuaLXL"); break;
+                    case "Văn thư": roles.Add("vanthu"); break;
+                    case "Văn thư đại diện": roles.Add("vanthudaidien"); break;
+                    case "Tổng hợp": roles.Add("tonghop"); break;
+                    case "PCVP":
+                    case "CVP": roles.Add("chanhvanphong"); break;
+                    case "Lãnh đạo": roles.Add("lanhdao"); break;
+                    case "TB":
+                    case "Phó trưởng phòng":
+                    case "LDP": roles.Add("truongphong"); break;
+                }
+            }
+            return roles;
         }
 
         static void AddSection(StringBuilder html, string title, IEnumerable<clsMenuRow> rows)

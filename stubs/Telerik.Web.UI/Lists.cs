@@ -193,10 +193,12 @@ namespace Telerik.Web.UI
             if (onchange != null) writer.AddAttribute("onchange", onchange);
             AddAttributesToRender(writer);
             writer.RenderBeginTag(HtmlTextWriterTag.Select);
+            int selected = SelectedIndex;
             foreach (T item in items)
             {
                 writer.AddAttribute(HtmlTextWriterAttribute.Value, item.Index.ToString());
-                if (item.Selected) writer.AddAttribute(HtmlTextWriterAttribute.Selected, "selected");
+                // A single choice shows the item SelectedIndex reports, the first of several marked.
+                if (multiple ? item.Selected : item.Index == selected) writer.AddAttribute(HtmlTextWriterAttribute.Selected, "selected");
                 writer.RenderBeginTag(HtmlTextWriterTag.Option);
                 writer.WriteEncodedText(item.Text);
                 writer.RenderEndTag();
@@ -348,15 +350,17 @@ namespace Telerik.Web.UI
         public int DisplayIndex { get { return DataItemIndex; } }
     }
 
-    // Repeats ItemTemplate over the data; the items are rebuilt from view state on postback.
+    // Repeats ItemTemplate over the data; the items are rebuilt from view state on postback. A DataSource
+    // set and not bound yet is bound before rendering, as ASP.NET's data-bound controls do.
     [ParseChildren(true), PersistChildren(false)]
     public class RadListView : WebControl, INamingContainer
     {
-        bool bound;
+        bool bound, pending;
+        object dataSource;
 
         [PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(RadListViewDataItem))]
         public ITemplate ItemTemplate { get; set; }
-        public object DataSource { get; set; }
+        public object DataSource { get { return dataSource; } set { dataSource = value; pending = true; } }
         public event EventHandler<RadListViewNeedDataSourceEventArgs> NeedDataSource;
 
         public void Rebind()
@@ -369,6 +373,7 @@ namespace Telerik.Web.UI
         {
             OnDataBinding(EventArgs.Empty);
             List<object> rows = Rad.Items(DataSource);
+            pending = false;
             ViewState["Count"] = rows.Count;
             CreateItems(rows.Count, rows);
             ChildControlsCreated = true;
@@ -400,7 +405,8 @@ namespace Telerik.Web.UI
 
         protected override void OnPreRender(EventArgs e)
         {
-            if (!bound && ViewState["Count"] == null) Rebind();
+            if (pending) DataBind();
+            else if (!bound && ViewState["Count"] == null) Rebind();
             base.OnPreRender(e);
         }
 

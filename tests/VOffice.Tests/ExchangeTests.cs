@@ -261,7 +261,7 @@ public class ExchangeTests(SiteFixture site)
         site.Execute("INSERT INTO vanbandennqtfile (id, vanbanfileid, name, path) VALUES (@p0, @p1, @p2, @p3)", fileId, id, name, "/Uploads/VanBanDennqtfile/test/" + name);
         site.Execute("INSERT INTO tblkysosession (sessionid, fileid, loaivb, signstatus, endtime) VALUES (@p0, @p1, 1, 2, @p2)", session, fileId, end);
         Directory.CreateDirectory(Path.GetDirectoryName(file));
-        File.WriteAllText(file, "%PDF chưa ký");
+        File.WriteAllBytes(file, OutgoingAppTests.Pdf());
         return (session, file);
     }
 
@@ -277,8 +277,14 @@ public class ExchangeTests(SiteFixture site)
     public async Task ReceiveAFileSignedOnTheUsersMachine()
     {
         var (session, file) = SigningSession(DateTime.Now.AddMinutes(30));
-        Assert.Contains("\"Status\":true", await Upload(session));
-        Assert.Equal("%PDF đã ký", File.ReadAllText(file));
+        // The tool on the user's machine, played by stubs/SignTool/sign.sh: fetch, stamp through the signing service, post.
+        var tool = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("bash",
+            $"stubs/SignTool/sign.sh {session} {site.BaseUrl}/Uploads/VanBanDennqtfile/test/{Path.GetFileName(file)} \"Người ký\"")
+            { WorkingDirectory = site.Root, RedirectStandardOutput = true });
+        string answer = await tool.StandardOutput.ReadToEndAsync();
+        await tool.WaitForExitAsync();
+        Assert.Contains("\"Status\":true", answer);
+        Assert.NotEqual(OutgoingAppTests.Pdf(), File.ReadAllBytes(file));
         Assert.Equal(2, site.Scalar("SELECT v.signstatus FROM tblkysosession s JOIN vanbandennqtfile f ON f.id = s.fileid JOIN vanbanden_garlero v ON v.id = f.vanbanfileid WHERE s.sessionid = @p0", session));
     }
 
@@ -288,7 +294,7 @@ public class ExchangeTests(SiteFixture site)
         var (session, file) = SigningSession(DateTime.Now.AddMinutes(-1));
         Assert.Contains("Phiên giao dịch đã quá hạn", await Upload(session));
         Assert.Contains("Phiên giao dịch đã quá hạn", await Upload(Guid.NewGuid().ToString()));
-        Assert.Equal("%PDF chưa ký", File.ReadAllText(file));
+        Assert.Equal(OutgoingAppTests.Pdf(), File.ReadAllBytes(file));
         Assert.Equal(0L, site.Scalar("SELECT count(*) FROM tblkysosession WHERE sessionid = @p0", session));
     }
 }

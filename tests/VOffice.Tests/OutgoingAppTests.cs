@@ -24,7 +24,7 @@ public class OutgoingAppTests(SiteFixture site)
     static readonly Dictionary<string, string> None = new();
 
     /// <summary>A one-page PDF the signing service can open.</summary>
-    static byte[] Pdf()
+    internal static byte[] Pdf()
     {
         var objects = new[] { "<< /Type /Catalog /Pages 2 0 R >>", "<< /Type /Pages /Kids [3 0 R] /Count 1 >>", "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] >>" };
         var text = new System.Text.StringBuilder("%PDF-1.4\n");

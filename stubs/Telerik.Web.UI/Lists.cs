@@ -335,26 +335,24 @@ namespace Telerik.Web.UI
         public int DisplayIndex { get { return DataItemIndex; } }
     }
 
-    // Repeats ItemTemplate over the data; the items are rebuilt from view state on postback.
+    // Repeats ItemTemplate over the data; the items are rebuilt from view state on postback. Rebind binds
+    // before rendering (raising NeedDataSource then), so a DataSource set after Rebind is the one shown.
     [ParseChildren(true), PersistChildren(false)]
     public class RadListView : WebControl, INamingContainer
     {
-        bool bound;
+        bool bound, pending;
 
         [PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(RadListViewDataItem))]
         public ITemplate ItemTemplate { get; set; }
         public object DataSource { get; set; }
         public event EventHandler<RadListViewNeedDataSourceEventArgs> NeedDataSource;
 
-        public void Rebind()
-        {
-            if (NeedDataSource != null) NeedDataSource(this, new RadListViewNeedDataSourceEventArgs());
-            DataBind();
-        }
+        public void Rebind() { pending = true; }
 
         public override void DataBind()
         {
             OnDataBinding(EventArgs.Empty);
+            pending = false;
             List<object> rows = Rad.Items(DataSource);
             ViewState["Count"] = rows.Count;
             CreateItems(rows.Count, rows);
@@ -387,7 +385,11 @@ namespace Telerik.Web.UI
 
         protected override void OnPreRender(EventArgs e)
         {
-            if (!bound && ViewState["Count"] == null) Rebind();
+            if (pending || !bound && ViewState["Count"] == null)
+            {
+                if (NeedDataSource != null) NeedDataSource(this, new RadListViewNeedDataSourceEventArgs());
+                DataBind();
+            }
             base.OnPreRender(e);
         }
 

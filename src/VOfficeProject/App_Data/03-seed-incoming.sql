@@ -1,0 +1,29 @@
+SET search_path = dbo, public;
+
+-- Rows the incoming-document pages assume. Other areas may seed the same rows, so each insert
+-- leaves a row that is there already.
+
+-- Categories of incoming documents: 4 has a deadline, 5 asks for an opinion only.
+INSERT INTO dm_theloai (id, matheloai, tentheloai, thutu, trangthai) VALUES
+ (4, 'A', 'Văn bản đến', 4, 1), (5, 'B', 'Văn bản xin ý kiến', 5, 1) ON CONFLICT DO NOTHING;
+SELECT setval(pg_get_serial_sequence('dm_theloai', 'id'), (SELECT max(id) FROM dm_theloai));
+
+-- Types of incoming documents, the pages pick those of kind "Loại văn bản đến".
+INSERT INTO dm_loaivanban (id, maloaivanban, tenloaivanban, kieuloaivbvalue, thutu, trangthai) VALUES
+ (1, 'CV', 'Công văn', 'Loại văn bản đến', 1, 1), (2, 'QĐ', 'Quyết định', 'Loại văn bản đến', 2, 1),
+ (3, 'TB', 'Thông báo', 'Loại văn bản đến', 3, 1) ON CONFLICT DO NOTHING;
+
+-- A new sender is filed under the first province.
+INSERT INTO dm_tinhthanh (id, ma_tinhthanh, tentinhthanh, thutu, trangthai) VALUES (1, 'HP', 'Hải Phòng', 1, 1) ON CONFLICT DO NOTHING;
+
+-- The leaders are the members of department 8, "Lãnh đạo Cảng vụ".
+INSERT INTO dm_phongban (id, maphongban, tenphongban, parentid, isdang, thutu, trangthai) VALUES
+ (8, 'LD', 'Lãnh đạo Cảng vụ', 0, 0, 0, 1) ON CONFLICT DO NOTHING;
+UPDATE danhba SET phongban = '8#Lãnh đạo Cảng vụ;' WHERE madanhba = 'lanhdao';
+
+-- The registers of incoming documents this year; the pages number each one from its counter and
+-- add the next year's row themselves.
+INSERT INTO quanly_sovanban (id, module, year, sovanban)
+SELECT coalesce((SELECT max(id) FROM quanly_sovanban), 0) + n, m, EXTRACT(YEAR FROM LOCALTIMESTAMP)::integer, 0
+FROM unnest(ARRAY['Văn bản đến', 'Văn bản Đảng', 'Vào sổ văn bản từ nguồn đại diện']) WITH ORDINALITY AS r(m, n)
+WHERE NOT EXISTS (SELECT 1 FROM quanly_sovanban q WHERE q.module = r.m AND q.year = EXTRACT(YEAR FROM LOCALTIMESTAMP));

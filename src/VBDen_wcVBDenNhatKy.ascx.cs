@@ -354,6 +354,9 @@ public partial class VBDen_wcVBDenNhatKy : System.Web.UI.UserControl
                 var pheduyet = lx.FirstOrDefault(o => o.Title.Contains("Phê duyệt"));
                 if (pheduyet != null)
                 {
+                    // The approval is the approver's, the owner of the "Phê duyệt" node (NguoiChuTri may
+                    // be someone else or empty); PheDuyet keeps his name, as the other pages do.
+                    string nguoiPheDuyet = pheduyet.NodeID.Replace(";", "");
                     pheduyet.DaChoYKien = "Đã phê duyệt văn bản đến " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
                     pheduyet.ThoiGianChoYKien = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
                     detail.LuongXuLy = XuLy.Convert_LuongXuLy_ToXML(lx);
@@ -362,8 +365,8 @@ public partial class VBDen_wcVBDenNhatKy : System.Web.UI.UserControl
                     clsYKienXuLy item = new clsYKienXuLy();
                     item.STT = (lstYKien.Count() + 1).ToString();
                     item.Id = Guid.NewGuid().ToString();
-                    item.User = db.Users.FirstOrDefault(o => o.Account == detail.NguoiChuTri).Name;
-                    item.UserName = detail.NguoiChuTri;
+                    item.User = db.Users.FirstOrDefault(o => o.Account == nguoiPheDuyet).Name;
+                    item.UserName = nguoiPheDuyet;
                     item.Time = DateTime.Now;
                     item.Title = "Lãnh đạo phê duyệt";
                     item.Body = "Lãnh đạo " + item.User + " đã phê duyệt văn bản";
@@ -374,15 +377,15 @@ public partial class VBDen_wcVBDenNhatKy : System.Web.UI.UserControl
                     clsNhatKy nk = new clsNhatKy();
                     nk.STT = (lstNhatKy.Count() + 1).ToString();
                     nk.ID = Guid.NewGuid().ToString();
-                    nk.User = db.Users.FirstOrDefault(o => o.Account == detail.NguoiChuTri).Name;
-                    nk.UserName = detail.NguoiChuTri;
+                    nk.User = db.Users.FirstOrDefault(o => o.Account == nguoiPheDuyet).Name;
+                    nk.UserName = nguoiPheDuyet;
                     nk.Time = DateTime.Now;
                     nk.Title = "Lãnh đạo phê duyệt";
                     nk.Body = "Lãnh đạo " + item.User + " đã phê duyệt văn bản";
                     lstNhatKy.Add(nk);
                     detail.vbdLog = XuLy.Convert_NhatKy_ToXML(lstNhatKy);
 
-                    detail.PheDuyet = detail.NguoiChuTri;
+                    detail.PheDuyet = item.User;
                     db.SubmitChanges();
                 }
 

@@ -93,7 +93,7 @@ namespace Hub
         [XmlElement(IsNullable = true)] public DateTime? NgayVanBan, NgayDen, NgayChuyen;
         [XmlElement(IsNullable = true)] public long? SoVanBanDen;
         [XmlElement(IsNullable = true)] public DateTime? HanXuLy;
-        public string SoGhiSo, NguoiChuTri, NguoiPhuTrach, NoiGui, DanhSachNguoiXem, YKienXuLy, vbdLog, NguoiKy;
+        public string SoGhiSo, NguoiChuTri, NguoiPhuTrach, NoiGui, DanhSachNguoiXem, LuongXuLy, YKienXuLy, vbdLog, NguoiKy;
         [XmlElement(IsNullable = true)] public int? TheLoaiId, LoaiVanBanId, DoMatId, DoKhanId;
         public string TrichYeuKhongDau, NoiGuiKhongDau, LoaiVanBanKhongDau, ChucDanhHienThi, PheDuyet;
         [XmlElement(IsNullable = true)] public int? Nam, Thang;

@@ -22,6 +22,12 @@ namespace SqlServer
     {
         internal readonly NpgsqlConnection Inner = new NpgsqlConnection();
         string connectionString;
+        // With MultipleActiveResultSets=True (SQL Server's MARS, which LINQ to SQL reads from the
+        // connection string), a command run while a reader of this connection is open runs on a
+        // connection of its own, since a PostgreSQL connection serves one reader at a time.
+        internal string Npgsql;
+        internal bool Mars;
+        internal int OpenReaders;
 
         public PgSqlConnection() { }
         public PgSqlConnection(string connectionString) { ConnectionString = connectionString; }
@@ -33,10 +39,14 @@ namespace SqlServer
             set
             {
                 connectionString = value;
-                var builder = new NpgsqlConnectionStringBuilder(value);
+                var sql = new DbConnectionStringBuilder { ConnectionString = value };
+                object mars;
+                Mars = sql.TryGetValue("MultipleActiveResultSets", out mars) && string.Equals((string)mars, "true", StringComparison.OrdinalIgnoreCase);
+                sql.Remove("MultipleActiveResultSets");
+                var builder = new NpgsqlConnectionStringBuilder(sql.ConnectionString);
                 string database = Environment.GetEnvironmentVariable("VOFFICE_DATABASE");
                 if (!string.IsNullOrEmpty(database)) builder.Database = database;
-                Inner.ConnectionString = builder.ConnectionString;
+                Inner.ConnectionString = Npgsql = builder.ConnectionString;
             }
         }
 
@@ -110,7 +120,13 @@ namespace SqlServer
         NpgsqlCommand Build()
         {
             string sql = CommandType == CommandType.Text ? TSqlTranslator.Translate(CommandText) : CommandText;
-            var command = new NpgsqlCommand(sql, connection.Inner, transaction == null ? null : transaction.Inner)
+            NpgsqlConnection target = connection.Inner;
+            if (connection.Mars && connection.OpenReaders > 0 && transaction == null)
+            {
+                target = new NpgsqlConnection(connection.Npgsql);
+                target.Open();
+            }
+            var command = new NpgsqlCommand(sql, target, transaction == null ? null : transaction.Inner)
             {
                 CommandType = CommandType,
                 CommandTimeout = CommandTimeout
@@ -125,7 +141,14 @@ namespace SqlServer
             bool done = false;
             try { T result = run(command); done = true; return result; }
             catch (PostgresException e) { throw new PgSqlException(e.Message + Environment.NewLine + command.CommandText, e); }
-            finally { if (!done || !keepCommand) command.Dispose(); }
+            finally { if (!done || !keepCommand) Release(command); }
+        }
+
+        /// <summary>Disposes the command, and the connection it had of its own.</summary>
+        internal void Release(NpgsqlCommand command)
+        {
+            if (command.Connection != connection.Inner) command.Connection.Dispose();
+            command.Dispose();
         }
 
         public override int ExecuteNonQuery() { return Run(c => c.ExecuteNonQuery()); }
@@ -133,7 +156,7 @@ namespace SqlServer
 
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
         {
-            return Run(c => new PgSqlDataReader(c.ExecuteReader(behavior), c), true);
+            return Run(c => new PgSqlDataReader(c.ExecuteReader(behavior), c, this), true);
         }
     }
 

@@ -13,8 +13,18 @@ namespace SqlServer
     {
         readonly NpgsqlDataReader inner;
         readonly NpgsqlCommand command;
+        readonly PgSqlCommand owner;
+        readonly PgSqlConnection connection;
+        bool closed;
 
-        internal PgSqlDataReader(NpgsqlDataReader inner, NpgsqlCommand command) { this.inner = inner; this.command = command; }
+        internal PgSqlDataReader(NpgsqlDataReader inner, NpgsqlCommand command, PgSqlCommand owner)
+        {
+            this.inner = inner;
+            this.command = command;
+            this.owner = owner;
+            connection = (PgSqlConnection)owner.Connection;
+            connection.OpenReaders++;
+        }
 
         static readonly IFormatProvider Invariant = CultureInfo.InvariantCulture;
         public override int Depth { get { return inner.Depth; } }
@@ -72,7 +82,10 @@ namespace SqlServer
         public override void Close()
         {
             inner.Close();
-            command.Dispose();
+            if (closed) return;
+            closed = true;
+            connection.OpenReaders--;
+            owner.Release(command);
         }
 
         protected override void Dispose(bool disposing)

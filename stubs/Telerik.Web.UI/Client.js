@@ -1,11 +1,12 @@
 // Stands in for the client library of Telerik UI for ASP.NET AJAX: only the functions the pages call
-// ($find(id).ajaxRequest, radopen, GetRadWindow, radalert, radconfirm, Sys.Application.add_load) and the
+// ($find(id).ajaxRequest, the grid's selected rows, radopen, GetRadWindow, radalert, radconfirm, Sys.Application.add_load) and the
 // small helpers the stand-in controls render calls to (row selection, tree, tabs, menus, autocomplete).
 (function (w) {
     if (w.__rad) return;
     var d = w.document, comps = {}, wins = {};
     function pb(target, arg) { w.__doPostBack(target, arg); }
     function boxes(grid) { return grid.querySelectorAll('input[data-sel]'); }
+    function keyed(tr) { var keys = JSON.parse(tr.getAttribute('data-keys') || '{}'); return { getDataKeyValue: function (name) { return keys[name]; } }; }
     function mark(box) { var tr = box.closest('tr'); if (tr) tr.className = box.checked ? 'rgSelectedRow' : 'rgRow'; }
     w.__rad = {
         reg: function (ids, comp) { for (var i = 0; i < ids.length; i++) comps[ids[i]] = comp; },
@@ -32,8 +33,16 @@
         },
         // ClientSettings.ClientEvents.OnRowDblClick(sender, args): args.getDataKeyValue reads ClientDataKeyNames.
         rowEvent: function (tr, handler) {
-            var keys = JSON.parse(tr.getAttribute('data-keys') || '{}'), f = w[handler];
-            if (f) f(null, { getDataKeyValue: function (name) { return keys[name]; } });
+            var f = w[handler];
+            if (f) f(null, keyed(tr));
+        },
+        // $find(grid).get_masterTableView().get_selectedItems(): the checked rows, whose getDataKeyValue reads ClientDataKeyNames.
+        grid: function (ids, id) {
+            this.reg(ids, { get_masterTableView: function () { return { get_selectedItems: function () {
+                var r = [], b = d.getElementById(id).querySelectorAll('input[data-sel]:checked');
+                for (var i = 0; i < b.length; i++) r.push(keyed(b[i].closest('tr')));
+                return r;
+            } }; } });
         },
         all: function (head) {
             var all = boxes(head.closest('table'));

@@ -450,7 +450,7 @@ namespace Telerik.Web.UI
             if (ExportPending && ExportSettings.IgnorePaging) ignorePaging = true;
             if (ignorePaging || !bound && ViewState["Keys"] == null) Rebind();
             EnsureChildControls();
-            Rad.Register(this);
+            Rad.Script(this, "__rad.grid([" + Rad.Js(ClientID) + "," + Rad.Js(ID) + "]," + Rad.Js(ClientID) + ");");
             base.OnPreRender(e);
         }
 

@@ -102,9 +102,12 @@ namespace Telerik.Web.UI
 
         public int SelectedIndex
         {
-            get { return items.IndexWhere(i => i.Selected); }
+            get { int s = items.IndexWhere(i => i.Selected); return s < 0 && items.Count > 0 ? DefaultIndex : s; }
             set { for (int i = 0; i < items.Count; i++) items[i].Selected = i == value; }
         }
+
+        // The item taken as selected when none is: none, or the first one of a combo box's list.
+        internal virtual int DefaultIndex { get { return -1; } }
 
         public T SelectedItem { get { int i = SelectedIndex; return i < 0 ? null : items[i]; } }
 
@@ -182,10 +185,12 @@ namespace Telerik.Web.UI
             if (onchange != null) writer.AddAttribute("onchange", onchange);
             AddAttributesToRender(writer);
             writer.RenderBeginTag(HtmlTextWriterTag.Select);
+            int selected = SelectedIndex;
             foreach (T item in items)
             {
                 writer.AddAttribute(HtmlTextWriterAttribute.Value, item.Index.ToString());
-                if (item.Selected) writer.AddAttribute(HtmlTextWriterAttribute.Selected, "selected");
+                // A single choice shows the item SelectedIndex reports, the first of several marked.
+                if (multiple ? item.Selected : item.Index == selected) writer.AddAttribute(HtmlTextWriterAttribute.Selected, "selected");
                 writer.RenderBeginTag(HtmlTextWriterTag.Option);
                 writer.WriteEncodedText(item.Text);
                 writer.RenderEndTag();
@@ -214,6 +219,9 @@ namespace Telerik.Web.UI
         }
 
         bool Typed { get { return AllowCustomText || EnableLoadOnDemand; } }
+
+        // A list box (no typed text) shows, posts and reports its first item until another is chosen.
+        internal override int DefaultIndex { get { return Typed ? -1 : 0; } }
 
         internal override void OnSelectionSet() { ViewState["Text"] = null; }
 
@@ -335,25 +343,30 @@ namespace Telerik.Web.UI
         public int DisplayIndex { get { return DataItemIndex; } }
     }
 
-    // Repeats ItemTemplate over the data; the items are rebuilt from view state on postback. Rebind binds
-    // before rendering (raising NeedDataSource then), so a DataSource set after Rebind is the one shown.
+    // Repeats ItemTemplate over the data; the items are rebuilt from view state on postback. A DataSource
+    // set and not bound yet is bound before rendering, as ASP.NET's data-bound controls do.
     [ParseChildren(true), PersistChildren(false)]
     public class RadListView : WebControl, INamingContainer
     {
         bool bound, pending;
+        object dataSource;
 
         [PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(RadListViewDataItem))]
         public ITemplate ItemTemplate { get; set; }
-        public object DataSource { get; set; }
+        public object DataSource { get { return dataSource; } set { dataSource = value; pending = true; } }
         public event EventHandler<RadListViewNeedDataSourceEventArgs> NeedDataSource;
 
-        public void Rebind() { pending = true; }
+        public void Rebind()
+        {
+            if (NeedDataSource != null) NeedDataSource(this, new RadListViewNeedDataSourceEventArgs());
+            DataBind();
+        }
 
         public override void DataBind()
         {
             OnDataBinding(EventArgs.Empty);
-            pending = false;
             List<object> rows = Rad.Items(DataSource);
+            pending = false;
             ViewState["Count"] = rows.Count;
             CreateItems(rows.Count, rows);
             ChildControlsCreated = true;
@@ -385,11 +398,8 @@ namespace Telerik.Web.UI
 
         protected override void OnPreRender(EventArgs e)
         {
-            if (pending || !bound && ViewState["Count"] == null)
-            {
-                if (NeedDataSource != null) NeedDataSource(this, new RadListViewNeedDataSourceEventArgs());
-                DataBind();
-            }
+            if (pending) DataBind();
+            else if (!bound && ViewState["Count"] == null) Rebind();
             base.OnPreRender(e);
         }
 

@@ -1,4 +1,5 @@
 SET search_path = dbo, public;
+-- Loaded after 03-seed.sql (a "03-seed-" name sorts before it), since it moves the seeded leader.
 
 -- Rows the incoming-document pages assume. Other areas may seed the same rows, so each insert
 -- leaves a row that is there already.

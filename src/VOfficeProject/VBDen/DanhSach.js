@@ -4,11 +4,18 @@ function SelectedId() {
     var r = document.querySelector('tr.rgSelectedRow[data-keys]');
     return r ? JSON.parse(r.getAttribute('data-keys')).Id : null;
 }
+function WithId(url, id) { return url + (url.indexOf('?') < 0 ? '?' : '&') + 'Id=' + id; }
 function OpenDialog(url, name) {
     var id = SelectedId();
     if (id == null) { radalert('Chọn một văn bản.'); return false; }
-    radopen(url + (url.indexOf('?') < 0 ? '?' : '&') + 'Id=' + id, name);
+    radopen(WithId(url, id), name);
     return false;
 }
-function OnClickChuyenXL(id) { radopen(ChuyenXuLyUrl + '?Id=' + id, 'ChuyenXuLyDialog'); }
+function OnClickChuyenXL(id) { radopen(WithId(ChuyenXuLyUrl, id), 'ChuyenXuLyDialog'); }
 function ShowCapNhatTrangThai() { return OpenDialog('/VBDen/VbChuaPheXuLy_CapNhatTrangThai.aspx', 'CapNhatTrangThaiDialog'); }
+// A link inside a row makes that row the only selected one before it posts back.
+function SelectRow(a) {
+    var tr = a.closest('tr'), all = tr.closest('table').querySelectorAll('input[data-sel]');
+    for (var i = 0; i < all.length; i++) { all[i].checked = all[i].closest('tr') === tr; all[i].closest('tr').className = all[i].checked ? 'rgSelectedRow' : 'rgRow'; }
+    return true;
+}

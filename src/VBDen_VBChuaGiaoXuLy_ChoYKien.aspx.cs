@@ -110,11 +110,11 @@ public class VBDen_VBChuaGiaoXuLy_ChoYKien : System.Web.UI.Page
             lblPhanLoai.Text = loai.TenLoaiVanBan;
         }
 
-        if (detail.DanhSachNguoiKhongXuLy != null && detail.DanhSachNguoiKhongXuLy.Contains(User.Identity.Name + ";"))
+        if (detail.DanhSachNguoiKhongXuLy != null && (";" + detail.DanhSachNguoiKhongXuLy).Contains(";" + User.Identity.Name + ";"))
         {
             rcbTrangThaiXuLy.FindItemByText("Để biết").Selected = true;
         }
-        else if (detail.DanhSachNguoiDaXuLy != null && detail.DanhSachNguoiDaXuLy.Contains(User.Identity.Name + ";"))
+        else if (detail.DanhSachNguoiDaXuLy != null && (";" + detail.DanhSachNguoiDaXuLy).Contains(";" + User.Identity.Name + ";"))
         {
             rcbTrangThaiXuLy.FindItemByText("Đã xử lý").Selected = true;
         }

@@ -252,7 +252,7 @@ public partial class VBDen_VBChuaXuLy : System.Web.UI.Page
             if (dataItem["DanhSachNguoiXem"].Text.Length > 0)
             {
                 // Bold marks a row the user has not yet viewed.
-                dataItem.Font.Bold = !dataItem["DanhSachNguoiXem"].Text.Contains(User.Identity.Name + ";");
+                dataItem.Font.Bold = !(";" + dataItem["DanhSachNguoiXem"].Text).Contains(";" + User.Identity.Name + ";");
             }
             else
             {
@@ -273,7 +273,7 @@ public partial class VBDen_VBChuaXuLy : System.Web.UI.Page
                     dataItem["TrangThai"].ForeColor = System.Drawing.Color.Green;
                     break;
             }
-            if (dataItem["VanBanDanhDau"].Text.Length > 0 && dataItem["VanBanDanhDau"].Text.Contains(User.Identity.Name + ";"))
+            if (dataItem["VanBanDanhDau"].Text.Length > 0 && (";" + dataItem["VanBanDanhDau"].Text).Contains(";" + User.Identity.Name + ";"))
             {
                 ((System.Web.UI.WebControls.ImageButton)dataItem["Farvorite"].Controls[0]).ImageUrl = "/images/star-lit4.png";
             }
@@ -292,9 +292,9 @@ public partial class VBDen_VBChuaXuLy : System.Web.UI.Page
             VanBanDen_garlero update = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == Id);
             // This toggles the user's star. If the user's entry is present it is removed,
             // otherwise it is appended, and a null list starts a new one.
-            if (update.VanBanDanhDau != null && update.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+            if (update.VanBanDanhDau != null && (";" + update.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
             {
-                update.VanBanDanhDau = update.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                update.VanBanDanhDau = (";" + update.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             }
             else if (update.VanBanDanhDau != null)
             {
@@ -345,14 +345,14 @@ public partial class VBDen_VBChuaXuLy : System.Web.UI.Page
             }
             // Removing the user from the pending list drops the row out of this page's query on
             // the next rebind.
-            item.DanhSachNguoiChuaXuLy = item.DanhSachNguoiChuaXuLy.Replace(User.Identity.Name + ";", "");
+            item.DanhSachNguoiChuaXuLy = (";" + item.DanhSachNguoiChuaXuLy).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             if (item.DanhSachNguoiDangXuLy != null)
             {
-                item.DanhSachNguoiDangXuLy = item.DanhSachNguoiDangXuLy.Replace(User.Identity.Name + ";", "");
+                item.DanhSachNguoiDangXuLy = (";" + item.DanhSachNguoiDangXuLy).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             }
             if (item.DanhSachNguoiKhongXuLy != null)
             {
-                item.DanhSachNguoiKhongXuLy = item.DanhSachNguoiKhongXuLy.Replace(User.Identity.Name + ";", "");
+                item.DanhSachNguoiKhongXuLy = (";" + item.DanhSachNguoiKhongXuLy).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             }
             if (item.DanhSachNguoiDaXuLy == null || (!item.DanhSachNguoiDaXuLy.StartsWith(User.Identity.Name + ";") && !item.DanhSachNguoiDaXuLy.Contains(";" + User.Identity.Name + ";")))
             {

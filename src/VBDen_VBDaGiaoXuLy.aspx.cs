@@ -168,12 +168,12 @@ public partial class VBDen_VBDaGiaoXuLy : System.Web.UI.Page
 
             if (dataItem["DanhSachNguoiXem"].Text.Length > 0)
             {
-                dataItem.Font.Bold = !(dataItem["DanhSachNguoiXem"].Text.Contains(User.Identity.Name + ";"));
+                dataItem.Font.Bold = !((";" + dataItem["DanhSachNguoiXem"].Text).Contains(";" + User.Identity.Name + ";"));
             }
             else
                 dataItem.Font.Bold = true;
 
-            if (dataItem["VanBanDanhDau"].Text.Length > 0 && dataItem["VanBanDanhDau"].Text.Contains(User.Identity.Name + ";"))
+            if (dataItem["VanBanDanhDau"].Text.Length > 0 && (";" + dataItem["VanBanDanhDau"].Text).Contains(";" + User.Identity.Name + ";"))
             {
                 (dataItem["Farvorite"].Controls[0] as ImageButton).ImageUrl = "/images/star-lit4.png";
             }
@@ -189,9 +189,9 @@ public partial class VBDen_VBDaGiaoXuLy : System.Web.UI.Page
             int Id = Convert.ToInt32(((GridDataItem)editedItem).GetDataKeyValue("Id"));
             VanBanDen_garlero v = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == Id);
 
-            if (v.VanBanDanhDau != null && (v.VanBanDanhDau.Contains(User.Identity.Name + ";")))
+            if (v.VanBanDanhDau != null && ((";" + v.VanBanDanhDau).Contains(";" + User.Identity.Name + ";")))
             {
-                v.VanBanDanhDau = v.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                v.VanBanDanhDau = (";" + v.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             }
             else if (v.VanBanDanhDau != null)
             {

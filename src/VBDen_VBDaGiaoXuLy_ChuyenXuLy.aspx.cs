@@ -124,19 +124,19 @@ public partial class VBDen_VBDaGiaoXuLy_ChuyenXuLy : Page
         rdpHanXuLy.SelectedDate = detail.HanXuLy;
 
         RadComboBoxItem filterRadComboBoxItem = null;
-        if (detail.DanhSachNguoiKhongXuLy != null && detail.DanhSachNguoiKhongXuLy.Contains(User.Identity.Name + ";"))
+        if (detail.DanhSachNguoiKhongXuLy != null && (";" + detail.DanhSachNguoiKhongXuLy).Contains(";" + User.Identity.Name + ";"))
         {
             filterRadComboBoxItem = rcbTrangThaiXuLy.FindItemByText("Để biết");
         }
-        else if (detail.DanhSachNguoiDaXuLy != null && detail.DanhSachNguoiDaXuLy.Contains(User.Identity.Name + ";"))
+        else if (detail.DanhSachNguoiDaXuLy != null && (";" + detail.DanhSachNguoiDaXuLy).Contains(";" + User.Identity.Name + ";"))
         {
             filterRadComboBoxItem = rcbTrangThaiXuLy.FindItemByText("Đã xử lý");
         }
-        else if (detail.DanhSachNguoiDangXuLy != null && detail.DanhSachNguoiDangXuLy.Contains(User.Identity.Name + ";"))
+        else if (detail.DanhSachNguoiDangXuLy != null && (";" + detail.DanhSachNguoiDangXuLy).Contains(";" + User.Identity.Name + ";"))
         {
             filterRadComboBoxItem = rcbTrangThaiXuLy.FindItemByText("Đang xử lý");
         }
-        else if (detail.DanhSachNguoiChuaXuLy != null && detail.DanhSachNguoiChuaXuLy.Contains(User.Identity.Name + ";"))
+        else if (detail.DanhSachNguoiChuaXuLy != null && (";" + detail.DanhSachNguoiChuaXuLy).Contains(";" + User.Identity.Name + ";"))
         {
             filterRadComboBoxItem = rcbTrangThaiXuLy.FindItemByText("Đang xử lý");
         }

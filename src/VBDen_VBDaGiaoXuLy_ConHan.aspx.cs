@@ -98,7 +98,7 @@ public class VBDen_VBDaGiaoXuLy_ConHan : System.Web.UI.Page
                     join tl in db.DM_TheLoais on vbd.TheLoaiId equals tl.Id
                     where vbd.TrangThai == 2 && vbd.TrangThaiHienThi == 1 &&
                           (vbd.DanhSachNguoiDangXuLy.StartsWith(User.Identity.Name + ";") || vbd.DanhSachNguoiDangXuLy.Contains(";" + User.Identity.Name + ";"))
-                          && (vbd.HanXuLy == null || vbd.HanXuLy >= DateTime.Now) &&
+                          && (vbd.HanXuLy == null || vbd.HanXuLy >= DateTime.Now.Date) &&
                           (searchS == null || (searchS != null && (vbd.SoVanBanDen.ToString().Contains(searchS) || vbd.SoGhiSo.Contains(searchS) || vbd.NoiGui.Contains(searchS)) ||
                            vbd.NoiGuiKhongDau.Contains(searchS) || vbd.TrichYeu.Contains(searchS) || vbd.TrichYeuKhongDau.Contains(searchS) || vbd.NguoiKy.Contains(searchS)))
                     orderby vbd.NgayDen descending
@@ -250,13 +250,13 @@ public class VBDen_VBDaGiaoXuLy_ConHan : System.Web.UI.Page
             {
                 // The row is bold while the user's account is not in the viewer list. An empty
                 // list means nobody has read it.
-                item.Font.Bold = (!item["DanhSachNguoiXem"].Text.Contains(User.Identity.Name + ";"));
+                item.Font.Bold = (!(";" + item["DanhSachNguoiXem"].Text).Contains(";" + User.Identity.Name + ";"));
             }
             else
             {
                 item.Font.Bold = true;
             }
-            if (item["VanBanDanhDau"].Text.Length > 0 && item["VanBanDanhDau"].Text.Contains(User.Identity.Name + ";"))
+            if (item["VanBanDanhDau"].Text.Length > 0 && (";" + item["VanBanDanhDau"].Text).Contains(";" + User.Identity.Name + ";"))
             {
                 (item["Farvorite"].Controls[0] as ImageButton).ImageUrl = "/images/star-lit4.png";
             }
@@ -277,9 +277,9 @@ public class VBDen_VBDaGiaoXuLy_ConHan : System.Web.UI.Page
             // Toggles the user's "name;" entry in the favourites list, creating the list when it
             // is null.
             VanBanDen_garlero o = db.VanBanDen_nqts.FirstOrDefault(o1 => o1.Id == Id);
-            if ((o.VanBanDanhDau != null) && o.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+            if ((o.VanBanDanhDau != null) && (";" + o.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
             {
-                o.VanBanDanhDau = o.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                o.VanBanDanhDau = (";" + o.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             }
             else
             {
@@ -315,7 +315,7 @@ public class VBDen_VBDaGiaoXuLy_ConHan : System.Web.UI.Page
         List<VanBanDen_garlero> query = (from vbd in db.VanBanDen_nqts
                                      where vbd.TrangThai == 2 && vbd.TrangThaiHienThi == 1 &&
                      (vbd.DanhSachNguoiDangXuLy.StartsWith(User.Identity.Name + ";") || vbd.DanhSachNguoiDangXuLy.Contains(";" + User.Identity.Name + ";"))
-                     && (vbd.HanXuLy == null || vbd.HanXuLy >= DateTime.Now) &&
+                     && (vbd.HanXuLy == null || vbd.HanXuLy >= DateTime.Now.Date) &&
                      (searchS == null || (searchS != null && (vbd.SoVanBanDen.ToString().Contains(searchS) || vbd.SoGhiSo.Contains(searchS) || vbd.NoiGui.Contains(searchS)) ||
                       vbd.NoiGuiKhongDau.Contains(searchS) || vbd.TrichYeu.Contains(searchS) || vbd.TrichYeuKhongDau.Contains(searchS) || vbd.NguoiKy.Contains(searchS)))
                                      select vbd).ToList();
@@ -345,17 +345,17 @@ public class VBDen_VBDaGiaoXuLy_ConHan : System.Web.UI.Page
             }
             if (item.DanhSachNguoiChuaXuLy != null)
             {
-                item.DanhSachNguoiChuaXuLy = item.DanhSachNguoiChuaXuLy.Replace(User.Identity.Name + ";", "");
+                item.DanhSachNguoiChuaXuLy = (";" + item.DanhSachNguoiChuaXuLy).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             }
             if (item.DanhSachNguoiDangXuLy != null)
             {
                 // Removing the user from DanhSachNguoiDangXuLy drops the document from this page's
                 // list after the rebind.
-                item.DanhSachNguoiDangXuLy = item.DanhSachNguoiDangXuLy.Replace(User.Identity.Name + ";", "");
+                item.DanhSachNguoiDangXuLy = (";" + item.DanhSachNguoiDangXuLy).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             }
             if (item.DanhSachNguoiKhongXuLy != null)
             {
-                item.DanhSachNguoiKhongXuLy = item.DanhSachNguoiKhongXuLy.Replace(User.Identity.Name + ";", "");
+                item.DanhSachNguoiKhongXuLy = (";" + item.DanhSachNguoiKhongXuLy).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             }
             if (!(item.DanhSachNguoiDaXuLy != null && (item.DanhSachNguoiDaXuLy.StartsWith(User.Identity.Name + ";") || item.DanhSachNguoiDaXuLy.Contains(";" + User.Identity.Name + ";"))))
             {

@@ -382,14 +382,14 @@ public partial class VBDen_VBDaPhe : System.Web.UI.Page
             //đậm nhạt nếu đã đọc
             if (item["DanhSachNguoiXem"].Text.Length > 0)
             {
-                item.Font.Bold = !item["DanhSachNguoiXem"].Text.Contains(User.Identity.Name + ";");
+                item.Font.Bold = !(";" + item["DanhSachNguoiXem"].Text).Contains(";" + User.Identity.Name + ";");
             }
             else
             {
                 item.Font.Bold = true;
             }
 
-            if (item["VanBanDanhDau"].Text.Length > 0 && item["VanBanDanhDau"].Text.Contains(User.Identity.Name + ";"))
+            if (item["VanBanDanhDau"].Text.Length > 0 && (";" + item["VanBanDanhDau"].Text).Contains(";" + User.Identity.Name + ";"))
             {
                 ((System.Web.UI.WebControls.ImageButton)item["Farvorite"].Controls[0]).ImageUrl = "/images/star-lit4.png";
             }
@@ -434,9 +434,9 @@ public partial class VBDen_VBDaPhe : System.Web.UI.Page
             Telerik.Web.UI.GridDataItem item = (Telerik.Web.UI.GridDataItem)e.Item;
             int Id = Convert.ToInt32(item.GetDataKeyValue("Id"));
             VanBanDen_garlero itemUpdate = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == Id);
-            if (itemUpdate.VanBanDanhDau != null && itemUpdate.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+            if (itemUpdate.VanBanDanhDau != null && (";" + itemUpdate.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
             {
-                itemUpdate.VanBanDanhDau = itemUpdate.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                itemUpdate.VanBanDanhDau = (";" + itemUpdate.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             }
             else if (itemUpdate.VanBanDanhDau != null)
                 itemUpdate.VanBanDanhDau += User.Identity.Name + ";";

@@ -308,14 +308,14 @@ public partial class VBDen_VBDaXuLy : Page
             // unread.
             if (dataItem["DanhSachNguoiXem"].Text.Length > 0)
             {
-                dataItem.Font.Bold = (dataItem["DanhSachNguoiXem"].Text.Contains(this.User.Identity.Name + ";") == false);
+                dataItem.Font.Bold = ((";" + dataItem["DanhSachNguoiXem"].Text).Contains(";" + this.User.Identity.Name + ";") == false);
             }
             else
             {
                 dataItem.Font.Bold = true;
             }
 
-            if (dataItem["VanBanDanhDau"].Text.Length > 0 && dataItem["VanBanDanhDau"].Text.Contains(this.User.Identity.Name + ";"))
+            if (dataItem["VanBanDanhDau"].Text.Length > 0 && (";" + dataItem["VanBanDanhDau"].Text).Contains(";" + this.User.Identity.Name + ";"))
             {
                 ImageButton btn = dataItem["Farvorite"].Controls[0] as ImageButton;
                 btn.ImageUrl = "/images/star-lit4.png";
@@ -337,9 +337,9 @@ public partial class VBDen_VBDaXuLy : Page
             VanBanDen_garlero vbden = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == Id);
             // Toggles the favourite: the "name;" entry is removed if present, otherwise it is
             // appended, and a null list starts a new one.
-            if (vbden.VanBanDanhDau != null && vbden.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+            if (vbden.VanBanDanhDau != null && (";" + vbden.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
             {
-                vbden.VanBanDanhDau = vbden.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                vbden.VanBanDanhDau = (";" + vbden.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             }
             else if (vbden.VanBanDanhDau != null)
             {

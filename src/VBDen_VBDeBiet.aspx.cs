@@ -189,9 +189,9 @@ public partial class VBDen_VBDeBiet : System.Web.UI.Page
 
 
             // A row is bold while the user is not yet in DanhSachNguoiXem.
-            if (dataItem["DanhSachNguoiXem"].Text.Length > 0) dataItem.Font.Bold = ((dataItem["DanhSachNguoiXem"].Text.Contains(User.Identity.Name + ";")) ? false : true);
+            if (dataItem["DanhSachNguoiXem"].Text.Length > 0) dataItem.Font.Bold = (((";" + dataItem["DanhSachNguoiXem"].Text).Contains(";" + User.Identity.Name + ";")) ? false : true);
             else dataItem.Font.Bold = true;
-            if (dataItem["VanBanDanhDau"].Text.Length > 0 && dataItem["VanBanDanhDau"].Text.Contains(User.Identity.Name + ";"))
+            if (dataItem["VanBanDanhDau"].Text.Length > 0 && (";" + dataItem["VanBanDanhDau"].Text).Contains(";" + User.Identity.Name + ";"))
             {
                 ImageButton farvorite = dataItem["Farvorite"].Controls[0] as ImageButton;
                 farvorite.ImageUrl = "/images/star-lit4.png";
@@ -214,7 +214,7 @@ public partial class VBDen_VBDeBiet : System.Web.UI.Page
             var o = db.VanBanDen_nqts.FirstOrDefault(o2 => o2.Id == Id);
             // This toggles the star. If "name;" is present it is removed, otherwise it is
             // appended, and a null list starts with just this user.
-            if (o.VanBanDanhDau != null && o.VanBanDanhDau.Contains(User.Identity.Name + ";")) o.VanBanDanhDau = o.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+            if (o.VanBanDanhDau != null && (";" + o.VanBanDanhDau).Contains(";" + User.Identity.Name + ";")) o.VanBanDanhDau = (";" + o.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             else if (o.VanBanDanhDau != null) o.VanBanDanhDau += User.Identity.Name + ";";
             else o.VanBanDanhDau = User.Identity.Name + ";";
             db.SubmitChanges();

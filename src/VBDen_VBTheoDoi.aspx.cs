@@ -251,14 +251,14 @@ public partial class VBDen_VBTheoDoi : System.Web.UI.Page
             // Bold marks documents the user has not viewed. An empty viewer list is always bold.
             if (item["DanhSachNguoiXem"].Text.Length > 0)
             {
-                item.Font.Bold = !item["DanhSachNguoiXem"].Text.Contains(User.Identity.Name + ";");
+                item.Font.Bold = !(";" + item["DanhSachNguoiXem"].Text).Contains(";" + User.Identity.Name + ";");
             }
             else
             {
                 item.Font.Bold = true;
             }
 
-            if (item["VanBanDanhDau"].Text.Length > 0 && item["VanBanDanhDau"].Text.Contains(User.Identity.Name + ";"))
+            if (item["VanBanDanhDau"].Text.Length > 0 && (";" + item["VanBanDanhDau"].Text).Contains(";" + User.Identity.Name + ";"))
             {
                 (item["Farvorite"].Controls[0] as ImageButton).ImageUrl = "/images/star-lit4.png";
             }
@@ -280,9 +280,9 @@ public partial class VBDen_VBTheoDoi : System.Web.UI.Page
             // Toggles the star. Removing the name also drops the row from this page on rebind,
             // because the query only lists starred documents. A null list starts fresh with the
             // name.
-            if (vbd.VanBanDanhDau != null && vbd.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+            if (vbd.VanBanDanhDau != null && (";" + vbd.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
             {
-                vbd.VanBanDanhDau = vbd.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                vbd.VanBanDanhDau = (";" + vbd.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             }
             else if (vbd.VanBanDanhDau != null)
             {

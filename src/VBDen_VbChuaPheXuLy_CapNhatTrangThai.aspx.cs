@@ -72,11 +72,11 @@ public partial class VBDen_VbChuaPheXuLy_CapNhatTrangThai : System.Web.UI.Page
         if (LVB != null) lblPhanLoai.Text = LVB.TenLoaiVanBan;
 
 
-        if (detail.DanhSachNguoiKhongXuLy != null && detail.DanhSachNguoiKhongXuLy.Contains(User.Identity.Name + ";"))
+        if (detail.DanhSachNguoiKhongXuLy != null && (";" + detail.DanhSachNguoiKhongXuLy).Contains(";" + User.Identity.Name + ";"))
         {
             rcbTrangThaiXuLy.FindItemByText("Để biết").Selected = true;
         }
-        else if (detail.DanhSachNguoiDaXuLy != null && detail.DanhSachNguoiDaXuLy.Contains(User.Identity.Name + ";"))
+        else if (detail.DanhSachNguoiDaXuLy != null && (";" + detail.DanhSachNguoiDaXuLy).Contains(";" + User.Identity.Name + ";"))
         {
             rcbTrangThaiXuLy.FindItemByText("Đã xử lý").Selected = true;
         }

@@ -105,11 +105,11 @@ public partial class VBTdoi_VBDenDaPhe : System.Web.UI.Page
         }
 
         // Only finished documents still on display and starred by the current user are listed.
-        // Stars are kept as account names each followed by ";", so the account is matched with its
-        // trailing ";".
+        // Stars are kept as account names each followed by ";", so the account is matched as a whole
+        // entry (";" + name + ";" in ";" + list): "an" does not match "binhan;".
         var vbden = from vbd in db.VanBanDen_nqts
                     join tl in db.DM_TheLoais on vbd.TheLoaiId equals tl.Id
-                    where vbd.TrangThai == (int)DocumentReceivedStatus.DONE && vbd.TrangThaiHienThi == (int)DocumentDisplayStatus.STILL && vbd.VanBanDanhDau.Contains(User.Identity.Name + ";") &&
+                    where vbd.TrangThai == (int)DocumentReceivedStatus.DONE && vbd.TrangThaiHienThi == (int)DocumentDisplayStatus.STILL && (";" + vbd.VanBanDanhDau).Contains(";" + User.Identity.Name + ";") &&
                     (searchS == null || (searchS != null && (vbd.SoVanBanDen.ToString().Equals(searchS) || vbd.SoGhiSo.Contains(searchS) || vbd.NoiGui.Contains(searchS)) || vbd.NoiGuiKhongDau.Contains(searchS) || vbd.TrichYeu.Contains(searchS) || vbd.TrichYeuKhongDau.Contains(searchS) || vbd.NguoiKy.Contains(searchS)))
                     select new
                     {
@@ -151,7 +151,7 @@ public partial class VBTdoi_VBDenDaPhe : System.Web.UI.Page
             {
                 // The same ";"-terminated account list marks who has read the document, and a null
                 // list counts as unread.
-                bind1.IsRead = b.DanhSachNguoiXem.Contains(User.Identity.Name + ";");
+                bind1.IsRead = (";" + b.DanhSachNguoiXem).Contains(";" + User.Identity.Name + ";");
             }
             else
             {
@@ -161,7 +161,7 @@ public partial class VBTdoi_VBDenDaPhe : System.Web.UI.Page
             //Check document is farvorite or not
             if (b.VanBanDanhDau != null)
             {
-                bind1.IsFarvorite = b.VanBanDanhDau.Contains(User.Identity.Name + ";");
+                bind1.IsFarvorite = (";" + b.VanBanDanhDau).Contains(";" + User.Identity.Name + ";");
             }
             else
             {
@@ -315,9 +315,9 @@ public partial class VBTdoi_VBDenDaPhe : System.Web.UI.Page
             var bind = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == Id);
             // The star is toggled. If the account's "name;" entry is present it is removed,
             // otherwise it is appended, and a null list starts with just this entry.
-            if (bind.VanBanDanhDau != null && bind.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+            if (bind.VanBanDanhDau != null && (";" + bind.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
             {
-                bind.VanBanDanhDau = bind.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                bind.VanBanDanhDau = (";" + bind.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             }
             else
             {

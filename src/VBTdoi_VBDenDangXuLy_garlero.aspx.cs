@@ -63,7 +63,7 @@ public partial class VBTdoi_VBDenDangXuLy : System.Web.UI.Page
         }
 
         // Star and reader lists are strings of account names, each followed by ";", so membership
-        // is tested with the name plus ";". Search matches the entry number exactly and the other
+        // is tested as a whole entry, ";" + name + ";" in ";" + list. Search matches the entry number exactly and the other
         // fields as substrings. An empty box sets no filter.
         var ds = db.VanBanDen_nqts.Join(db.DM_TheLoais, vbd => vbd.TheLoaiId, tl => tl.Id, (vbd, tl) => new { vbd, tl })
             .Where(a => a.vbd.TrangThai == 2 && a.vbd.TrangThaiHienThi==1 
@@ -120,11 +120,11 @@ public partial class VBTdoi_VBDenDangXuLy : System.Web.UI.Page
                     break;
             }
             if (item.DanhSachNguoiXem != null)
-                vanban.IsRead = (item.DanhSachNguoiXem.Contains(User.Identity.Name + ";"));
+                vanban.IsRead = ((";" + item.DanhSachNguoiXem).Contains(";" + User.Identity.Name + ";"));
             else vanban.IsRead = false;
 
             if (item.VanBanDanhDau != null)
-                vanban.IsFarvorite = (item.VanBanDanhDau.Contains(User.Identity.Name + ";"));
+                vanban.IsFarvorite = ((";" + item.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"));
             else vanban.IsFarvorite = false;
             if (vanban.IsFarvorite) 
                 vanban.FarvoriteImg = "/images/star-lit4.png";
@@ -253,8 +253,8 @@ public partial class VBTdoi_VBDenDangXuLy : System.Web.UI.Page
             // a null list starts as "name;".
             int? strKey = Convert.ToInt32(dataItem.GetDataKeyValue("Id"));
             var vb = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == strKey);
-            if (vb.VanBanDanhDau != null && vb.VanBanDanhDau.Contains(User.Identity.Name + ";"))
-                vb.VanBanDanhDau = vb.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+            if (vb.VanBanDanhDau != null && (";" + vb.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
+                vb.VanBanDanhDau = (";" + vb.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             else if (vb.VanBanDanhDau != null)
                 vb.VanBanDanhDau += User.Identity.Name + ";";
             else

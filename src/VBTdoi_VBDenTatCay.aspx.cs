@@ -64,12 +64,12 @@ public partial class VBTdoi_VBDenTatCa : System.Web.UI.Page
         Table<VanBanDen_garlero> vbdTable = db.VanBanDen_nqts;
         Table<DM_TheLoai> tlTable = db.DM_TheLoais;
 
-        // Lists only documents whose star list contains the current account followed by ';'. The
+        // Lists only documents whose star list holds the current account as a whole entry. The
         // incoming number must match the search text exactly, while every other field only has to
         // contain it. An empty search box applies no text filter.
         var list = from vbd in vbdTable
                    join tl in tlTable on vbd.TheLoaiId equals tl.Id
-                   where vbd.TrangThaiHienThi > 0 && vbd.TrangThai != 8 && vbd.TrangThai != 1 && vbd.VanBanDanhDau.Contains(User.Identity.Name + ";")
+                   where vbd.TrangThaiHienThi > 0 && vbd.TrangThai != 8 && vbd.TrangThai != 1 && (";" + vbd.VanBanDanhDau).Contains(";" + User.Identity.Name + ";")
                    && (searchS == null || (searchS != null && (vbd.SoVanBanDen.ToString().Equals(searchS)
                     || vbd.SoGhiSo.Contains(searchS) || vbd.NoiGui.Contains(searchS)
                     || vbd.NoiGuiKhongDau.Contains(searchS) || vbd.TrichYeu.Contains(searchS)
@@ -113,7 +113,7 @@ public partial class VBTdoi_VBDenTatCa : System.Web.UI.Page
             // A null viewer list counts as unread, and unread rows are shown bold.
             if (item.DanhSachNguoiXem != null)
             {
-                itemVBDen.IsRead = item.DanhSachNguoiXem.Contains(User.Identity.Name + ";");
+                itemVBDen.IsRead = (";" + item.DanhSachNguoiXem).Contains(";" + User.Identity.Name + ";");
             }
             else
             {
@@ -121,7 +121,7 @@ public partial class VBTdoi_VBDenTatCa : System.Web.UI.Page
             }
             if (item.VanBanDanhDau != null)
             {
-                itemVBDen.IsFarvorite = item.VanBanDanhDau.Contains(User.Identity.Name + ";");
+                itemVBDen.IsFarvorite = (";" + item.VanBanDanhDau).Contains(";" + User.Identity.Name + ";");
             }
             else
             {
@@ -245,9 +245,9 @@ public partial class VBTdoi_VBDenTatCa : System.Web.UI.Page
             // The star list is a run of "account;" entries. Toggling removes this account's entry
             // or appends it, so "u1;u2;" becomes "u2;" when u1 unstars. A null list starts fresh
             // with just this account.
-            if (vanBanDen.VanBanDanhDau != null && vanBanDen.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+            if (vanBanDen.VanBanDanhDau != null && (";" + vanBanDen.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
             {
-                vanBanDen.VanBanDanhDau = vanBanDen.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                vanBanDen.VanBanDanhDau = (";" + vanBanDen.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             }
             else if (vanBanDen.VanBanDanhDau != null)
             {

@@ -69,11 +69,11 @@ public partial class VBTdoi_VBDiDaKy : System.Web.UI.Page
     }
     protected void RadGrid1_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
     {
-        // Only documents in state 3 whose VanBanDanhDau holds the current account followed by ";"
+        // Only documents in state 3 whose VanBanDanhDau holds the current account as a whole entry
         // are listed. VanBanDanhDau is a list of account names, each ending in ";".
         var vbds = (from vbd in db.VanBanDi_nqts
                     join lvb in db.DM_LoaiVanBans on vbd.LoaiVanBanId equals lvb.Id
-                    where (vbd.TrangThai == 3 && vbd.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+                    where (vbd.TrangThai == 3 && (";" + vbd.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
                     select new
                     {
                         Id = vbd.Id,
@@ -97,11 +97,11 @@ public partial class VBTdoi_VBDiDaKy : System.Web.UI.Page
             clsVBDi obData = new clsVBDi();
             obData.Id = Convert.ToInt32(vbd.Id);
             if (vbd.DanhSachNguoiXem != null)
-                obData.IsRead = (vbd.DanhSachNguoiXem.Contains(User.Identity.Name + ";"));
+                obData.IsRead = ((";" + vbd.DanhSachNguoiXem).Contains(";" + User.Identity.Name + ";"));
             else
                 obData.IsRead = false;
             if (vbd.VanBanDanhDau != null)
-                obData.IsFarvorite = (vbd.VanBanDanhDau.Contains(User.Identity.Name + ";"));
+                obData.IsFarvorite = ((";" + vbd.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"));
             else
                 obData.IsFarvorite = false;
 
@@ -240,11 +240,11 @@ public partial class VBTdoi_VBDiDaKy : System.Web.UI.Page
             GridDataItem item = (GridDataItem)e.Item;
             int Id = Convert.ToInt32(((GridEditableItem)item).GetDataKeyValue("Id"));
             var canBoVanThu = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
-            // Toggles the star. If "name;" is present, Replace removes every occurrence of it.
+            // Toggles the star. If the "name;" entry is present, Replace removes it as a whole entry.
             // Otherwise the token is appended, or starts a new list when the column is null. For
             // example, "a;b;" becomes "a;" for user b, and "a;b;c;" for user c.
-            if ((canBoVanThu.VanBanDanhDau != null) && (canBoVanThu.VanBanDanhDau.Contains(User.Identity.Name + ";")))
-                canBoVanThu.VanBanDanhDau = canBoVanThu.VanBanDanhDau.Replace((User.Identity.Name + ";"), "");
+            if ((canBoVanThu.VanBanDanhDau != null) && ((";" + canBoVanThu.VanBanDanhDau).Contains(";" + User.Identity.Name + ";")))
+                canBoVanThu.VanBanDanhDau = (";" + canBoVanThu.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             else if (canBoVanThu.VanBanDanhDau != null)
                 canBoVanThu.VanBanDanhDau = canBoVanThu.VanBanDanhDau + (User.Identity.Name + ";");
             else

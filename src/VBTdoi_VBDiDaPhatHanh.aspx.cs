@@ -120,7 +120,7 @@ public partial class VBTdoi_VBDiDaPhatHanh : System.Web.UI.Page
         // unit name.
         var results_garlero = (from vbd in db.VanBanDi_nqts
                            join lvb in db.DM_LoaiVanBans on vbd.LoaiVanBanId equals lvb.Id
-                       where vbd.TrangThai == 4 && (tenphong.Equals("Lãnh đạo") || tenphong.Equals("Văn phòng") || vbd.DonViSoanThao.ToString().Equals(tenphong)) && vbd.VanBanDanhDau.Contains(User.Identity.Name + ";") && (searchS == null || (searchS != null && (vbd.SoVanBanDi.ToString().Equals(searchS) || vbd.SoGhiSo.Contains(searchS) || vbd.DonViSoanThao.Contains(searchS)) || vbd.TrichYeu.Contains(searchS) || vbd.TrichYeuKhongDau.Contains(searchS) || vbd.KyNhan.Contains(searchS)))
+                       where vbd.TrangThai == 4 && (tenphong.Equals("Lãnh đạo") || tenphong.Equals("Văn phòng") || vbd.DonViSoanThao.ToString().Equals(tenphong)) && (";" + vbd.VanBanDanhDau).Contains(";" + User.Identity.Name + ";") && (searchS == null || (searchS != null && (vbd.SoVanBanDi.ToString().Equals(searchS) || vbd.SoGhiSo.Contains(searchS) || vbd.DonViSoanThao.Contains(searchS)) || vbd.TrichYeu.Contains(searchS) || vbd.TrichYeuKhongDau.Contains(searchS) || vbd.KyNhan.Contains(searchS)))
                            select new
                            {
                                vbd.Id,
@@ -145,11 +145,11 @@ public partial class VBTdoi_VBDiDaPhatHanh : System.Web.UI.Page
             // IsRead and IsFarvorite test for "account;" in their lists, and a null list counts as
             // false.
             if (o.DanhSachNguoiXem != null)
-                cls.IsRead = o.DanhSachNguoiXem.Contains(User.Identity.Name + ";");
+                cls.IsRead = (";" + o.DanhSachNguoiXem).Contains(";" + User.Identity.Name + ";");
             else cls.IsRead = false;
 
             if (o.VanBanDanhDau != null)
-                cls.IsFarvorite = o.VanBanDanhDau.Contains(User.Identity.Name + ";");
+                cls.IsFarvorite = (";" + o.VanBanDanhDau).Contains(";" + User.Identity.Name + ";");
             else cls.IsFarvorite = false;
             if (cls.IsFarvorite)
                 cls.FarvoriteImg = "/images/star-lit4.png";
@@ -279,9 +279,9 @@ public partial class VBTdoi_VBDiDaPhatHanh : System.Web.UI.Page
             VanBanDi_garlero vbd = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
             // Toggles the "account;" token. Replace drops every occurrence, and a null list starts
             // fresh with just this account.
-            if (vbd.VanBanDanhDau != null && vbd.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+            if (vbd.VanBanDanhDau != null && (";" + vbd.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
             {
-                vbd.VanBanDanhDau = vbd.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                vbd.VanBanDanhDau = (";" + vbd.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             }
             else if (vbd.VanBanDanhDau != null)
             {

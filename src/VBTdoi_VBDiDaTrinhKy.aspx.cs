@@ -114,7 +114,7 @@ public partial class VBTdoi_VBDiDaTrinhKy : System.Web.UI.Page
         var listVBDi = from vbd in db.VanBanDi_nqts
                        join lvb in db.DM_LoaiVanBans
                        on vbd.LoaiVanBanId equals lvb.Id
-                       where vbd.TrangThai == 5 && vbd.VanBanDanhDau.Contains(User.Identity.Name + ";")
+                       where vbd.TrangThai == 5 && (";" + vbd.VanBanDanhDau).Contains(";" + User.Identity.Name + ";")
                              && (searchS == null ||
                                  (searchS != null &&
                                  (vbd.SoVanBanDi.ToString().Equals(searchS) || vbd.SoGhiSo.Contains(searchS) || vbd.DonViSoanThao.Contains(searchS) || vbd.TrichYeu.Contains(searchS) || vbd.TrichYeuKhongDau.Contains(searchS) || vbd.KyNhan.Contains(searchS))))
@@ -146,7 +146,7 @@ public partial class VBTdoi_VBDiDaTrinhKy : System.Web.UI.Page
             // null string means nobody has read or bookmarked the document yet.
             if (vbdi.DanhSachNguoiXem != null)
             {
-                ncsVBDi.IsRead = vbdi.DanhSachNguoiXem.Contains(User.Identity.Name + ";");
+                ncsVBDi.IsRead = (";" + vbdi.DanhSachNguoiXem).Contains(";" + User.Identity.Name + ";");
             }
             else
             {
@@ -154,7 +154,7 @@ public partial class VBTdoi_VBDiDaTrinhKy : System.Web.UI.Page
             }
             if (vbdi.VanBanDanhDau != null)
             {
-                ncsVBDi.IsFarvorite = vbdi.VanBanDanhDau.Contains(User.Identity.Name + ";");
+                ncsVBDi.IsFarvorite = (";" + vbdi.VanBanDanhDau).Contains(";" + User.Identity.Name + ";");
             }
             else
             {
@@ -293,9 +293,9 @@ public partial class VBTdoi_VBDiDaTrinhKy : System.Web.UI.Page
             VanBanDi_garlero thisDoc = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
             // Toggles the bookmark. If the account is present it is removed, if the string exists
             // the account is appended, and otherwise the string is started with this account.
-            if (thisDoc.VanBanDanhDau != null && thisDoc.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+            if (thisDoc.VanBanDanhDau != null && (";" + thisDoc.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
             {
-                thisDoc.VanBanDanhDau = thisDoc.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                thisDoc.VanBanDanhDau = (";" + thisDoc.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             }
             else if (thisDoc.VanBanDanhDau != null)
             {

@@ -199,7 +199,7 @@ public partial class VBTdoi_VBDiTraLai : System.Web.UI.Page
         bool isContainUser = false;
         if (detail.DanhSachNguoiXem != null)
         {
-            isContainUser = detail.DanhSachNguoiXem.Contains(User.Identity.Name + ";");
+            isContainUser = (";" + detail.DanhSachNguoiXem).Contains(";" + User.Identity.Name + ";");
         }
 
         if (!isContainUser)
@@ -253,7 +253,7 @@ public partial class VBTdoi_VBDiTraLai : System.Web.UI.Page
 
         var olist = from vbd in db.VanBanDi_nqts
                     join lvb in db.DM_LoaiVanBans on vbd.LoaiVanBanId equals lvb.Id
-                    where (vbd.TrangThai == 8 && vbd.VanBanDanhDau.Contains(User.Identity.Name + ";") && (searchS == null || (searchS != null && ((vbd.SoVanBanDi.ToString().Equals(searchS)) || vbd.SoGhiSo.Contains(searchS) || vbd.DonViSoanThao.Contains(searchS) || vbd.TrichYeu.Contains(searchS) || vbd.TrichYeuKhongDau.Contains(searchS) || vbd.KyNhan.Contains(searchS)))))
+                    where (vbd.TrangThai == 8 && (";" + vbd.VanBanDanhDau).Contains(";" + User.Identity.Name + ";") && (searchS == null || (searchS != null && ((vbd.SoVanBanDi.ToString().Equals(searchS)) || vbd.SoGhiSo.Contains(searchS) || vbd.DonViSoanThao.Contains(searchS) || vbd.TrichYeu.Contains(searchS) || vbd.TrichYeuKhongDau.Contains(searchS) || vbd.KyNhan.Contains(searchS)))))
                     select new
                     {
                         vbd.Id,
@@ -278,7 +278,7 @@ public partial class VBTdoi_VBDiTraLai : System.Web.UI.Page
 
             if (item.DanhSachNguoiXem != null)
             {
-                objNew.IsRead = item.DanhSachNguoiXem.Contains(User.Identity.Name + ";");
+                objNew.IsRead = (";" + item.DanhSachNguoiXem).Contains(";" + User.Identity.Name + ";");
             }
             else
             {
@@ -287,7 +287,7 @@ public partial class VBTdoi_VBDiTraLai : System.Web.UI.Page
 
             if (item.VanBanDanhDau != null)
             {
-                objNew.IsFarvorite = item.VanBanDanhDau.Contains(User.Identity.Name + ";");
+                objNew.IsFarvorite = (";" + item.VanBanDanhDau).Contains(";" + User.Identity.Name + ";");
             }
             else
             {
@@ -509,9 +509,9 @@ public partial class VBTdoi_VBDiTraLai : System.Web.UI.Page
             GridDataItem gr = (GridDataItem)e.Item;
             int Id = Convert.ToInt32(gr.GetDataKeyValue("Id"));
             VOfficeProject.VanBanDi_garlero vbd = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
-            if (vbd.VanBanDanhDau != null && vbd.VanBanDanhDau.Contains(this.User.Identity.Name + ";"))
+            if (vbd.VanBanDanhDau != null && (";" + vbd.VanBanDanhDau).Contains(";" + this.User.Identity.Name + ";"))
             {
-                vbd.VanBanDanhDau = vbd.VanBanDanhDau.Replace(this.User.Identity.Name + ";", "");
+                vbd.VanBanDanhDau = (";" + vbd.VanBanDanhDau).Replace(";" + this.User.Identity.Name + ";", ";").Substring(1);
             }
             else if (vbd.VanBanDanhDau != null)
             {

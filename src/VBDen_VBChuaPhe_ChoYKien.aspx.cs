@@ -155,6 +155,7 @@ public partial class VBDen_VBChuaPhe_ChoYKien : System.Web.UI.Page
         itemYKien.Body = pr.Body;
         itemYKien.ATT = pr.ATT;
         Yes.Add(itemYKien);
+        detail.YKienXuLy = XuLy.Convert_YKienXuLy_ToXML(Yes);
         detail.NhomXem = null;
         //cappnhat
         _db.SubmitChanges();

@@ -16,6 +16,8 @@
     <div>
         <asp:HyperLink ID="hlChuyenXuLy" runat="server" NavigateUrl="#" onclick="return OpenDialog('/VBDen/VBChuaGiaoXuLy_ChuyenXuLy.aspx','ChuyenXuLyDialog')" Text="Chuyển xử lý" /> |
         <asp:HyperLink ID="hlChoYKien" runat="server" NavigateUrl="#" onclick="return OpenDialog('/VBDen/VBChuaGiaoXuLy_ChoYKien.aspx','ChoYKienDialog')" Text="Cho ý kiến" /> |
+        <a href="#" onclick="return OpenDialog('/VBDen/VBChuaPhe_ChoYKien.aspx?node=' + encodeURIComponent('Phê duyệt'),'ChoYKienDialog')">Ý kiến phê duyệt</a> |
+        <a href="#" onclick="return OpenDialog('/VBDen/VBChuaPhe_ChuyenXuLy.aspx','ChuyenXuLyDialog')">Chuyển lãnh đạo khác phê duyệt</a> |
         <asp:HyperLink ID="hlLuuTruCaNhan_Add" runat="server" NavigateUrl="#" onclick="return OpenDialog('/Popup/LuuTruCaNhan_Add.aspx?Loai=VBDen','LuuTruCaNhanDialog')" Text="Lưu trữ cá nhân" /> |
         <asp:LinkButton ID="hlKetThuc" runat="server" OnClick="hlKetThuc_Click" Text="Kết thúc" /> |
         <asp:LinkButton ID="lnkHoanThanhTatCa" runat="server" OnClick="lnkHoanThanhTatCa_Click" Text="Hoàn thành tất cả" OnClientClick="return confirm('Hoàn thành tất cả văn bản?')" />

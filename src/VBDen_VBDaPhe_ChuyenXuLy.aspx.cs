@@ -253,7 +253,8 @@ public partial class VBDen_VBDaPhe_ChuyenXuLy : System.Web.UI.Page
 
             if (item.Title.Contains("Xử lý chính"))
             {
-                if (vb.NguoiXuLyChinh == null || (!vb.NguoiXuLyChinh.StartsWith(User.Identity.Name + ";") && !vb.NguoiXuLyChinh.Contains(";" + User.Identity.Name + ";")))
+                // The node's account is appended once: the test is on that account, not on the user's.
+                if (vb.NguoiXuLyChinh == null || !(";" + vb.NguoiXuLyChinh + ";").Contains(";" + item.NodeID.Replace(";", "") + ";"))
                 {
                     vb.NguoiXuLyChinh += item.NodeID.Replace(";", "") + ";";
                 }

@@ -408,6 +408,8 @@ namespace Telerik.Web.UI
             if (e == null) return false;
             if (ItemCommand != null) ItemCommand(this, e);
             if (e.CommandName == DeleteCommandName && DeleteCommand != null) DeleteCommand(this, e);
+            // As the real grid does, a delete command rebinds a grid that gets its data from NeedDataSource.
+            if (e.CommandName == DeleteCommandName && NeedDataSource != null) Rebind();
             if (e.CommandName == "Select") Select(e.Item);
             return true;
         }

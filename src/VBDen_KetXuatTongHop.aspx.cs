@@ -258,9 +258,9 @@ public partial class VBDen_KetXuatTongHop : Page
         PhongXuLyLienHe = null;
         if (rcbPhongXuLy.SelectedValue != null && rcbPhongXuLy.SelectedValue != "0")
         {
-            // The department combo carries the department name as its value. Here it is resolved
-            // to that department's TenNguoiLienHe, which must equal vbd.PhongXuLy exactly.
-            filterExport.PhongXuLy = PhongXuLyLienHe = db.DM_PhongBans.FirstOrDefault(o => o.TenPhongBan.Equals(rcbPhongXuLy.SelectedValue)).TenNguoiLienHe;
+            // The department combo carries the department name as its value, which is what
+            // vbd.PhongXuLy holds (the pages store the chair's department name there).
+            filterExport.PhongXuLy = PhongXuLyLienHe = rcbPhongXuLy.SelectedValue;
         }
 // Every filter is paired with its "unset" value (0, "0", "" or null), so a blank field adds no
 // condition. The inner join with DM_TheLoais leaves out documents whose TheLoaiId has no matching
@@ -355,7 +355,7 @@ var query =
                 }
                 dtr["NguoiKy"] = obj.NguoiKy;
                 dtr["TrichYeu"] = obj.TrichYeu;
-                dtr["PhuTrach"] = obj.NguoiPhuTrach;
+                dtr["PhuTrach"] = obj.PheDuyet;
                 dtr["DonViChuTri"] = obj.Phong;
                 // With no deadline, ThoiHan stays DBNull instead of an empty string.
                 if (obj.HanXuLy.HasValue)

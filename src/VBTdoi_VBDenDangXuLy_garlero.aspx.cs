@@ -63,11 +63,11 @@ public partial class VBTdoi_VBDenDangXuLy : System.Web.UI.Page
         }
 
         // Star and reader lists are strings of account names, each followed by ";", so membership
-        // is tested as a whole entry, ";" + name + ";" in ";" + list. Search matches the entry number exactly and the other
-        // fields as substrings. An empty box sets no filter.
+        // is tested as a whole entry, ";" + name + ";" in ";" + list. Search matches the entry
+        // number exactly and the other fields as substrings. An empty box sets no filter.
         var ds = db.VanBanDen_nqts.Join(db.DM_TheLoais, vbd => vbd.TheLoaiId, tl => tl.Id, (vbd, tl) => new { vbd, tl })
             .Where(a => a.vbd.TrangThai == 2 && a.vbd.TrangThaiHienThi==1 
-            && a.vbd.VanBanDanhDau.Contains(User.Identity.Name+";")
+            && (";" + a.vbd.VanBanDanhDau).Contains(";" + User.Identity.Name + ";")
             && (searchS == null || 
                 (searchS != null && (
                         a.vbd.SoVanBanDen.ToString().Equals(searchS)

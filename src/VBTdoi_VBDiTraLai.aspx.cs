@@ -61,7 +61,9 @@ public partial class VBTdoi_VBDiTraLai : System.Web.UI.Page
         doc.LoadXml(xmlString);
         XmlNodeList nodes;
 
-        nodes = doc.SelectNodes("/DocumentElement/luongxuly");
+        // The flow may be in either element name: this page itself writes it back with
+        // Convert_LuongXuLy_ToXML_VBD, whose elements are LuongXuLy.
+        nodes = doc.SelectNodes("/DocumentElement/luongxuly | /DocumentElement/LuongXuLy");
         List<clsLuongXuLy> ListLuongXuLy = new List<clsLuongXuLy>();
         foreach (XmlNode node in nodes)
         {
@@ -209,7 +211,8 @@ public partial class VBTdoi_VBDiTraLai : System.Web.UI.Page
             List<clsLuongXuLy> olist = XuLy.Convert_LuongXuLy_toList_VBD(detail.LuongXuLy);
             foreach (clsLuongXuLy t in olist)
             {
-                if (t.NodeID == ";" + User.Identity.Name + ";")
+                // Convert_LuongXuLy_toList_VBD strips the ';' around the account.
+                if (t.NodeID == User.Identity.Name)
                 {
                     t.DaDoc = "Đã đọc " + DateTime.Now.ToString("dd/MM/yyy HH:mm:ss");
                 }

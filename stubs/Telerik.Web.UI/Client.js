@@ -1,12 +1,11 @@
 // Stands in for the client library of Telerik UI for ASP.NET AJAX: only the functions the pages call
-// ($find(id).ajaxRequest, the grid's selected rows, radopen, GetRadWindow, radalert, radconfirm, Sys.Application.add_load) and the
+// ($find(id).ajaxRequest, radopen, GetRadWindow, radalert, radconfirm, Sys.Application.add_load) and the
 // small helpers the stand-in controls render calls to (row selection, tree, tabs, menus, autocomplete).
 (function (w) {
     if (w.__rad) return;
     var d = w.document, comps = {}, wins = {};
     function pb(target, arg) { w.__doPostBack(target, arg); }
     function boxes(grid) { return grid.querySelectorAll('input[data-sel]'); }
-    function keyed(tr) { var keys = JSON.parse(tr.getAttribute('data-keys') || '{}'); return { getDataKeyValue: function (name) { return keys[name]; } }; }
     function mark(box) { var tr = box.closest('tr'); if (tr) tr.className = box.checked ? 'rgSelectedRow' : 'rgRow'; }
     w.__rad = {
         reg: function (ids, comp) { for (var i = 0; i < ids.length; i++) comps[ids[i]] = comp; },
@@ -33,16 +32,8 @@
         },
         // ClientSettings.ClientEvents.OnRowDblClick(sender, args): args.getDataKeyValue reads ClientDataKeyNames.
         rowEvent: function (tr, handler) {
-            var f = w[handler];
-            if (f) f(null, keyed(tr));
-        },
-        // $find(grid).get_masterTableView().get_selectedItems(): the checked rows, whose getDataKeyValue reads ClientDataKeyNames.
-        grid: function (ids, id) {
-            this.reg(ids, { get_masterTableView: function () { return { get_selectedItems: function () {
-                var r = [], b = d.getElementById(id).querySelectorAll('input[data-sel]:checked');
-                for (var i = 0; i < b.length; i++) r.push(keyed(b[i].closest('tr')));
-                return r;
-            } }; } });
+            var keys = JSON.parse(tr.getAttribute('data-keys') || '{}'), f = w[handler];
+            if (f) f(null, { getDataKeyValue: function (name) { return keys[name]; } });
         },
         all: function (head) {
             var all = boxes(head.closest('table'));
@@ -98,7 +89,11 @@
             x.send(JSON.stringify({ context: { Text: text } }));
         }
     };
-    w.$find = function (id) { return comps[id] || null; };
+    // Pages with an asp:ScriptManager (the admin master) also load MS Ajax, whose own $find comes later:
+    // the stand-in's components are looked up first, then MS Ajax's.
+    var msFind = w.$find || null, find = function (id, p) { return comps[id] || (msFind ? msFind(id, p) : null); };
+    try { Object.defineProperty(w, '$find', { configurable: true, get: function () { return find; }, set: function (f) { msFind = f; } }); }
+    catch (e) { w.$find = find; }
     if (!w.Sys) w.Sys = { Application: { add_load: function (f) { w.addEventListener('load', function () { f(w.Sys.Application, {}); }); } } };
     // A dialog is an overlay holding an iframe; the page inside reaches it through frameElement.radWindow.
     w.radopen = function (url, name) {

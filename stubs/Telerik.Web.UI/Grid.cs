@@ -408,7 +408,7 @@ namespace Telerik.Web.UI
             if (e == null) return false;
             if (ItemCommand != null) ItemCommand(this, e);
             if (e.CommandName == DeleteCommandName && DeleteCommand != null) DeleteCommand(this, e);
-            // As the real grid does, a delete command rebinds a grid that gets its data from NeedDataSource.
+            // As with Telerik's NeedDataSource binding, a grid rebinds itself after a delete.
             if (e.CommandName == DeleteCommandName && NeedDataSource != null) Rebind();
             if (e.CommandName == "Select") Select(e.Item);
             return true;
@@ -452,7 +452,7 @@ namespace Telerik.Web.UI
             if (ExportPending && ExportSettings.IgnorePaging) ignorePaging = true;
             if (ignorePaging || !bound && ViewState["Keys"] == null) Rebind();
             EnsureChildControls();
-            Rad.Script(this, "__rad.grid([" + Rad.Js(ClientID) + "," + Rad.Js(ID) + "]," + Rad.Js(ClientID) + ");");
+            Rad.Register(this);
             base.OnPreRender(e);
         }
 

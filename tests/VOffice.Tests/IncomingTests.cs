@@ -63,6 +63,10 @@ public class IncomingTests(SiteFixture site)
         page.FindAll($"[id$='{tree}'] a").Where(a => a.TextContent.StartsWith(text))
             .Select(a => Regex.Match(a.GetAttribute("onclick") ?? "", @"'([0-9_]+)'").Groups[1].Value).First(p => p.Length > 0);
 
+    /// <summary>Ticks a person in the staff tree of a flow page and adds him (hlThemCB) with the page's chosen role.</summary>
+    static Task<Page> AddPerson(Browser b, Page page, string name, Dictionary<string, string> set = null) =>
+        b.Post(page, set, eventTarget: "hlThemCB", lists: new() { ["rtvUserByPhongBan"] = new[] { "", NodePath(page, "rtvUserByPhongBan", name) } });
+
     /// <summary>The grid row index of a document, from the rows' data keys.</summary>
     static string Row(Page page, long id) =>
         page.FindAll("tr[data-keys]").Select((tr, i) => (tr, i)).First(x => x.tr.GetAttribute("data-keys") == "{\"Id\":" + id + "}").i.ToString();
@@ -186,13 +190,11 @@ public class IncomingTests(SiteFixture site)
         var empty = await b.Post(page, eventTarget: "hlThemCB");
         Assert.Contains("Chưa chọn cán bộ cần thêm", empty.ById("lblStatus").TextContent);
         // Chỉ đạo is the clerk's first role; each added person becomes the selected branch.
-        page = await b.Post(page, eventTarget: "hlThemCB", lists: new() { ["rtvUserByPhongBan"] = new[] { "", NodePath(page, "rtvUserByPhongBan", "Trần Lãnh Đạo") } });
-        var nowhere = await b.Post(page, new() { ["rtvLuongXuLy"] = "" }, eventTarget: "hlThemCB",
-            lists: new() { ["rtvUserByPhongBan"] = new[] { "", NodePath(page, "rtvUserByPhongBan", "Lê Trưởng Phòng") } });
+        page = await AddPerson(b, page, "Trần Lãnh Đạo");
+        var nowhere = await AddPerson(b, page, "Lê Trưởng Phòng", new() { ["rtvLuongXuLy"] = "" });
         Assert.Contains("Chưa chọn nhánh nhân lực cần thêm", nowhere.ById("lblStatus").TextContent);
-        page = await b.Post(page, eventTarget: "hlThemCB", lists: new() { ["rtvUserByPhongBan"] = new[] { "", NodePath(page, "rtvUserByPhongBan", "Lê Trưởng Phòng") } });
-        page = await b.Post(page, new() { ["rtvLuongXuLy"] = NodePath(page, "rtvLuongXuLy", "Lê Trưởng Phòng") }, eventTarget: "hlThemCB",
-            lists: new() { ["rtvUserByPhongBan"] = new[] { "", NodePath(page, "rtvUserByPhongBan", "Phạm Chuyên Viên") } });
+        page = await AddPerson(b, page, "Lê Trưởng Phòng");
+        page = await AddPerson(b, page, "Phạm Chuyên Viên", new() { ["rtvLuongXuLy"] = NodePath(page, "rtvLuongXuLy", "Lê Trưởng Phòng") });
         Assert.Contains("Phạm Chuyên Viên - CV(Xử lý chính)", page.ById("rtvLuongXuLy").TextContent);
         page = await b.Post(page, new() { ["cbIsMessage"] = "on" }, eventTarget: "hlSubmit");
         Assert.Contains("CloseAndRebind", page.Html);
@@ -240,8 +242,7 @@ public class IncomingTests(SiteFixture site)
         Assert.Equal("lanhdao@ca", site.ServicesScalar("SELECT nguoi_ky FROM signpdf.chu_ky ORDER BY id DESC LIMIT 1"));
         // He gives the department head the chair and keeps the document in process himself.
         page = await b.Get($"/VBDen/VBChuaGiaoXuLy_ChuyenXuLy.aspx?Id={id}");
-        page = await b.Post(page, new() { ["VaiTro"] = Role(page, "rdCT") }, eventTarget: "hlThemCB",
-            lists: new() { ["rtvUserByPhongBan"] = new[] { "", NodePath(page, "rtvUserByPhongBan", "Lê Trưởng Phòng") } });
+        page = await AddPerson(b, page, "Lê Trưởng Phòng", new() { ["VaiTro"] = Role(page, "rdCT") });
         page = await b.Post(page, new() { ["txtYKienXuLy"] = "Giao phòng" }, eventTarget: "hlSubmit");
         Assert.Contains("CloseAndRebind", page.Html);
         Assert.Equal(2, Convert.ToInt32(Col(id, "trangthai")));
@@ -258,7 +259,7 @@ public class IncomingTests(SiteFixture site)
             ["nguoichutri"] = "truongphong", ["danhsachnguoidangxuly"] = ";truongphong;", ["danhsachnguoichuaxuly"] = ";" });
         var b = await site.SignIn("truongphong", "truongphong123");
         var page = await b.Get($"/VBDen/VBDaGiaoXuLy_ChuyenXuLy.aspx?Id={id}");
-        page = await b.Post(page, eventTarget: "hlThemCB", lists: new() { ["rtvUserByPhongBan"] = new[] { "", NodePath(page, "rtvUserByPhongBan", "Phạm Chuyên Viên") } });
+        page = await AddPerson(b, page, "Phạm Chuyên Viên");
         string done = Option(page, "rcbTrangThaiXuLy", "Đã xử lý");
         page = await b.Post(page, new() { ["rcbTrangThaiXuLy"] = done }, eventTarget: "hlSubmit");
         Assert.Contains("CloseAndRebind", page.Html);

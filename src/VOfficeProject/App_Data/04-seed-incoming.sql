@@ -1,8 +1,6 @@
 SET search_path = dbo, public;
--- Loaded after 03-seed.sql (a "03-seed-" name sorts before it), since it moves the seeded leader.
-
 -- Rows the incoming-document pages assume. Other areas may seed the same rows, so each insert
--- leaves a row that is there already.
+-- leaves a row that is there already (the leaders' department comes from 04-seed-vbdi.sql).
 
 -- Categories of incoming documents: 4 has a deadline, 5 asks for an opinion only.
 INSERT INTO dm_theloai (id, matheloai, tentheloai, thutu, trangthai) VALUES
@@ -16,11 +14,6 @@ INSERT INTO dm_loaivanban (id, maloaivanban, tenloaivanban, kieuloaivbvalue, thu
 
 -- A new sender is filed under the first province.
 INSERT INTO dm_tinhthanh (id, ma_tinhthanh, tentinhthanh, thutu, trangthai) VALUES (1, 'HP', 'Hải Phòng', 1, 1) ON CONFLICT DO NOTHING;
-
--- The leaders are the members of department 8, "Lãnh đạo Cảng vụ".
-INSERT INTO dm_phongban (id, maphongban, tenphongban, parentid, isdang, thutu, trangthai) VALUES
- (8, 'LD', 'Lãnh đạo Cảng vụ', 0, 0, 0, 1) ON CONFLICT DO NOTHING;
-UPDATE danhba SET phongban = '8#Lãnh đạo Cảng vụ;' WHERE madanhba = 'lanhdao';
 
 -- The registers of incoming documents this year; the pages number each one from its counter and
 -- add the next year's row themselves.

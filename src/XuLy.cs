@@ -363,6 +363,10 @@ public static class XuLy
                 {
                     nk.NhomXuLy = node["NhomXuLy"].InnerText;
                 }
+                if (node["NguoiChuTri"] != null && !node["NguoiChuTri"].IsEmpty)
+                {
+                    nk.NguoiChuTri = node["NguoiChuTri"].InnerText;
+                }
 
 
 
@@ -418,6 +422,10 @@ public static class XuLy
                 if (node["DaChoYKien"] != null && !node["DaChoYKien"].IsEmpty)
                 {
                     luongxuly.DaChoYKien = node["DaChoYKien"].InnerText;
+                }
+                if (node["ThoiGianChoYKien"] != null && !node["ThoiGianChoYKien"].IsEmpty)
+                {
+                    luongxuly.ThoiGianChoYKien = node["ThoiGianChoYKien"].InnerText;
                 }
                 if (node["TrangThai"] != null && !node["TrangThai"].IsEmpty)
                 {
@@ -492,6 +500,10 @@ public static class XuLy
                 if (node["DaChoYKien"] != null && !node["DaChoYKien"].IsEmpty)
                 {
                     luongxuly.DaChoYKien = node["DaChoYKien"].InnerText;
+                }
+                if (node["ThoiGianChoYKien"] != null && !node["ThoiGianChoYKien"].IsEmpty)
+                {
+                    luongxuly.ThoiGianChoYKien = node["ThoiGianChoYKien"].InnerText;
                 }
                 if (node["TrangThai"] != null && !node["TrangThai"].IsEmpty)
                 {

@@ -140,7 +140,7 @@ public class VBDi_VBChuaGiaoXuLy_ChoYKien : System.Web.UI.Page
             else
             {
                 nodeYKien.RoleID = ";db;";
-                nodeYKien.RoleID = ";Để biết;";
+                nodeYKien.Roles = ";Để biết;";
             }
         }
 
@@ -242,7 +242,7 @@ public class VBDi_VBChuaGiaoXuLy_ChoYKien : System.Web.UI.Page
         ykienxuly.STT = YKien.Count().ToString();
         ykienxuly.Id = Guid.NewGuid().ToString();
         ykienxuly.User = ykien.User;
-        ykienxuly.UserName = u.HoVaTen;
+        ykienxuly.UserName = u.MaDanhBa;
         ykienxuly.Time = DateTime.Now;
         ykienxuly.Title = "Cho ý kiến";
         ykienxuly.Body = txtYKienXuLy.Text;

@@ -115,7 +115,7 @@ public partial class VBDi_VBDaKy_TraLai : System.Web.UI.Page
         objYKien.STT = (lstYKien.Count() + 1).ToString();
         objYKien.Id = Guid.NewGuid().ToString();
         objYKien.User = nhatky.User;
-        objYKien.UserName = detailUser.HoVaTen;
+        objYKien.UserName = detailUser.MaDanhBa;
         objYKien.Time = DateTime.Now;
         objYKien.Title = "Trả lại văn bản";
         objYKien.Body = txtYKienXuLy.Text;

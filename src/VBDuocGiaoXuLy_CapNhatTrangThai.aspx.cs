@@ -162,7 +162,7 @@ public class VBDi_VBDuocGiaoXuLy_CapNhatTrangThai : System.Web.UI.Page
             else
             {
                 item.RoleID = ";db;";
-                item.RoleID = "Để biết";
+                item.Roles = "Để biết";
             }
         }
 
@@ -176,7 +176,7 @@ public class VBDi_VBDuocGiaoXuLy_CapNhatTrangThai : System.Web.UI.Page
         NhatKy.User = UserInfo.HoVaTen;
         NhatKy.UserName = UserInfo.MaDanhBa;
         NhatKy.Time = DateTime.Now;
-        NhatKy.Title = "Đã xử lý (" + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") + ")";
+        NhatKy.Title = rcbTrangThaiXuLy.SelectedItem.Text + " (" + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") + ")";
         lstNhatKy.Add(NhatKy);
         detail.vbdLog = XuLy.Convert_NhatKy_ToXML(lstNhatKy);
 
@@ -187,9 +187,9 @@ public class VBDi_VBDuocGiaoXuLy_CapNhatTrangThai : System.Web.UI.Page
         YKiXL.STT = (lstYKXL.Count()).ToString();
         YKiXL.Id = Guid.NewGuid().ToString();
         YKiXL.User = NhatKy.User;
-        YKiXL.UserName = UserInfo.HoVaTen;
+        YKiXL.UserName = UserInfo.MaDanhBa;
         YKiXL.Time = DateTime.Now;
-        YKiXL.Title = "Đã xử lý (" + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") + ")";
+        YKiXL.Title = rcbTrangThaiXuLy.SelectedItem.Text + " (" + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") + ")";
         lstYKXL.Add(YKiXL);
         detail.YKienXuLy = XuLy.Convert_YKienXuLy_ToXML(lstYKXL);
 

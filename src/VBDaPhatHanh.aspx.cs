@@ -173,6 +173,31 @@ public partial class VBDi_VBDaPhatHanh : System.Web.UI.Page
     protected void RadGrid1_PreRender(object sender, EventArgs e)
     {
     }
+    protected void RadGrid1_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
+    {
+        string searchS = null;
+        if (txtSearchKey.Text != null && txtSearchKey.Text.Length > 0)
+        {
+            searchS = txtSearchKey.Text;
+        }
+        List<string> Quyen = (List<string>)Session["Quyen" + ViewState["_PageID"]];
+        bool viewALl = (Quyen != null && Quyen.Where(o => o == "vanthu").Count() > 0);
+        string u = User.Identity.Name;
+        var ut = from vbd in db.VanBanDi_nqts
+                 join lvb in db.DM_LoaiVanBans on vbd.LoaiVanBanId equals lvb.Id
+                 where vbd.TrangThaiHienThi == 1 && (vbd.IsDang == null || !vbd.IsDang.Value)
+                     && (viewALl || vbd.NguoiTao == u
+                         || vbd.DanhSachNguoiChuaXuLy.StartsWith(u + ";") || vbd.DanhSachNguoiChuaXuLy.Contains(";" + u + ";")
+                         || vbd.DanhSachNguoiDangXuLy.StartsWith(u + ";") || vbd.DanhSachNguoiDangXuLy.Contains(";" + u + ";")
+                         || vbd.DanhSachNguoiDaXuLy.StartsWith(u + ";") || vbd.DanhSachNguoiDaXuLy.Contains(";" + u + ";")
+                         || vbd.DanhSachNguoiKhongXuLy.StartsWith(u + ";") || vbd.DanhSachNguoiKhongXuLy.Contains(";" + u + ";"))
+                     && !(vbd.TrangThai == 5 || vbd.TrangThai == 3 || vbd.TrangThai == 9 || vbd.TrangThai == 8 || vbd.TrangThai == 99)
+                     && (searchS == null || vbd.SoVanBanDi.Contains(searchS) || vbd.SoGhiSo.Contains(searchS) || vbd.DonViSoanThao.Contains(searchS)
+                         || vbd.TrichYeu.Contains(searchS) || vbd.TrichYeuKhongDau.Contains(searchS) || vbd.KyNhan.Contains(searchS))
+                 orderby vbd.NgayChuyen descending
+                 select new { vbd.Id, vbd.DanhSachNguoiXem, vbd.VanBanDanhDau, vbd.SoVanBanDi, vbd.SoGhiSo, vbd.DonViSoanThao, vbd.NgayChuyen, vbd.TrichYeu, vbd.NguoiChuTri, vbd.KyNhan, vbd.TrangThai, lvb.TenLoaiVanBan };
+        RadGrid1.DataSource = ut;
+    }
     void bindSelected()
     {
         int Id = Convert.ToInt32(((GridEditableItem)RadGrid1.SelectedItems[0] as GridDataItem).GetDataKeyValue("Id"));
@@ -492,9 +517,9 @@ public partial class VBDi_VBDaPhatHanh : System.Web.UI.Page
             GridDataItem item = (GridDataItem)e.Item;
             int Id = Convert.ToInt32(((GridEditableItem)item).GetDataKeyValue("Id"));
             VanBanDi_garlero dr = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
-            if (dr.VanBanDanhDau != null && dr.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+            if (dr.VanBanDanhDau != null && (";" + dr.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
             {
-                dr.VanBanDanhDau = dr.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                dr.VanBanDanhDau = (";" + dr.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             }
             else if (dr.VanBanDanhDau != null)
             {
@@ -599,7 +624,7 @@ public partial class VBDi_VBDaPhatHanh : System.Web.UI.Page
         List<VanBanDi_garlero> vbChuaXuLyList = db.VanBanDi_nqts.Where(vbd => vbd.TrangThaiHienThi == 1 && (vbd.IsDang == null || !vbd.IsDang.Value)
             && (viewALl
                 ||
-                (vbd.NguoiTao == User.Identity.Name
+                vbd.NguoiTao == User.Identity.Name
                 || vbd.DanhSachNguoiChuaXuLy.StartsWith(User.Identity.Name + ";")
                 || vbd.DanhSachNguoiChuaXuLy.Contains(";" + User.Identity.Name + ";")
                 || vbd.DanhSachNguoiDangXuLy.StartsWith(User.Identity.Name + ";")
@@ -618,7 +643,7 @@ public partial class VBDi_VBDaPhatHanh : System.Web.UI.Page
                         || vbd.DonViSoanThao.Contains(searchS) || vbd.TrichYeu.Contains(searchS) || vbd.TrichYeuKhongDau.Contains(searchS) || vbd.KyNhan.Contains(searchS)
                     )
                 )
-            )).ToList();
+            ).ToList();
 
         var u = db.DanhBas.FirstOrDefault(o => o.MaDanhBa == User.Identity.Name);
         foreach (var item in vbChuaXuLyList)

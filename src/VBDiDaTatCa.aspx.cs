@@ -263,10 +263,10 @@ public partial class VBTdoi_VBDiDaTatCa : System.Web.UI.Page
             GridDataItem item = (GridDataItem)e.Item;
             int Id = Convert.ToInt32(((GridEditableItem)item).GetDataKeyValue("Id"));
             var Item = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
-            if ((Item.VanBanDanhDau != null) && Item.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+            if ((Item.VanBanDanhDau != null) && (";" + Item.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
             {
-                // Removing "name;" takes every occurrence of that text out of the star list.
-                Item.VanBanDanhDau = Item.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                // Removes the user's own entry from the star list.
+                Item.VanBanDanhDau = (";" + Item.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             }
             else
             {

@@ -84,7 +84,7 @@ public partial class VBDi_wsVBDiDetail : System.Web.UI.UserControl
             lblNoiNhan.Text = detail.DonViNhanHoSo;
         }
 
-        lblSoVanBanDi.Text = detail.SoVanBanDi.ToString();
+        lblSoVanBanDi.Text = detail.SoVanBanDi;
         lblSoGhiSo.Text = detail.SoGhiSo;
         List<VanBanDinqtfile> docs = db.VanBanDinqtfiles.Where(o => o.VanBanFileId == Idx).ToList();
         if (docs != null && docs.Count > 0)

@@ -335,15 +335,17 @@ namespace Telerik.Web.UI
         public int DisplayIndex { get { return DataItemIndex; } }
     }
 
-    // Repeats ItemTemplate over the data; the items are rebuilt from view state on postback.
+    // Repeats ItemTemplate over the data; the items are rebuilt from view state on postback. A data
+    // source set without a DataBind call is bound before rendering.
     [ParseChildren(true), PersistChildren(false)]
     public class RadListView : WebControl, INamingContainer
     {
-        bool bound;
+        bool bound, pending;
+        object dataSource;
 
         [PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(RadListViewDataItem))]
         public ITemplate ItemTemplate { get; set; }
-        public object DataSource { get; set; }
+        public object DataSource { get { return dataSource; } set { dataSource = value; pending = true; } }
         public event EventHandler<RadListViewNeedDataSourceEventArgs> NeedDataSource;
 
         public void Rebind()
@@ -360,6 +362,7 @@ namespace Telerik.Web.UI
             CreateItems(rows.Count, rows);
             ChildControlsCreated = true;
             bound = true;
+            pending = false;
         }
 
         protected override void CreateChildControls()
@@ -387,7 +390,8 @@ namespace Telerik.Web.UI
 
         protected override void OnPreRender(EventArgs e)
         {
-            if (!bound && ViewState["Count"] == null) Rebind();
+            if (pending) DataBind();
+            else if (!bound && ViewState["Count"] == null) Rebind();
             base.OnPreRender(e);
         }
 

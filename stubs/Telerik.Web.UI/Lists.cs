@@ -20,7 +20,14 @@ namespace Telerik.Web.UI
         string text = "", value = "";
         public string Text { get { return text; } set { text = value ?? ""; } }
         public string Value { get { return value; } set { this.value = value ?? ""; } }
-        public bool Selected { get; set; }
+        bool selected;
+        // In a list that holds one selection, selecting an item unselects the others.
+        public bool Selected
+        {
+            get { return selected; }
+            set { if (value && SingleSelection && Owner != null) foreach (ControlItem i in Owner) i.selected = false; selected = value; }
+        }
+        internal virtual bool SingleSelection { get { return false; } }
         public bool Checked { get; set; }
         public object DataItem { get; internal set; }
         internal System.Collections.IList Owner;
@@ -33,6 +40,7 @@ namespace Telerik.Web.UI
         public RadComboBoxItem() { }
         public RadComboBoxItem(string text) { Text = text; }
         public RadComboBoxItem(string text, string value) { Text = text; Value = value; }
+        internal override bool SingleSelection { get { return true; } }
     }
 
     public class RadListBoxItem : ControlItem
@@ -47,6 +55,7 @@ namespace Telerik.Web.UI
     {
         public DropDownListItem() { }
         public DropDownListItem(string text, string value) { Text = text; Value = value; }
+        internal override bool SingleSelection { get { return true; } }
     }
 
     public class ControlItemCollection<T> : Collection<T> where T : ControlItem, new()
@@ -102,7 +111,7 @@ namespace Telerik.Web.UI
 
         public int SelectedIndex
         {
-            get { return items.IndexWhere(i => i.Selected); }
+            get { int s = items.IndexWhere(i => i.Selected); return s < 0 && FirstByDefault && items.Count > 0 ? 0 : s; }
             set { for (int i = 0; i < items.Count; i++) items[i].Selected = i == value; }
         }
 
@@ -124,6 +133,8 @@ namespace Telerik.Web.UI
         public T FindItemByText(string text) { return items.FindItemByText(text); }
         public T FindItemByValue(string value) { return items.FindItemByValue(value); }
 
+        // A list that shows its first item when none is selected (as a plain combo box does) counts it as selected.
+        internal virtual bool FirstByDefault { get { return false; } }
         internal virtual void OnSelectionSet() { }
         internal abstract void OnItemDataBound(T item, object dataItem);
         internal abstract void OnSelectedIndexChanged();
@@ -214,6 +225,8 @@ namespace Telerik.Web.UI
         }
 
         bool Typed { get { return AllowCustomText || EnableLoadOnDemand; } }
+
+        internal override bool FirstByDefault { get { return !Typed; } }
 
         internal override void OnSelectionSet() { ViewState["Text"] = null; }
 

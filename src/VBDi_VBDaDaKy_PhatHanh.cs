@@ -793,7 +793,7 @@ public class VBDi_VBDaDaKy_PhatHanh : System.Web.UI.Page
                             var Xml = wsCache.GetWebService().LT_getVBDiDetailByDocumentId(item.DocumentId);
                             if (Xml != null)
                             {
-                                RadListBoxItem item3 = new RadListBoxItem(Xml.Code + "_" + Xml.PromulgationDate.ToString("dd/MM/yyyy") + "_" + Xml.Subject, rcbChoiceVBTHuHoi.SelectedValue);
+                                RadListBoxItem item3 = new RadListBoxItem(Xml.Code + "_" + Xml.PromulgationDate.ToString("dd/MM/yyyy") + "_" + Xml.Subject, item.DocumentId);
                                 rlbThuHoi.Items.Add(item3);
                             }
                         }
@@ -819,7 +819,7 @@ public class VBDi_VBDaDaKy_PhatHanh : System.Web.UI.Page
                         var Xml = wsCache.GetWebService().LT_getVBDiDetailByDocumentId(item.DocumentId);
                         if (Xml != null)
                         {
-                            RadListBoxItem item2 = new RadListBoxItem(Xml.Code + "_" + Xml.PromulgationDate.ToString("dd/MM/yyyy") + "_" + Xml.Subject, rcbChoiceVBTHuHoi.SelectedValue);
+                            RadListBoxItem item2 = new RadListBoxItem(Xml.Code + "_" + Xml.PromulgationDate.ToString("dd/MM/yyyy") + "_" + Xml.Subject, item.DocumentId);
                             rlbChoiceThayThe.Items.Add(item2);
                         }
                     }
@@ -1053,7 +1053,7 @@ public class VBDi_VBDaDaKy_PhatHanh : System.Web.UI.Page
         if (Request.QueryString["act"] == null || Request.QueryString["act"] != "edit")
         {
             if ((from o in db.VanBanDi_nqts
-                 where o.SoGhiSo.Equals(soghisotest) && o.LoaiVanBanId == vb.LoaiVanBanId && o.NgayVanBan.Value.Year == rdpNgayBanHanh.SelectedDate.Value.Year && o.Id != Id
+                 where (o.SoGhiSo.Equals(soghisotest) || o.SoGhiSo.StartsWith(soghisotest + "-")) && o.LoaiVanBanId == vb.LoaiVanBanId && o.NgayVanBan.Value.Year == rdpNgayBanHanh.SelectedDate.Value.Year && o.Id != Id
                  select o).Count() > 0)
             {
                 lblStatus.Text = "Số văn bản này đã tồn tại";
@@ -1072,7 +1072,7 @@ public class VBDi_VBDaDaKy_PhatHanh : System.Web.UI.Page
         {
             vb.SoVanBanDi = "";
         }
-        if (p == true && !vb.SoVanBanDi.Equals(i))
+        if (p == true && !vb.SoVanBanDi.Equals(i.ToString()))
         {
             //Tăng so van ban len 1 don vi
             var SoMax = (from o in db.QuanLy_SoVanBans
@@ -1388,6 +1388,7 @@ public class VBDi_VBDaDaKy_PhatHanh : System.Web.UI.Page
             //Nếu là ký số thì chuyển sang trang preview
             KetThucVB(vb.Id, vb.SoGhiSo);
             vb.isRelease = true;
+            db.SubmitChanges();
             Response.Redirect("/LienThong/LTBPhatHanhPreview.aspx?Id=" + vb.Id);
         }
     }
@@ -1569,7 +1570,7 @@ public class VBDi_VBDaDaKy_PhatHanh : System.Web.UI.Page
             var vb = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
             vb.SignStatus = 3;
             lblStatus.Text = "";
-            if (rcbFilesLst.SelectedValue.ToString().Equals("0"))
+            if (rcbFilePdfList.SelectedValue.ToString().Equals("0"))
             {
                 lblStatus.Text = "Chưa  chọn tập tin pdf cần ký";
                 return;
@@ -1696,13 +1697,13 @@ public class VBDi_VBDaDaKy_PhatHanh : System.Web.UI.Page
     }
     protected void rcbFilePdfList_SelectedIndexChanged(object sender, RadComboBoxSelectedIndexChangedEventArgs e)
     {
-        if (rcbFilesLst.SelectedValue.ToString().Equals("0"))
+        if (rcbFilePdfList.SelectedValue.ToString().Equals("0"))
         {
             url = "";
             return;
         }
         var files = (from o in db.VanBanDinqtfiles
-                     where o.Id.Equals(Convert.ToInt32(rcbFilesLst.SelectedValue))
+                     where o.Id.Equals(Convert.ToInt32(rcbFilePdfList.SelectedValue))
                      select o).FirstOrDefault();
         url = files.Path;
     }

@@ -359,7 +359,7 @@ public partial class VBDi_VBChuaGiaoXuLy_ChuyenXuLyAll : System.Web.UI.Page
                     }
                     if (item.DanhSachNguoiDangXuLy != null)
                     {
-                        item.DanhSachNguoiDangXuLy = item.DanhSachNguoiDangXuLy.Replace(User.Identity.Name + ";", "");
+                        item.DanhSachNguoiDangXuLy = (";" + item.DanhSachNguoiDangXuLy).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
                     }
                 }
                 else
@@ -390,7 +390,7 @@ public partial class VBDi_VBChuaGiaoXuLy_ChuyenXuLyAll : System.Web.UI.Page
 
                 if (!string.IsNullOrEmpty(item.DanhSachNguoiChuaXuLy))
                 {
-                    item.DanhSachNguoiChuaXuLy = item.DanhSachNguoiChuaXuLy.Replace(User.Identity.Name + ";", "");
+                    item.DanhSachNguoiChuaXuLy = (";" + item.DanhSachNguoiChuaXuLy).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
                 }
 
                 lstLXL = lstLXL

@@ -376,7 +376,7 @@ public partial class VBDi_TrinhLDPhong_CapNhat : System.Web.UI.Page
 
         nk.STT = (ds_nk.Count() + 1).ToString();
         nk.ID = Guid.NewGuid().ToString();
-        nk.User = vbd.DonViSoanThao;
+        nk.User = db.Users.FirstOrDefault(o => o.Account == User.Identity.Name).Name;
         nk.UserName = User.Identity.Name;
         nk.Time = DateTime.Now;
         nk.Body = nk.Title = "Cập nhật văn bản";

@@ -378,10 +378,9 @@ public partial class VBDi_VBChoTrinhKy_YKienPhanHoi : System.Web.UI.Page
                 row.ThoiGianChoYKien = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
             }
             node.NhomXuLy = node.NhomXuLy + row.Title + "-" + row.NodeID.Replace(";", "") + ";";
-
+            if (!row.NodeID.Contains("root")) detail.NhomXuLyTiep += row.NodeID.Replace(";", "") + ";";
         }
 
-        detail.NhomXuLyTiep = node.NhomXuLy;
         detail.NhomXuLyTiep = detail.NhomXuLyTiep.Replace(";;", ";");
         detail.NhomXem = User.Identity.Name + ";";
         detail.DanhSachNguoiChuaXuLy = detail.NhomXuLyTiep;
@@ -442,9 +441,9 @@ public partial class VBDi_VBChoTrinhKy_YKienPhanHoi : System.Web.UI.Page
         #endregion
 
         #region "Lưu ý Kiến giải quyết"
-        List<clsYKienXuLy> YKienXuLy_List = new List<clsYKienXuLy>();
+        List<clsYKienXuLy> YKienXuLy_List = XuLy.Convert_YKienXuLy_toList(detail.YKienXuLy);
         clsYKienXuLy row_YKienXuLy = new clsYKienXuLy();
-        row_YKienXuLy.STT = "1";
+        row_YKienXuLy.STT = (YKienXuLy_List.Count() + 1).ToString();
         row_YKienXuLy.Id = Guid.NewGuid().ToString();
         row_YKienXuLy.User = db1.Users.FirstOrDefault(o => o.Account == User.Identity.Name).Name;
         row_YKienXuLy.UserName = User.Identity.Name;
@@ -571,6 +570,7 @@ public partial class VBDi_VBChoTrinhKy_YKienPhanHoi : System.Web.UI.Page
 
                 }
                 break;
+            case "Chủ trì":
             case "Xử lý chính":
                 foreach (var item in selectedCB)
                 {

@@ -148,6 +148,33 @@ public class VBDi_VBTongHop : System.Web.UI.Page
             }
         }
     }
+    protected void RadGrid1_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
+    {
+        string u = User.Identity.Name;
+        bool viewAll = new clsSession().getGroupsByUserName(u).Any(o => o.Name == "Văn thư" || o.Name == "Lãnh đạo");
+        int year = rcbYear.SelectedItem == null || rcbYear.SelectedItem.Text == "Tất cả" ? 0 : Convert.ToInt32(rcbYear.SelectedItem.Text);
+        int trangThai = Convert.ToInt32(rcbThongKeTheo.SelectedValue == "" ? "0" : rcbThongKeTheo.SelectedValue);
+        int loaiVB = Convert.ToInt32(rcbLoaiVanBan.SelectedValue == "" ? "0" : rcbLoaiVanBan.SelectedValue);
+        string phong = rcbPhongXuLy.SelectedValue == "0" ? "" : rcbPhongXuLy.SelectedValue;
+        DateTime? tuNgay = rdpTuNgay.SelectedDate, denNgay = rdpDenNgay.SelectedDate;
+        string so = txtSoVanBanDen.Text, nguoiKy = txtNguoiKy.Text, trichYeu = txtTrichYeu.Text, traLoi = txtTraLoiCongVan.Text, xuLyChinh = racNguoiXuLyChinh.Text;
+        RadGrid1.DataSource = from vbd in db.VanBanDi_nqts
+                              join lvb in db.DM_LoaiVanBans on vbd.LoaiVanBanId equals lvb.Id
+                              where vbd.TrangThaiHienThi == 1 && (year == 0 || vbd.Nam == year)
+                                  && (tuNgay == null || vbd.NgayVanBan >= tuNgay) && (denNgay == null || vbd.NgayVanBan <= denNgay)
+                                  && (so == "" || vbd.SoVanBanDi.Contains(so) || vbd.SoGhiSo.Contains(so))
+                                  && (trangThai == 0 || vbd.TrangThai == trangThai) && (loaiVB == 0 || vbd.LoaiVanBanId == loaiVB)
+                                  && (phong == "" || vbd.DonViSoanThao.Contains(phong)) && (nguoiKy == "" || vbd.KyNhan.Contains(nguoiKy))
+                                  && (trichYeu == "" || vbd.TrichYeu.Contains(trichYeu) || vbd.TrichYeuKhongDau.Contains(trichYeu))
+                                  && (traLoi == "" || vbd.TraLoiCongVan.Contains(traLoi)) && (xuLyChinh == "" || vbd.LuongXuLy.Contains(xuLyChinh))
+                                  && (viewAll || vbd.NguoiTao == u
+                                      || vbd.DanhSachNguoiChuaXuLy.StartsWith(u + ";") || vbd.DanhSachNguoiChuaXuLy.Contains(";" + u + ";")
+                                      || vbd.DanhSachNguoiDangXuLy.StartsWith(u + ";") || vbd.DanhSachNguoiDangXuLy.Contains(";" + u + ";")
+                                      || vbd.DanhSachNguoiDaXuLy.StartsWith(u + ";") || vbd.DanhSachNguoiDaXuLy.Contains(";" + u + ";")
+                                      || vbd.DanhSachNguoiKhongXuLy.StartsWith(u + ";") || vbd.DanhSachNguoiKhongXuLy.Contains(";" + u + ";"))
+                              orderby vbd.NgayVanBan descending
+                              select new { vbd.Id, vbd.SoGhiSo, vbd.NgayVanBan, vbd.TrichYeu, vbd.DonViSoanThao, vbd.KyNhan, vbd.TrangThai, vbd.VanBanDanhDau, lvb.TenLoaiVanBan };
+    }
     protected void RadGrid1_ItemDataBound(object sender, GridItemEventArgs e)
     {
     }
@@ -159,9 +186,9 @@ public class VBDi_VBTongHop : System.Web.UI.Page
             int Id = Convert.ToInt32(dataItem.GetDataKeyValue("Id"));
             VanBanDi_garlero detail = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
             string ReplaceString = User.Identity.Name + ";";
-            if ((detail.VanBanDanhDau != null) && detail.VanBanDanhDau.Contains(ReplaceString))
+            if ((detail.VanBanDanhDau != null) && (";" + detail.VanBanDanhDau).Contains(";" + ReplaceString))
             {
-                detail.VanBanDanhDau = detail.VanBanDanhDau.Replace(ReplaceString, "");
+                detail.VanBanDanhDau = (";" + detail.VanBanDanhDau).Replace(";" + ReplaceString, ";").Substring(1);
             }
             else if (detail.VanBanDanhDau != null)
             {

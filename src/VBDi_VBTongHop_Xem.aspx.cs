@@ -39,6 +39,27 @@ public partial class VBDi_VBTongHop_Xem : System.Web.UI.Page
             loadDetail();
         }
     }
+    private void loadDetail()
+    {
+        long Id = Convert.ToInt64(Request.QueryString["Id"]);
+        VanBanDi_garlero vb = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
+        txtTrichYeu.Text = vb.TrichYeu;
+        txtYKien.Text = vb.GhiChu;
+        rcbLoaiVanBan.DataSource = db.DM_LoaiVanBans.Where(o => o.KieuLoaiVBValue == "Loại văn bản đi").OrderBy(o => o.ThuTu);
+        rcbLoaiVanBan.DataValueField = "Id";
+        rcbLoaiVanBan.DataTextField = "TenLoaiVanBan";
+        rcbLoaiVanBan.DataBind();
+        rcbLoaiVanBan.SelectedValue = vb.LoaiVanBanId.ToString();
+        bindRCBLDPhong();
+        if (rcbLD.FindItemByValue(vb.NguoiKy) == null && vb.NguoiKy != null) rcbLD.Items.Insert(0, new RadComboBoxItem(vb.KyNhan, vb.NguoiKy));
+        rcbLD.SelectedValue = vb.NguoiKy;
+        loadTreeView(vb.LuongXuLy);
+        rtvCacDonViNgoaiCuc.DataSource = db.DM_CoQuanNhanVBs.OrderBy(o => o.TenCoQuanDonVi);
+        rtvCacDonViNgoaiCuc.DataTextField = "TenCoQuanDonVi";
+        rtvCacDonViNgoaiCuc.DataValueField = "TenCoQuanDonVi";
+        rtvCacDonViNgoaiCuc.DataBind();
+        setCheck(rtvCacDonViNgoaiCuc, (vb.DonViNhanHoSo ?? "").Replace(",", ";") + ";");
+    }
     private void setCheck(RadTreeView rv, string lst)
     {
         if (lst != null)

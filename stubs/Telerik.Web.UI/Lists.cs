@@ -348,8 +348,8 @@ namespace Telerik.Web.UI
         public int DisplayIndex { get { return DataItemIndex; } }
     }
 
-    // Repeats ItemTemplate over the data; the items are rebuilt from view state on postback. A data
-    // source set without a DataBind call is bound before rendering.
+    // Repeats ItemTemplate over the data; the items are rebuilt from view state on postback. A DataSource
+    // set and not bound yet is bound before rendering, as ASP.NET's data-bound controls do.
     [ParseChildren(true), PersistChildren(false)]
     public class RadListView : WebControl, INamingContainer
     {
@@ -371,11 +371,11 @@ namespace Telerik.Web.UI
         {
             OnDataBinding(EventArgs.Empty);
             List<object> rows = Rad.Items(DataSource);
+            pending = false;
             ViewState["Count"] = rows.Count;
             CreateItems(rows.Count, rows);
             ChildControlsCreated = true;
             bound = true;
-            pending = false;
         }
 
         protected override void CreateChildControls()

@@ -136,13 +136,13 @@ public class VBDen_VBTongHop : System.Web.UI.Page
                 if (PhongBan.Contains(";"))
                 {
                     // PhongBan holds "id#name;" segments. "3#A;5#B;" gives items "A" and "B", each
-                    // with an empty value. Text is only read when the field contains ";".
+                    // valued with its name. Text is only read when the field contains ";".
                     foreach (string phong in PhongBan.Split(';'))
                     {
                         if (phong.Contains("#"))
                         {
                             string tenPhong = phong.Split('#')[1];
-                            rcbPhongBan.Items.Insert(rcbPhongBan.Items.Count, new RadComboBoxItem(tenPhong, ""));
+                            rcbPhongBan.Items.Insert(rcbPhongBan.Items.Count, new RadComboBoxItem(tenPhong, tenPhong));
                         }
                     }
 
@@ -727,6 +727,7 @@ public class VBDen_VBTongHop : System.Web.UI.Page
                         if (combinedExpression != null)
                         {
                             var lambda = System.Linq.Expressions.Expression.Lambda<Func<VanBanDen_garlero, bool>>(combinedExpression, param);
+                            vanBanDens = vanBanDens.Where(lambda);
                         }
                     }
 
@@ -852,9 +853,9 @@ public class VBDen_VBTongHop : System.Web.UI.Page
             var IdVanBanDen = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == Id);
             // This toggles favourite: "user;" is removed if present, otherwise appended. A null
             // list starts fresh.
-            if (IdVanBanDen.VanBanDanhDau != null && IdVanBanDen.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+            if (IdVanBanDen.VanBanDanhDau != null && (";" + IdVanBanDen.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
             {
-                IdVanBanDen.VanBanDanhDau = IdVanBanDen.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                IdVanBanDen.VanBanDanhDau = (";" + IdVanBanDen.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             }
             else if (IdVanBanDen.VanBanDanhDau != null)
             {

@@ -153,8 +153,7 @@ public class LichCongTac_LDPLichLamViecTheoTuan : System.Web.UI.Page
         ArrayList lsthu = new ArrayList();
         DateTime tungay = ngay;
        lblTuNgay.Text = ngay.ToString("dd/MM/yyyy");
-        // The end label reads start + 7, while the columns cover start to start + 6.
-        lblDenNgay.Text = ngay.AddDays(7).ToString("dd/MM/yyyy");
+        lblDenNgay.Text = ngay.AddDays(6).ToString("dd/MM/yyyy");
         for (int i = 0; i < 7; i++)
         {
             DateTime d = tungay.AddDays(i);

@@ -220,6 +220,18 @@ public partial class CongViec_CVDaGiao_QuaHan : System.Web.UI.Page
             }
         }
     }
+    protected void RadGrid1_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
+    {
+        DateTime now = DateTime.Now;
+        var lst = (from cv in db.QuanLyCongViecs
+                   join lcv in db.DM_LoaiCongViecs on cv.LoaiCongViecId equals lcv.Id into g
+                   from lcv in g.DefaultIfEmpty()
+                   where cv.NguoiGiao == User.Identity.Name && cv.ThoiGianKetThuc < now && cv.ThoiGianHoanThanh == null
+                   orderby cv.ThoiGianKetThuc
+                   select new clsCongViec { Id = cv.Id, Ma = cv.Ma, NoiDung = cv.NoiDung ?? "", LinhVuc = lcv == null ? "" : lcv.TenLoaiCongViec, NguoiGui = cv.NguoiNhan,
+                       ThoiGianBatDau = cv.ThoiGianBatDau, ThoiGianKetThuc = cv.ThoiGianKetThuc, IsRead = cv.ThoiGianDoc != null }).ToList();
+        RadGrid1.DataSource = txtSearchKey.Text.Length > 0 ? lst.Where(cks).ToList() : lst;
+    }
     bool cks(clsCongViec o)
     {
         return o.Ma.Contains(txtSearchKey.Text) || o.NoiDung.Contains(txtSearchKey.Text) || o.LinhVuc.Contains(txtSearchKey.Text);

@@ -65,7 +65,9 @@ namespace SqlServer
         public override int GetOrdinal(string name) { return Detached ? Array.FindIndex(names, n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase)) : inner.GetOrdinal(name); }
         public override string GetDataTypeName(int ordinal) { return Detached ? typeNames[ordinal] : inner.GetDataTypeName(ordinal); }
         public override Type GetFieldType(int ordinal) { return Detached ? types[ordinal] : inner.GetFieldType(ordinal); }
-        public override DataTable GetSchemaTable() { return inner.GetSchemaTable(); }
+        // Once detached there is no Npgsql schema; a DataSet filled from it (LINQ to SQL buffers open readers
+        // when SubmitChanges runs) then takes the columns from GetName/GetFieldType.
+        public override DataTable GetSchemaTable() { return Detached ? null : inner.GetSchemaTable(); }
         public override IEnumerator GetEnumerator() { return new DbEnumerator(this, false); }
         public override bool IsDBNull(int ordinal) { return Detached ? row[ordinal] is DBNull : inner.IsDBNull(ordinal); }
         public override object GetValue(int ordinal) { return Detached ? row[ordinal] : inner.GetValue(ordinal); }

@@ -127,8 +127,11 @@ public sealed class Browser
         }
         if (button != null)
         {
-            var b = page.Doc.Forms[0].Elements.FirstOrDefault(e => e.GetAttribute("name") is string n && (n == button || n.EndsWith("$" + button)));
-            fields[b?.GetAttribute("name") ?? Name(page, button)] = b?.GetAttribute("value") ?? "";
+            var b = page.Doc.Forms[0].QuerySelectorAll("input, button").FirstOrDefault(e => e.GetAttribute("name") is string n && (n == button || n.EndsWith("$" + button)));
+            string name = b?.GetAttribute("name") ?? Name(page, button);
+            // An image button is posted as the point clicked on it.
+            if (b?.GetAttribute("type") == "image") { fields[name + ".x"] = "1"; fields[name + ".y"] = "1"; }
+            else fields[name] = b?.GetAttribute("value") ?? "";
         }
         if (eventTarget != null)
         {

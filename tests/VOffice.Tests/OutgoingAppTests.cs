@@ -13,7 +13,7 @@ public class OutgoingAppTests(SiteFixture site)
     int Status(long id) => Convert.ToInt32(Column(id, "trangthai"));
 
     /// <summary>The value (item index) of the option of a select whose text starts with the given text.</summary>
-    static string Option(Page page, string id, string text) =>
+    internal static string Option(Page page, string id, string text) =>
         page.FindAll("select").First(s => s.GetAttribute("name").EndsWith("$" + id)).QuerySelectorAll("option")
             .First(o => o.TextContent.Trim().StartsWith(text)).GetAttribute("value");
 
@@ -24,7 +24,7 @@ public class OutgoingAppTests(SiteFixture site)
     static readonly Dictionary<string, string> None = new();
 
     /// <summary>A one-page PDF the signing service can open.</summary>
-    static byte[] Pdf()
+    internal static byte[] Pdf()
     {
         var objects = new[] { "<< /Type /Catalog /Pages 2 0 R >>", "<< /Type /Pages /Kids [3 0 R] /Count 1 >>", "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] >>" };
         var text = new System.Text.StringBuilder("%PDF-1.4\n");

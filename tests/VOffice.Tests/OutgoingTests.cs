@@ -53,20 +53,8 @@ public class OutgoingTests(SiteFixture site)
     static string Node(Page page, string control, string text) => page.FindAll($"input[type=checkbox][name$='${control}']")
         .First(i => (i.ParentElement.TagName == "LABEL" ? i.ParentElement.TextContent : i.NextElementSibling?.TextContent ?? "").Trim().StartsWith(text)).GetAttribute("value");
 
-    static string Option(Page page, string id, string text) =>
-        page.FindAll("select").First(s => s.GetAttribute("name").EndsWith("$" + id)).QuerySelectorAll("option")
-            .First(o => o.TextContent.Trim().StartsWith(text)).GetAttribute("value");
-
-    static byte[] Pdf()
-    {
-        var objects = new[] { "<< /Type /Catalog /Pages 2 0 R >>", "<< /Type /Pages /Kids [3 0 R] /Count 1 >>", "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] >>" };
-        var text = new System.Text.StringBuilder("%PDF-1.4\n");
-        var offsets = new List<int>();
-        for (int i = 0; i < objects.Length; i++) { offsets.Add(text.Length); text.Append($"{i + 1} 0 obj\n{objects[i]}\nendobj\n"); }
-        int xref = text.Length;
-        text.Append($"xref\n0 4\n0000000000 65535 f \n{string.Concat(offsets.Select(o => $"{o:D10} 00000 n \n"))}trailer\n<< /Size 4 /Root 1 0 R >>\nstartxref\n{xref}\n%%EOF\n");
-        return System.Text.Encoding.ASCII.GetBytes(text.ToString());
-    }
+    static string Option(Page page, string id, string text) => OutgoingAppTests.Option(page, id, text);
+    static byte[] Pdf() => OutgoingAppTests.Pdf();
 
     [Theory]
     [InlineData("vanthu", "/VBDi/VBDaKy.aspx")]

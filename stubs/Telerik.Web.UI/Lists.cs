@@ -193,10 +193,12 @@ namespace Telerik.Web.UI
             if (onchange != null) writer.AddAttribute("onchange", onchange);
             AddAttributesToRender(writer);
             writer.RenderBeginTag(HtmlTextWriterTag.Select);
+            int selected = SelectedIndex;
             foreach (T item in items)
             {
                 writer.AddAttribute(HtmlTextWriterAttribute.Value, item.Index.ToString());
-                if (item.Selected) writer.AddAttribute(HtmlTextWriterAttribute.Selected, "selected");
+                // A single choice shows the item SelectedIndex reports, the first of several marked.
+                if (multiple ? item.Selected : item.Index == selected) writer.AddAttribute(HtmlTextWriterAttribute.Selected, "selected");
                 writer.RenderBeginTag(HtmlTextWriterTag.Option);
                 writer.WriteEncodedText(item.Text);
                 writer.RenderEndTag();

@@ -281,9 +281,9 @@ public partial class VBDen_VBDaGiaoXuLy_QuaHan : System.Web.UI.Page
 
             // Toggle: remove the user's entry if present, otherwise append it, creating the list
             // when null.
-            if (vbd1.VanBanDanhDau != null && vbd1.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+            if (vbd1.VanBanDanhDau != null && (";" + vbd1.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
             {
-                vbd1.VanBanDanhDau = vbd1.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                vbd1.VanBanDanhDau = (";" + vbd1.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             }
             else if (vbd1.VanBanDanhDau != null)
             {
@@ -357,15 +357,15 @@ public partial class VBDen_VBDaGiaoXuLy_QuaHan : System.Web.UI.Page
             #region Loại user hiện tại ra khỏi các danh sách xử lý
             if(vbd.DanhSachNguoiChuaXuLy != null)
             {
-                vbd.DanhSachNguoiChuaXuLy = vbd.DanhSachNguoiChuaXuLy.Replace(User.Identity.Name + ";", "");
+                vbd.DanhSachNguoiChuaXuLy = (";" + vbd.DanhSachNguoiChuaXuLy).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             }
             if (vbd.DanhSachNguoiDangXuLy != null)
             {
-                vbd.DanhSachNguoiDangXuLy = vbd.DanhSachNguoiDangXuLy.Replace(User.Identity.Name + ";", "");
+                vbd.DanhSachNguoiDangXuLy = (";" + vbd.DanhSachNguoiDangXuLy).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             }
             if (vbd.DanhSachNguoiKhongXuLy != null)
             {
-                vbd.DanhSachNguoiKhongXuLy = vbd.DanhSachNguoiKhongXuLy.Replace(User.Identity.Name + ";", "");
+                vbd.DanhSachNguoiKhongXuLy = (";" + vbd.DanhSachNguoiKhongXuLy).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             }
             // Add the user to the done list at most once.
             if(vbd.DanhSachNguoiDaXuLy == null ||  (!vbd.DanhSachNguoiDaXuLy.StartsWith(User.Identity.Name + ";") && !vbd.DanhSachNguoiDaXuLy.Contains(";" + User.Identity.Name + ";")))

@@ -112,7 +112,7 @@ public partial class VBTdoi_VBDiDaTatCa : System.Web.UI.Page
         }
         var c = (from vbd in db.VanBanDi_nqts join lvb in db.DM_LoaiVanBans on vbd.LoaiVanBanId equals lvb.Id 
                 where vbd.TrangThaiHienThi == 1                //đã phát hành                
-                && vbd.VanBanDanhDau.Contains((User.Identity.Name + ";"))
+                && (vbd.VanBanDanhDau.StartsWith(User.Identity.Name + ";") || vbd.VanBanDanhDau.Contains(";" + User.Identity.Name + ";"))
                 && ((searchS == null) || (String.Format("{0}", vbd.SoVanBanDi).Equals(searchS) || vbd.SoGhiSo.Contains(searchS) || vbd.DonViSoanThao.Contains(searchS)) || (vbd.TrichYeu.Contains(searchS)) || vbd.TrichYeuKhongDau.Contains(searchS) || vbd.KyNhan.Contains(searchS))
                 select new {vbd.Id, vbd.TheLoaiId, vbd.DanhSachNguoiXem, vbd.VanBanDanhDau, vbd.SoVanBanDi, vbd.SoGhiSo, vbd.DonViSoanThao,
                     vbd.NgayChuyen, vbd.TrichYeu, vbd.NguoiChuTri, vbd.KyNhan, lvb.TenLoaiVanBan});

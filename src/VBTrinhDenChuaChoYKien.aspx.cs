@@ -115,10 +115,10 @@ public partial class VBTdoi_VBDenChuaPhe : Page
             searchS = txtSearchKey.Text;
         }
         // VanBanDanhDau and DanhSachNguoiXem store accounts as "account;" concatenated, so
-        // membership is tested with Contains on name + ";".
+        // membership is tested on the whole entry, at the start or after a ";".
         var query = from vbd in db.VanBanDen_nqts
                     join tl in db.DM_TheLoais on vbd.TheLoaiId equals tl.Id
-                    where vbd.TrangThaiChuaChoYKien == 1 && vbd.VanBanDanhDau.Contains(User.Identity.Name + ";")
+                    where vbd.TrangThaiChuaChoYKien == 1 && (vbd.VanBanDanhDau.StartsWith(User.Identity.Name + ";") || vbd.VanBanDanhDau.Contains(";" + User.Identity.Name + ";"))
                          && (searchS == null || (searchS != null
                                                && (vbd.SoVanBanDen.ToString().Equals(searchS) || vbd.SoGhiSo.Contains(searchS) || vbd.NoiGui.Contains(searchS))
                                                || vbd.NoiGuiKhongDau.Contains(searchS) || vbd.TrichYeu.Contains(searchS) || vbd.TrichYeuKhongDau.Contains(searchS) || vbd.NguoiKy.Contains(searchS)))
@@ -274,6 +274,8 @@ public partial class VBTdoi_VBDenChuaPhe : Page
             // The stored flow must contain a node whose title includes "Phê duyệt". That node is
             // stamped with the approval time.
             clsLuongXuLy cls_LXL = ls_LXL.FirstOrDefault(o => o.Title.Contains("Phê duyệt"));
+            // The approval is the approver's, the owner of that node (NguoiChuTri may be someone else).
+            string nguoiPheDuyet = cls_LXL.NodeID.Replace(";", "");
             cls_LXL.DaChoYKien = "Đã phê duyệt văn bản đến " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
             cls_LXL.ThoiGianChoYKien = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
             detail.LuongXuLy = XuLy.Convert_LuongXuLy_ToXML(ls_LXL);
@@ -284,8 +286,8 @@ public partial class VBTdoi_VBDenChuaPhe : Page
             // scheme is used for the log below.
             cls_Yknh.STT = (ls_Yknh.Count() + 1).ToString();
             cls_Yknh.Id = Guid.NewGuid().ToString();
-            cls_Yknh.User = db.Users.FirstOrDefault(o => o.Account == detail.NguoiChuTri).Name;
-            cls_Yknh.UserName = detail.NguoiChuTri;
+            cls_Yknh.User = db.Users.FirstOrDefault(o => o.Account == nguoiPheDuyet).Name;
+            cls_Yknh.UserName = nguoiPheDuyet;
             cls_Yknh.Time = DateTime.Now;
             cls_Yknh.Title = "Lãnh đạo phê duyệt";
             cls_Yknh.Body = "Lãnh đạo " + cls_Yknh.User + " đã phê duyệt văn bản";
@@ -296,8 +298,8 @@ public partial class VBTdoi_VBDenChuaPhe : Page
             clsNhatKy cls_Nk = new clsNhatKy();
             cls_Nk.STT = (ls_Nk.Count() + 1).ToString();
             cls_Nk.ID = Guid.NewGuid().ToString();
-            cls_Nk.User = db.Users.FirstOrDefault(o => o.Account == detail.NguoiChuTri).Name;
-            cls_Nk.UserName = detail.NguoiChuTri;
+            cls_Nk.User = cls_Yknh.User;
+            cls_Nk.UserName = nguoiPheDuyet;
             cls_Nk.Time = DateTime.Now;
             cls_Nk.Title = "Lãnh đạo phê duyệt";
             cls_Nk.Body = "Lãnh đạo " + cls_Yknh.User + " đã phê duyệt văn bản";
@@ -306,7 +308,7 @@ public partial class VBTdoi_VBDenChuaPhe : Page
 
             // All three XML fields and PheDuyet are saved in one SubmitChanges before leaving the
             // page.
-            detail.PheDuyet = detail.NguoiChuTri;
+            detail.PheDuyet = cls_Yknh.User;
             db.SubmitChanges();
             Response.Redirect("~/VBDen/VBChuaPhe.aspx");
         }
@@ -387,13 +389,13 @@ public partial class VBTdoi_VBDenChuaPhe : Page
             GridDataItem item = (GridDataItem)e.Item;
             int Id = Convert.ToInt32(item.GetDataKeyValue("Id"));
             VanBanDen_garlero detail = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == Id);
-            // Toggles the current user in the flag list. Removing an account drops its "account;"
-            // text, adding appends it, and a null list starts with just this user.
+            // Toggles the current user in the flag list. Removing an account drops its own entry,
+            // adding appends it, and a null list starts with just this user.
             if (detail.VanBanDanhDau != null)
             {
-                if (detail.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+                if ((";" + detail.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
                 {
-                    detail.VanBanDanhDau = detail.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                    detail.VanBanDanhDau = (";" + detail.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
                 }
                 else { detail.VanBanDanhDau = detail.VanBanDanhDau + User.Identity.Name + ";"; }
             }

@@ -359,6 +359,21 @@ public class OutgoingTests(SiteFixture site)
     }
 
     [Fact]
+    public async Task OverdueIncomingDocumentsAssignedToMeAndFinishingThemAll()
+    {
+        string late = Unique("CV quá hạn"), inTime = Unique("CV còn hạn");
+        long one = Incoming(late, "Quá hạn", "xtruongphong;truongphong;"), two = Incoming(inTime, "Còn hạn", "truongphong;");
+        site.Execute("UPDATE vanbanden_garlero SET hanxuly = LOCALTIMESTAMP + (CASE WHEN id = @p0 THEN interval '-2 day' ELSE interval '2 day' END) WHERE id IN (@p0, @p1)", one, two);
+        var b = await site.SignIn("truongphong", "truongphong123");
+        var page = await b.Get("/VBDen/VBDaGiaoXuLy_QuaHan.aspx");
+        Assert.Contains(late, page.Text);
+        Assert.DoesNotContain(inTime, page.Text);
+        await b.Post(page, new() { ["txtSearchKey"] = late }, eventTarget: "lnkHoanThanhTatCa");
+        Assert.Equal("xtruongphong;", site.Scalar("SELECT danhsachnguoidangxuly FROM vanbanden_garlero WHERE id = @p0", one));
+        Assert.Equal("truongphong;", site.Scalar("SELECT danhsachnguoidaxuly FROM vanbanden_garlero WHERE id = @p0", one));
+    }
+
+    [Fact]
     public async Task StaffCalendarByWeekAndItsExportForADateRange()
     {
         string title = Unique("Họp giao ban");

@@ -267,6 +267,9 @@ public class ShellPagesTests(SiteFixture site)
 
         long mine = Convert.ToInt64(site.Scalar("SELECT id FROM dm_linhvuccanhan WHERE ten = @p0 AND madanhba = 'chuyenvien'", category));
         Assert.Equal(1L, site.Scalar("SELECT COUNT(*) FROM luutrucanhan WHERE idvanban = @p0 AND id_linhvuccanhan = @p1 AND madanhba = 'chuyenvien' AND loaivb = 1", doc, mine));
+        var archive = await b.Get("/VBDen/LuuTruCaNhanVBDen.aspx");
+        Assert.Contains("Về việc kiểm kê", archive.ById("RadGrid1").TextContent);
+        Assert.Contains(category, archive.ById("RadGrid1").TextContent);
         Assert.Contains(category, (await b.PostJson("/Popup/LuuTruCaNhan_Add.aspx/GetLinhVucCaNhan", "{\"context\":{\"Text\":\"Kiểm\",\"UserName\":\"chuyenvien\"}}")).Html);
 
         // Another user filing under the same name gets a category of his own.

@@ -1,0 +1,13 @@
+namespace VOfficeProject.VBDen
+{
+    public partial class LuuTruCaNhanVBDen
+    {
+        protected global::System.Web.UI.WebControls.LinkButton hlXoa;
+        protected global::System.Web.UI.WebControls.TextBox txtSearchKey;
+        protected global::System.Web.UI.WebControls.Button btnSearch;
+        protected global::Telerik.Web.UI.RadWindowManager RadWindowManager1;
+        protected global::Telerik.Web.UI.RadAjaxManager RadAjaxManager1;
+        protected global::Telerik.Web.UI.RadGrid RadGrid1;
+        protected global::VBDen_wcVBDenNhatKy vDetail;
+    }
+}

@@ -11,7 +11,7 @@
         | <a href="#" onclick="radopen(null, 'AddDialogDay'); return false;">Thêm lịch theo ngày</a>
         | <a href="#" onclick="radopen(null, 'AddDialogWeek'); return false;">Thêm lịch theo tuần</a>
         | <a href="#" onclick="radopen(null, 'LichTuanDialog'); return false;">Lịch theo tuần</a>
-        | <a href="#" onclick="radopen(null, 'KetXuatDialog'); return false;">Kết xuất</a>
+        | <a href="#" onclick="radopen('/LichCongTac/LDPKetXuatLichTheoKhoangNgay.aspx?startDate=' + document.getElementById('<%= lblTuNgay.ClientID %>').innerText + '&endDate=' + document.getElementById('<%= lblDenNgay.ClientID %>').innerText + '&Phong=' + encodeURIComponent('<%= rcbPhongBan.SelectedItem == null ? "" : rcbPhongBan.SelectedItem.Text %>'), 'KetXuatDialog'); return false;">Kết xuất</a>
         | <a href="#" onclick="radopen(null, 'SinhNhatWinDialog'); return false;">Sinh nhật</a>
     </div>
     <div>

@@ -17,10 +17,13 @@
         },
         win: function (name, cfg) { wins[name] = cfg; },
         // Grid rows: a click on a row selects it (or posts back when the grid asks for it); clicks on links,
-        // buttons and inputs inside the row do their own work.
+        // buttons and inputs inside the row do their own work, links and buttons with their row made the selection.
         row: function (tr, e, multi, rowSelect, target, arg) {
             var t = e.target, box = tr.querySelector('input[data-sel]');
-            if (t !== box && t.closest('a,input,select,textarea,button,label')) return;
+            if (t !== box && t.closest('a,input,select,textarea,button,label')) {
+                if (rowSelect && t.closest('a,button,input[type=image],input[type=submit]')) { box.checked = true; this.row(tr, { target: box }, 0, 1); }
+                return;
+            }
             if (target && t !== box) { pb(target, arg); return; }
             if (t !== box && !rowSelect) return;
             if (t !== box) box.checked = !box.checked;

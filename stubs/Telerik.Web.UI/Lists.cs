@@ -348,22 +348,19 @@ namespace Telerik.Web.UI
         public int DisplayIndex { get { return DataItemIndex; } }
     }
 
-    // Repeats ItemTemplate over the data; the items are rebuilt from view state on postback.
+    // Repeats ItemTemplate over the data; the items are rebuilt from view state on postback. Rebind asks for a
+    // binding that happens before rendering, so a DataSource set after the call is the one shown.
     [ParseChildren(true), PersistChildren(false)]
     public class RadListView : WebControl, INamingContainer
     {
-        bool bound;
+        bool bound, rebind;
 
         [PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(RadListViewDataItem))]
         public ITemplate ItemTemplate { get; set; }
         public object DataSource { get; set; }
         public event EventHandler<RadListViewNeedDataSourceEventArgs> NeedDataSource;
 
-        public void Rebind()
-        {
-            if (NeedDataSource != null) NeedDataSource(this, new RadListViewNeedDataSourceEventArgs());
-            DataBind();
-        }
+        public void Rebind() { rebind = true; }
 
         public override void DataBind()
         {
@@ -373,6 +370,7 @@ namespace Telerik.Web.UI
             CreateItems(rows.Count, rows);
             ChildControlsCreated = true;
             bound = true;
+            rebind = false;
         }
 
         protected override void CreateChildControls()
@@ -400,7 +398,11 @@ namespace Telerik.Web.UI
 
         protected override void OnPreRender(EventArgs e)
         {
-            if (!bound && ViewState["Count"] == null) Rebind();
+            if (rebind || !bound && ViewState["Count"] == null)
+            {
+                if (NeedDataSource != null) NeedDataSource(this, new RadListViewNeedDataSourceEventArgs());
+                DataBind();
+            }
             base.OnPreRender(e);
         }
 

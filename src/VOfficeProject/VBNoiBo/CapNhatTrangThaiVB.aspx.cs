@@ -128,14 +128,14 @@ namespace VOfficeProject.VBNoiBo
             {
                 xacNhan.TrangThai = "Đang xử lý (" + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") + ")";
             }
-            if (rcbTrangThaiXuLy.SelectedItem.Text == "Đã xử lý")
+            else if (rcbTrangThaiXuLy.SelectedItem.Text == "Đã xử lý")
             {
                 xacNhan.TrangThai = "Đã xử lý (" + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") + ")";
             }
             else
             {
                 xacNhan.RoleID = ";db;";
-                xacNhan.RoleID = "Để biết";
+                xacNhan.Roles = "Để biết";
             }
             vanBan_garlero.LuongXuLy = XuLy.Convert_LuongXuLy_ToXML(listLXL);
            

@@ -254,9 +254,9 @@ namespace VOfficeProject.VBNoiBo
 
                     try
                     {
-                        // MaDanhBa is stored wrapped in ';'. If no entry matches, .PhongBan
-                        // throws, and the catch leaves the row without a department or opinion.
-                        var phongban = db.DanhBas.FirstOrDefault(o1 => o1.MaDanhBa == ";" + o.NguoiChuTri + ";").PhongBan;
+                        // If no entry matches, .PhongBan throws, and the catch leaves the row
+                        // without a department or opinion.
+                        var phongban = db.DanhBas.FirstOrDefault(o1 => o1.MaDanhBa == o.NguoiChuTri).PhongBan;
                         if (phongban.Contains("#"))
                         {
                             // Keeps the part after the first '#': "a#b" gives "b".
@@ -266,10 +266,9 @@ namespace VOfficeProject.VBNoiBo
 
                         vbI.PhongBanChuTri = phongban;
 
-                        // The opinion shown is the current user's flow node, not the chair's.
-                        // Whether it counts as done depends on the chair appearing in
-                        // DanhSachNguoiDaXuLy.
-                        clsLuongXuLy luong = XuLy.Convert_LuongXuLy_toList(o.LuongXuLy).FirstOrDefault(o1 => o1.NodeID.Contains(this.User.Identity.Name));
+                        // The opinion shown is the chair's. Whether it counts as done depends on
+                        // the chair appearing in DanhSachNguoiDaXuLy.
+                        clsLuongXuLy luong = XuLy.Convert_LuongXuLy_toList(o.LuongXuLy).FirstOrDefault(o1 => o1.NodeID.Contains(o.NguoiChuTri));
                         if (o.DanhSachNguoiDaXuLy != null && o.DanhSachNguoiDaXuLy.Contains(o.NguoiChuTri + ";"))
                         {
                             if (luong != null)

@@ -79,6 +79,12 @@ namespace VOfficeProject.VBNoiBo
             }
         }
 
+        // The documents the user has not handled yet (the grid had no data-binding handler).
+        protected void RadGrid1_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
+        {
+            string u = User.Identity.Name;
+            RadGrid1.DataSource = VBNoiBoDanhSach.Rows(db, vbd => vbd.TrangThai == 2 && vbd.TrangThaiHienThi == 1 && (vbd.DanhSachNguoiChuaXuLy.StartsWith(u + ";") || vbd.DanhSachNguoiChuaXuLy.Contains(";" + u + ";")), txtSearchKey.Text, chkUuTienChuaDoc.Checked, u);
+        }
         protected void lnkHoanThanhTatCa_Click(object sender, EventArgs e)
         {
             string searchS = null;

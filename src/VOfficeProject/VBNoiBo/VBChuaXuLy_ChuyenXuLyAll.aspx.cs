@@ -115,7 +115,7 @@ namespace VOfficeProject.VBNoiBo
         {
             DataClassesDataContext db = new DataClassesDataContext();
             List<clsUsers> rootNodes = new List<clsUsers>();
-            var danhbas = db.DanhBas.Where(o => o.TrangThai != true).OrderBy(o => o.HoVaTen);
+            var danhbas = db.DanhBas.Where(o => o.TrangThai == true).OrderBy(o => o.HoVaTen);
             var ListuserByRole = danhbas.OrderBy(o => o.ThuTu).ToList();
 
             List<DM_PhongBan> dmPhongBanDB = db.DM_PhongBans.ToList();
@@ -700,7 +700,7 @@ namespace VOfficeProject.VBNoiBo
 
         protected void hlLamLai_Click(object sender, EventArgs e)
         {
-            Response.Redirect("VBChuaXuLy_ChuyenXuLyAll.aspx?Id=" + Request.QueryString["Id"]);
+            Response.Redirect("VBChuaXuLy_ChuyenXuLyAll.aspx?AllId=" + Request.QueryString["AllId"]);
         }
 
         protected void cbCheckAllLXL_CheckedChanged(object sender, EventArgs e)

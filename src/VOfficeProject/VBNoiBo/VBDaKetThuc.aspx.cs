@@ -74,6 +74,12 @@ namespace VOfficeProject.VBNoiBo
                 }
             }
         }
+        // The finished documents the user took part in (the grid had no data-binding handler).
+        protected void RadGrid1_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
+        {
+            string u = User.Identity.Name;
+            RadGrid1.DataSource = VBNoiBoDanhSach.Rows(db, vbd => vbd.TrangThai == 3 && vbd.TrangThaiHienThi == 1 && ((vbd.DanhSachNguoiChuaXuLy.StartsWith(u + ";") || vbd.DanhSachNguoiChuaXuLy.Contains(";" + u + ";")) || (vbd.DanhSachNguoiDangXuLy.StartsWith(u + ";") || vbd.DanhSachNguoiDangXuLy.Contains(";" + u + ";")) || (vbd.DanhSachNguoiDaXuLy.StartsWith(u + ";") || vbd.DanhSachNguoiDaXuLy.Contains(";" + u + ";")) || (vbd.DanhSachNguoiKhongXuLy.StartsWith(u + ";") || vbd.DanhSachNguoiKhongXuLy.Contains(";" + u + ";"))), txtSearchKey.Text, chkUuTienChuaDoc.Checked, u);
+        }
         protected void hlXoa_Click(object sender, EventArgs e)
         {
             foreach (GridDataItem item in this.RadGrid1.SelectedItems)

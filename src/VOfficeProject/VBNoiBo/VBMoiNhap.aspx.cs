@@ -58,6 +58,12 @@ namespace VOfficeProject.VBNoiBo
                 }
             }
         }
+        // The documents the user sent (the grid had no data-binding handler).
+        protected void RadGrid1_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
+        {
+            string u = User.Identity.Name;
+            RadGrid1.DataSource = VBNoiBoDanhSach.Rows(db, vbd => vbd.NguoiTao == u, txtSearchKey.Text, chkUuTienChuaDoc.Checked, u);
+        }
         protected void hlXoa_Click(object sender, EventArgs e)
         {   
 

@@ -90,6 +90,7 @@ namespace VOfficeProject.VBNoiBo
             rdpNgayBanHanh.SelectedDate = vb.NgayVanBan;
             rcbLoaiVanBan.SelectedValue = vb.LoaiVanBanId.ToString();
             txtTrichYeu.Text = vb.TrichYeu;
+            txtGhiChu.Text = vb.GhiChu;
             if (vb.NoiGui != null)
             {
                 RadComboBoxItem i = rcbNoiGui.FindItemByText(vb.NoiGui);
@@ -210,6 +211,7 @@ namespace VOfficeProject.VBNoiBo
                 int Id = Convert.ToInt32(Request.QueryString["Id"]);
                 VanBanNoiBo_garlero vb = db.VanBanNoiBo_nqts.FirstOrDefault(o => o.Id == Id);
                 vb.TrichYeu = txtTrichYeu.Text;
+                vb.GhiChu = txtGhiChu.Text;
                 vb.NgayVanBan = rdpNgayBanHanh.SelectedDate.Value;
                 vb.HanXuLy = rdpHanXuLy.SelectedDate;
                 if (vb.HanXuLy != null)
@@ -325,7 +327,7 @@ namespace VOfficeProject.VBNoiBo
                 GridDataItem item = e.Item as GridDataItem;
                 int Id = Convert.ToInt32(item.GetDataKeyValue("Id"));
                 VanBanNoiBonqtfile file = db.VanBanNoiBonqtfiles.FirstOrDefault(o=>o.Id== Id);
-                File.Delete(des + file.Name);
+                File.Delete(Server.MapPath(file.Path));
                 db.VanBanNoiBonqtfiles.DeleteOnSubmit(file);
                 db.SubmitChanges();
             }

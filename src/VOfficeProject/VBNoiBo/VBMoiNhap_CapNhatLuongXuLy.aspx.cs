@@ -234,6 +234,9 @@ namespace VOfficeProject.VBNoiBo
                         {
                             luongXuLy.Roles = myNode["Roles"].InnerText;
                         }
+                        // The read, opinion and state stamps stay with the people who stay in the flow.
+                        var stamps = XuLy.Convert_LuongXuLy_toList("<DocumentElement>" + myNode.OuterXml + "</DocumentElement>")[0];
+                        luongXuLy.DaDoc = stamps.DaDoc; luongXuLy.DaChoYKien = stamps.DaChoYKien; luongXuLy.TrangThai = stamps.TrangThai; luongXuLy.CongViec = stamps.CongViec;
                         lstLuongXuLy.Add(luongXuLy);
                     }
                 }
@@ -286,7 +289,7 @@ namespace VOfficeProject.VBNoiBo
             detail.NhomXuLyTiep = ";";
             foreach (clsLuongXuLy luongxuly in lstLuongXuLy)
             {
-                if (!luongxuly.Title.Contains("Người gửi"))
+                if (!luongxuly.Title.Contains("Người gửi") && !luongxuly.NodeID.Contains("root"))
                     detail.NhomXuLyTiep += luongxuly.NodeID.Replace(";", "") + ";";
                 if (luongxuly.RoleID != null && luongxuly.NodeID != null)
                 {

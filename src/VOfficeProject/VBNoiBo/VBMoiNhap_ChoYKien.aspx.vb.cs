@@ -215,7 +215,7 @@ namespace VOfficeProject.VBNoiBo {
                 ykienMoi.STT = (YKienxuLy.Count() + 1).ToString();
                 ykienMoi.Id = Guid.NewGuid().ToString();
                 ykienMoi.User = vbNhatKy.User;
-                ykienMoi.UserName = user.HoVaTen;
+                ykienMoi.UserName = user.MaDanhBa;
                 ykienMoi.Time = DateTime.Now;
                 ykienMoi.Title = "Cho ý kiến";
                 ykienMoi.Body = txtYKienXuLy.Text;

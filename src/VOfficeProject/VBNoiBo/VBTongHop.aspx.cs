@@ -217,6 +217,30 @@ namespace VOfficeProject.VBNoiBo
             }
         }
 
+        // The search (the grid had no data source): the documents that match every filter filled in. The clerk and
+        // the leaders search all documents, the others those they sent or take part in.
+        protected void RadGrid1_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
+        {
+            string u = User.Identity.Name;
+            List<string> quyen = (List<string>)Session["Quyen" + ViewState["_PageID"]] ?? new List<string>();
+            bool all = quyen.Contains("vanthu") || quyen.Contains("lanhdao");
+            int nam = rcbYear.SelectedItem == null || rcbYear.SelectedItem.Text == "Tất cả" ? 0 : Convert.ToInt32(rcbYear.SelectedItem.Text);
+            int loai = Convert.ToInt32(rcbLoaiVanBan.SelectedValue), phanLoai = Convert.ToInt32(rcbPhanLoai.SelectedValue), trangThai = Convert.ToInt32(rcbThongKeTheo.SelectedValue);
+            string noiGui = rcbNoiBanHanh.SelectedValue == "0" ? null : rcbNoiBanHanh.SelectedItem.Text;
+            string chuTri = rcbPhongXuLy.SelectedValue == "0" ? null : db.DM_PhongBans.Where(o => o.TenPhongBan == rcbPhongXuLy.SelectedValue).Select(o => o.TenNguoiLienHe).FirstOrDefault() ?? "";
+            string soDen = txtSoVanBanDen.Text, soGoc = txtSoVanBanGoc.Text, trichYeu = txtTrichYeu.Text, xlc = racNguoiXuLyChinh.Text.Trim();
+            DateTime? tu = rdpTuNgay.SelectedDate, den = rdpDenNgay.SelectedDate;
+            var rows = db.VanBanNoiBo_nqts.Where(vbd => (nam == 0 || vbd.Nam == nam) && (loai == 0 || vbd.LoaiVanBanId == loai) && (phanLoai == 0 || vbd.TheLoaiId == phanLoai)
+                    && (trangThai == 0 || vbd.TrangThai == trangThai) && (noiGui == null || vbd.NoiGui == noiGui) && (chuTri == null || vbd.NguoiChuTri == chuTri)
+                    && (soDen == "" || vbd.SoVanBanDen.Contains(soDen)) && (soGoc == "" || vbd.SoGhiSo.Contains(soGoc))
+                    && (trichYeu == "" || vbd.TrichYeu.Contains(trichYeu) || vbd.TrichYeuKhongDau.Contains(trichYeu))
+                    && (xlc == "" || vbd.NguoiXuLyChinh.Contains(xlc) || vbd.LuongXuLy.Contains(xlc + " ") && vbd.LuongXuLy.Contains("(Xử lý chính)"))
+                    && (tu == null || vbd.NgayDen >= tu.Value.Date) && (den == null || vbd.NgayDen < den.Value.Date.AddDays(1)))
+                .OrderByDescending(vbd => vbd.Id).ToList()
+                .Where(vbd => (all || vbd.NguoiTao == u || new[] { vbd.DanhSachNguoiChuaXuLy, vbd.DanhSachNguoiDangXuLy, vbd.DanhSachNguoiDaXuLy, vbd.DanhSachNguoiKhongXuLy }.Any(l => VBNoiBoDanhSach.Trong(l, u)))
+                    && (rlbUserByPhong.CheckedItems.Count == 0 || rlbUserByPhong.CheckedItems.Any(i => vbd.NguoiTao == i.Value || VBNoiBoDanhSach.Trong(vbd.NhomXuLyTiep, i.Value))));
+            RadGrid1.DataSource = rows.Select(vbd => new { vbd.Id, vbd.SoVanBanDen, vbd.SoGhiSo, vbd.NgayDen, vbd.TrichYeu, vbd.NoiGui, vbd.NguoiKy, vbd.HanXuLy, vbd.VanBanDanhDau, vbd.DanhSachNguoiXem }).ToList();
+        }
         protected void btnSearch_Click(object sender, EventArgs e)
         {
 
@@ -351,7 +375,7 @@ namespace VOfficeProject.VBNoiBo
         {
             // A redirect instead of a postback discards the view state, so every filter resets and
             // a new page ID is generated.
-            Response.Redirect("/VBDen/VBTongHop.aspx");
+            Response.Redirect("/VBNoiBo/VBTongHop.aspx");
         }
 
         protected void RadGrid1_SelectedIndexChanged(object sender, EventArgs e)

@@ -3,7 +3,7 @@
     <telerik:RadSplitter ID="Radsplitter3" runat="server">
         <telerik:RadPane ID="Radpane1" runat="server">
             <asp:LinkButton ID="hlSubmit" runat="server" OnClick="hlSubmit_Click">Lưu và chọn luồng xử lý</asp:LinkButton>
-            <asp:Label ID="lblStatus" runat="server" ForeColor="Red" Visible="false" />
+            <asp:Label ID="lblStatus" runat="server" ForeColor="Red" />
         </telerik:RadPane>
         <telerik:RadPane ID="Radpane2" runat="server">
             <table>

@@ -228,14 +228,15 @@ namespace VOfficeProject.VBNoiBo
             int loai = Convert.ToInt32(rcbLoaiVanBan.SelectedValue), phanLoai = Convert.ToInt32(rcbPhanLoai.SelectedValue), trangThai = Convert.ToInt32(rcbThongKeTheo.SelectedValue);
             string noiGui = rcbNoiBanHanh.SelectedValue == "0" ? null : rcbNoiBanHanh.SelectedItem.Text;
             string chuTri = rcbPhongXuLy.SelectedValue == "0" ? null : db.DM_PhongBans.Where(o => o.TenPhongBan == rcbPhongXuLy.SelectedValue).Select(o => o.TenNguoiLienHe).FirstOrDefault() ?? "";
-            string soDen = txtSoVanBanDen.Text, soGoc = txtSoVanBanGoc.Text, trichYeu = txtTrichYeu.Text, xlc = racNguoiXuLyChinh.Text.Trim();
-            DateTime? tu = rdpTuNgay.SelectedDate, den = rdpDenNgay.SelectedDate;
+            string soDen = txtSoVanBanDen.Text, soGoc = txtSoVanBanGoc.Text, trichYeu = txtTrichYeu.Text, xlc = (racNguoiXuLyChinh.Text ?? "").Trim();
+            bool coTu = rdpTuNgay.SelectedDate.HasValue, coDen = rdpDenNgay.SelectedDate.HasValue;
+            DateTime tu = coTu ? rdpTuNgay.SelectedDate.Value.Date : DateTime.Today, den = (coDen ? rdpDenNgay.SelectedDate.Value.Date : DateTime.Today).AddDays(1);
             var rows = db.VanBanNoiBo_nqts.Where(vbd => (nam == 0 || vbd.Nam == nam) && (loai == 0 || vbd.LoaiVanBanId == loai) && (phanLoai == 0 || vbd.TheLoaiId == phanLoai)
                     && (trangThai == 0 || vbd.TrangThai == trangThai) && (noiGui == null || vbd.NoiGui == noiGui) && (chuTri == null || vbd.NguoiChuTri == chuTri)
                     && (soDen == "" || vbd.SoVanBanDen.Contains(soDen)) && (soGoc == "" || vbd.SoGhiSo.Contains(soGoc))
                     && (trichYeu == "" || vbd.TrichYeu.Contains(trichYeu) || vbd.TrichYeuKhongDau.Contains(trichYeu))
                     && (xlc == "" || vbd.NguoiXuLyChinh.Contains(xlc) || vbd.LuongXuLy.Contains(xlc + " ") && vbd.LuongXuLy.Contains("(Xử lý chính)"))
-                    && (tu == null || vbd.NgayDen >= tu.Value.Date) && (den == null || vbd.NgayDen < den.Value.Date.AddDays(1)))
+                    && (!coTu || vbd.NgayDen >= tu) && (!coDen || vbd.NgayDen < den))
                 .OrderByDescending(vbd => vbd.Id).ToList()
                 .Where(vbd => (all || vbd.NguoiTao == u || new[] { vbd.DanhSachNguoiChuaXuLy, vbd.DanhSachNguoiDangXuLy, vbd.DanhSachNguoiDaXuLy, vbd.DanhSachNguoiKhongXuLy }.Any(l => VBNoiBoDanhSach.Trong(l, u)))
                     && (rlbUserByPhong.CheckedItems.Count == 0 || rlbUserByPhong.CheckedItems.Any(i => vbd.NguoiTao == i.Value || VBNoiBoDanhSach.Trong(vbd.NhomXuLyTiep, i.Value))));

@@ -43,16 +43,16 @@ namespace WebHost
             wr.Done.WaitOne();
             wr.Result.Body = wr.Output.ToArray();
             if (wr.Result.Headers.RemoveAll(h => h[0] == "Transfer-Encoding") > 0) wr.Result.Body = Unchunk(wr.Result.Body);
-            if (wr.Result.Headers.Any(h => h[0] == "Content-Type" && h[1].StartsWith("text/html"))) wr.Result.Body = EmptyTextAreas(wr.Result.Body);
+            if (wr.Result.Headers.Any(h => h[0] == "Content-Type" && h[1].StartsWith("text/html"))) wr.Result.Body = TextAreas(wr.Result.Body);
             return wr.Result;
         }
 
-        /// <summary>Mono's TextBox writes the page's indentation inside an empty multi-line box, which the browser
-        /// would post back as the box's text; .NET's writes only the line break that browsers drop.</summary>
-        static byte[] EmptyTextAreas(byte[] body)
+        /// <summary>Mono's TextBox writes the page's indentation inside a multi-line box, before its text, which the
+        /// browser would post back as part of the text; .NET's writes only the line break that browsers drop.</summary>
+        static byte[] TextAreas(byte[] body)
         {
             string html = Encoding.UTF8.GetString(body);
-            string fixedHtml = System.Text.RegularExpressions.Regex.Replace(html, @"(<textarea\b[^>]*>\r\n)[\t ]+(</textarea>)", "$1$2");
+            string fixedHtml = System.Text.RegularExpressions.Regex.Replace(html, @"(<textarea\b[^>]*>\r\n)\t+", "$1");
             return fixedHtml.Length == html.Length ? body : Encoding.UTF8.GetBytes(fixedHtml);
         }
 

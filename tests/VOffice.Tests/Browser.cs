@@ -105,9 +105,11 @@ public sealed class Browser
     /// Posts the page's form back. Keys of <paramref name="set"/> are server ids (or full names);
     /// <paramref name="button"/> is the server id of a submit button that is clicked; eventTarget and
     /// eventArgument raise a __doPostBack event (a LinkButton, a grid command, an AjaxRequest ...).
+    /// <paramref name="also"/> posts further values under a field that has one already (a tree's checked nodes).
     /// </summary>
     public async Task<Page> Post(Page page, Dictionary<string, string> set = null, string button = null,
-        string eventTarget = null, string eventArgument = null, Dictionary<string, (string name, byte[] data)> files = null, bool follow = true)
+        string eventTarget = null, string eventArgument = null, Dictionary<string, (string name, byte[] data)> files = null, bool follow = true,
+        IEnumerable<(string id, string value)> also = null)
     {
         var fields = Fields(page);
         foreach (var kv in set ?? new())
@@ -127,11 +129,12 @@ public sealed class Browser
         }
         string action = page.Doc.Forms[0].GetAttribute("action") ?? page.Url;
         var uri = new Uri(new Uri(Absolute(page.Url)), action);
+        var pairs = fields.Concat((also ?? []).Select(a => KeyValuePair.Create(Name(page, a.id), a.value))).ToList();
         HttpContent content;
         if (files != null)
         {
             var multi = new MultipartFormDataContent();
-            foreach (var kv in fields) multi.Add(new StringContent(kv.Value), kv.Key);
+            foreach (var kv in pairs) multi.Add(new StringContent(kv.Value), kv.Key);
             foreach (var kv in files)
             {
                 var part = new ByteArrayContent(kv.Value.data);
@@ -140,7 +143,7 @@ public sealed class Browser
             }
             content = multi;
         }
-        else content = new FormUrlEncodedContent(fields);
+        else content = new FormUrlEncodedContent(pairs);
         return await Send(new HttpRequestMessage(HttpMethod.Post, uri) { Content = content }, follow);
     }
 

@@ -35,7 +35,7 @@ public class InternalTests(SiteFixture site)
         if (role != null) set["VaiTro"] = Role(page, role);
         if (under != null) set["rtvLuongXuLy"] = Node(page, "rtvLuongXuLy", under);
         string path = Node(page, "rtvUserByPhongBan", person);
-        return b.Post(page, set, eventTarget: "rtvUserByPhongBan", eventArgument: "Check$" + path, also: [("rtvUserByPhongBan", path)]);
+        return b.Post(page, set, eventTarget: "rtvUserByPhongBan", eventArgument: "Check$" + path, lists: new() { ["rtvUserByPhongBan"] = ["", path] });
     }
 
     /// <summary>The clerk creates a document; the dialog goes on to its flow.</summary>
@@ -238,7 +238,8 @@ public class InternalTests(SiteFixture site)
         long a = await CreateWithFlow(Unique("Nhiều văn bản A")), c = await CreateWithFlow(Unique("Nhiều văn bản B"));
         var b = await As("truongphong");
         var page = await b.Get($"/VBNoiBo/VBChuaXuLy_ChuyenXuLyAll.aspx?AllId={a},{c},");
-        page = await b.Post(page, new() { ["VaiTro"] = Role(page, "rdpDeBiet") }, eventTarget: "hlThemCB", also: [("rtvUserByPhongBan", Node(page, "rtvUserByPhongBan", "Quản trị hệ thống"))]);
+        page = await b.Post(page, new() { ["VaiTro"] = Role(page, "rdpDeBiet") }, eventTarget: "hlThemCB",
+            lists: new() { ["rtvUserByPhongBan"] = ["", Node(page, "rtvUserByPhongBan", "Quản trị hệ thống")] });
         page = await b.Post(page, eventTarget: "hlSubmit");
         Assert.Contains("CloseAndRebind();", page.Html);
 

@@ -7,6 +7,8 @@ INSERT INTO dm_phongban (id, maphongban, tenphongban, parentid, isdang, thutu, t
  (8, 'LĐCV', 'Lãnh đạo Cảng vụ', 0, 0, 0, 1),
  (9, 'ĐU', 'Đảng ủy Cảng vụ', 0, 1, 9, 1) ON CONFLICT (id) DO NOTHING;
 UPDATE danhba SET phongban = '8#Lãnh đạo Cảng vụ;' WHERE madanhba = 'lanhdao';
+-- No head: empty, not NULL, as the department dialog never leaves it NULL (the departments list's search reads it).
+UPDATE dm_phongban SET tennguoilienhe = '' WHERE id IN (8, 9) AND tennguoilienhe IS NULL;
 
 -- Signing levels: the code names "Lãnh đạo phòng" and lets level 3 skip the submission for signature.
 INSERT INTO dm_capky (id, macapky, tencapky, thutu, trangthai) VALUES
@@ -22,7 +24,7 @@ INSERT INTO dm_loaivanban (id, maloaivanban, tenloaivanban, motaloaivanban, kieu
 
 -- Business types of the exchange (EdXML): new, recall, update, replacement.
 INSERT INTO tbldmloainghiepvu (ma, tenloainghiepvu, idactive) VALUES
- ('0', 'Văn bản mới', 1), ('1', 'Thu hồi văn bản', 1), ('2', 'Cập nhật văn bản', 1), ('3', 'Thay thế văn bản', 1)
+ ('0', 'Văn bản mới', 1), ('1', 'Thu hồi văn bản', 1), ('2', 'Cập nhật văn bản điện tử', 1), ('3', 'Thay thế văn bản', 1)
  ON CONFLICT (ma) DO NOTHING;
 
 -- The unit's suffix of document numbers ("5/QĐ-CVHP").

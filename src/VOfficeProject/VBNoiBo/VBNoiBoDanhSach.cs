@@ -42,7 +42,7 @@ namespace VOfficeProject.VBNoiBo
                         {
                             Id = vbd.Id, TheLoaiId = vbd.TheLoaiId, DanhSachNguoiXem = vbd.DanhSachNguoiXem, VanBanDanhDau = vbd.VanBanDanhDau,
                             SoVanBanDen = vbd.SoVanBanDen, SoGhiSo = vbd.SoGhiSo, NoiGui = vbd.NoiGui, NgayDen = vbd.NgayDen, HanXuLy = vbd.HanXuLy,
-                            TrichYeu = vbd.TrichYeu, NguoiChuTri = vbd.NguoiChuTri, NguoiXuLyChinh = vbd.NguoiXuLyChinh, IsDang = vbd.IsDang == true,
+                            TrichYeu = vbd.TrichYeu, NguoiChuTri = vbd.NguoiChuTri, NguoiXuLyChinh = vbd.NguoiXuLyChinh, IsDang = vbd.IsDang ?? false,
                             MaTheLoai = tl.MaTheLoai, TenTheLoai = tl.TenTheLoai, HoVaTen = vbd.NguoiKy
                         }).ToList();
             foreach (var r in rows) r.IsRead = Trong(r.DanhSachNguoiXem, user);

@@ -61,7 +61,9 @@ public partial class VBTdoi_VBDiTraLai : System.Web.UI.Page
         doc.LoadXml(xmlString);
         XmlNodeList nodes;
 
-        nodes = doc.SelectNodes("/DocumentElement/luongxuly");
+        // The flow may be in either element name: this page itself writes it back with
+        // Convert_LuongXuLy_ToXML_VBD, whose elements are LuongXuLy.
+        nodes = doc.SelectNodes("/DocumentElement/luongxuly | /DocumentElement/LuongXuLy");
         List<clsLuongXuLy> ListLuongXuLy = new List<clsLuongXuLy>();
         foreach (XmlNode node in nodes)
         {
@@ -199,7 +201,7 @@ public partial class VBTdoi_VBDiTraLai : System.Web.UI.Page
         bool isContainUser = false;
         if (detail.DanhSachNguoiXem != null)
         {
-            isContainUser = detail.DanhSachNguoiXem.Contains(User.Identity.Name + ";");
+            isContainUser = (";" + detail.DanhSachNguoiXem).Contains(";" + User.Identity.Name + ";");
         }
 
         if (!isContainUser)
@@ -209,7 +211,8 @@ public partial class VBTdoi_VBDiTraLai : System.Web.UI.Page
             List<clsLuongXuLy> olist = XuLy.Convert_LuongXuLy_toList_VBD(detail.LuongXuLy);
             foreach (clsLuongXuLy t in olist)
             {
-                if (t.NodeID == ";" + User.Identity.Name + ";")
+                // Convert_LuongXuLy_toList_VBD strips the ';' around the account.
+                if (t.NodeID == User.Identity.Name)
                 {
                     t.DaDoc = "Đã đọc " + DateTime.Now.ToString("dd/MM/yyy HH:mm:ss");
                 }
@@ -253,7 +256,7 @@ public partial class VBTdoi_VBDiTraLai : System.Web.UI.Page
 
         var olist = from vbd in db.VanBanDi_nqts
                     join lvb in db.DM_LoaiVanBans on vbd.LoaiVanBanId equals lvb.Id
-                    where (vbd.TrangThai == 8 && vbd.VanBanDanhDau.Contains(User.Identity.Name + ";") && (searchS == null || (searchS != null && ((vbd.SoVanBanDi.ToString().Equals(searchS)) || vbd.SoGhiSo.Contains(searchS) || vbd.DonViSoanThao.Contains(searchS) || vbd.TrichYeu.Contains(searchS) || vbd.TrichYeuKhongDau.Contains(searchS) || vbd.KyNhan.Contains(searchS)))))
+                    where (vbd.TrangThai == 8 && (";" + vbd.VanBanDanhDau).Contains(";" + User.Identity.Name + ";") && (searchS == null || (searchS != null && ((vbd.SoVanBanDi.ToString().Equals(searchS)) || vbd.SoGhiSo.Contains(searchS) || vbd.DonViSoanThao.Contains(searchS) || vbd.TrichYeu.Contains(searchS) || vbd.TrichYeuKhongDau.Contains(searchS) || vbd.KyNhan.Contains(searchS)))))
                     select new
                     {
                         vbd.Id,
@@ -278,7 +281,7 @@ public partial class VBTdoi_VBDiTraLai : System.Web.UI.Page
 
             if (item.DanhSachNguoiXem != null)
             {
-                objNew.IsRead = item.DanhSachNguoiXem.Contains(User.Identity.Name + ";");
+                objNew.IsRead = (";" + item.DanhSachNguoiXem).Contains(";" + User.Identity.Name + ";");
             }
             else
             {
@@ -287,7 +290,7 @@ public partial class VBTdoi_VBDiTraLai : System.Web.UI.Page
 
             if (item.VanBanDanhDau != null)
             {
-                objNew.IsFarvorite = item.VanBanDanhDau.Contains(User.Identity.Name + ";");
+                objNew.IsFarvorite = (";" + item.VanBanDanhDau).Contains(";" + User.Identity.Name + ";");
             }
             else
             {
@@ -509,9 +512,9 @@ public partial class VBTdoi_VBDiTraLai : System.Web.UI.Page
             GridDataItem gr = (GridDataItem)e.Item;
             int Id = Convert.ToInt32(gr.GetDataKeyValue("Id"));
             VOfficeProject.VanBanDi_garlero vbd = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
-            if (vbd.VanBanDanhDau != null && vbd.VanBanDanhDau.Contains(this.User.Identity.Name + ";"))
+            if (vbd.VanBanDanhDau != null && (";" + vbd.VanBanDanhDau).Contains(";" + this.User.Identity.Name + ";"))
             {
-                vbd.VanBanDanhDau = vbd.VanBanDanhDau.Replace(this.User.Identity.Name + ";", "");
+                vbd.VanBanDanhDau = (";" + vbd.VanBanDanhDau).Replace(";" + this.User.Identity.Name + ";", ";").Substring(1);
             }
             else if (vbd.VanBanDanhDau != null)
             {

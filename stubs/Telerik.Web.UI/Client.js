@@ -1,11 +1,12 @@
 // Stands in for the client library of Telerik UI for ASP.NET AJAX: only the functions the pages call
-// ($find(id).ajaxRequest, radopen, GetRadWindow, radalert, radconfirm, Sys.Application.add_load) and the
+// ($find(id).ajaxRequest, the grid's selected rows, radopen, GetRadWindow, radalert, radconfirm, Sys.Application.add_load) and the
 // small helpers the stand-in controls render calls to (row selection, tree, tabs, menus, autocomplete).
 (function (w) {
     if (w.__rad) return;
     var d = w.document, comps = {}, wins = {};
     function pb(target, arg) { w.__doPostBack(target, arg); }
     function boxes(grid) { return grid.querySelectorAll('input[data-sel]'); }
+    function keyed(tr) { var keys = JSON.parse(tr.getAttribute('data-keys') || '{}'); return { getDataKeyValue: function (name) { return keys[name]; } }; }
     function mark(box) { var tr = box.closest('tr'); if (tr) tr.className = box.checked ? 'rgSelectedRow' : 'rgRow'; }
     w.__rad = {
         reg: function (ids, comp) { for (var i = 0; i < ids.length; i++) comps[ids[i]] = comp; },
@@ -17,13 +18,10 @@
         },
         win: function (name, cfg) { wins[name] = cfg; },
         // Grid rows: a click on a row selects it (or posts back when the grid asks for it); clicks on links,
-        // buttons and inputs inside the row do their own work, links and buttons with their row made the selection.
+        // buttons and inputs inside the row do their own work.
         row: function (tr, e, multi, rowSelect, target, arg) {
             var t = e.target, box = tr.querySelector('input[data-sel]');
-            if (t !== box && t.closest('a,input,select,textarea,button,label')) {
-                if (rowSelect && t.closest('a,button,input[type=image],input[type=submit]')) { box.checked = true; this.row(tr, { target: box }, 0, 1); }
-                return;
-            }
+            if (t !== box && t.closest('a,input,select,textarea,button,label')) return;
             if (target && t !== box) { pb(target, arg); return; }
             if (t !== box && !rowSelect) return;
             if (t !== box) box.checked = !box.checked;
@@ -35,8 +33,16 @@
         },
         // ClientSettings.ClientEvents.OnRowDblClick(sender, args): args.getDataKeyValue reads ClientDataKeyNames.
         rowEvent: function (tr, handler) {
-            var keys = JSON.parse(tr.getAttribute('data-keys') || '{}'), f = w[handler];
-            if (f) f(null, { getDataKeyValue: function (name) { return keys[name]; } });
+            var f = w[handler];
+            if (f) f(null, keyed(tr));
+        },
+        // $find(grid).get_masterTableView().get_selectedItems(): the checked rows, whose getDataKeyValue reads ClientDataKeyNames.
+        grid: function (ids, id) {
+            this.reg(ids, { get_masterTableView: function () { return { get_selectedItems: function () {
+                var r = [], b = d.getElementById(id).querySelectorAll('input[data-sel]:checked');
+                for (var i = 0; i < b.length; i++) r.push(keyed(b[i].closest('tr')));
+                return r;
+            } }; } });
         },
         all: function (head) {
             var all = boxes(head.closest('table'));
@@ -80,8 +86,9 @@
             return false;
         },
         // AutoCompleteBox: suggestions from the page method named in WebServiceSettings.
-        suggest: function (input, path, method) {
-            var x = new XMLHttpRequest(), text = input.value.split(';').pop().trim();
+        suggest: function (input, path, method, requesting) {
+            var x = new XMLHttpRequest(), ctx = { Text: input.value.split(';').pop().trim() };
+            if (requesting && w[requesting]) w[requesting](input, { get_context: function () { return ctx; } });
             x.open('POST', path + '/' + method);
             x.setRequestHeader('Content-Type', 'application/json; charset=utf-8');
             x.onload = function () {
@@ -89,7 +96,7 @@
                 list.innerHTML = '';
                 for (var i = 0; i < items.length; i++) { var o = d.createElement('option'); o.value = items[i].Text; list.appendChild(o); }
             };
-            x.send(JSON.stringify({ context: { Text: text } }));
+            x.send(JSON.stringify({ context: ctx }));
         }
     };
     // Pages with an asp:ScriptManager (the admin master) also load MS Ajax, whose own $find comes later:

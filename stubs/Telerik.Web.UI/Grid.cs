@@ -298,6 +298,8 @@ namespace Telerik.Web.UI
         public GridExportSettings ExportSettings { get { return exportSettings; } }
         public RadContextMenu FilterMenu { get { return filterMenu; } }
         public object DataSource { get; set; }
+        // A data source control of the page (SqlDataSource ...) that Rebind selects from when no NeedDataSource handler is set.
+        public string DataSourceID { get; set; }
         public bool AutoGenerateColumns { get { return Rad.State(ViewState, "AutoGenerateColumns", true); } set { ViewState["AutoGenerateColumns"] = value; } }
         public bool AllowPaging { get { return Rad.State(ViewState, "AllowPaging", false); } set { ViewState["AllowPaging"] = value; } }
         public bool AllowSorting { get { return Rad.State(ViewState, "AllowSorting", false); } set { ViewState["AllowSorting"] = value; } }
@@ -329,6 +331,8 @@ namespace Telerik.Web.UI
         public void Rebind()
         {
             if (NeedDataSource != null) NeedDataSource(this, new GridNeedDataSourceEventArgs());
+            else if (!string.IsNullOrEmpty(DataSourceID))
+                ((IDataSource)NamingContainer.FindControl(DataSourceID)).GetView("").Select(DataSourceSelectArguments.Empty, data => DataSource = data);
             DataBind();
         }
 
@@ -433,7 +437,12 @@ namespace Telerik.Web.UI
                 else SortField = null;
                 Rebind();
             }
-            else if (a[0] == "Select") Select(MasterTableView.Items[int.Parse(a[1])]);
+            else if (a[0] == "Select")
+            {
+                // A click on a row selects that row alone, as a plain click does in a multi-selection grid too.
+                foreach (var i in MasterTableView.Items) i.Selected = false;
+                Select(MasterTableView.Items[int.Parse(a[1])]);
+            }
         }
 
         // The rows' check boxes (visible in a GridClientSelectColumn, hidden otherwise) post the selection.
@@ -452,7 +461,7 @@ namespace Telerik.Web.UI
             if (ExportPending && ExportSettings.IgnorePaging) ignorePaging = true;
             if (ignorePaging || !bound && ViewState["Keys"] == null) Rebind();
             EnsureChildControls();
-            Rad.Register(this);
+            Rad.Script(this, "__rad.grid([" + Rad.Js(ClientID) + "," + Rad.Js(ID) + "]," + Rad.Js(ClientID) + ");");
             base.OnPreRender(e);
         }
 

@@ -1,12 +1,12 @@
 <%@ Page Title="VB chưa xử lý" Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" Inherits="VOfficeProject.VBNoiBo.VBChuaXuLy" %>
 <%@ Register Src="~/VBNoiBo/wcVBNoiBoDetail.ascx" TagPrefix="uc" TagName="Detail" %>
-<asp:Content ContentPlaceHolderID="HeadContent" runat="server"><script type="text/javascript" src="/VBDi/VBDi.js"></script><script type="text/javascript" src="/VBNoiBo/VBNoiBo.js"></script></asp:Content>
+<asp:Content ContentPlaceHolderID="HeadContent" runat="server"><script type="text/javascript" src="/VBDen/DanhSach.js"></script><script type="text/javascript" src="/VBNoiBo/VBNoiBo.js"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <div id="mnu" runat="server">
         <asp:HyperLink ID="HyperLink1" runat="server" NavigateUrl="#" onclick="return openOnChecked('/VBNoiBo/VBChuaXuLy_ChuyenXuLyAll.aspx','ChuyenXuLyDialog');">Chuyển xử lý các VB đã chọn</asp:HyperLink>
         <asp:HyperLink ID="HyperLink2" runat="server" NavigateUrl="#" onclick="return openOnChecked('/VBNoiBo/VBChuaXuLy_XuLyAll.aspx','ChoYKienDialog');">Cập nhật trạng thái các VB đã chọn</asp:HyperLink>
-        <asp:HyperLink ID="hlChuyenXuLy" runat="server" NavigateUrl="#" onclick="return openOnSelected('/VBNoiBo/VBMoiNhap_ChuyenXuLy.aspx','ChuyenXuLyDialog');">Chuyển xử lý</asp:HyperLink>
-        <asp:HyperLink ID="hlChoYKien" runat="server" NavigateUrl="#" onclick="return openOnSelected('/VBNoiBo/VBMoiNhap_ChoYKien.aspx','ChoYKienDialog');">Cho ý kiến</asp:HyperLink>
+        <asp:HyperLink ID="hlChuyenXuLy" runat="server" NavigateUrl="#" onclick="return OpenDialog('/VBNoiBo/VBMoiNhap_ChuyenXuLy.aspx','ChuyenXuLyDialog');">Chuyển xử lý</asp:HyperLink>
+        <asp:HyperLink ID="hlChoYKien" runat="server" NavigateUrl="#" onclick="return OpenDialog('/VBNoiBo/VBMoiNhap_ChoYKien.aspx','ChoYKienDialog');">Cho ý kiến</asp:HyperLink>
         <asp:LinkButton ID="hlXoa" runat="server" OnClick="hlXoa_Click" OnClientClick="return confirm('Xóa văn bản?');">Xóa</asp:LinkButton>
         <asp:LinkButton ID="lnkHoanThanhTatCa" runat="server" OnClick="lnkHoanThanhTatCa_Click" OnClientClick="return confirm('Đánh dấu đã xử lý tất cả văn bản?');">Hoàn thành tất cả</asp:LinkButton>
         <asp:CheckBox ID="chkUuTienChuaDoc" runat="server" Text="Chưa đọc lên trước" AutoPostBack="true" OnCheckedChanged="chbUuTienChuaDoc_CheckedChanged" />
@@ -37,7 +37,7 @@
                         <telerik:GridImageColumn UniqueName="Alert" />
                         <telerik:GridButtonColumn UniqueName="btnChuyenXuLy" ButtonType="ImageButton" ImageUrl="/images/Tree/xuly.png" Text="Chuyển xử lý" />
                         <telerik:GridTemplateColumn UniqueName="MaTheLoai" HeaderText="Phân loại"><ItemTemplate><asp:Label ID="Labelx" runat="server" Text='<%# Eval("MaTheLoai") %>' /></ItemTemplate></telerik:GridTemplateColumn>
-                        <telerik:GridButtonColumn UniqueName="Xem" CommandName="MyClick1" Text="Xem" />
+                        <telerik:GridTemplateColumn UniqueName="Xem"><ItemTemplate><asp:LinkButton ID="lnkXem" runat="server" CommandName="MyClick1" Text="Xem" OnClientClick="return SelectRow(this)" /></ItemTemplate></telerik:GridTemplateColumn>
                         <telerik:GridBoundColumn DataField="Id" UniqueName="Id" Display="false" />
                         <telerik:GridBoundColumn DataField="SoGhiSo" HeaderText="Số ký hiệu" />
                         <telerik:GridBoundColumn DataField="NgayDen" HeaderText="Ngày gửi" DataFormatString="{0:dd/MM/yyyy}" />

@@ -1,6 +1,6 @@
 <%@ Page Title="VB đã kết thúc" Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" Inherits="VOfficeProject.VBNoiBo.VBDaKetThuc" %>
 <%@ Register Src="~/VBNoiBo/wcVBNoiBoDetail.ascx" TagPrefix="uc" TagName="Detail" %>
-<asp:Content ContentPlaceHolderID="HeadContent" runat="server"><script type="text/javascript" src="/VBDi/VBDi.js"></script><script type="text/javascript" src="/VBNoiBo/VBNoiBo.js"></script></asp:Content>
+<asp:Content ContentPlaceHolderID="HeadContent" runat="server"><script type="text/javascript" src="/VBDen/DanhSach.js"></script><script type="text/javascript" src="/VBNoiBo/VBNoiBo.js"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <div id="mnu" runat="server">
         <asp:LinkButton ID="hlXoa" runat="server" OnClick="hlXoa_Click" OnClientClick="return confirm('Xóa văn bản?');">Xóa</asp:LinkButton>
@@ -29,7 +29,7 @@
                         <telerik:GridButtonColumn UniqueName="Farvorite" CommandName="Farvorite" ButtonType="ImageButton" ImageUrl="/images/star4.png" />
                         <telerik:GridImageColumn UniqueName="ct" />
                         <telerik:GridTemplateColumn UniqueName="MaTheLoai" HeaderText="Phân loại"><ItemTemplate><asp:Label ID="Labelx" runat="server" Text='<%# Eval("MaTheLoai") %>' /></ItemTemplate></telerik:GridTemplateColumn>
-                        <telerik:GridButtonColumn UniqueName="Xem" CommandName="MyClick1" Text="Xem" />
+                        <telerik:GridTemplateColumn UniqueName="Xem"><ItemTemplate><asp:LinkButton ID="lnkXem" runat="server" CommandName="MyClick1" Text="Xem" OnClientClick="return SelectRow(this)" /></ItemTemplate></telerik:GridTemplateColumn>
                         <telerik:GridBoundColumn DataField="Id" UniqueName="Id" Display="false" />
                         <telerik:GridBoundColumn DataField="SoGhiSo" HeaderText="Số ký hiệu" />
                         <telerik:GridBoundColumn DataField="NgayDen" HeaderText="Ngày gửi" DataFormatString="{0:dd/MM/yyyy}" />

@@ -1,9 +1,9 @@
 <%@ Page Title="VB nội bộ" Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" Inherits="VOfficeProject.VBNoiBo.VBNoiBo" %>
 <%@ Register Src="~/VBNoiBo/wcVBNoiBoDetail.ascx" TagPrefix="uc" TagName="Detail" %>
-<asp:Content ContentPlaceHolderID="HeadContent" runat="server"><script type="text/javascript" src="/VBDi/VBDi.js"></script><script type="text/javascript" src="/VBNoiBo/VBNoiBo.js"></script></asp:Content>
+<asp:Content ContentPlaceHolderID="HeadContent" runat="server"><script type="text/javascript" src="/VBDen/DanhSach.js"></script><script type="text/javascript" src="/VBNoiBo/VBNoiBo.js"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <div id="mnu" runat="server">
-        <asp:HyperLink ID="hlThemMoi" runat="server" NavigateUrl="#" onclick="return ShowAddForm('/VBNoiBo/VBMoiNhap_ThemMoi.aspx','AddDialog');">Thêm mới</asp:HyperLink>
+        <asp:HyperLink ID="hlThemMoi" runat="server" NavigateUrl="#" onclick="radopen('/VBNoiBo/VBMoiNhap_ThemMoi.aspx','AddDialog'); return false;">Thêm mới</asp:HyperLink>
         <asp:LinkButton ID="hlXoa" runat="server" OnClick="hlXoa_Click" OnClientClick="return confirm('Xóa văn bản?');">Xóa</asp:LinkButton>
         <asp:CheckBox ID="chkUuTienChuaDoc" runat="server" Text="Chưa đọc lên trước" AutoPostBack="true" OnCheckedChanged="chbUuTienChuaDoc_CheckedChanged" />
         <asp:TextBox ID="txtSearchKey" runat="server" /><asp:Button ID="btnSearch" runat="server" Text="Tìm kiếm" OnClick="btnSearch_Click" />
@@ -29,7 +29,7 @@
                     <Columns>
                         <telerik:GridButtonColumn UniqueName="Farvorite" CommandName="Farvorite" ButtonType="ImageButton" ImageUrl="/images/star4.png" />
                         <telerik:GridTemplateColumn UniqueName="MaTheLoai" HeaderText="Phân loại"><ItemTemplate><asp:Label ID="Labelx" runat="server" Text='<%# Eval("MaTheLoai") %>' /></ItemTemplate></telerik:GridTemplateColumn>
-                        <telerik:GridButtonColumn UniqueName="Xem" CommandName="MyClick1" Text="Xem" />
+                        <telerik:GridTemplateColumn UniqueName="Xem"><ItemTemplate><asp:LinkButton ID="lnkXem" runat="server" CommandName="MyClick1" Text="Xem" OnClientClick="return SelectRow(this)" /></ItemTemplate></telerik:GridTemplateColumn>
                         <telerik:GridBoundColumn DataField="Id" UniqueName="Id" Display="false" />
                         <telerik:GridBoundColumn DataField="SoGhiSo" HeaderText="Số ký hiệu" />
                         <telerik:GridBoundColumn DataField="NgayDen" HeaderText="Ngày gửi" DataFormatString="{0:dd/MM/yyyy}" />

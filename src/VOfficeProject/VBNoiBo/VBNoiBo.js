@@ -1,8 +1,8 @@
-// Client helpers of the internal-document lists, next to /VBDi/VBDi.js (selectedId, openOnSelected, ShowAddForm):
-// the dialogs opened from a row or from the detail control's state link, and the pages that act on every
-// checked document at once (?AllId=1,2,).
-function OnClickChuyenXL(id) { radopen('/VBNoiBo/VBMoiNhap_ChuyenXuLy.aspx?Id=' + id, 'ChuyenXuLyDialog'); }
-function ShowCapNhatTrangThai() { return openOnSelected('/VBNoiBo/CapNhatTrangThaiVB.aspx', 'ChoYKienDialog'); }
+// Client functions of the internal-document lists, next to /VBDen/DanhSach.js (SelectedId, OpenDialog, SelectRow,
+// OnClickChuyenXL): the forward dialog of the rows' button, the detail control's state link, the pages that act on
+// every checked document at once (?AllId=1,2,), and the detail view of a search result.
+var ChuyenXuLyUrl = '/VBNoiBo/VBMoiNhap_ChuyenXuLy.aspx';
+function ShowCapNhatTrangThai() { return OpenDialog('/VBNoiBo/CapNhatTrangThaiVB.aspx', 'ChoYKienDialog'); }
 function openOnChecked(url, win) {
     var ids = '', boxes = document.querySelectorAll('input[data-sel]:checked');
     for (var i = 0; i < boxes.length; i++) ids += JSON.parse(boxes[i].closest('tr').getAttribute('data-keys')).Id + ',';

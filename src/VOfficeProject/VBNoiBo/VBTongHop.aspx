@@ -1,5 +1,5 @@
 <%@ Page Title="Tìm kiếm, thống kê văn bản nội bộ" Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" Inherits="VOfficeProject.VBNoiBo.VBTongHop" %>
-<asp:Content ContentPlaceHolderID="HeadContent" runat="server"><script type="text/javascript" src="/VBDi/VBDi.js"></script><script type="text/javascript" src="/VBNoiBo/VBNoiBo.js"></script></asp:Content>
+<asp:Content ContentPlaceHolderID="HeadContent" runat="server"><script type="text/javascript" src="/VBDen/DanhSach.js"></script><script type="text/javascript" src="/VBNoiBo/VBNoiBo.js"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <telerik:RadCodeBlock ID="RadCodeBlock2" runat="server" />
     <telerik:RadWindowManager ID="RadWindowManager1" runat="server">
@@ -31,7 +31,7 @@
         <tr><td colspan="6">
             <asp:LinkButton ID="btnSearch" runat="server" OnClick="btnSearch_Click">Tìm kiếm</asp:LinkButton>
             <asp:LinkButton ID="btnXuatExcel" runat="server" OnClick="btnXuatExcel_Click">Xuất Excel</asp:LinkButton>
-            <asp:LinkButton ID="btnChoyKien" runat="server" OnClientClick="return openOnSelected('/VBNoiBo/VBMoiNhap_ChoYKien.aspx','KetXuatDialog');">Cho ý kiến</asp:LinkButton>
+            <asp:LinkButton ID="btnChoyKien" runat="server" OnClientClick="return OpenDialog('/VBNoiBo/VBMoiNhap_ChoYKien.aspx','KetXuatDialog');">Cho ý kiến</asp:LinkButton>
             <asp:LinkButton ID="btnLamLai" runat="server" OnClick="btnLamLai_Click">Làm lại</asp:LinkButton>
             <asp:HyperLink ID="hlThongKeXuLy" runat="server" NavigateUrl="/VBNoiBo/ThongKeXuLy.aspx">Tình hình xử lý</asp:HyperLink>
         </td></tr>

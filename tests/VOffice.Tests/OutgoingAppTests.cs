@@ -13,7 +13,7 @@ public class OutgoingAppTests(SiteFixture site)
     int Status(long id) => Convert.ToInt32(Column(id, "trangthai"));
 
     /// <summary>The value (item index) of the option of a select whose text starts with the given text.</summary>
-    static string Option(Page page, string id, string text) =>
+    internal static string Option(Page page, string id, string text) =>
         page.FindAll("select").First(s => s.GetAttribute("name").EndsWith("$" + id)).QuerySelectorAll("option")
             .First(o => o.TextContent.Trim().StartsWith(text)).GetAttribute("value");
 

@@ -33,9 +33,10 @@ namespace VOfficeProject
             AddSection(html, "Mở rộng", roles.SelectMany(menu.getMoRongMenu));
             if (groups.Any(o => o.Name == "Quản trị"))
                 html.Append("<a href=\"/Admin/Users.aspx\">Quản trị hệ thống</a><br/>");
-            // The exchange account (clerks only) and a department head's drill-down of his department's work.
+            // The exchange account and the outgoing documents waiting for submission (clerks only), and a
+            // department head's drill-down of his department's work.
             if (roles.Contains("vanthu"))
-                html.Append("<a href=\"/ChangePasswordVPDTCuc.aspx\">Tài khoản trục liên thông</a><br/>");
+                html.Append("<a href=\"/ChangePasswordVPDTCuc.aspx\">Tài khoản trục liên thông</a><br/><a href=\"/VBDi/VBChoTrinhKy.aspx\">VB đi chờ trình ký</a><br/>");
             DanhBa me = roles.Contains("truongphong") ? new DataClassesDataContext().DanhBas.FirstOrDefault(o => o.MaDanhBa == userName) : null;
             if (me != null && me.PhongBan != null && me.PhongBan.Contains("#"))
                 html.Append("<a href=\"/DSCongViecTruongPhong_DenDetail.aspx?TenPhong=").Append(HttpUtility.UrlEncode(me.PhongBan.Split('#')[0])).Append("&amp;Type=1\">Công việc của phòng</a><br/>");

@@ -48,7 +48,7 @@
     <asp:LinkButton ID="btnLamLai" runat="server" Text="Làm lại" OnClick="btnLamLai_Click" />
     <asp:LinkButton ID="btnXuatExcel" runat="server" Text="Xuất Excel" OnClick="btnXuatExcel_Click" />
     <asp:HyperLink ID="hlChoYKien" runat="server" Text="Cho ý kiến" NavigateUrl="#" onclick="return ShowChoYKien();" />
-    <a href="#" onclick="radopen(null, 'KetXuatDialog'); return false;">Kết xuất</a>
+    <a href="#" onclick="radopen(null, 'KetXuatDialog'); return false;">Kết xuất</a> | <a href="/VBDi/KetXuatTongHopCYDARIO.aspx">Tổng hợp văn bản đi</a>
     <telerik:RadGrid ID="RadGrid1" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="20"
         OnNeedDataSource="RadGrid1_NeedDataSource" OnItemDataBound="RadGrid1_ItemDataBound" OnItemCommand="RadGrid1_ItemCommand"
         OnSelectedIndexChanged="RadGrid1_SelectedIndexChanged" OnGridExporting="RadGrid1_GridExporting">

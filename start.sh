@@ -5,8 +5,8 @@
 set -e
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
-DB=${VOFFICE_DATABASE:-zallelio}
-[ -f src/VOfficeProject/bin/VOfficeProject.dll ] || dotnet build VOffice.sln
+DB=${OFFICE_DATABASE:-zallelio}
+[ -f src/VOfficeProject/bin/VOfficeProject.dll ] || dotnet build Office.sln
 ./db.sh "$DB"
 # The folders the exchange with other agencies writes its messages to, as on the server.
 mkdir -p src/VOfficeProject/Uploads/LienThong/Sender src/VOfficeProject/Uploads/LienThong/Receiver

@@ -33,11 +33,11 @@ start)
   done
   for cert in 3108937_VGCA_Application_Provider_certificate.p12 APP_ID_VGCA_Application_Provider_certificate.p12; do
     [ -f "src/VOfficeProject/$cert" ] || openssl req -x509 -newkey rsa:2048 -nodes -keyout /dev/null -days 3650 \
-      -subj "/CN=VOffice test client" -outform DER -out "src/VOfficeProject/$cert" 2>/dev/null
+      -subj "/CN=Office test client" -outform DER -out "src/VOfficeProject/$cert" 2>/dev/null
   done
   for s in $SERVICES; do
     IFS=: read -r name port asmx <<< "$s"
-    VOFFICE_DATABASE="$DB" nohup mono stubs/WebHost/bin/Debug/net48/WebHost.exe --root "stubs/$name" --port "$port" --address 127.0.0.1 \
+    OFFICE_DATABASE="$DB" nohup mono stubs/WebHost/bin/Debug/net48/WebHost.exe --root "stubs/$name" --port "$port" --address 127.0.0.1 \
       > "$RUN/$name.log" 2>&1 &
     echo $! > "$RUN/$name.pid"
   done

@@ -13,11 +13,11 @@ namespace Hub
 {
     public static class Store
     {
-        /// <summary>The connection string "Hub"; VOFFICE_DATABASE, when set, names the database in its place.</summary>
+        /// <summary>The connection string "Hub"; OFFICE_DATABASE, when set, names the database in its place.</summary>
         static NpgsqlConnection Open()
         {
             var builder = new NpgsqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["Hub"].ConnectionString);
-            string database = Environment.GetEnvironmentVariable("VOFFICE_DATABASE");
+            string database = Environment.GetEnvironmentVariable("OFFICE_DATABASE");
             if (!string.IsNullOrEmpty(database)) builder.Database = database;
             var connection = new NpgsqlConnection(builder.ConnectionString);
             connection.Open();

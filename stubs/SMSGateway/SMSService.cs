@@ -23,9 +23,9 @@ namespace SMSGateway
         [WebMethod, SoapHeader("AuthHeaderValue")]
         public bool SendSMS(string username, string mobile, string message)
         {
-            // The connection string "SMS"; VOFFICE_DATABASE, when set, names the database in its place.
+            // The connection string "SMS"; OFFICE_DATABASE, when set, names the database in its place.
             var builder = new NpgsqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["SMS"].ConnectionString);
-            string database = Environment.GetEnvironmentVariable("VOFFICE_DATABASE");
+            string database = Environment.GetEnvironmentVariable("OFFICE_DATABASE");
             if (!string.IsNullOrEmpty(database)) builder.Database = database;
             using (var connection = new NpgsqlConnection(builder.ConnectionString))
             {

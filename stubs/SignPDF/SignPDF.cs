@@ -53,9 +53,9 @@ namespace SignPDF
 
         static void Record(string signer, int sigType, string sigText, int page, int llx, int lly, int width, int height)
         {
-            // The connection string "SignPDF"; VOFFICE_DATABASE, when set, names the database in its place.
+            // The connection string "SignPDF"; OFFICE_DATABASE, when set, names the database in its place.
             var builder = new NpgsqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["SignPDF"].ConnectionString);
-            string database = Environment.GetEnvironmentVariable("VOFFICE_DATABASE");
+            string database = Environment.GetEnvironmentVariable("OFFICE_DATABASE");
             if (!string.IsNullOrEmpty(database)) builder.Database = database;
             using (var connection = new NpgsqlConnection(builder.ConnectionString))
             {

@@ -31,7 +31,7 @@ namespace SqlServer
         public PgSqlConnection() { }
         public PgSqlConnection(string connectionString) { ConnectionString = connectionString; }
 
-        /// <summary>VOFFICE_DATABASE, when set, names the database in place of the connection string's.
+        /// <summary>OFFICE_DATABASE, when set, names the database in place of the connection string's.
         /// Read back with MultipleActiveResultSets, which the readers allow (so LINQ to SQL does not buffer them itself).</summary>
         public override string ConnectionString
         {
@@ -42,7 +42,7 @@ namespace SqlServer
                 plain.Remove("MultipleActiveResultSets");
                 connectionString = plain.ConnectionString;
                 var builder = new NpgsqlConnectionStringBuilder(connectionString);
-                string database = Environment.GetEnvironmentVariable("VOFFICE_DATABASE");
+                string database = Environment.GetEnvironmentVariable("OFFICE_DATABASE");
                 if (!string.IsNullOrEmpty(database)) builder.Database = database;
                 Inner.ConnectionString = builder.ConnectionString;
             }

@@ -10,7 +10,7 @@ namespace VishipelLbrary.Cryptography
 {
     public class Crypto
     {
-        private static readonly byte[] Key = new Rfc2898DeriveBytes("VOffice stand-in crypto key",
+        private static readonly byte[] Key = new Rfc2898DeriveBytes("Office stand-in crypto key",
             Encoding.UTF8.GetBytes("VishipelLbrary"), 10000).GetBytes(32);
 
         public string Encrypt(string plainText)

@@ -174,6 +174,12 @@ namespace WebHost
                 else if (args[i] == "--address") address = args[i + 1];
             }
             if (root == null) { Console.Error.WriteLine("usage: WebHost.exe --root <dir> --port <n> [--address 127.0.0.1]"); return 2; }
+            // System.Web compiles pages under Path.GetTempPath(), in a folder named after the web root;
+            // each instance, one per port, gets a temporary folder of its own. TMPDIR is set before the first
+            // file call, which is when the runtime reads it.
+            string temp = Path.Combine(Environment.GetEnvironmentVariable("TMPDIR") ?? "/tmp", "webhost-" + port);
+            Environment.SetEnvironmentVariable("TMPDIR", temp);
+            Directory.CreateDirectory(temp);
             root = Path.GetFullPath(root).TrimEnd('/');
             // The application's AppDomain loads Host from its bin folder.
             string self = typeof(Program).Assembly.Location, bin = Path.Combine(root, "bin"), copy = Path.Combine(bin, Path.GetFileName(self));

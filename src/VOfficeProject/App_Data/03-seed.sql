@@ -53,7 +53,7 @@ INSERT INTO membership_users (username, email, password_hash, password_salt, is_
 -- Runtime settings the code reads: the exchange account (its password encrypted by the crypto
 -- stand-in: cangvu123, the hub stand-in's account of this unit) and the general-office accounts.
 INSERT INTO manualsetting (id, ma, ten, giatri, mota, thutu, trangthai) VALUES
- (1, 'cvAccount', 'cangvu', '//kkydFgNwZ+uIFl4gQhkAdVf9Y2dFIkQLxt7oyW/iM=', 'Tài khoản liên thông', 1, 1),
+ (1, 'cvAccount', 'cangvu', 'z4Spwd+DMaE9asbCJvcLbjkq7NXd1fXO3vPZ2T2Fyy8=', 'Tài khoản liên thông', 1, 1),
  (2, 'nhomtaikhoantonghop_order', 'Tổng hợp', 'Nguyễn Văn Thư;vanthu', 'Tài khoản tổng hợp', 2, 1);
 
 -- Levels of urgency (MaLT: the exchange's priority) and secrecy.

@@ -1,7 +1,7 @@
 using System.Security.Cryptography;
 using Xunit;
 
-namespace VOffice.Tests;
+namespace Office.Tests;
 
 /// <summary>
 /// Incoming documents of the web application: statistics and reports, worklists, bulk processing,

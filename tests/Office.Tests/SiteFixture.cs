@@ -4,7 +4,7 @@ using System.Net.Sockets;
 using Npgsql;
 using Xunit;
 
-namespace VOffice.Tests;
+namespace Office.Tests;
 
 /// <summary>
 /// Recreates the database from the scripts, starts the outside-service stand-ins and the site under
@@ -23,8 +23,8 @@ public sealed class SiteFixture : IDisposable
     public SiteFixture()
     {
         Root = AppContext.BaseDirectory;
-        while (!File.Exists(Path.Combine(Root, "VOffice.sln"))) Root = Path.GetDirectoryName(Root);
-        Database = Environment.GetEnvironmentVariable("VOFFICE_DATABASE") ?? "zallelio_test";
+        while (!File.Exists(Path.Combine(Root, "Office.sln"))) Root = Path.GetDirectoryName(Root);
+        Database = Environment.GetEnvironmentVariable("OFFICE_DATABASE") ?? "zallelio_test";
         Run("bash", $"db.sh {Database} recreate");
         foreach (var folder in new[] { "Sender", "Receiver" }) Directory.CreateDirectory(Path.Combine(Root, "src/VOfficeProject/Uploads/LienThong", folder));
         Directory.CreateDirectory(Path.Combine(Root, "src/VOfficeProject/Uploads/SignImage"));
@@ -38,7 +38,7 @@ public sealed class SiteFixture : IDisposable
         {
             WorkingDirectory = Root, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
         };
-        start.Environment["VOFFICE_DATABASE"] = Database;
+        start.Environment["OFFICE_DATABASE"] = Database;
         start.Environment["MONO_IOMAP"] = "all";
         host = Process.Start(start);
         host.OutputDataReceived += (_, e) => { lock (output) output.Add(e.Data); };

@@ -2,7 +2,7 @@ using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
 
-namespace VOffice.Tests;
+namespace Office.Tests;
 
 /// <summary>Internal documents (/VBNoiBo): creation, processing flow, forwarding, opinions, worklists, search and report.</summary>
 [Collection("site")]

@@ -4,7 +4,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
-namespace VOffice.Tests;
+namespace Office.Tests;
 
 /// <summary>
 /// The mobile pages (/Mobile): home and module menus, read-only views, incoming documents, intake from other
@@ -73,7 +73,7 @@ public class MobileTests(SiteFixture site)
         if (!File.Exists(cert))
         {
             using var rsa = RSA.Create(2048);
-            var request = new CertificateRequest("CN=VOffice test client", rsa, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+            var request = new CertificateRequest("CN=Office test client", rsa, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
             File.WriteAllBytes(cert, request.CreateSelfSigned(DateTimeOffset.Now, DateTimeOffset.Now.AddYears(10)).Export(X509ContentType.Cert));
         }
         File.WriteAllBytes(Path.Combine(Web, "Uploads", "chuky.png"), Png);

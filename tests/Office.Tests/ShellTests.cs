@@ -1,6 +1,6 @@
 using Xunit;
 
-namespace VOffice.Tests;
+namespace Office.Tests;
 
 [Collection("site")]
 public class ShellTests(SiteFixture site)

@@ -1,6 +1,6 @@
 using Xunit;
 
-namespace VOffice.Tests;
+namespace Office.Tests;
 
 /// <summary>The shell pages, internal messages, the document library, personal filing, the processing
 /// pages at the root and the schedule reports (issue 14).</summary>

@@ -1,6 +1,6 @@
 using Xunit;
 
-namespace VOffice.Tests;
+namespace Office.Tests;
 
 /// <summary>Work calendars, meeting rooms, cars, the staff directory, internal notices and the incoming-document popup.</summary>
 [Collection("site")]

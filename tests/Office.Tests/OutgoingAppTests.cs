@@ -1,6 +1,6 @@
 using Xunit;
 
-namespace VOffice.Tests;
+namespace Office.Tests;
 
 /// <summary>Outgoing documents in the web application (/VBDi, and the preview at /LienThong/LTBPhatHanhPreview.aspx).</summary>
 [Collection("site")]

@@ -6,7 +6,7 @@ using System.Linq;
 using VOfficeProject;
 using Xunit;
 
-namespace VOffice.ModelTests
+namespace Office.ModelTests
 {
     public class DataModelTests
     {
@@ -18,7 +18,7 @@ namespace VOffice.ModelTests
         public void EveryTableOfTheDataContextReadsAllItsMappedColumns()
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "VOffice.sln"))) root = Path.GetDirectoryName(root);
+            while (!File.Exists(Path.Combine(root, "Office.sln"))) root = Path.GetDirectoryName(root);
             var db = Process.Start(new ProcessStartInfo("bash", "db.sh zallelio_model recreate") { WorkingDirectory = root, UseShellExecute = false });
             db.WaitForExit();
             Assert.Equal(0, db.ExitCode);

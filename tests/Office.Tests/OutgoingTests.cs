@@ -1,6 +1,6 @@
 using Xunit;
 
-namespace VOffice.Tests;
+namespace Office.Tests;
 
 /// <summary>Outgoing documents in the web-site pages, the shared helpers, the incoming search, the staff
 /// calendars, four category lists and the task list (issue 10).</summary>

@@ -3,7 +3,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text.RegularExpressions;
 using Xunit;
 
-namespace VOffice.Tests;
+namespace Office.Tests;
 
 /// <summary>
 /// The incoming-document pages of the web site (/VBDen, /VBTdoi): registering, the clerk's register, editing,
@@ -215,7 +215,7 @@ public class IncomingTests(SiteFixture site)
         if (!File.Exists(cert))
         {
             using var key = RSA.Create(2048);
-            File.WriteAllBytes(cert, new CertificateRequest("CN=VOffice", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
+            File.WriteAllBytes(cert, new CertificateRequest("CN=Office", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
                 .CreateSelfSigned(DateTimeOffset.Now, DateTimeOffset.Now.AddYears(1)).Export(X509ContentType.Cert));
         }
         File.WriteAllBytes(Path.Combine(Web, "Uploads", "ky-duyet.png"), Convert.FromBase64String(

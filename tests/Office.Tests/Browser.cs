@@ -4,7 +4,7 @@ using AngleSharp.Dom;
 using AngleSharp.Html.Dom;
 using AngleSharp.Html.Parser;
 
-namespace VOffice.Tests;
+namespace Office.Tests;
 
 /// <summary>A page as the browser got it: its final URL, status, HTML and parsed document.</summary>
 public sealed class Page

@@ -1,7 +1,7 @@
 using System.Text;
 using Xunit;
 
-namespace VOffice.Tests;
+namespace Office.Tests;
 
 /// <summary>
 /// The exchange with other agencies through the hub (/LienThong, the hub stand-in on 127.0.0.1:8091, shared by

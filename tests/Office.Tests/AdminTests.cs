@@ -1,6 +1,6 @@
 using Xunit;
 
-namespace VOffice.Tests;
+namespace Office.Tests;
 
 /// <summary>Issue 7: the administration pages (categories, users, groups, roles, settings) and the pages filed with them.</summary>
 [Collection("site")]

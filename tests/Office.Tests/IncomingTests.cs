@@ -423,6 +423,20 @@ public class IncomingTests(SiteFixture site)
     }
 
     [Fact]
+    public async Task StarOfAPendingDocumentShowsAsAnImage()
+    {
+        string trichYeu = Unique("Ngôi sao");
+        long id = Document(trichYeu, new() { ["danhsachnguoichuaxuly"] = ";chuyenvien;", ["vanbandanhdau"] = "chuyenvien;" });
+        var b = await site.SignIn("chuyenvien", "chuyenvien123");
+        var page = await b.Post(await b.Get("/VBDen/VBChuaXuLy.aspx"), new() { ["txtSearchKey"] = trichYeu }, button: "btnSearch");
+        string star = page.FindAll("tr[data-keys]").First(tr => tr.GetAttribute("data-keys") == "{\"Id\":" + id + "}").QuerySelector("input[type=image]").GetAttribute("src");
+        Assert.Equal("/images/star-lit4.png", star);
+        var image = await b.Get(star);
+        Assert.Equal(System.Net.HttpStatusCode.OK, image.Status);
+        Assert.Contains("IHDR", image.Html);
+    }
+
+    [Fact]
     public async Task TrackingModuleListsTheStarredDocumentsAndFinishes()
     {
         var b = await site.SignIn("chuyenvien", "chuyenvien123");

@@ -77,7 +77,6 @@ public class MobileTests(SiteFixture site)
             File.WriteAllBytes(cert, request.CreateSelfSigned(DateTimeOffset.Now, DateTimeOffset.Now.AddYears(10)).Export(X509ContentType.Cert));
         }
         File.WriteAllBytes(Path.Combine(Web, "Uploads", "chuky.png"), Png);
-        File.WriteAllBytes(Path.Combine(Web, "Uploads", "DauPhatHanh.png"), Png);
         foreach (string user in users)
         {
             site.Execute("INSERT INTO tblsignfilepdfmodel (madanhba, imagepath, imagepathkyduyet, isvisible) VALUES (@p0, '/Uploads/chuky.png', '/Uploads/chuky.png', 1) ON CONFLICT DO NOTHING", user);

@@ -173,8 +173,6 @@ public class OutgoingTests(SiteFixture site)
         string number = Unique("CV đến");
         long incoming = Incoming(number, "Hỏi ý kiến");
         var (b, page) = await Issue(id);
-        string stamp = Path.Combine(site.Root, "src/VOfficeProject/Uploads/DauPhatHanh.png");
-        if (!File.Exists(stamp)) File.WriteAllBytes(stamp, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC"));
         long Signings() => (long)site.ServicesScalar("SELECT count(*) FROM signpdf.chu_ky WHERE noi_dung = 'Nguyễn Văn Thư'");
         long signings = Signings();
         Assert.Contains("Tài khoản hoặc mã PIN chưa đúng", (await b.Post(page, None, button: "btnKySo")).Text);

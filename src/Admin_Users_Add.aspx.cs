@@ -102,7 +102,7 @@ public partial class Admin_Users_Add : System.Web.UI.Page
             {
                 int dvId = Convert.ToInt32(item.Value);
                 danhba.PhongBan = "Các đơn vị trực thuộc cục IXVORIA";
-                // Every ticked unit is kept (the edit page reads CongTy as a ";" list); "=" kept only the last.
+                // Every ticked unit is kept (the edit page reads CongTy as a ";" list).
                 danhba.CongTy += item.Text + ";";
                 danhba.HoVaTen = txtTenNguoiDung.Text;
                 danhba.ChucVu = null;

@@ -183,7 +183,7 @@ public partial class Admin_Users_Edit : System.Web.UI.Page
             {
                 int dvId = Convert.ToInt32(item.Value);
                 danhba.PhongBan = "Các đơn vị trực thuộc cục IXVORIA";
-                // Every ticked unit is kept (rlDVTrucThuoc_ItemDataBound reads a ";" list); "=" kept only the last.
+                // Every ticked unit is kept (rlDVTrucThuoc_ItemDataBound reads a ";" list).
                 danhba.CongTy += item.Text + ";";
                 danhba.HoVaTen = txtTenNguoiDung.Text;
                 danhba.ChucVu = null;

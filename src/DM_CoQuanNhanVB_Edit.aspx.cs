@@ -82,8 +82,7 @@ public partial class Admin_DM_CoQuanNhanVB_Edit : System.Web.UI.Page
                 ite.TenCoQuanDonVi = txtName.Text;
                 ite.ThuocTinhThanhId = Convert.ToInt32(rcbTinhThanh.SelectedValue);
                 ite.DienThoai = txtDienThoai.Text;
-                // Choosing the placeholder removes the parent, as on the add page (it used to keep
-                // the stored one, so a parent could never be removed).
+                // Choosing the placeholder removes the parent, as on the add page.
                 if(rcbDonViCha.SelectedValue!=null&& rcbDonViCha.SelectedValue != "" && rcbDonViCha.SelectedValue != "0")
                 {
                     ite.ParentID = Convert.ToInt32(rcbDonViCha.SelectedValue);

@@ -168,7 +168,7 @@ public partial class QuanLyNghiepVu_DanhBaNhanVien_Detail : System.Web.UI.Page
                 int itemvalue = Convert.ToInt32(itm.Value);
                 
                 detail2.PhongBan = "Các đơn vị trực thuộc cục IXVORIA";
-                // Every ticked unit is kept (rlDVTrucThuoc_ItemDataBound reads a ";" list); "=" kept only the last.
+                // Every ticked unit is kept (rlDVTrucThuoc_ItemDataBound reads a ";" list).
                 detail2.CongTy += itm.Text + ";";
                 detail2.HoVaTen =txtTenNguoiDung.Text;
                 detail2.ChucVu =null;

@@ -91,7 +91,7 @@ public partial class LichCongTac_Default : System.Web.UI.Page
         DateTime ngay = DateTime.Now;
 
         lblTuNgay.Text = ngay.ToString("dd/MM/yyyy");
-        lblDenNgay.Text = ngay.AddDays(6).ToString("dd/MM/yyyy"); // the last of the 7 day tabs below (AddDays(7) named the day after)
+        lblDenNgay.Text = ngay.AddDays(6).ToString("dd/MM/yyyy"); // the last of the 7 day tabs below
         // Tabs run from today (i = 0) through six days ahead (i = 6).
         for (int i = 0; i < 7; i++)
         {

@@ -182,7 +182,7 @@ public partial class QuanLyNghiepVu_LichXeCongTac_Detail : System.Web.UI.Page
         rcbLaiXe.DataTextField = "TenLaiXe";
         rcbLaiXe.DataSource = db.DM_LaiXes.OrderBy(o => o.ThuTu).Where(o => o.TrangThai == true);
         rcbLaiXe.DataBind();
-        rcbLaiXe.Items.Insert(0, new RadComboBoxItem("Chọn người điều khiển", "0")); // the driver list (the two placeholders were swapped)
+        rcbLaiXe.Items.Insert(0, new RadComboBoxItem("Chọn người điều khiển", "0")); // the driver list
     }
     //bind data Xe
     private void bindXeRCB()

@@ -258,8 +258,8 @@ public partial class VBDen_KetXuatTongHop : Page
         PhongXuLyLienHe = null;
         if (rcbPhongXuLy.SelectedValue != null && rcbPhongXuLy.SelectedValue != "0")
         {
-            // The department combo carries the department name as its value, which is what
-            // vbd.PhongXuLy holds (the pages store the chair's department name there).
+            // The department combo carries the department name as its value; vbd.PhongXuLy holds
+            // the chair's department name.
             filterExport.PhongXuLy = PhongXuLyLienHe = rcbPhongXuLy.SelectedValue;
         }
 // Every filter is paired with its "unset" value (0, "0", "" or null), so a blank field adds no

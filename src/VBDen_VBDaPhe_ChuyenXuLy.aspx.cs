@@ -253,7 +253,7 @@ public partial class VBDen_VBDaPhe_ChuyenXuLy : System.Web.UI.Page
 
             if (item.Title.Contains("Xử lý chính"))
             {
-                // The node's account is appended once: the test is on that account, not on the user's.
+                // The node's account is appended when the list does not hold it yet.
                 if (vb.NguoiXuLyChinh == null || !(";" + vb.NguoiXuLyChinh + ";").Contains(";" + item.NodeID.Replace(";", "") + ";"))
                 {
                     vb.NguoiXuLyChinh += item.NodeID.Replace(";", "") + ";";

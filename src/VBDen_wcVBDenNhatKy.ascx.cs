@@ -354,8 +354,8 @@ public partial class VBDen_wcVBDenNhatKy : System.Web.UI.UserControl
                 var pheduyet = lx.FirstOrDefault(o => o.Title.Contains("Phê duyệt"));
                 if (pheduyet != null)
                 {
-                    // The approval is the approver's, the owner of the "Phê duyệt" node (NguoiChuTri may
-                    // be someone else or empty); PheDuyet keeps his name, as the other pages do.
+                    // The approval is the approver's, the owner of the "Phê duyệt" node; PheDuyet keeps
+                    // his name, as the other pages do.
                     string nguoiPheDuyet = pheduyet.NodeID.Replace(";", "");
                     pheduyet.DaChoYKien = "Đã phê duyệt văn bản đến " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
                     pheduyet.ThoiGianChoYKien = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");

@@ -274,7 +274,7 @@ public partial class VBTdoi_VBDenChuaPhe : Page
             // The stored flow must contain a node whose title includes "Phê duyệt". That node is
             // stamped with the approval time.
             clsLuongXuLy cls_LXL = ls_LXL.FirstOrDefault(o => o.Title.Contains("Phê duyệt"));
-            // The approval is the approver's, the owner of that node (NguoiChuTri may be someone else).
+            // The approval is the approver's, the owner of that node.
             string nguoiPheDuyet = cls_LXL.NodeID.Replace(";", "");
             cls_LXL.DaChoYKien = "Đã phê duyệt văn bản đến " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
             cls_LXL.ThoiGianChoYKien = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");

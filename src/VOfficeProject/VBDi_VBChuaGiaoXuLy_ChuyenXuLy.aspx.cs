@@ -523,7 +523,7 @@ namespace VOfficeProject
                 _vanban.vbdLog = XuLy.Convert_NhatKy_ToXML(_lstNhatKy);
                 List<clsYKienXuLy> _lstYKienXuLy = XuLy.Convert_YKienXuLy_toList(_vanban.YKienXuLy);
                 clsYKienXuLy _ykienNew = new clsYKienXuLy();
-                // Numbered from 1 as the log is (Count() alone gave 0 and then repeated the last number).
+                // Numbered from 1 as the log is.
                 _ykienNew.STT = (_lstYKienXuLy.Count() + 1).ToString();
                 _ykienNew.Id = Guid.NewGuid().ToString();
                 _ykienNew.User = _nkDinhKem.User;

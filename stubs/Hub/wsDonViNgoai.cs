@@ -470,7 +470,7 @@ namespace Hub
             Store.SaveFile("den", id.ToString(), fileName3, file3);
         }
 
-        /// <summary>Sends a document again, changed, with more files; it is no longer given back.</summary>
+        /// <summary>Sends a document again, changed, with more files; its given-back state is cleared.</summary>
         [WebMethod, SoapHeader("AuthHeaderValue")]
         public void UpdateDV_guiVB(VanBanDen_garlero vb, byte[] file1, string fileName1, byte[] file2, string fileName2, byte[] file3, string fileName3)
         {

@@ -5,7 +5,7 @@ using Telerik.Web.UI;
 namespace VOfficeProject.QuanLyNghiepVu
 {
     /// <summary>
-    /// The car-booking list that the menu row "Lịch đặt phương tiện" names and the first commit lacks:
+    /// The car-booking list that the menu row "Lịch đặt phương tiện" names:
     /// the bookings, latest first, with their requester and status (as the mobile list shows them),
     /// and the booking dialog LichXeCongTac/Detail.aspx to request, view, edit and approve one.
     /// </summary>

@@ -72,7 +72,7 @@ namespace VOfficeProject.QuanLyNghiepVu
                 rptParameters.Add(new ReportParameter("pSoNguoi", detail.SoLuongNguoi.ToString(), false));
             }
             rptParameters.Add(new ReportParameter("pDiemDi", detail.DiemDon, false));
-            // The start is the booking's TuNgay (it was read from DenNgay, so "from" printed the end).
+            // The start is the booking's TuNgay.
             if (detail.TuNgay != null)
             {
                 DateTime ngaybatdau = detail.TuNgay.Value;

@@ -108,8 +108,8 @@ namespace VOfficeProject.TNNB
                 string guiToi = nguoiGui.HoVaTen + "<" + nguoiGui.MaDanhBa + ">,";
                 DanhBa nguoiTraLoi = db.DanhBas.FirstOrDefault(o => o.MaDanhBa.Equals(this.User.Identity.Name));
                 string traLoi = nguoiTraLoi.HoVaTen + "<" + nguoiTraLoi.MaDanhBa + ">,";
-                // The replier is left out of a copy of the list: editing the tracked message itself had the
-                // mark-read SubmitChanges below strip him from the original's recipients.
+                // The replier is left out of a copy of the list, so the mark-read SubmitChanges below
+                // keeps the original's recipients as they are.
                 string nhomNhan = itemData.NhomNhan;
                 if (nhomNhan != null)//truong hop lui de trl
                 {

@@ -79,7 +79,7 @@ namespace VOfficeProject.VBNoiBo
             }
         }
 
-        // The documents the user has not handled yet (the grid had no data-binding handler).
+        // The documents the user has not handled yet.
         protected void RadGrid1_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
         {
             string u = User.Identity.Name;

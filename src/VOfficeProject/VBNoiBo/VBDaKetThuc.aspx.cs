@@ -74,7 +74,7 @@ namespace VOfficeProject.VBNoiBo
                 }
             }
         }
-        // The finished documents the user took part in (the grid had no data-binding handler).
+        // The finished documents the user took part in.
         protected void RadGrid1_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
         {
             string u = User.Identity.Name;

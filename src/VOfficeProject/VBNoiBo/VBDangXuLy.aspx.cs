@@ -57,7 +57,7 @@ namespace VOfficeProject.VBNoiBo
             }
         }
               
-        // The documents the user is handling (the grid had no data-binding handler).
+        // The documents the user is handling.
         protected void RadGrid1_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
         {
             string u = User.Identity.Name;

@@ -58,7 +58,7 @@ namespace VOfficeProject.VBNoiBo
                 }
             }
         }
-        // The documents the user sent (the grid had no data-binding handler).
+        // The documents the user sent.
         protected void RadGrid1_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
         {
             string u = User.Identity.Name;

@@ -9,7 +9,7 @@ using VOfficeProject.Old_App_Code;
 namespace VOfficeProject.VBNoiBo
 {
     /// <summary>
-    /// The internal-document worklists. Rows gives every list its grid rows (the lists' lost NeedDataSource):
+    /// The internal-document worklists. Rows gives every list its grid rows (the lists' NeedDataSource):
     /// the documents of the list's filter that match the search key, newest first, unread ones first when asked.
     /// The pages the menu names and no class provides (VBDaXuLy, VBKhongXuLy, the clerk's VBNoiBo and VBNBDang)
     /// derive from this class and work as their siblings VBChuaXuLy and VBDangXuLy do: the grid, the detail

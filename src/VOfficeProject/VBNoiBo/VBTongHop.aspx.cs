@@ -217,7 +217,7 @@ namespace VOfficeProject.VBNoiBo
             }
         }
 
-        // The search (the grid had no data source): the documents that match every filter filled in. The clerk and
+        // The search: the documents that match every filter filled in. The clerk and
         // the leaders search all documents, the others those they sent or take part in.
         protected void RadGrid1_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
         {

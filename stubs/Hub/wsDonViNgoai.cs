@@ -117,6 +117,7 @@ namespace Hub
                 : Store.Query("SELECT du_lieu, NULL, NULL, danh_sach_nguoi_xem FROM hub.lt_vanban WHERE doc_id = @p0 AND from_organ_id = @p1", docId, me.OrganId)).FirstOrDefault();
             if (r == null) return null;
             var doc = Store.FromXml<LienThongVB>((string)r[0]);
+            if (!asReceiver) Delivery(doc);
             doc.MaTrangThai = (string)r[1];
             doc.GhiChu = (string)r[2];
             doc.DanhSachNguoiXem = Store.With((string)r[3], me.Account);
@@ -206,9 +207,24 @@ namespace Hub
                 list.Add(new clsLienThongDi
                 {
                     DocId = d.DocId, DocumentId = d.DocumentId, Code = d.Code, PromulgationDate = d.PromulgationDate, DocumentTypeName = d.DocumentTypeName, Subject = d.Subject,
-                    SignerInfoFullName = d.SignerInfoFullName, DanhSachNguoiXem = d.DanhSachNguoiXem, CreateDate = d.CreateDate, IsDone = 0, ToList = d.ToList
+                    SignerInfoFullName = d.SignerInfoFullName, DanhSachNguoiXem = d.DanhSachNguoiXem, CreateDate = d.CreateDate, IsDone = Delivery(d), ToList = d.ToList
                 });
             return list.ToArray();
+        }
+
+        /// <summary>Writes each receiver's state into its OrganizationInCharge in the ToList of a document me sent; returns the
+        /// delivery state: 4 (not done) when a receiver refused it, is asked to give it back or gave it back, else 0 (done).</summary>
+        static int Delivery(LienThongVB d)
+        {
+            var states = Store.Query("SELECT organ_id, ma_trang_thai, ten_trang_thai FROM hub.lt_noinhan WHERE doc_id = @p0", d.DocId);
+            if (d.ToList != null)
+            {
+                var json = new JavaScriptSerializer();
+                var toList = json.Deserialize<To[]>(d.ToList);
+                foreach (var to in toList) to.OrganizationInCharge = states.Where(r => (string)r[0] == to.OrganId).Select(r => (string)r[2]).FirstOrDefault();
+                d.ToList = json.Serialize(toList);
+            }
+            return states.Any(r => new[] { "02", "13", "15" }.Contains((string)r[1])) ? 4 : 0;
         }
 
         /// <summary>The documents me sent, newest first, whose code, subject or document id holds the text.</summary>

@@ -295,7 +295,7 @@ namespace Telerik.Web.UI
                     + " onclick=\"" + (NodeClick != null ? HttpUtility.HtmlAttributeEncode(Rad.PostBack(this, "Click$" + p)) + ";return false"
                         : "return __rad.node(this," + HttpUtility.HtmlAttributeEncode(Rad.Js(ClientID + "_sel")) + ",'" + p + "')") + "\">"
                     + (string.IsNullOrEmpty(n.CssClass) ? "" : "<span class=\"" + HttpUtility.HtmlAttributeEncode(n.CssClass) + "\">")
-                    + HttpUtility.HtmlEncode(n.Text) + (string.IsNullOrEmpty(n.CssClass) ? "" : "</span>") + "</a>");
+                    + n.Text + (string.IsNullOrEmpty(n.CssClass) ? "" : "</span>") + "</a>");
                 if (n.Nodes.Count > 0) RenderNodes(w, n.Nodes, n.Expanded);
                 w.Write("</li>");
             }

@@ -203,17 +203,20 @@ public class ExchangeTests(SiteFixture site)
     public async Task ListOutgoingDocumentsAndTheirDeliveryStatus()
     {
         string key = Unique("Đi liên thông");
-        string first = await SendEdoc(key + " một", from: "cangvu", to: Department);
-        await SendEdoc(key + " hai", from: "cangvu", to: Department);
+        string first = await SendEdoc(key + " một", from: "cangvu", to: Department), second = await SendEdoc(key + " hai", from: "cangvu", to: Department);
+        await Hub("cangvu", "LT_YeuCauLayLaiVBDi", $"<docId>{first}</docId><description>Lấy lại</description><toOrganId>{Department}</toOrganId>");
+        await Hub("cuc", "LT_CapNhatTrangThaiVBDen", $"<docId>{second}</docId><statusCode>03</statusCode><statusName>Đã tiếp nhận</statusName>");
         var b = await site.SignIn("vanthu", "vanthu123");
         var page = await b.Post(await b.Get("/LienThong/LTBVBDi.aspx"), new() { ["txtSearchKey"] = key }, button: "btnSearch");
         var rows = page.FindAll("tr[data-keys]").ToList();
         Assert.Equal(2, rows.Count);
-        Assert.All(rows, r => Assert.Contains("Hoàn thành", r.TextContent));
+        Assert.Contains("Không thành công", rows[int.Parse(Row(page, first))].TextContent);
+        Assert.Contains("Hoàn thành", rows[int.Parse(Row(page, second))].TextContent);
         Assert.NotNull(page.ById("hlLayLai"));
         page = await b.Post(page, eventTarget: "RadGrid1", eventArgument: "Select$" + Row(page, first));
         Assert.Equal(key + " một", page.ById("lblTrichYeu").TextContent);
-        Assert.Contains("Cục", page.ById("rtvDonViNhan").TextContent);
+        Assert.Contains("Cục(Yêu cầu lấy lại)", page.ById("rtvDonViNhan").TextContent);
+        Assert.Equal("Yêu cầu lấy lại", page.ById("rtvDonViNhan").QuerySelector("strong").TextContent);
         Assert.Contains("cong van ", page.ById("lblDinhKem").TextContent);
     }
 

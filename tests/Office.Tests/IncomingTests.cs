@@ -395,8 +395,9 @@ public class IncomingTests(SiteFixture site)
         Assert.Equal("chuyenvien;", Col(a, "danhsachnguoidaxuly"));
         // The chair finishes a document that came from another agency: its state and the hub's status.
         string docId = Guid.NewGuid().ToString("N"), unit = (string)site.ServicesScalar("SELECT ma_dinh_danh FROM hub.donvi WHERE tai_khoan = 'cangvu'");
-        site.ServicesScalar("INSERT INTO hub.lt_vanban (doc_id, from_organ_id, create_date, du_lieu) VALUES (@p0, '000.00.00.G01', now(), '<x/>')", docId);
-        site.ServicesScalar("INSERT INTO hub.lt_noinhan (doc_id, organ_id, ma_trang_thai) VALUES (@p0, @p1, '03')", docId, unit);
+        site.ServicesScalar("INSERT INTO hub.lt_vanban (doc_id, from_organ_id, subject, create_date, du_lieu) VALUES (@p0, '000.00.00.G01', @p1, now(), @p2)", docId, trichYeu,
+            $"<LienThongVB><DocId>{docId}</DocId><FromOrganId>000.00.00.G01</FromOrganId><Subject>{trichYeu}</Subject><PromulgationDate>{DateTime.Now:s}</PromulgationDate><CreateDate>{DateTime.Now:s}</CreateDate></LienThongVB>");
+        site.ServicesScalar("INSERT INTO hub.lt_noinhan (doc_id, organ_id, ma_trang_thai, ten_trang_thai) VALUES (@p0, @p1, '03', 'Đã tiếp nhận')", docId, unit);
         long hub = Document(trichYeu + " liên thông", new() { ["danhsachnguoichuaxuly"] = ";chuyenvien;", ["nguoichutri"] = "chuyenvien", ["docid"] = docId });
         page = await b.Post(await b.Get("/VBDen/VBChuaXuLy.aspx"), new() { ["txtSearchKey"] = trichYeu }, button: "btnSearch");
         await b.Post(page, eventTarget: "hlKetThuc", lists: new() { ["RadGrid1"] = new[] { Row(page, hub) } });

@@ -119,6 +119,15 @@ public class AdminTests(SiteFixture site)
     }
 
     [Fact]
+    public async Task SeededDepartmentsAreOfferedAsParents()
+    {
+        var page = await (await site.SignIn("admin", "admin123")).Get("/Admin/DM_PhongBan_Add.aspx?idx=add");
+        var parents = page.FindAll("select[name$=rcbPhongBanCha] option").Select(o => o.TextContent.Trim()).ToList();
+        Assert.Contains("Văn phòng", parents);
+        Assert.Contains("Lãnh đạo Cảng vụ", parents);
+    }
+
+    [Fact]
     public async Task AgencyEditRemovesTheParentWhenNoneIsChosen()
     {
         var b = await site.SignIn("admin", "admin123");
@@ -328,5 +337,15 @@ public class AdminTests(SiteFixture site)
         int Index(string combo, string text) => approve.FindAll($"select[name$={combo}] option").Select(o => o.TextContent.Trim()).ToList().IndexOf(text);
         await leader.Post(approve, new() { ["rcbXe"] = Index("rcbXe", car).ToString(), ["rcbLaiXe"] = Index("rcbLaiXe", driver).ToString(), ["rcbTrangThai"] = "2" }, eventTarget: "hlSubmit");
         Assert.Equal(2, site.Scalar("SELECT d.trangthai FROM datxe d JOIN dm_xedicongtac x ON x.id = d.xeid JOIN dm_laixe l ON l.id = d.laixeid WHERE d.id = @p0 AND x.tenxe = @p1 AND l.tenlaixe = @p2", id, car, driver));
+    }
+
+    [Fact]
+    public async Task CarListOffersEditAndApprovalToTheClerkAlone()
+    {
+        string title = Unique();
+        site.Execute("INSERT INTO datxe (id, ten, tungay, denngay, nguoidatxe, trangthai) SELECT coalesce(max(id), 0) + 1, @p0, now(), now(), 'chuyenvien', 0 FROM datxe", title);
+        async Task<string> Row(string user) => (await (await site.SignIn(user, user + "123")).Get("/QuanLyNghiepVu/LichXeCongTac.aspx")).FindAll("tr[id*=RadGrid1_i]").First(r => r.TextContent.Contains(title)).TextContent;
+        Assert.DoesNotContain("Duyệt", await Row("chuyenvien"));
+        Assert.Contains("Duyệt", await Row("vanthu"));
     }
 }

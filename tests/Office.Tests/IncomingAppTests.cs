@@ -203,6 +203,17 @@ public class IncomingAppTests(SiteFixture site)
     }
 
     [Fact]
+    public async Task SeededRepresentativeOfficeClerkReachesItsPagesFromTheMenu()
+    {
+        var b = site.Browser();
+        var home = await b.SignIn("daidien", "daidien123");
+        Assert.DoesNotContain("NotPermission", home.Url);
+        var list = await b.Get(home.FindAll("a").First(a => a.TextContent == "VB TỪ ĐẠI DIỆN").GetAttribute("href"));
+        Assert.Equal("/VBDen/VBTuDaiDien.aspx", list.Url);
+        Assert.NotNull(list.ById("hlThemMoi"));
+    }
+
+    [Fact]
     public async Task RepresentativeOfficeDeletesItsOwnNewDocument()
     {
         var office = await NewUser("Văn thư đại diện");

@@ -286,12 +286,26 @@ public class InternalTests(SiteFixture site)
         Assert.True(await Lists("chuyenvien", "VBDaKetThuc", t));
     }
 
+    /// <summary>The clerk's documents "Văn bản cũ" (sent four days ago) and "Văn bản mới" (sent now) of a tag.</summary>
+    async Task<(long old, long recent)> OldAndNew(string tag)
+    {
+        long old = await Create("Văn bản cũ " + tag), recent = await Create("Văn bản mới " + tag);
+        site.Execute("UPDATE vanbannoibo_garlero SET ngaychuyen = ngaychuyen - interval '4 days' WHERE id = @p0", old);
+        return (old, recent);
+    }
+
+    /// <summary>A delete of both documents kept the old one only.</summary>
+    void OnlyOldKept(long old, long recent)
+    {
+        Assert.Equal(1L, site.Scalar("SELECT count(*) FROM vanbannoibo_garlero WHERE id = @p0", old));
+        Assert.Equal(0L, site.Scalar("SELECT count(*) FROM vanbannoibo_garlero WHERE id = @p0", recent));
+    }
+
     [Fact]
     public async Task UpdateForwardAndDeleteOnlyWithinThreeDaysOfSending()
     {
         string tag = Unique("Ba ngày"), oldT = "Văn bản cũ " + tag, newT = "Văn bản mới " + tag;
-        long old = await Create(oldT), recent = await Create(newT);
-        site.Execute("UPDATE vanbannoibo_garlero SET ngaychuyen = ngaychuyen - interval '4 days' WHERE id = @p0", old);
+        var (old, recent) = await OldAndNew(tag);
         var b = await As("vanthu");
         var page = await Search(b, await b.Get("/VBNoiBo/VBMoiNhap.aspx"), tag);
         page = await Select(b, page, oldT);
@@ -307,8 +321,21 @@ public class InternalTests(SiteFixture site)
             string row = page.FindAll("tr[data-keys]").ToList().FindIndex(r => r.GetAttribute("data-keys") == "{\"Id\":" + id + "}").ToString();
             page = await b.Post(page, new() { ["RadGrid1"] = row }, eventTarget: "hlXoa");
         }
-        Assert.Equal(1L, site.Scalar("SELECT count(*) FROM vanbannoibo_garlero WHERE id = @p0", old));
-        Assert.Equal(0L, site.Scalar("SELECT count(*) FROM vanbannoibo_garlero WHERE id = @p0", recent));
+        OnlyOldKept(old, recent);
+    }
+
+    [Fact]
+    public async Task RegistersOfferDeleteToTheClerkAloneAndKeepDocumentsSentThreeDaysAgo()
+    {
+        string tag = Unique("Sổ nội bộ");
+        var (old, recent) = await OldAndNew(tag);
+        var other = await As("chuyenvien");
+        foreach (string list in new[] { "VBNoiBo", "VBNBDang" })
+            Assert.Null((await other.Get("/VBNoiBo/" + list + ".aspx")).ById("hlXoa"));
+        var b = await As("vanthu");
+        var page = await Search(b, await b.Get("/VBNoiBo/VBNoiBo.aspx"), tag);
+        await b.Post(page, eventTarget: "hlXoa", lists: new() { ["RadGrid1"] = ["0", "1"] });
+        OnlyOldKept(old, recent);
     }
 
     [Fact]

@@ -155,6 +155,15 @@ public class MobileTests(SiteFixture site)
     }
 
     [Fact]
+    public async Task MobileRoomListLabelsARefusedBookingAsTheDesktopListDoes()
+    {
+        string room = Unique("Họp bị từ chối");
+        Insert("datphonghop", new() { ["ten"] = room, ["tungay"] = DateTime.Now, ["denngay"] = DateTime.Now.AddHours(1), ["nguoidatphong"] = "vanthu", ["trangthai"] = 1 });
+        var b = await site.SignIn("chuyenvien", "chuyenvien123");
+        Assert.Contains(room + " (Không duyệt)", (await b.Get("/Mobile/QuanLyNghiepVu/LichPhongHop.aspx")).Text);
+    }
+
+    [Fact]
     public async Task IncomingDocumentDetailDownloadOpinionAndForward()
     {
         string subject = Unique("Văn bản đến di động");

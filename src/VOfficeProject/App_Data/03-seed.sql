@@ -17,7 +17,7 @@ INSERT INTO groups (id, name, description) VALUES
  (13, 'Chủ tịch Công Đoàn', 'Chủ tịch Công Đoàn');
 
 INSERT INTO dm_phongban (id, maphongban, tenphongban, parentid, isdang, thutu, trangthai) VALUES
- (1, 'VP', 'Văn phòng', 0, 0, 1, 1);
+ (1, 'VP', 'Văn phòng', NULL, 0, 1, 1);
 UPDATE dm_phongban SET tennguoilienhe = 'truongphong', ghichu = 'lanhdao' WHERE id = 1;
 
 INSERT INTO dm_chucvu (id, machucvu, tenchucvu, thutu, trangthai) VALUES

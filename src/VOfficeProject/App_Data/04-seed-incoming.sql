@@ -24,3 +24,14 @@ WHERE NOT EXISTS (SELECT 1 FROM quanly_sovanban q WHERE q.module = r.m AND q.yea
 INSERT INTO groups (id, name, description)
 SELECT coalesce(max(id), 0) + 1, 'Văn thư đại diện', 'Văn thư đại diện' FROM groups
 HAVING NOT EXISTS (SELECT 1 FROM groups WHERE name = 'Văn thư đại diện');
+
+-- A clerk of the representative office (password daidien123): "Văn thư đại diện" gives him the pages
+-- /VBDen/VBTuDaiDien*.aspx and their menu row, "Chuyên viên" the landing page's first menu row.
+INSERT INTO users (id, account, name, mobilenumber, deleted, contenttype) VALUES
+ (6, 'daidien', 'Võ Đại Diện', '', 0, 'Person') ON CONFLICT DO NOTHING;
+INSERT INTO danhba (id, madanhba, hovaten, hodem, ten, email, sodienthoaicoquan, chucvu, phongban, thutu, trangthai) VALUES
+ (6, 'daidien', 'Võ Đại Diện', 'Võ Đại', 'Diện', 'daidien@localhost', '', '1#Chuyên viên;', '1#Văn phòng;', 6, 1) ON CONFLICT DO NOTHING;
+INSERT INTO usersgroups (userid, groupid)
+SELECT 6, id FROM groups WHERE name IN ('Văn thư đại diện', 'Chuyên viên') ON CONFLICT DO NOTHING;
+INSERT INTO membership_users (username, email, password_hash, password_salt, is_approved, is_locked_out, failed_attempts, created) VALUES
+ ('daidien', 'daidien@localhost', 'r+QdyNV91IPNiazqjYtMcQ4T8NdhLnXBgzj+k1iE36c=', 'ZGFpZGllbnNhbHRkYWlkaQ==', 1, 0, 0, LOCALTIMESTAMP) ON CONFLICT DO NOTHING;

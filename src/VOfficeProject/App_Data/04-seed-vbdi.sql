@@ -4,8 +4,8 @@ SET search_path = dbo, public;
 -- pages name as "8#Lãnh đạo Cảng vụ;" (signers are picked from it), with the seeded leader in it.
 -- The Party committee, the drafting unit of the Party's documents.
 INSERT INTO dm_phongban (id, maphongban, tenphongban, parentid, isdang, thutu, trangthai) VALUES
- (8, 'LĐCV', 'Lãnh đạo Cảng vụ', 0, 0, 0, 1),
- (9, 'ĐU', 'Đảng ủy Cảng vụ', 0, 1, 9, 1) ON CONFLICT (id) DO NOTHING;
+ (8, 'LĐCV', 'Lãnh đạo Cảng vụ', NULL, 0, 0, 1),
+ (9, 'ĐU', 'Đảng ủy Cảng vụ', NULL, 1, 9, 1) ON CONFLICT (id) DO NOTHING;
 UPDATE danhba SET phongban = '8#Lãnh đạo Cảng vụ;' WHERE madanhba = 'lanhdao';
 -- No head: empty, not NULL, as the department dialog never leaves it NULL (the departments list's search reads it).
 UPDATE dm_phongban SET tennguoilienhe = '' WHERE id IN (8, 9) AND tennguoilienhe IS NULL;

@@ -20,8 +20,10 @@
             <telerik:GridBoundColumn DataField="TrangThai" HeaderText="Trạng thái" />
             <telerik:GridTemplateColumn UniqueName="Actions"><ItemTemplate>
                 <a href="#" onclick="return ShowForm('idx=detail&Id=<%# Eval("Id") %>');">Xem</a> |
+                <asp:PlaceHolder runat="server" Visible='<%# coQuyen %>'>
                 <a href="#" onclick="return ShowForm('idx=edit&Id=<%# Eval("Id") %>');">Sửa</a> |
                 <a href="#" onclick="return ShowForm('idx=approved&Id=<%# Eval("Id") %>');">Duyệt</a> |
+                </asp:PlaceHolder>
                 <a href="/QuanLyNghiepVu/rptPrintLichXeCongTac.aspx?Id=<%# Eval("Id") %>" target="_blank">In</a>
             </ItemTemplate></telerik:GridTemplateColumn>
         </Columns></MasterTableView>

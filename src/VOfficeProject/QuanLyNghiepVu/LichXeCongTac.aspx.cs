@@ -13,6 +13,14 @@ namespace VOfficeProject.QuanLyNghiepVu
     {
         static readonly string[] trangThai = { "Chưa thực hiện", "Đang thực hiện", "Đặt xe thành công", "Đặt xe không thành công" };
 
+        // Sửa and Duyệt for "Tổng hợp" and "Văn thư" only, as the room list shows them.
+        protected bool coQuyen;
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            coQuyen = new clsSession().getGroupsByUserName(Page.User.Identity.Name).Any(o => o.Name == "Tổng hợp" || o.Name == "Văn thư");
+        }
+
         protected void RadGrid1_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
         {
             DataClassesDataContext db = new DataClassesDataContext();

@@ -21,6 +21,8 @@ namespace VOfficeProject.VBNoiBo
         protected TextBox txtSearchKey;
         protected CheckBox chkUuTienChuaDoc;
         protected wcVBNoiBoDetail vDetail;
+        protected HyperLink hlThemMoi;
+        protected LinkButton hlXoa;
         protected DataClassesDataContext db;
 
         /// <summary>"user;" starts the ";"-terminated login list, or ";user;" is in it.</summary>
@@ -55,9 +57,15 @@ namespace VOfficeProject.VBNoiBo
         /// <summary>The user's state that the detail control shows (wcVBNoiBoDetail.showTrangThai), none when negative.</summary>
         protected virtual int TrangThai { get { return -1; } }
 
+        /// <summary>A clerk's register: Thêm mới and Xóa for "Văn thư" and "CVP" (as VBDaPhe), and Xóa keeps a document forwarded at or
+        /// before midnight three days ago (as VBMoiNhap).</summary>
+        protected virtual bool SoVanThu { get { return false; } }
+
         protected void Page_Load(object sender, EventArgs e)
         {
             db = new DataClassesDataContext();
+            if (!IsPostBack && SoVanThu)
+                hlThemMoi.Visible = hlXoa.Visible = new clsSession().getGroupsByUserName(User.Identity.Name).Any(o => o.Name == "Văn thư" || o.Name == "CVP");
         }
 
         protected void RadGrid1_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
@@ -112,8 +120,11 @@ namespace VOfficeProject.VBNoiBo
             foreach (GridDataItem item in RadGrid1.SelectedItems)
             {
                 long Id = Convert.ToInt64(item.GetDataKeyValue("Id"));
+                VanBanNoiBo_garlero vb = db.VanBanNoiBo_nqts.First(o => o.Id == Id);
+                if (SoVanThu && vb.NgayChuyen.HasValue && vb.NgayChuyen.Value <= DateTime.Now.Date.AddDays(-3))
+                    continue;
                 db.VanBanNoiBonqtfiles.DeleteAllOnSubmit(db.VanBanNoiBonqtfiles.Where(o => o.VanBanFileId == Id));
-                db.VanBanNoiBo_nqts.DeleteOnSubmit(db.VanBanNoiBo_nqts.First(o => o.Id == Id));
+                db.VanBanNoiBo_nqts.DeleteOnSubmit(vb);
             }
             db.SubmitChanges();
             RadGrid1.Rebind();
@@ -163,6 +174,7 @@ namespace VOfficeProject.VBNoiBo
         {
             return vbd => vbd.IsDang != true;
         }
+        protected override bool SoVanThu { get { return true; } }
     }
 
     /// <summary>VB đi Đảng ủy: the clerk's register of the Party's internal documents.</summary>
@@ -172,5 +184,6 @@ namespace VOfficeProject.VBNoiBo
         {
             return vbd => vbd.IsDang == true;
         }
+        protected override bool SoVanThu { get { return true; } }
     }
 }

@@ -112,7 +112,7 @@ namespace VOfficeProject.Mobile.QuanLyNghiepVu
                 clsLichPhongHop o = new clsLichPhongHop();
                 o.Id = item.Id;
                 o.TrangThai = Convert.ToInt32(item.TrangThai);
-                o.TrangThaiText = o.TrangThai == 2 ? "Đã duyệt" : o.TrangThai == 1 ? "Đã hủy" : "Chưa duyệt";
+                o.TrangThaiText = o.TrangThai == 2 ? "Đã duyệt" : o.TrangThai == 1 ? "Không duyệt" : "Chưa duyệt";
                 o.Ten = item.Ten;
                 o.TuNgay = item.TuNgay;
                 o.DenNgay = item.DenNgay;

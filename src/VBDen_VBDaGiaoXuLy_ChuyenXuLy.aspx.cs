@@ -476,7 +476,7 @@ public partial class VBDen_VBDaGiaoXuLy_ChuyenXuLy : Page
 
             //End SendMail, SendMessenger
 
-            vb.DanhSachNguoiChuaXuLy += nhomxulytiep;
+            vb.DanhSachNguoiChuaXuLy += string.Concat(nhomxulytiep.Split(';').Where(o => o.Length > 0 && !vb.DanhSachNguoiChuaXuLy.Contains(";" + o + ";")).Select(o => o + ";"));
 
             vb.LuongXuLy = XuLy.Convert_LuongXuLy_ToXML(listLuongXuLy);
 

@@ -298,7 +298,7 @@ public partial class VBDen_VBDaPhe_CapNhatLuongXuLy : System.Web.UI.Page
         vb.NhomXuLyTiep = ";";
         foreach (clsLuongXuLy item in luongXuLy)
         {
-            if (!item.Title.Contains("Người gửi"))
+            if (!item.Title.Contains("Người gửi") && !item.NodeID.Contains("root"))
             {
                 vb.NhomXuLyTiep = vb.NhomXuLyTiep + item.NodeID.Replace(";", "") + ";";
             }

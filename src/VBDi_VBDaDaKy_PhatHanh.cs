@@ -1199,7 +1199,7 @@ public class VBDi_VBDaDaKy_PhatHanh : System.Web.UI.Page
                                 continue;
                             }
                         }
-                        if (canBo != null && canBo.NodeID != null)
+                        if (canBo != null && canBo.NodeID != null && canBo.NodeID != User.Identity.Name)
                         {
                             clsLuongXuLy luong = new clsLuongXuLy();
                             luong.NodeID = canBo.NodeID;

@@ -208,6 +208,16 @@ public class IncomingTests(SiteFixture site)
         Assert.Equal(1L, site.Scalar("SELECT COUNT(*) FROM tinnhannoibo WHERE chude = @p0 AND nguoinhan = 'truongphong'", "Văn bản " + soGhiSo + " vừa được cập nhật"));
     }
 
+    [Fact]
+    public async Task UpdatingTheFlowLeavesTheRootOutOfTheHandlersAndMessages()
+    {
+        long id = Document(Unique("Gốc luồng"), new() { ["trangthai"] = 7, ["luongxuly"] = Flow(Root, Sender, Approver) });
+        var b = await site.SignIn("vanthu", "vanthu123");
+        await b.Post(await b.Get($"/VBDen/VBDaPhe_CapNhatLuongXuLy.aspx?Id={id}"), new() { ["cbIsMessage"] = "on" }, eventTarget: "hlSubmit");
+        Assert.Equal(";lanhdao;", Col(id, "danhsachnguoichuaxuly"));
+        Assert.Equal(0L, site.Scalar("SELECT COUNT(*) FROM tinnhannoibo WHERE chude = @p0 AND nguoinhan = 'root'", "Văn bản " + Col(id, "soghiso") + " vừa được cập nhật"));
+    }
+
     /// <summary>Signing set up for the leader: the client certificate the page loads, his signature image and signing account.</summary>
     void SignSetup()
     {
@@ -267,6 +277,20 @@ public class IncomingTests(SiteFixture site)
         Assert.Contains(";truongphong;", (string)Col(id, "danhsachnguoidaxuly"));
         Assert.Contains("chuyenvien;", (string)Col(id, "danhsachnguoichuaxuly"));
         Assert.Equal("chuyenvien", Col(id, "nguoixulychinh"));
+    }
+
+    [Fact]
+    public async Task AHandlerWhoFinishesLeavesThePendingListAfterTheHeadForwardsAgain()
+    {
+        long id = Document(Unique("Giao thêm"), new() { ["luongxuly"] = Flow(Root, Sender, ";truongphong;|Lê Trưởng Phòng - TP(Chủ trì)|;vanthu;|;ct;",
+            ";chuyenvien;|Phạm Chuyên Viên - CV(Phối hợp)|;truongphong;|;ph;"), ["nguoichutri"] = "truongphong", ["danhsachnguoidangxuly"] = ";truongphong;", ["danhsachnguoichuaxuly"] = ";chuyenvien;" });
+        var b = await site.SignIn("truongphong", "truongphong123");
+        var page = await AddPerson(b, await b.Get($"/VBDen/VBDaGiaoXuLy_ChuyenXuLy.aspx?Id={id}"), "Quản trị hệ thống");
+        Assert.Contains("CloseAndRebind", (await b.Post(page, eventTarget: "hlSubmit")).Html);
+        var specialist = await site.SignIn("chuyenvien", "chuyenvien123");
+        page = await specialist.Get($"/VBDen/VBChuaGiaoXuLy_ChoYKien.aspx?Id={id}");
+        await specialist.Post(page, new() { ["rcbTrangThaiXuLy"] = Option(page, "rcbTrangThaiXuLy", "Đã xử lý") }, eventTarget: "hlSubmit");
+        Assert.Equal(";admin;", Col(id, "danhsachnguoichuaxuly"));
     }
 
     [Fact]

@@ -266,6 +266,17 @@ public class OutgoingAppTests(SiteFixture site)
     }
 
     [Fact]
+    public async Task SavingADraftAdvancesTheRegister()
+    {
+        var b = await site.SignIn("vanthu", "vanthu123");
+        var page = await b.Get("/VBDi/VBDaPhatHanh_ThemMoi.aspx?dang=1");
+        int number = int.Parse(page.ById("txtSoVanBan").GetAttribute("value"));
+        await b.Post(page, new() { ["txtTrichYeu"] = Unique("Nháp giữ số") }, eventTarget: "hlDraft");
+        page = await b.Get("/VBDi/VBDaPhatHanh_ThemMoi.aspx?dang=1");
+        Assert.Equal((number + 1).ToString(), page.ById("txtSoVanBan").GetAttribute("value"));
+    }
+
+    [Fact]
     public async Task PreviewAndReleaseSendsTheEdXmlMessageToTheHubWithTheChosenRecipients()
     {
         var b = await site.SignIn("vanthu", "vanthu123");

@@ -285,6 +285,27 @@ public class OutgoingTests(SiteFixture site)
     }
 
     [Fact]
+    public async Task TheClerkForwardsTwoDocumentsHeIssued()
+    {
+        long one = Doc(Unique("Phát hành một"), 3), two = Doc(Unique("Phát hành hai"), 3);
+        var b = await site.SignIn("vanthu", "vanthu123");
+        foreach (long id in new[] { one, two })
+        {
+            // The flow's people, the clerk among them, stay ticked as the issue page shows them.
+            var issue = await b.Get("/VBDi/VBDaDaKy_PhatHanh.aspx?Id=" + id);
+            await b.Post(issue, new() { ["chkIsTraLoiCongVan"] = null }, eventTarget: "hlSubmit", files: new() { ["rauFiles"] = (Unique("phat hanh") + ".pdf", Pdf()) },
+                lists: new() { ["rtvLuongXuLy"] = issue.FindAll("input[name$='$rtvLuongXuLy'][checked]").Select(i => i.GetAttribute("value")).Prepend("").ToArray() });
+        }
+        var page = await b.Get($"/VBDi/VBChuaGiaoXuLy_ChuyenXuLyAll.aspx?AllId={one},{two}");
+        string chuTri = page.FindAll("input[name=LoaiXuLy]").First(i => i.GetAttribute("value").EndsWith("$rdCT")).GetAttribute("value");
+        page = await b.Post(page, new() { ["LoaiXuLy"] = chuTri }, eventTarget: "hlThemCB",
+            lists: new() { ["rtvUserByPhongBan"] = ["", Node(page, "rtvUserByPhongBan", "Phạm Chuyên Viên")] });
+        Assert.Contains("CloseAndRebind();", (await b.Post(page, eventTarget: "hlSubmit")).Html);
+        Assert.Equal("chuyenvien", Column(one, "nguoichutri"));
+        Assert.Equal("chuyenvien", Column(two, "nguoichutri"));
+    }
+
+    [Fact]
     public async Task ReturningASignedDocumentClearsItsNumberAndTellsWhyInTheFlow()
     {
         long id = Doc(Unique("Trả lại"), 3, number: "9/CVHP");

@@ -963,7 +963,7 @@ namespace VOfficeProject.VBDi
             bool result = int.TryParse(txtSoVanBan.Text, out soVanBan);
             if (result)
             {
-                var soVanBanManager = _db.QuanLy_SoVanBans.FirstOrDefault(o => o.LoaiVanBan == rcbLoaiVanBan.SelectedItem.Text && vb.IsDang == isDang && o.Module == "Văn bản đi" && o.Year == DateTime.Today.Year);
+                var soVanBanManager = _db.QuanLy_SoVanBans.FirstOrDefault(o => o.LoaiVanBan == rcbLoaiVanBan.SelectedItem.Text && o.Module == "Văn bản đi" && o.Year == DateTime.Today.Year);
                 if (soVanBanManager != null)
                 {
                     soVanBanManager.SoVanBan = Convert.ToInt32(txtSoVanBan.Text);

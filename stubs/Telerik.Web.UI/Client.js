@@ -99,7 +99,7 @@
             x.send(JSON.stringify({ context: ctx }));
         }
     };
-    // Pages with an asp:ScriptManager (the admin master) also load MS Ajax, whose own $find comes later:
+    // Pages with a ScriptManager (RadScriptManager, the admin master's asp:ScriptManager) also load MS Ajax, whose own $find comes later:
     // the stand-in's components are looked up first, then MS Ajax's.
     var msFind = w.$find || null, find = function (id, p) { return comps[id] || (msFind ? msFind(id, p) : null); };
     try { Object.defineProperty(w, '$find', { configurable: true, get: function () { return find; }, set: function (f) { msFind = f; } }); }

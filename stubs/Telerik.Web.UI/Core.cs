@@ -70,8 +70,9 @@ namespace Telerik.Web.UI
         }
     }
 
-    [ParseChildren(false)]
-    public class RadScriptManager : WebControl
+    // Telerik's RadScriptManager is an ASP.NET ScriptManager: ScriptManager.RegisterStartupScript and the
+    // other static members find it on the page.
+    public class RadScriptManager : ScriptManager
     {
         protected override void OnPreRender(EventArgs e)
         {

@@ -342,6 +342,20 @@ public class IncomingTests(SiteFixture site)
     }
 
     [Fact]
+    public async Task SearchPageOpensTheDocumentPopupOnDoubleClickAndFromItsId()
+    {
+        string trichYeu = Unique("Cửa sổ chi tiết");
+        long id = Document(trichYeu, new());
+        var b = await site.SignIn("vanthu", "vanthu123");
+        var page = await b.Get($"/VBDen/VBTongHop.aspx?Id={id}");
+        Assert.Contains($"showvb({id});", page.Html);
+        page = await b.Post(page, new() { ["txtTrichYeu"] = trichYeu }, eventTarget: "btnSearch");
+        var row = page.FindAll("tr[data-keys]").Single(tr => tr.TextContent.Contains(trichYeu));
+        Assert.Contains("ShowDetail", row.GetAttribute("ondblclick"));
+        Assert.DoesNotContain("Select$", row.GetAttribute("onclick"));
+    }
+
+    [Fact]
     public async Task PersonalWorklistsShowTheDocumentsOfTheirList()
     {
         string trichYeu = Unique("Danh sách");

@@ -76,10 +76,11 @@ public class ShellPagesTests(SiteFixture site)
 
     // ---- Internal messages
 
-    async Task<Page> Compose(Browser b, string to, string title, string button = "hlSubmit")
+    async Task<Page> Compose(Browser b, string to, string title, string button = "hlSubmit", string file = null)
     {
         var page = await b.Get("/TNNB/TinNhanNoiBo_Detail.aspx?idx=add");
-        return await b.Post(page, new() { ["txtGuiToi"] = to, ["txtTieuDe"] = title }, eventTarget: button);
+        return await b.Post(page, new() { ["txtGuiToi"] = to, ["txtTieuDe"] = title }, eventTarget: button,
+            files: file == null ? null : new() { ["rauFiles"] = (file, "tệp"u8.ToArray()) });
     }
 
     long MessageId(string title, string loai, string recipient = null) => Convert.ToInt64(site.Scalar(
@@ -159,6 +160,37 @@ public class ShellPagesTests(SiteFixture site)
         Assert.Equal("Văn bản gửi", site.Scalar("SELECT loai FROM tinnhannoibo WHERE id = @p0", draft));
         Assert.DoesNotContain(title2, (await b.Get("/TNNB/TinNhanNhap.aspx")).Text);
         Assert.Contains(title2, (await (await site.SignIn("vanthu", "vanthu123")).Get("/TNNB/TinNhanDaNhan.aspx")).Text);
+    }
+
+    [Fact]
+    public async Task ForwardedMessageCarriesTheListedAttachments()
+    {
+        string title = Unique("Công văn kèm tệp"), file = Unique("kem").Replace(' ', '_') + ".txt";
+        Closed(await Compose(await site.SignIn("chuyenvien", "chuyenvien123"), "Nguyễn Văn Thư<vanthu>,", title, file: file));
+
+        var r = await site.SignIn("vanthu", "vanthu123");
+        var page = await r.Get($"/TNNB/TinNhanNoiBo_Detail.aspx?idx=edit&Id={MessageId(title, "Văn bản nhận", "vanthu")}");
+        Assert.Contains(file, page.ById("rgDinhKem").TextContent);
+        Closed(await r.Post(page, new() { ["txtGuiToi"] = "Trần Lãnh Đạo<lanhdao>," }, eventTarget: "hlSubmit"));
+        var view = await (await site.SignIn("lanhdao", "lanhdao123")).Get($"/TNNB/TinNhanNoiBo_Detail_View.aspx?idx=detail&Id={MessageId(title, "Văn bản nhận", "lanhdao")}");
+        Assert.Contains(file, view.Text);
+    }
+
+    [Fact]
+    public async Task DraftAttachmentIsDeletedWithXoa()
+    {
+        string title = Unique("Nháp kèm tệp"), file = Unique("nhap").Replace(' ', '_') + ".txt";
+        var b = await site.SignIn("chuyenvien", "chuyenvien123");
+        Closed(await Compose(b, "vanthu", title, "LinkButton1", file));
+        long draft = MessageId(title, "Văn bản nháp");
+        string path = (string)site.Scalar("SELECT path FROM tinnhannoibofile WHERE tinnhannoiboid = @p0", draft);
+
+        var page = await b.Get($"/TNNB/TinNhanNoiBo_Detail.aspx?idx=edit&Id={draft}");
+        string delete = page.ById("rgDinhKem").QuerySelectorAll("a").Last().GetAttribute("href");
+        page = await b.Post(page, eventTarget: System.Text.RegularExpressions.Regex.Match(delete, @"'([^']+)'").Groups[1].Value);
+        Assert.DoesNotContain(file, page.ById("rgDinhKem").TextContent);
+        Assert.Equal(0L, site.Scalar("SELECT COUNT(*) FROM tinnhannoibofile WHERE tinnhannoiboid = @p0", draft));
+        Assert.False(File.Exists(Path.Combine(site.Root, "src/VOfficeProject" + path)));
     }
 
     // ---- The document library
@@ -284,6 +316,27 @@ public class ShellPagesTests(SiteFixture site)
         var delete = list.FindAll("tr").First(tr => tr.TextContent.Contains(category)).QuerySelector("a").GetAttribute("href");
         list = await b.Post(list, eventTarget: System.Text.RegularExpressions.Regex.Match(delete, @"'([^']+)'").Groups[1].Value);
         Assert.DoesNotContain(category, list.ById("RadGrid1").TextContent);
+    }
+
+    [Fact]
+    public async Task OutgoingListsOfferPersonalFilingAndTheArchivesLinkTheCategories()
+    {
+        long doc = NextId("vanbandi_garlero");
+        site.Execute(@"INSERT INTO vanbandi_garlero (id, soghiso, trichyeu, trangthai, isdang, ngaychuyen, luongxuly, vbdlog, ykienxuly)
+            VALUES (@p0, '8/CV', 'Về việc lưu văn bản đi', 4, 0, LOCALTIMESTAMP, '<DocumentElement />', '<DocumentElement />', '<DocumentElement />')", doc);
+        string category = Unique("Hồ sơ đi");
+        var b = await site.SignIn("vanthu", "vanthu123");
+        foreach (var list in new[] { "VBDaKy", "TrinhLDPhong", "VBTraLai", "VBDiDang", "VBDaPhatHanh" })
+            Assert.NotNull((await b.Get($"/VBDi/{list}.aspx")).Find("a[onclick*='/Popup/LuuTruCaNhan_Add.aspx?Loai=VBDi']"));
+        var page = await b.Get($"/Popup/LuuTruCaNhan_Add.aspx?Loai=VBDi&Id={doc}");
+        Closed(await b.Post(page, new() { ["racLinhVuc"] = category }, eventTarget: "hlSubmit"));
+        Assert.Contains("Về việc lưu văn bản đi", (await b.Get("/VBDi/LuuTruCaNhanVBDi.aspx")).ById("RadGrid1").TextContent);
+
+        foreach (var archive in new[] { "/VBDi/LuuTruCaNhanVBDi.aspx", "/VBDen/LuuTruCaNhanVBDen.aspx" })
+        {
+            var link = (await b.Get(archive)).Find("a[onclick*='/Popup/DanhMucLinhVucCaNhan.aspx']").GetAttribute("onclick");
+            Assert.Contains(category, (await b.Get(System.Text.RegularExpressions.Regex.Match(link, @"'([^']+)'").Groups[1].Value)).ById("RadGrid1").TextContent);
+        }
     }
 
     // ---- Processing pages and the department head's drill-downs

@@ -327,6 +327,25 @@ namespace VOfficeProject.TNNB
                     db.TinNhanNoiBofiles.InsertOnSubmit(itemFile);
                 }
 
+                // A forwarded message carries the files the dialog lists
+                if (!isEdit)
+                {
+                    foreach (GridDataItem item in rgDinhKem.MasterTableView.Items)
+                    {
+                        long idFile = Convert.ToInt64(item.GetDataKeyValue("Id"));
+                        TinNhanNoiBofile file = db.TinNhanNoiBofiles.FirstOrDefault(o => o.Id == idFile);
+
+                        TinNhanNoiBofile itemFile = new TinNhanNoiBofile();
+
+                        itemFile.Id = ++idTinNhanNoiBoFile;
+                        itemFile.Name = file.Name;
+                        itemFile.TinNhanNoiBoId = itemData.Id;
+                        itemFile.Path = file.Path;
+
+                        db.TinNhanNoiBofiles.InsertOnSubmit(itemFile);
+                    }
+                }
+
                 db.SubmitChanges();
 
                 // Gửi tin tới người khác
@@ -407,6 +426,19 @@ namespace VOfficeProject.TNNB
 
         protected void rgDinhKem_ItemCommand(object sender, GridCommandEventArgs e)
         {
+            if (e.CommandName == "Delete")
+            {
+                // Only a draft's own files are deleted
+                long Id = Convert.ToInt64((e.Item as GridDataItem).GetDataKeyValue("Id"));
+                TinNhanNoiBofile file = db.TinNhanNoiBofiles.FirstOrDefault(o => o.Id == Id && db.TinNhanNoiBos.Any(t => t.Id == o.TinNhanNoiBoId && t.Loai.Equals("Văn bản nháp")));
+
+                if (file != null)
+                {
+                    File.Delete(Server.MapPath("~" + file.Path));
+                    db.TinNhanNoiBofiles.DeleteOnSubmit(file);
+                    db.SubmitChanges();
+                }
+            }
         }
 
         //Bind data on load

@@ -12,11 +12,13 @@
     </script>
     <telerik:RadWindowManager ID="RadWindowManager1" runat="server"><Windows>
         <telerik:RadWindow ID="LuuTruCaNhanDialog" runat="server" Title="Lưu trữ cá nhân" Width="700px" Height="400px" />
+        <telerik:RadWindow ID="DanhMucLinhVucDialog" runat="server" Title="Lĩnh vực cá nhân" />
     </Windows></telerik:RadWindowManager>
     <telerik:RadAjaxManager ID="RadAjaxManager1" runat="server" OnAjaxRequest="RadAjaxManager1_AjaxRequest" />
     <h3>Lưu trữ cá nhân - văn bản đến</h3>
     <div>
         <a href="#" onclick="return OpenDialog('/Popup/LuuTruCaNhan_Add.aspx?Loai=VBDen','LuuTruCaNhanDialog')">Đổi lĩnh vực</a> |
+        <a href="#" onclick="radopen('/Popup/DanhMucLinhVucCaNhan.aspx','DanhMucLinhVucDialog'); return false;">Lĩnh vực cá nhân</a> |
         <asp:LinkButton ID="hlXoa" runat="server" Text="Xóa" OnClick="hlXoa_Click" OnClientClick="return confirm('Bỏ văn bản khỏi lưu trữ cá nhân?');" />
         <asp:TextBox ID="txtSearchKey" runat="server" /> <asp:Button ID="btnSearch" runat="server" Text="Tìm kiếm" OnClick="btnSearch_Click" />
     </div>

@@ -58,7 +58,7 @@
     <telerik:RadGrid ID="RadGrid1" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="20"
         OnNeedDataSource="RadGrid1_NeedDataSource" OnItemDataBound="RadGrid1_ItemDataBound" OnItemCommand="RadGrid1_ItemCommand"
         OnSelectedIndexChanged="RadGrid1_SelectedIndexChanged" OnGridExporting="RadGrid1_GridExporting">
-        <ClientSettings EnablePostBackOnRowClick="true"><Selecting AllowRowSelect="true" /><ClientEvents OnRowDblClick="ShowDetail" /></ClientSettings>
+        <ClientSettings><Selecting AllowRowSelect="true" /><ClientEvents OnRowDblClick="ShowDetail" /></ClientSettings>
         <MasterTableView DataKeyNames="Id" ClientDataKeyNames="Id">
             <Columns>
                 <telerik:GridButtonColumn UniqueName="Farvorite" CommandName="Farvorite" Text="Đánh dấu" />

@@ -5,12 +5,14 @@
         <asp:HyperLink ID="hlChuyenXuLy" runat="server" NavigateUrl="#" onclick="return openOnSelected('/VBDi_VBChuaGiaoXuLy_ChuyenXuLy.aspx','ChuyenXuLyDialog');">Chuyển xử lý</asp:HyperLink>
         <asp:LinkButton ID="LinkButton1" runat="server" OnClick="hlKetThuc_Click" OnClientClick="return confirm('Kết thúc văn bản?');">Kết thúc</asp:LinkButton>
         <asp:LinkButton ID="lnkThuHoi" runat="server" Visible="false" OnClick="lnkThuHoi_Click" OnClientClick="return confirm('Thu hồi văn bản?');">Thu hồi</asp:LinkButton>
+        <asp:HyperLink ID="hlLuuTruCaNhan_Add" runat="server" NavigateUrl="#" onclick="return openOnSelected('/Popup/LuuTruCaNhan_Add.aspx?Loai=VBDi','LuuTruCaNhanDialog');">Lưu trữ cá nhân</asp:HyperLink>
         <asp:TextBox ID="txtSearchKey" runat="server" /><asp:Button ID="btnSearch" runat="server" Text="Tìm kiếm" OnClick="btnSearch_Click" />
     </div>
     <telerik:RadCodeBlock ID="RadCodeBlock2" runat="server" />
     <telerik:RadWindowManager ID="RadWindowManager1" runat="server">
         <Windows>
             <telerik:RadWindow ID="ChuyenXuLyDialog" runat="server" Title="Chuyển xử lý" Width="900px" Height="600px" />
+            <telerik:RadWindow ID="LuuTruCaNhanDialog" runat="server" Title="Lưu trữ cá nhân" Width="700px" Height="450px" />
         </Windows>
     </telerik:RadWindowManager>
     <telerik:RadAjaxManager ID="RadAjaxManager1" runat="server" OnAjaxRequest="RadAjaxManager1_AjaxRequest" />

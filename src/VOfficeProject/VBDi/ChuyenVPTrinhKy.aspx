@@ -7,6 +7,7 @@
         <asp:HyperLink ID="hlChoYKien" runat="server" NavigateUrl="#" onclick="return openOnSelected('/VBDi/VBTrinhLDPhong_ChoYKien.aspx','ChoYKienDialog');">Cho ý kiến</asp:HyperLink>
         <asp:LinkButton ID="LinkButton1" runat="server" OnClick="hlKetThuc_Click" OnClientClick="return confirm('Kết thúc văn bản?');">Kết thúc</asp:LinkButton>
         <asp:LinkButton ID="lnkThuHoi" runat="server" Visible="false" OnClick="lnkThuHoi_Click" OnClientClick="return confirm('Thu hồi văn bản?');">Thu hồi</asp:LinkButton>
+        <asp:HyperLink ID="hlLuuTruCaNhan_Add" runat="server" NavigateUrl="#" onclick="return openOnSelected('/Popup/LuuTruCaNhan_Add.aspx?Loai=VBDi','LuuTruCaNhanDialog');">Lưu trữ cá nhân</asp:HyperLink>
         <asp:TextBox ID="txtSearchKey" runat="server" /><asp:Button ID="btnSearch" runat="server" Text="Tìm kiếm" OnClick="btnSearch_Click" />
     </div>
     <telerik:RadCodeBlock ID="RadCodeBlock2" runat="server" />
@@ -16,6 +17,7 @@
             <telerik:RadWindow ID="ChoYKienDialog" runat="server" Title="Cho ý kiến" Width="700px" Height="450px" />
             <telerik:RadWindow ID="ChuyenXuLyDialog" runat="server" Title="Chuyển xử lý" Width="900px" Height="600px" />
             <telerik:RadWindow ID="SinhNhatWinDialog" runat="server" Title="Sinh nhật" Width="900px" Height="600px" />
+            <telerik:RadWindow ID="LuuTruCaNhanDialog" runat="server" Title="Lưu trữ cá nhân" Width="700px" Height="450px" />
         </Windows>
     </telerik:RadWindowManager>
     <telerik:RadAjaxManager ID="RadAjaxManager1" runat="server" OnAjaxRequest="RadAjaxManager1_AjaxRequest" />

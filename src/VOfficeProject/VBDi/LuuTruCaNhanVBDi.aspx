@@ -4,6 +4,7 @@
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <div>
         <asp:HyperLink ID="hlChuyenXuLy" runat="server" NavigateUrl="#" onclick="return openOnSelected('/Popup/LuuTruCaNhan_Add.aspx?Loai=VBDi','LuuTruCaNhanDialog');">Đổi lĩnh vực</asp:HyperLink>
+        <a href="#" onclick="return ShowAddForm('/Popup/DanhMucLinhVucCaNhan.aspx','DanhMucLinhVucDialog');">Lĩnh vực cá nhân</a>
         <asp:LinkButton ID="hlXoa" runat="server" OnClick="hlXoa_Click" OnClientClick="return confirm('Bỏ văn bản khỏi lưu trữ cá nhân?');">Xóa</asp:LinkButton>
         <asp:TextBox ID="txtSearchKey" runat="server" /><asp:Button ID="btnSearch" runat="server" Text="Tìm kiếm" OnClick="btnSearch_Click" />
     </div>

@@ -8,6 +8,7 @@
             <asp:HyperLink ID="hlKyDuyet" runat="server" Visible="false" NavigateUrl="#" onclick="return openOnSelected('/VBDi/VBChoKy_Sign.aspx','KyDuyetDialog');">Ký duyệt</asp:HyperLink>
             <asp:HyperLink ID="hlCapNhat" runat="server" Visible="false" NavigateUrl="#" onclick="return openOnSelected('/VBDi/VBChoTrinhKy_CapNhat.aspx','EditDialog');">Cập nhật</asp:HyperLink>
         </telerik:RadCodeBlock>
+        <asp:HyperLink ID="hlLuuTruCaNhan_Add" runat="server" NavigateUrl="#" onclick="return openOnSelected('/Popup/LuuTruCaNhan_Add.aspx?Loai=VBDi','LuuTruCaNhanDialog');">Lưu trữ cá nhân</asp:HyperLink>
         <asp:TextBox ID="txtSearchKey" runat="server" /><asp:Button ID="btnSearch" runat="server" Text="Tìm kiếm" OnClick="btnSearch_Click" />
     </div>
     <telerik:RadCodeBlock ID="RadCodeBlock2" runat="server" />
@@ -20,6 +21,7 @@
             <telerik:RadWindow ID="ChuyenXuLyDialog" runat="server" Title="Chuyển xử lý" Width="900px" Height="600px" />
             <telerik:RadWindow ID="KyDuyetDialog" runat="server" Title="Ký duyệt" Width="900px" Height="600px" />
             <telerik:RadWindow ID="SinhNhatWinDialog" runat="server" Title="Sinh nhật" Width="900px" Height="600px" />
+            <telerik:RadWindow ID="LuuTruCaNhanDialog" runat="server" Title="Lưu trữ cá nhân" Width="700px" Height="450px" />
         </Windows>
     </telerik:RadWindowManager>
     <telerik:RadAjaxManager ID="RadAjaxManager1" runat="server" OnAjaxRequest="RadAjaxManager1_AjaxRequest" />

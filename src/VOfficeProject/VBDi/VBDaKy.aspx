@@ -7,6 +7,7 @@
             <asp:HyperLink ID="hlTraLai" runat="server" Visible="false" NavigateUrl="#" onclick="return openOnSelected('/VBDi/VBDaKy_TraLai.aspx','TraLaiDialog');">Trả lại</asp:HyperLink>
             <asp:HyperLink ID="hlPhatHanh" runat="server" Visible="false" NavigateUrl="#" onclick="return openOnSelected('/VBDi/VBDaDaKy_PhatHanh.aspx','AddDialog');">Phát hành</asp:HyperLink>
         </telerik:RadCodeBlock>
+        <asp:HyperLink ID="hlLuuTruCaNhan_Add" runat="server" NavigateUrl="#" onclick="return openOnSelected('/Popup/LuuTruCaNhan_Add.aspx?Loai=VBDi','LuuTruCaNhanDialog');">Lưu trữ cá nhân</asp:HyperLink>
         <asp:TextBox ID="txtSearchKey" runat="server" /><asp:Button ID="btnSearch" runat="server" Text="Tìm kiếm" OnClick="btnSearch_Click" />
     </div>
     <telerik:RadCodeBlock ID="RadCodeBlock2" runat="server" />
@@ -17,6 +18,7 @@
             <telerik:RadWindow ID="TraLaiDialog" runat="server" Title="Trả lại" Width="900px" Height="600px" />
             <telerik:RadWindow ID="ChuyenXuLyDialog" runat="server" Title="Chuyển xử lý" Width="900px" Height="600px" />
             <telerik:RadWindow ID="SinhNhatWinDialog" runat="server" Title="Sinh nhật" Width="900px" Height="600px" />
+            <telerik:RadWindow ID="LuuTruCaNhanDialog" runat="server" Title="Lưu trữ cá nhân" Width="700px" Height="450px" />
         </Windows>
     </telerik:RadWindowManager>
     <telerik:RadAjaxManager ID="RadAjaxManager1" runat="server" OnAjaxRequest="RadAjaxManager1_AjaxRequest" />

@@ -6,6 +6,7 @@
             <telerik:RadWindow ID="ChuyenXuLyDialog" runat="server" Title="Chuyển xử lý" Width="900px" Height="600px" />
             <telerik:RadWindow ID="CapNhatDialog" runat="server" Title="Cập nhật văn bản" Width="1000px" Height="650px" />
             <telerik:RadWindow ID="YKienDialog" runat="server" Title="Xử lý văn bản" Width="800px" Height="500px" />
+            <telerik:RadWindow ID="LuuTruCaNhanDialog" runat="server" Title="Lưu trữ cá nhân" Width="700px" Height="450px" />
         </Windows>
     </telerik:RadWindowManager>
     <script type="text/javascript">
@@ -35,6 +36,7 @@
     <asp:HyperLink ID="hlChuyenXuLy" runat="server" Visible="false" Text="Chuyển xử lý" NavigateUrl="#" onclick="return ChuyenXuLyAll();" />
     <a href="#" onclick="return openFor('/VBDi/VBChuaGiaoXuLy_ChoYKien.aspx?Id=', 'YKienDialog');">Cho ý kiến</a>
     <a href="#" onclick="return openFor('/VBDi/VBDuocGiaoXuLy_CapNhatTrangThai.aspx?Id=', 'YKienDialog');">Cập nhật trạng thái</a>
+    <a href="#" onclick="return openFor('/Popup/LuuTruCaNhan_Add.aspx?Loai=VBDi&Id=', 'LuuTruCaNhanDialog');">Lưu trữ cá nhân</a>
     <asp:LinkButton ID="lnkHoanThanhTatCa" runat="server" Text="Hoàn thành tất cả" OnClick="lnkHoanThanhTatCa_Click" OnClientClick="return confirm('Hoàn thành tất cả văn bản?');" />
     <asp:TextBox ID="txtSearchKey" runat="server" />
     <asp:Button ID="btnSearch" runat="server" Text="Tìm kiếm" OnClick="btnSearch_Click" />

@@ -8,6 +8,7 @@
         <asp:LinkButton ID="hlXoa" runat="server" Visible="false" OnClick="hlXoa_Click" OnClientClick="return confirm('Xóa văn bản?');">Xóa</asp:LinkButton>
         <asp:LinkButton ID="lnkHoanThanhTatCa" runat="server" OnClick="lnkHoanThanhTatCa_Click" OnClientClick="return confirm('Đánh dấu đã xử lý tất cả văn bản?');">Hoàn thành tất cả</asp:LinkButton>
         <asp:CheckBox ID="chbUuTienChuaDoc" runat="server" Text="Chưa đọc lên trước" AutoPostBack="true" OnCheckedChanged="chbUuTienChuaDoc_CheckedChanged" />
+        <asp:HyperLink ID="hlLuuTruCaNhan_Add" runat="server" NavigateUrl="#" onclick="return openOnSelected('/Popup/LuuTruCaNhan_Add.aspx?Loai=VBDi','LuuTruCaNhanDialog');">Lưu trữ cá nhân</asp:HyperLink>
         <asp:TextBox ID="txtSearchKey" runat="server" /><asp:Button ID="btnSearch" runat="server" Text="Tìm kiếm" OnClick="btnSearch_Click" />
     </div>
     <telerik:RadCodeBlock ID="RadCodeBlock2" runat="server" />
@@ -16,6 +17,7 @@
             <telerik:RadWindow ID="AddDialog" runat="server" Title="Thêm mới" Width="1000px" Height="650px" />
             <telerik:RadWindow ID="EditDialog" runat="server" Title="Cập nhật" Width="1000px" Height="650px" />
             <telerik:RadWindow ID="ChuyenXuLyDialog" runat="server" Title="Chuyển xử lý" Width="900px" Height="600px" />
+            <telerik:RadWindow ID="LuuTruCaNhanDialog" runat="server" Title="Lưu trữ cá nhân" Width="700px" Height="450px" />
         </Windows>
     </telerik:RadWindowManager>
     <telerik:RadAjaxManager ID="RadAjaxManager1" runat="server" OnAjaxRequest="RadAjaxManager1_AjaxRequest" />

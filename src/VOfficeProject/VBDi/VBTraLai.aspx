@@ -10,6 +10,7 @@
             <asp:LinkButton ID="lnkChuyenPhatHanh" runat="server" OnClick="lnkChuyenPhatHanh_Click" OnClientClick="return confirm('Chuyển phát hành văn bản?');">Chuyển phát hành</asp:LinkButton>
             <asp:LinkButton ID="LinkButton1" runat="server" Visible="false" OnClick="hlKetThuc_Click" OnClientClick="return confirm('Xóa văn bản?');">Xóa</asp:LinkButton>
         </telerik:RadCodeBlock>
+        <asp:HyperLink ID="hlLuuTruCaNhan_Add" runat="server" NavigateUrl="#" onclick="return openOnSelected('/Popup/LuuTruCaNhan_Add.aspx?Loai=VBDi','LuuTruCaNhanDialog');">Lưu trữ cá nhân</asp:HyperLink>
         <asp:TextBox ID="txtSearchKey" runat="server" /><asp:Button ID="btnSearch" runat="server" Text="Tìm kiếm" OnClick="btnSearch_Click" />
     </div>
     <telerik:RadCodeBlock ID="RadCodeBlock2" runat="server" />
@@ -23,6 +24,7 @@
             <telerik:RadWindow ID="ChoYKienDialog" runat="server" Title="Cho ý kiến" Width="700px" Height="450px" />
             <telerik:RadWindow ID="ChuyenXuLyDialog" runat="server" Title="Chuyển xử lý" Width="900px" Height="600px" />
             <telerik:RadWindow ID="SinhNhatWinDialog" runat="server" Title="Sinh nhật" Width="900px" Height="600px" />
+            <telerik:RadWindow ID="LuuTruCaNhanDialog" runat="server" Title="Lưu trữ cá nhân" Width="700px" Height="450px" />
         </Windows>
     </telerik:RadWindowManager>
     <telerik:RadAjaxManager ID="RadAjaxManager1" runat="server" OnAjaxRequest="RadAjaxManager1_AjaxRequest" />

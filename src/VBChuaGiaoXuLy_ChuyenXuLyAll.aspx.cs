@@ -376,7 +376,7 @@ public partial class VBDi_VBChuaGiaoXuLy_ChuyenXuLyAll : System.Web.UI.Page
                     }
                 }
                 item.NhomXuLyTiep += lstNhomXuLy;
-                item.DanhSachNguoiChuaXuLy += lstNhomXuLy;
+                item.DanhSachNguoiChuaXuLy += string.Concat(lstNhomXuLy.Split(';').Where(o => o.Length > 0 && !(";" + item.DanhSachNguoiChuaXuLy).Contains(";" + o + ";")).Select(o => o + ";"));
 
                 bool existUser = false;
                 if (item.DanhSachNguoiXem != null)

@@ -480,7 +480,7 @@ namespace VOfficeProject
                         _SMS_TNNB_Email.sendSMS_TNNB_Email(rcbSMS.Checked, cbIsMessage.Checked, rcbEmail.Checked, message, lstSelectedUser, User.Identity.Name);
                     }
                 }
-                _vanban.DanhSachNguoiChuaXuLy += lstSelectedUser;
+                _vanban.DanhSachNguoiChuaXuLy += string.Concat(lstSelectedUser.Split(';').Where(o => o.Length > 0 && !_vanban.DanhSachNguoiChuaXuLy.Contains(";" + o + ";")).Select(o => o + ";"));
                 _vanban.LuongXuLy = XuLy.Convert_LuongXuLy_ToXML_VBD(_lstLuongXuLy);
                 List<clsNhatKy> _lstNhatKy = XuLy.Convert_NhatKy_toList(_vanban.vbdLog);
                 long _maxId = 0;

@@ -304,6 +304,24 @@ public class OutgoingTests(SiteFixture site)
     }
 
     [Fact]
+    public async Task ForwardingToSomeoneAlreadyPendingListsHimOnceSoFinishingAllTakesTheDocumentsOff()
+    {
+        string tag = Guid.NewGuid().ToString("N")[..8];
+        long one = Doc("Đang chờ một " + tag, 4), two = Doc("Đang chờ hai " + tag, 4);
+        var b = await site.SignIn("vanthu", "vanthu123");
+        var page = await b.Get($"/VBDi/VBChuaGiaoXuLy_ChuyenXuLyAll.aspx?AllId={one},{two}");
+        string chuTri = page.FindAll("input[name=LoaiXuLy]").First(i => i.GetAttribute("value").EndsWith("$rdCT")).GetAttribute("value");
+        page = await b.Post(page, new() { ["LoaiXuLy"] = chuTri }, eventTarget: "hlThemCB",
+            lists: new() { ["rtvUserByPhongBan"] = ["", Node(page, "rtvUserByPhongBan", "Phạm Chuyên Viên")] });
+        Assert.Contains("CloseAndRebind();", (await b.Post(page, eventTarget: "hlSubmit")).Html);
+        var cv = await site.SignIn("chuyenvien", "chuyenvien123");
+        page = await cv.Post(await cv.Get("/VBDi/VBDaPhatHanh.aspx"), new() { ["txtSearchKey"] = tag }, button: "btnSearch");
+        await cv.Post(page, eventTarget: "lnkHoanThanhTatCa");
+        Assert.Equal(";", Column(one, "danhsachnguoichuaxuly"));
+        Assert.Equal(";", Column(two, "danhsachnguoichuaxuly"));
+    }
+
+    [Fact]
     public async Task ReturningASignedDocumentClearsItsNumberAndTellsWhyInTheFlow()
     {
         long id = Doc(Unique("Trả lại"), 3, number: "9/CVHP");

@@ -345,9 +345,11 @@ public class ShellPagesTests(SiteFixture site)
     public async Task DepartmentHeadForwardsAnOutgoingDocument()
     {
         long doc = NextId("vanbandi_garlero");
-        site.Execute("INSERT INTO vanbandi_garlero (id, soghiso, trichyeu, donvisoanthao, loaivanbanid, luongxuly) VALUES (@p0, '4/TTr', 'Tờ trình mua sắm', 'Văn phòng', 30, @p1)", doc,
+        // The specialist is already pending, to coordinate.
+        site.Execute("INSERT INTO vanbandi_garlero (id, soghiso, trichyeu, donvisoanthao, loaivanbanid, danhsachnguoichuaxuly, luongxuly) VALUES (@p0, '4/TTr', 'Tờ trình mua sắm', 'Văn phòng', 30, ';truongphong;chuyenvien;', @p1)", doc,
             "<DocumentElement><LuongXuLy><NodeID>;truongphong;</NodeID><Title>Lê Trưởng Phòng(Xử lý chính)</Title><ParentNode>;root;</ParentNode><RoleID>;xlc;</RoleID>"
-            + "<Roles /><DaDoc /><DaChoYKien /><ThoiGianChoYKien /><TrangThai /><CongViec /></LuongXuLy></DocumentElement>");
+            + "<Roles /><DaDoc /><DaChoYKien /><ThoiGianChoYKien /><TrangThai /><CongViec /></LuongXuLy>"
+            + "<LuongXuLy><NodeID>;chuyenvien;</NodeID><Title>Phạm Chuyên Viên(Phối hợp)</Title><ParentNode>;root;</ParentNode><RoleID>;ph;</RoleID></LuongXuLy></DocumentElement>");
         var b = await site.SignIn("truongphong", "truongphong123");
         var page = await b.Get($"/VBDi_VBChuaGiaoXuLy_ChuyenXuLy.aspx?Id={doc}");
         Assert.Contains("Tờ trình mua sắm", page.Text);
@@ -357,7 +359,7 @@ public class ShellPagesTests(SiteFixture site)
         Closed(await b.Post(page, new() { ["txtYKienXuLy"] = "Đề nghị nghiên cứu" }, eventTarget: "hlSubmit"));
 
         Assert.Contains("chuyenvien;", (string)site.Scalar("SELECT nhomxulytiep FROM vanbandi_garlero WHERE id = @p0", doc));
-        Assert.Contains("chuyenvien;", (string)site.Scalar("SELECT danhsachnguoichuaxuly FROM vanbandi_garlero WHERE id = @p0", doc));
+        Assert.Equal(";chuyenvien;", site.Scalar("SELECT danhsachnguoichuaxuly FROM vanbandi_garlero WHERE id = @p0", doc));
         Assert.Contains("<STT>1</STT>", (string)site.Scalar("SELECT ykienxuly FROM vanbandi_garlero WHERE id = @p0", doc));
 
         var drill = await b.Get("/DSCongViecTruongPhong_DiDetail.aspx?TenPhong=1");

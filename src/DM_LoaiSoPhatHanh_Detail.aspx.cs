@@ -64,7 +64,13 @@ public partial class Admin_DM_LoaiSoPhatHanh_Detail : System.Web.UI.Page
                 newItem.MaLoaiSoPhatHanh = txtMa.Text;
                 newItem.TenLoaiSoPhatHanh = txtName.Text;
                 newItem.MoTa = txtMoTa.Text;
-                newItem.ThuTu = Convert.ToInt32(txtThuTu.Text);
+                int thuTu;
+                if (!int.TryParse(txtThuTu.Text, out thuTu))
+                {
+                    lblStatus.Text = "Thứ tự phải là số";
+                    return;
+                }
+                newItem.ThuTu = thuTu;
                 newItem.TrangThai = cbTrangThai.Checked;
             // An insert is queued only when idx is "add". In edit mode the loaded row is already
             // tracked, so SubmitChanges writes its changed fields.

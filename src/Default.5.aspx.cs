@@ -176,7 +176,11 @@ public partial class LichCongTac_Default : System.Web.UI.Page
                 if (cvstr != null & cvstr !="")
                 {
                     string[] mChuVu = cvstr.Split('#');
-                    chucVu += chucvus.Where(o => o.Id == Convert.ToInt32(mChuVu[0])).FirstOrDefault().TenChucVu + ",";
+                    var cvItem = chucvus.Where(o => o.Id == Convert.ToInt32(mChuVu[0])).FirstOrDefault();
+                    if (cvItem != null)
+                    {
+                        chucVu += cvItem.TenChucVu + ",";
+                    }
                 }
             }
             // This drops the trailing comma. The position stays empty if no piece was found.

@@ -615,11 +615,15 @@ public partial class VBDen_VBChuaGiaoXuLy_ChuyenXuLy : System.Web.UI.Page
                         vb.NguoiXuLyChinh = AppendUniqueIds(vb.NguoiXuLyChinh, new[] { managerId }).Trim(';');
                     }
                 }
-                if (item.NodeID.Contains(User.Identity.Name))
+                if (SameNodeId(item.NodeID, ";" + User.Identity.Name + ";") || SameNodeId(item.NodeID, User.Identity.Name))
                 {
                     continue;
                 }
                 if (item.Title != null && item.Title.IndexOf("Luồng xử lý", StringComparison.OrdinalIgnoreCase) >= 0)
+                {
+                    continue;
+                }
+                if (!IsUserNode(item))
                 {
                     continue;
                 }

@@ -269,7 +269,11 @@ private void loadDetail()
                         if (tachCV[0].Count() > 0)
                         {
                             var arrCV = tachCV[0].Split('#');
-                            node.NodeTitle = node.NodeTitle + " - " + chucVus.FirstOrDefault(o => o.Id == Convert.ToInt32(arrCV[0])).MaChucVu;
+                            var cv = chucVus.FirstOrDefault(o => o.Id == Convert.ToInt32(arrCV[0]));
+                            if (cv != null)
+                            {
+                                node.NodeTitle = node.NodeTitle + " - " + cv.MaChucVu;
+                            }
                         }
                     }
                     node.ParentNode = a.NodeID.ToString();

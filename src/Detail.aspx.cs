@@ -46,8 +46,9 @@ public partial class Admin_DM_HangHangKhong_Detail : System.Web.UI.Page
 
     protected void hlSubmit_Click(object sender, EventArgs e)
     {
-        // Phone, name and sort order must be non-empty. Otherwise only the status label changes.
-        if ((txtDienThoai.Text != null && txtDienThoai.Text.Length > 0) && (txTenHang.Text != null && txTenHang.Text.Length > 0) && (txtThuTu.Text != null && txtThuTu.Text.Length > 0))
+        // Phone, name and sort order must be non-empty, and sort order must be a whole number. Otherwise only the status label changes.
+        int thuTu;
+        if ((txtDienThoai.Text != null && txtDienThoai.Text.Length > 0) && (txTenHang.Text != null && txTenHang.Text.Length > 0) && (txtThuTu.Text != null && txtThuTu.Text.Length > 0) && int.TryParse(txtThuTu.Text, out thuTu))
         {
             var db = new DataClassesDataContext();
             DM_HangHangKhong p = new DM_HangHangKhong();
@@ -74,7 +75,7 @@ public partial class Admin_DM_HangHangKhong_Detail : System.Web.UI.Page
             p.SoDienThoaiDatVe = txtDienThoai.Text;
             p.MoTa = txtMoTa.Text;
             p.Website = txtWebsite.Text;
-            p.ThuTu = Convert.ToInt32(txtThuTu.Text);
+            p.ThuTu = thuTu;
             p.TrangThai = cbTrangThai.Checked;
             // Only idx=add queues an insert. An edited row is already tracked by this context, so
             // SubmitChanges alone saves it.

@@ -224,13 +224,17 @@ public partial class LichCongTacLanhDaoWindows : System.Web.UI.Page
             string chucvu = "";
             // ChucVu is a list of "id#name;" pieces. The trailing ';' leaves an empty last piece,
             // which the check below skips. Each id is looked up in DM_ChucVus.
-            string[] list = item.ChucVu.Split(';');
+            string[] list = (item.ChucVu ?? "").Split(';');
             foreach (string x in list)
             {
                 if (x != null & x != "")
                 {
                     string[] mchucvu = x.Split('#');
-                    chucvu = chucvu + ChucVus.FirstOrDefault(o => o.Id == Convert.ToInt32(mchucvu[0])).TenChucVu + ",";
+                    var ThongTinChucVu = ChucVus.FirstOrDefault(o => o.Id == Convert.ToInt32(mchucvu[0]));
+                    if (ThongTinChucVu != null)
+                    {
+                        chucvu = chucvu + ThongTinChucVu.TenChucVu + ",";
+                    }
                 }
             }
             if (chucvu.Length > 0)

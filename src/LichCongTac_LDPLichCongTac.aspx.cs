@@ -50,8 +50,9 @@ public partial class LichCongTac_LDPLichCongTac : System.Web.UI.Page
             rcbPhongBan.DataTextField = "TenPhongBan";
             rcbPhongBan.DataBind();
 
-            // This needs a DanhBa row whose MaDanhBa equals the logged-in user's name.
-            var phong = db.DanhBas.FirstOrDefault(o => o.MaDanhBa == User.Identity.Name).PhongBan;
+            // This looks up the DanhBa row whose MaDanhBa equals the logged-in user's name.
+            var danhBa = db.DanhBas.FirstOrDefault(o => o.MaDanhBa == User.Identity.Name);
+            var phong = danhBa != null ? danhBa.PhongBan : null;
             if (phong != null && phong.Contains("#"))
             {
                 var Phong_tmp = phong.Split(';');
@@ -221,14 +222,15 @@ public partial class LichCongTac_LDPLichCongTac : System.Web.UI.Page
                     if (s != null & s != "")
                     {
                         string[] mChuVu = s.Split('#');
-                        chucvu += db.DM_ChucVus
-                            .FirstOrDefault(o => o.Id == Convert.ToInt32(mChuVu[0])).TenChucVu + ",";
+                        var cv = db.DM_ChucVus
+                            .FirstOrDefault(o => o.Id == Convert.ToInt32(mChuVu[0]));
+                        if (cv != null) chucvu += cv.TenChucVu + ",";
                     }
                 }
 
                 // This drops the trailing comma. For example, "2#a;5#b;" becomes
                 // "TitleOf2,TitleOf5".
-                chucvu = chucvu.Substring(0, chucvu.Length - 1);
+                if (chucvu.Length > 0) chucvu = chucvu.Substring(0, chucvu.Length - 1);
                 cls.ChucVu = chucvu;
             }
             fictmp.Add(cls);

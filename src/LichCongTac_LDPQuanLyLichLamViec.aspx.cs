@@ -34,7 +34,7 @@ public partial class LichCongTac_LDPQuanLyLichLamViec : System.Web.UI.Page
             us.UserName = u.MaDanhBa;
             us.TenTaiKhoan = u.HoVaTen;
             string cv = "-";
-            // ChucVu is read as "id#…" parts split by ';'. Each id's MaChucVu is appended after a
+            // ChucVu is read as "id#…" parts split by ';'. Each known id's MaChucVu is appended after a
             // leading "-" and the trailing comma is cut, e.g. two ids give "-A,B".
             if (u.ChucVu != null && u.ChucVu.Contains(";"))
             {
@@ -43,7 +43,9 @@ public partial class LichCongTac_LDPQuanLyLichLamViec : System.Web.UI.Page
                     if (it != null & it != "")
                     {
                         var mChuVu = it.Split('#');
-                        cv += lstChucVu.FirstOrDefault(o => o.Id == Convert.ToInt32(mChuVu[0])).MaChucVu + ",";
+                        var chucVu = lstChucVu.FirstOrDefault(o => o.Id == Convert.ToInt32(mChuVu[0]));
+                        if (chucVu != null)
+                            cv += chucVu.MaChucVu + ",";
                     }
 
                 }

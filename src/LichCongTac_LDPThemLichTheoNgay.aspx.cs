@@ -405,13 +405,15 @@ public partial class LichCongTac_LDPThemLichTheoNgay : Page
                 // A day with no item selected gets no LichCongTac row at all.
                 if (tempLst.Count > 0)
                 {
+                    int id = 1;
+                    if (db.DatPhongHops.Count() > 0)
+                        id = db.DatPhongHops.Max(o => o.Id) + 1;
                     foreach(var item in tempLst)
                     {
+                        if (item.PhongId == 0)
+                            continue;
                         var objPhongHop = new DatPhongHop();
-                        int id = 1;
-                        if (db.DatPhongHops.Count() > 0)
-                            id = db.DatPhongHops.Max(o => o.Id) + 1;
-                        objPhongHop.Id = id;
+                        objPhongHop.Id = id++;
                         objPhongHop.Ten = item.TieuDe;
                         objPhongHop.TuNgay = new DateTime(d.Year, d.Month, d.Day, Convert.ToInt16(item.Gio), Convert.ToInt16(item.Phut), 0);
                         objPhongHop.DenNgay = new DateTime(d.Year, d.Month, d.Day, 0, 0, 0);
@@ -426,6 +428,7 @@ public partial class LichCongTac_LDPThemLichTheoNgay : Page
                         objPhongHop.Loai = false;
                         objPhongHop.ThanhPhanThamGia = "";
                         objPhongHop.IDLichCongTac = item.ID;
+                        db.DatPhongHops.InsertOnSubmit(objPhongHop);
                     }
                     //them bên bảng lịch công tác
                     LichCongTac o0 = new LichCongTac();

@@ -76,7 +76,9 @@ public partial class LichCongTac_LichLamViecTheoTuan : System.Web.UI.Page
                 if (x != null & x != "")
                 {
                     var mChuVu = x.Split('#');
-                    chucVu += dmChuVu.FirstOrDefault(o => o.Id == Convert.ToInt32(mChuVu[0])).TenChucVu + ",";
+                    var cv = dmChuVu.FirstOrDefault(o => o.Id == Convert.ToInt32(mChuVu[0]));
+                    if (cv != null)
+                        chucVu += cv.TenChucVu + ",";
                 }
             }
             // Drops the trailing comma, so "A,B," becomes "A,B". An empty string is left as it is.

@@ -39,7 +39,9 @@ public partial class LichCongTac_QuanLyLichLamViec : System.Web.UI.Page
                 if (x != null & x != "")
                 {
                     var mChuVu = x.Split('#');
-                    chucVu += dmChuVu.FirstOrDefault(o => o.Id == Convert.ToInt32(mChuVu[0])).MaChucVu + ",";
+                    var cv = dmChuVu.FirstOrDefault(o => o.Id == Convert.ToInt32(mChuVu[0]));
+                    if (cv != null)
+                        chucVu += cv.MaChucVu + ",";
                 }
             }
             // This always removes one character: the trailing comma, or the lone "-" when there

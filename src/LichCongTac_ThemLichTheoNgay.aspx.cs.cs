@@ -445,6 +445,8 @@ public partial class LichCongTac_ThemLichTheoNgay : System.Web.UI.Page
                 {
                     foreach (var item in LichCongTacDetails)
                     {
+                        if (item.PhongId == 0)
+                            continue;
                         DatPhongHop phg = new DatPhongHop();
                         int maxphgId = 1;
                         if (db.DatPhongHops.Count() > 0)
@@ -465,6 +467,8 @@ public partial class LichCongTac_ThemLichTheoNgay : System.Web.UI.Page
                         phg.Loai = false;
                         phg.ThanhPhanThamGia = "";
                         phg.IDLichCongTac = item.ID;
+                        db.DatPhongHops.InsertOnSubmit(phg);
+                        db.SubmitChanges();
                     }
                     LichCongTac lich = new LichCongTac();
                     int maxId = 1;

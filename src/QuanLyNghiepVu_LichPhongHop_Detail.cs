@@ -262,7 +262,7 @@ public class QuanLyNghiepVu_LichPhongHop_Detail : System.Web.UI.Page
             u.TenTaiKhoan = cb.HoVaTen;
 
             string chucVu1 = "-";
-            string[] mChucVu = cb.ChucVu.Split(';');
+            string[] mChucVu = (cb.ChucVu ?? "").Split(';');
             foreach (string cv in mChucVu)
             {
                 if (cv != null && cv != "")
@@ -464,7 +464,6 @@ public class QuanLyNghiepVu_LichPhongHop_Detail : System.Web.UI.Page
                 if (o.IDLichCongTac != null && o.IDLichCongTac != null)
                 {
                     db.LichCongTacs.DeleteAllOnSubmit(db.LichCongTacs.Where(s => s.ChiTiet.Contains(o.IDLichCongTac.ToString())));
-                    db.SubmitChanges();
                 }
             }
         }
@@ -568,7 +567,7 @@ public class QuanLyNghiepVu_LichPhongHop_Detail : System.Web.UI.Page
                 if (NodeText != null)
                 {
                     var canbo = rbl.FirstOrDefault(s => s.NodeTitle == NodeText);
-                    if (canbo.LienHe != null && canbo.LienHe != "")
+                    if (canbo != null && canbo.LienHe != null && canbo.LienHe != "")
                     {
                         canbo = rbl.FirstOrDefault(s => s.NodeID == canbo.LienHe);
                     }

@@ -644,7 +644,7 @@ public partial class VBDi_VBChuaGiaoXuLy_ChuyenXuLyAll : System.Web.UI.Page
     private void delNodoLuongXuly(RadTreeNode selectedNode)
     {
         List<clsLuongXuLy> lstLuongXuLy = (List<clsLuongXuLy>)Session["LuongXuLy" + ViewState["_PageID"]];
-        foreach (RadTreeNode childNode in selectedNode.Nodes)
+        foreach (RadTreeNode childNode in selectedNode.GetAllNodes())
         {
             lstLuongXuLy.Remove(lstLuongXuLy.FirstOrDefault(o => o.Title == childNode.Text));
         }

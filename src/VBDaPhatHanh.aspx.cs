@@ -263,7 +263,7 @@ public partial class VBDi_VBDaPhatHanh : System.Web.UI.Page
         string dinhKemFile = null;
         foreach (var item in query)
         {
-            dinhKemFile += "<a href='" + item.Path + "' target='_blank'>" + item.Name + "</a>,";
+            dinhKemFile += "<a href='" + HttpUtility.HtmlEncode(item.Path) + "' target='_blank'>" + HttpUtility.HtmlEncode(item.Name) + "</a>,";
         }
         if (query != null)
         {
@@ -442,7 +442,7 @@ public partial class VBDi_VBDaPhatHanh : System.Web.UI.Page
                     node["ATT"].InnerText = node["ATT"].InnerText.Replace(";#", "");
                     if (node["ATT"].InnerText.Length > 0)
                     {
-                        item.ATT = "<tr><td><b>Tệp đính kèm</b>:" + node["ATT"].InnerText + "</td></tr>";
+                        item.ATT = "<tr><td><b>Tệp đính kèm</b>:" + HttpUtility.HtmlEncode(node["ATT"].InnerText) + "</td></tr>";
                     }
                 }
                 if (!node["NhomXuLy"].IsEmpty && node["NhomXuLy"].InnerText.Length > 0)

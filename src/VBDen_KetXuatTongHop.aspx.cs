@@ -62,7 +62,9 @@ public partial class VBDen_KetXuatTongHop : Page
                 if (cv != null && cv != "")
                 {
                     var spitem = cv.Split('#');
-                    tenchucvu = tenchucvu + chucvu.FirstOrDefault(o => o.Id == Convert.ToInt32(spitem[0])).MaChucVu + ",";
+                    var cvItem = chucvu.FirstOrDefault(o => o.Id == Convert.ToInt32(spitem[0]));
+                    if (cvItem != null)
+                        tenchucvu = tenchucvu + cvItem.MaChucVu + ",";
                 }
             }
             // This drops the last character. For "3#..;5#..;" with codes A and B, "-A,B," becomes

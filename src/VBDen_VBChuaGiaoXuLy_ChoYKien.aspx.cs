@@ -161,7 +161,7 @@ public class VBDen_VBChuaGiaoXuLy_ChoYKien : System.Web.UI.Page
                     {
                         if (detail.DanhSachNguoiXem.StartsWith(item.NodeID.Replace(";", "") + ";"))
                         {
-                            detail.DanhSachNguoiXem = detail.DanhSachNguoiXem.Replace(item.NodeID.Replace(";", "") + ";", ";");
+                            detail.DanhSachNguoiXem = ";" + detail.DanhSachNguoiXem.Substring((item.NodeID.Replace(";", "") + ";").Length);
                         }
                         else if (detail.DanhSachNguoiXem.Contains(";" + item.NodeID.Replace(";", "")))
                         {

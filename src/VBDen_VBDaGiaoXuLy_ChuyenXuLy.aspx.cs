@@ -332,7 +332,7 @@ public partial class VBDen_VBDaGiaoXuLy_ChuyenXuLy : Page
 
             var nhomxulytiep = "";
 
-            var filter_lxl = listLuongXuLy.FirstOrDefault(o => o.NodeID.Contains(User.Identity.Name));
+            var filter_lxl = listLuongXuLy.FirstOrDefault(o => o.NodeID.Contains(";" + User.Identity.Name + ";") || o.NodeID.Equals(User.Identity.Name));
             if (filter_lxl != null)
             {
                 foreach (var childitem in removeAllChild(listLuongXuLy, filter_lxl))
@@ -435,10 +435,11 @@ public partial class VBDen_VBDaGiaoXuLy_ChuyenXuLy : Page
                 vb.DanhSachNguoiKhongXuLy = ";";
             }
 
-            var node_login = listLuongXuLy.FirstOrDefault(o => o.NodeID.Contains(User.Identity.Name));
+            var node_login = listLuongXuLy.FirstOrDefault(o => o.NodeID.Contains(";" + User.Identity.Name + ";") || o.NodeID.Equals(User.Identity.Name));
             if (rcbTrangThaiXuLy.SelectedItem.Text == "Đang xử lý")
             {
-                node_login.TrangThai = "Đã chuyển xử lý " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
+                if (node_login != null)
+                    node_login.TrangThai = "Đã chuyển xử lý " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
                 vb.DanhSachNguoiDangXuLy += User.Identity.Name + ";";
             }
             else if (rcbTrangThaiXuLy.SelectedItem.Text == "Đã xử lý")
@@ -446,14 +447,15 @@ public partial class VBDen_VBDaGiaoXuLy_ChuyenXuLy : Page
                 vb.DanhSachNguoiDaXuLy += User.Identity.Name + ";";
                 vb.DanhSachNguoiChoYKien += User.Identity.Name + ";";
 
-                node_login.TrangThai = "Đã xử lý " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
+                if (node_login != null)
+                    node_login.TrangThai = "Đã xử lý " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
             }
             else
             {
                 vb.DanhSachNguoiKhongXuLy += User.Identity.Name + ";";
             }
 
-            if (txtYKienXuLy.Text != null && txtYKienXuLy.Text.Length > 0)
+            if (node_login != null && txtYKienXuLy.Text != null && txtYKienXuLy.Text.Length > 0)
             {
                 node_login.DaChoYKien = txtYKienXuLy.Text;
                 node_login.ThoiGianChoYKien = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
@@ -844,6 +846,7 @@ public partial class VBDen_VBDaGiaoXuLy_ChuyenXuLy : Page
 
     protected void hlXoaCB_Click(object sender, EventArgs e)
     {
+        if (rtvLuongXuLy.SelectedNode == null) return;
         delNodoLuongXuly(rtvLuongXuLy.SelectedNode);
     }
 

@@ -95,7 +95,8 @@ public partial class VBDen_VbChuaPheXuLy_CapNhatTrangThai : System.Web.UI.Page
 
         var infoUser = _db.DanhBas.FirstOrDefault(o => o.MaDanhBa == User.Identity.Name);
         var Node = LogLuongXuLy.FirstOrDefault(o => o.Title.Contains(infoUser.HoVaTen));
-        Node.TrangThai = "";
+        if (Node != null)
+            Node.TrangThai = "";
 
 
         if (detail.DanhSachNguoiChuaXuLy != null && detail.DanhSachNguoiChuaXuLy.Length > 1)
@@ -170,7 +171,7 @@ public partial class VBDen_VbChuaPheXuLy_CapNhatTrangThai : System.Web.UI.Page
         pr.User = infoUser.HoVaTen;
         pr.UserName = infoUser.MaDanhBa;
         pr.Time = DateTime.Now;
-        pr.Title = Node.TrangThai;
+        pr.Title = Node != null ? Node.TrangThai : rcbTrangThaiXuLy.SelectedItem.Text + " " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
         LogNhatKy.Add(pr);
         detail.vbdLog = XuLy.Convert_NhatKy_ToXML(LogNhatKy);
         _db.SubmitChanges();

@@ -196,9 +196,6 @@ public partial class VBDen_wcVBDenNhatKy : System.Web.UI.UserControl
         }
 
         showTrangThai(TrangThai);
-        rlvNhatKy.Rebind();
-
-        rlvYKienXuLy.Rebind();
         try
         {
             loadTreeView(detail.LuongXuLy);
@@ -222,6 +219,9 @@ public partial class VBDen_wcVBDenNhatKy : System.Web.UI.UserControl
         {
 
         }
+        rlvNhatKy.Rebind();
+
+        rlvYKienXuLy.Rebind();
 
     }
     private void bindYKien()

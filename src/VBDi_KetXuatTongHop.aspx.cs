@@ -231,7 +231,7 @@ public partial class VBDi_KetXuatTongHop : Page
                     h.vbd.TrichYeuKhongDau.Contains(searchS))
                     )
 &&
-                    (tralaiS == "" || h.vbd.TraLoiCongVan.Contains(tralaiS))
+                    (searchSTraLai == null || tralaiS != "" && (h.vbd.TraLoiCongVan.StartsWith(tralaiS) || h.vbd.TraLoiCongVan.Contains(";" + tralaiS)))
 
           )
                     .OrderBy(h => h.vbd.SoVanBanDi)

@@ -169,7 +169,7 @@ public partial class VBDi_TrinhLDPhong_CapNhat : System.Web.UI.Page
             GridDataItem item = e.Item as GridDataItem;
             int Id = Convert.ToInt32(item.GetDataKeyValue("Id"));
             VanBanDinqtfile vbdf = db.VanBanDinqtfiles.FirstOrDefault(o => o.Id == Id);
-            System.IO.File.Delete(des + vbdf.Name);
+            System.IO.File.Delete(Server.MapPath("~" + vbdf.Path));
             db.VanBanDinqtfiles.DeleteOnSubmit(vbdf);
             db.SubmitChanges();
         }
@@ -579,7 +579,7 @@ public partial class VBDi_TrinhLDPhong_CapNhat : System.Web.UI.Page
             u.UserName = d.MaDanhBa;
             u.TenTaiKhoan = d.HoVaTen;
             string cv = "-";
-            foreach (String chucvu in d.ChucVu.Split(new char[] { ';' }))
+            foreach (String chucvu in (d.ChucVu ?? "").Split(new char[] { ';' }))
             {
                 if (chucvu != null & chucvu != "")
                 {

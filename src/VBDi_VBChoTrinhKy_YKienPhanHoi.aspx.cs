@@ -169,7 +169,7 @@ public partial class VBDi_VBChoTrinhKy_YKienPhanHoi : System.Web.UI.Page
         string attach = null;
         foreach (var f in vbf)
         {
-            attach = attach + @"<a href='" + f.Path + "' target='_blank'>" + f.Name + "</a>" + ",";
+            attach = attach + @"<a href='" + HttpUtility.HtmlEncode(f.Path) + "' target='_blank'>" + HttpUtility.HtmlEncode(f.Name) + "</a>" + ",";
         }
         if (vbf != null)
         { lblDinhKem.Text = attach; }

@@ -130,8 +130,8 @@ public partial class VBDi_wsVBDiDetail : System.Web.UI.UserControl
             List<clsLuongXuLy> listLuong = XuLy.Convert_LuongXuLy_toList_VBD(detail.LuongXuLy);
             foreach (clsLuongXuLy item in listLuong)
             {
-                // Substring match, so every node whose NodeID contains the user name gets stamped.
-                if (item.NodeID.Contains(this.Page.User.Identity.Name))
+                // Exact match, so only nodes whose NodeID is the user name get stamped.
+                if (item.NodeID == this.Page.User.Identity.Name)
                 {
                     // A DaDoc shorter than 3 characters counts as unset, and an existing read
                     // stamp is never overwritten.

@@ -118,10 +118,13 @@ namespace VOfficeProject.LienThong
             lblSoVanBanGoc.Text = detail.DocumentId;
             lblTrichYeu.Text = detail.Subject;
             var danhba = db.DanhBas.FirstOrDefault(o => o.MaDanhBa.Equals(this.User.Identity.Name));
-            txtDepartment.Text = danhba.PhongBan;
-            txtStaff.Text = danhba.HoVaTen;
-            txtMobile.Text = danhba.SoDiDong;
-            txtEmail.Text = danhba.Email;
+            if (danhba != null)
+            {
+                txtDepartment.Text = danhba.PhongBan;
+                txtStaff.Text = danhba.HoVaTen;
+                txtMobile.Text = danhba.SoDiDong;
+                txtEmail.Text = danhba.Email;
+            }
         }
         protected void hlSubmit_Click(object sender, EventArgs e)
         {

@@ -77,7 +77,7 @@ public partial class wsLienThongDiDetail : System.Web.UI.UserControl
 
         tblLienThongVBDifile[] arrFile = VOfficeProject.Old_App_Code.wsCache.GetWebService().LT_getVBDiFilesByDocId(DocId);
         string resultfiles = null;
-        foreach (tblLienThongVBDifile row in arrFile)
+        foreach (tblLienThongVBDifile row in arrFile ?? new tblLienThongVBDifile[0])
         {
             resultfiles += "<a href='" + HttpUtility.HtmlAttributeEncode(ConfigurationManager.AppSettings["CucVOffice_URL"].ToString() + row.Path) + "' target='_blank'>" + HttpUtility.HtmlEncode(row.Name) + "</a>,";
         }
@@ -229,14 +229,14 @@ public partial class wsLienThongDiDetail : System.Web.UI.UserControl
                     node["ATT"].InnerText = node["ATT"].InnerText.Replace("@;#", "");
                     node["ATT"].InnerText = node["ATT"].InnerText.Replace(";#", "");
                     if (node["ATT"].InnerText.Length > 0)
-                        ob.ATT = "<tr><td><b>Tệp đính kèm</b>:" + node["ATT"].InnerText+"</td></tr>";
+                        ob.ATT = "<tr><td><b>Tệp đính kèm</b>:" + HttpUtility.HtmlEncode(node["ATT"].InnerText)+"</td></tr>";
 
                 }
                 if (!node["NhomXuLy"].IsEmpty && node["NhomXuLy"].InnerText.Length>0)
                 {
                     ob.NhomXuLy = "<table  style=\"background-color: navajowhite; width: 100%\"><tbody> <tr> <td><b>Thông tin nhóm xử lý văn bản </b></td></tr>" +
-                        "<tr><td><b>Nhóm xử lý:</b>" + node["NhomXuLy"].InnerText + "</td> </tr>" +
-                        "<tr><td><b>Người chủ trì:</b>" + (!node["NguoiChuTri"].IsEmpty ? node["NguoiChuTri"].InnerText : "") + "</td> </tr> </tbody> </table>";
+                        "<tr><td><b>Nhóm xử lý:</b>" + HttpUtility.HtmlEncode(node["NhomXuLy"].InnerText) + "</td> </tr>" +
+                        "<tr><td><b>Người chủ trì:</b>" + (!node["NguoiChuTri"].IsEmpty ? HttpUtility.HtmlEncode(node["NguoiChuTri"].InnerText) : "") + "</td> </tr> </tbody> </table>";
                 }
                 lst.Add(ob);
             }

@@ -204,9 +204,9 @@ namespace VOfficeProject.LienThongBo
                                     "<tr>" +
                                     " <td><b>Thông tin nhóm xử lý văn bản </b></td>" +
                                     "</tr>" +
-                                        "<tr><td><b>Nhóm xử lý:</b>" + childrenNode1["NhomXuLy"].InnerText + "</td>" +
+                                        "<tr><td><b>Nhóm xử lý:</b>" + HttpUtility.HtmlEncode(childrenNode1["NhomXuLy"].InnerText) + "</td>" +
                                     " </tr>" +
-                                    "<tr><td><b>Người chủ trì:</b>" + (childrenNode1["NguoiChuTri"].IsEmpty == false ? childrenNode1["NguoiChuTri"].InnerText : "") + "</td>" +
+                                    "<tr><td><b>Người chủ trì:</b>" + (childrenNode1["NguoiChuTri"].IsEmpty == false ? HttpUtility.HtmlEncode(childrenNode1["NguoiChuTri"].InnerText) : "") + "</td>" +
                                     " </tr>" +
                                 " </tbody>" +
                             " </table>";

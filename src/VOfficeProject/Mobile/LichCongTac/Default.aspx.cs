@@ -98,7 +98,8 @@ namespace VOfficeProject.Mobile.LichCongTac
                             chucvu += LShucvu.FirstOrDefault(o => o.Id.Equals(Convert.ToInt32(mChuVu[0]))).MaChucVu + ",";
                         }
                     }
-                    chucvu = "-" + chucvu.Substring(0, chucvu.Length - 1);
+                    if (chucvu.Length > 0)
+                        chucvu = "-" + chucvu.Substring(0, chucvu.Length - 1);
                     oUser.ChucVu = chucvu;
                     oUser.TenTaiKhoan += oUser.ChucVu;
                 }

@@ -34,7 +34,8 @@ namespace VOfficeProject.Mobile.LichCongTac
                 rcbPhongBan.DataTextField = "TenPhongBan";
                 rcbPhongBan.DataBind();
 
-                string selectedPhong = db.DanhBas.FirstOrDefault(o => o.MaDanhBa == this.User.Identity.Name).PhongBan;
+                var oDanhBa = db.DanhBas.FirstOrDefault(o => o.MaDanhBa == this.User.Identity.Name);
+                string selectedPhong = oDanhBa != null ? oDanhBa.PhongBan : null;
                 if (selectedPhong == null || !selectedPhong.Contains("#"))
                 {
                     selectedPhong = "Văn phòng";
@@ -58,7 +59,7 @@ namespace VOfficeProject.Mobile.LichCongTac
                 }
                 else
                 {
-                    if (!oMau.GiaTri.Contains(this.User.Identity.Name + ";"))
+                    if (!(";" + oMau.GiaTri).Contains(";" + this.User.Identity.Name + ";"))
                     {
                         rcbPhongBan.Enabled = false;
                     }
@@ -142,7 +143,8 @@ namespace VOfficeProject.Mobile.LichCongTac
                             chucvu += LShucvu.FirstOrDefault(o => o.Id.Equals(Convert.ToInt32(mChuVu[0]))).MaChucVu + ",";
                         }
                     }
-                    chucvu = "-" + chucvu.Substring(0, chucvu.Length - 1);
+                    if (chucvu.Length > 0)
+                        chucvu = "-" + chucvu.Substring(0, chucvu.Length - 1);
                     oUser.ChucVu = chucvu;
                     oUser.TenTaiKhoan += oUser.ChucVu;
                 }

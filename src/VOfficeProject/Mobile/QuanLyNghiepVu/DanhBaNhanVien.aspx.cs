@@ -88,7 +88,7 @@ namespace VOfficeProject.Mobile.QuanLyNghiepVu
                 var godKnows = control as HtmlGenericControl;
                 if (godKnows != null)
                 {
-                    var nameVar = godKnows.Attributes["id"];
+                    var nameVar = godKnows.ID ?? godKnows.Attributes["id"];
                     if (nameVar != null && nameVar.Equals(className))
                     {
                         yield return godKnows;

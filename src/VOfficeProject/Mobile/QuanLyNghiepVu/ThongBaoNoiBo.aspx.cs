@@ -196,7 +196,7 @@ namespace VOfficeProject.Mobile.QuanLyNghiepVu
             {
                 searchS = txtSearchKey.Text;
             }
-            List<string> quyen = (List<string>)Session["Quyen" + ViewState["_PageID"]];
+            List<string> quyen = (List<string>)Session["Quyen" + ViewState["_PageID"]] ?? new List<string>();
             var query = db.ThongBaos
                 .Join(db.DanhBas, dph => dph.NguoiPhatHanh, ndp => ndp.MaDanhBa, (dph, ndp) => new { dph, ndp })
                 .Where(o => quyen.Where(q => (q == "chanhvanphong" || q == "tonghop")).Count() > 0 || o.dph.NguoiPhatHanh == this.User.Identity.Name || o.dph.TrangThai == 2)

@@ -58,9 +58,9 @@ namespace VOfficeProject.Mobile.VBDen
             String files = null;
             wsCuc.tblLienThongVBDenfile[] arrFiles = wsCache.GetWebService().LT_getVBDenFilesByDocId(DocId);
 
-            foreach (wsCuc.tblLienThongVBDenfile item in arrFiles)
+            foreach (wsCuc.tblLienThongVBDenfile item in arrFiles ?? new wsCuc.tblLienThongVBDenfile[0])
             {
-                files += "<a href='" + ConfigurationManager.AppSettings["CucVOffice_URL"].ToString() + item.Path + "' target='_blank'>" + item.Name + "</a>,";
+                files += "<a href='" + HttpUtility.HtmlAttributeEncode(ConfigurationManager.AppSettings["CucVOffice_URL"].ToString() + item.Path) + "' target='_blank'>" + HttpUtility.HtmlEncode(item.Name) + "</a>,";
             }
             if (arrFiles != null)
             {

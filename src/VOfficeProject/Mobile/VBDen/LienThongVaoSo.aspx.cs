@@ -114,13 +114,13 @@ namespace VOfficeProject.Mobile.VBDen
             }
             wsCuc.tblLienThongVBDen dt = (wsCuc.tblLienThongVBDen)wsCache.GetWebService().LT_getVBDenDetail(Id);
     
-            if (dt.MaTrangThai.Equals("13"))
+            if (dt != null && dt.MaTrangThai.Equals("13"))
             {
                 lblStatus.Text = "Văn bản này được yêu cầu lấy lại, vui lòng phản hồi trạng thái trước khi thực hiện thao tác này.";
                 lblStatus.Visible = true;
                 hlSubmit.Visible = false;
             }
-            if (dt.MaTrangThai.Equals("02"))
+            if (dt != null && dt.MaTrangThai.Equals("02"))
             {
                 lblStatus.Text = "Văn bản này đã từ chối tiếp nhận, vui lòng cập nhật trạng thái \"Đã tiếp nhận\" trước thao tác này.";
                 lblStatus.Visible = true;

@@ -109,7 +109,7 @@ namespace VOfficeProject.Mobile.VBDen
             {
                 if (control is HtmlGenericControl ctl)
                 {
-                    string sz = ctl.Attributes["id"];
+                    string sz = ctl.ID;
                     if (sz != null && sz.Equals(className))
                     {
                         yield return ctl;

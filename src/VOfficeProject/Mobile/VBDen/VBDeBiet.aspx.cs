@@ -112,7 +112,7 @@ namespace VOfficeProject.Mobile.VBDen
 
                 if (divControl != null)
                 {
-                    var listClasses = divControl.Attributes["id"];
+                    var listClasses = divControl.ID;
 
                     if (listClasses != null && listClasses.Equals(className))
                         yield return divControl;

@@ -64,7 +64,14 @@ namespace VOfficeProject.Mobile.VBDen
                 hlSubmit.Visible = false;
                 return;
             }
-            var curNode = luong.Where(o => o.Title.Contains(user.HoVaTen)).FirstOrDefault();
+            if (user == null)
+            {
+                lblStatus.Visible = true;
+                lblStatus.Text = "Bạn không thực hiện được thao tác này vì không có tên trong cây nhân lực";
+                return;
+            }
+            var curNode = luong.Where(o => o.Title.Contains(user.HoVaTen)).FirstOrDefault()
+                ?? luong.Where(o => o.NodeID != ";root;" && o.NodeID.Contains(User.Identity.Name)).FirstOrDefault();
             if (detail.DanhSachNguoiDangXuLy != null)
             {
                 detail.DanhSachNguoiDangXuLy = detail.DanhSachNguoiDangXuLy.Replace(User.Identity.Name + ";", "");

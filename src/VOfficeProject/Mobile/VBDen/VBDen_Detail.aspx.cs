@@ -399,7 +399,7 @@ namespace VOfficeProject.Mobile.VBDen
                 nhatKy.Title = item["Title"].InnerText;
                 if (!item["Body"].IsEmpty)
                 {
-                    nhatKy.Body = "   <div class=\"form-group row\"> <label class=\"col-4 col-form-label\">Nội dung:</label><label class=\"col-8 col-form-label\">" + item["Body"].InnerText + "</label></div>";
+                    nhatKy.Body = "   <div class=\"form-group row\"> <label class=\"col-4 col-form-label\">Nội dung:</label><label class=\"col-8 col-form-label\">" + HttpUtility.HtmlEncode(item["Body"].InnerText) + "</label></div>";
                 }
 
                 if (!item["ATT"].IsEmpty)

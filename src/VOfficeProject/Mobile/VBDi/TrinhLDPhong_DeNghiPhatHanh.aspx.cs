@@ -208,7 +208,8 @@ namespace VOfficeProject.Mobile.VBDi
                     VanBanDinqtfile VanBanDinqtfile =
                         db.VanBanDinqtfiles.FirstOrDefault(o =>
                             o.Id.Equals(Convert.ToInt32(rcbFilesLst.SelectedValue)));
-                    url = VanBanDinqtfile.Path;
+                    if (VanBanDinqtfile != null)
+                        url = VanBanDinqtfile.Path;
                     return;
                 }
             }

@@ -176,7 +176,7 @@ namespace VOfficeProject.Mobile.VBDi
                 if (!xn["Body"].IsEmpty)
                 {
                     ykxulie.Body = "   <div class=\"form-group\"> <label class=\"col-4 col-form-label\">Nội dung:</label>" +
-                        "<label class=\"col-8 col-form-label\">" + xn["Body"].InnerText + "</label></div>";
+                        "<label class=\"col-8 col-form-label\">" + Server.HtmlEncode(xn["Body"].InnerText) + "</label></div>";
                 }
                 if (!xn["ATT"].IsEmpty)
                 {

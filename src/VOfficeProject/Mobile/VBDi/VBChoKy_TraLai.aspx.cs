@@ -196,7 +196,8 @@ namespace VOfficeProject.Mobile.VBDi
             }
             catch (Exception)
             {
-                
+                ClientScript.RegisterStartupScript(GetType(), "traLaiLoi", "alert('Trả lại văn bản không thành công.');", true);
+                return;
             }
             Response.Redirect("/Mobile/VBDi/VBChoKy.aspx");
         }

@@ -137,22 +137,22 @@ namespace VOfficeProject.Mobile.VBDi
                 item.Time = Convert.ToDateTime(xn["Time"].InnerText);
                 item.Title = xn["Title"].InnerText;
                 item.Body = xn["Body"].InnerText;
-                if (!xn["NguoiChuTri"].IsEmpty)
+                if (xn["NguoiChuTri"] != null && !xn["NguoiChuTri"].IsEmpty)
                 {
                     item.NguoiChuTri = "   <div class=\"form-group\"> <label class=\"col-4 col-form-label\">Người chủ trì:</label>" +
-                          "<label class=\"col-8 col-form-label\">" + xn["NguoiChuTri"].InnerText + "</label>" +
+                          "<label class=\"col-8 col-form-label\">" + HttpUtility.HtmlEncode(xn["NguoiChuTri"].InnerText) + "</label>" +
                           "</div>";
                 }
-                if (!xn["ATT"].IsEmpty)
+                if (xn["ATT"] != null && !xn["ATT"].IsEmpty)
                 {
                     item.ATT = "   <div class=\"form-group\"> <label class=\"col-4 col-form-label\">Đính kèm:</label>" +
                           "<label class=\"col-8 col-form-label\">" + xn["ATT"].InnerText + "</label>" +
                           "</div>";
                 }
-                if (!xn["NhomXuLy"].IsEmpty)
+                if (xn["NhomXuLy"] != null && !xn["NhomXuLy"].IsEmpty)
                 {
                     item.NhomXuLy = "   <div class=\"form-group\"> <label class=\"col-4 col-form-label\">Nhóm xử lý tiếp theo:</label>" +
-                          "<label class=\"col-8 col-form-label\">" + xn["NhomXuLy"].InnerText + "</label>" +
+                          "<label class=\"col-8 col-form-label\">" + HttpUtility.HtmlEncode(xn["NhomXuLy"].InnerText) + "</label>" +
                           "</div>";
                 }
                 lsts.Add(item);
@@ -182,7 +182,7 @@ namespace VOfficeProject.Mobile.VBDi
                 if (!xn["Body"].IsEmpty)
                 {
                     item.Body = "   <div class=\"form-group\"> <label class=\"col-4 col-form-label\">Nội dung:</label>" +
-                          "<label class=\"col-8 col-form-label\">" + xn["Body"].InnerText + "</label>" +
+                          "<label class=\"col-8 col-form-label\">" + HttpUtility.HtmlEncode(xn["Body"].InnerText) + "</label>" +
                           "</div>";
                 }
                 if (!xn["ATT"].IsEmpty)

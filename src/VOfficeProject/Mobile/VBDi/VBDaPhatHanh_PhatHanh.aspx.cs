@@ -1197,7 +1197,7 @@ namespace VOfficeProject.Mobile.VBDi
                 signImageArray = System.IO.File.ReadAllBytes(pathSig);
 
                 ServicePointManager.Expect100Continue = true;
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                 X509Certificate2 myCertificate = new X509Certificate2(this.Server.MapPath("~/APP_ID_VGCA_Application_Provider_certificate.p12"), "CERTIFICATE_PASSWORD");
                 byte[] outPDFArray;
                 Old_App_Code.WSSignPDF.SignPDF siginProxy = new Old_App_Code.WSSignPDF.SignPDF();

@@ -50,7 +50,6 @@ namespace VOfficeProject.Mobile.VBDi
         #region Functions      
         private void loadDetail()
         {
-            bindCanBoTree();
             int Id = Convert.ToInt32(Request.QueryString["Id"]);
             VanBanDi_garlero detail = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
             // The current user is matched either as a plain NodeID or inside a ";"-delimited group
@@ -77,6 +76,7 @@ namespace VOfficeProject.Mobile.VBDi
                     rbIsDang.SelectedValue = "1";
                 }
             }
+            bindCanBoTree();
         }
 
         private void bindCanBoTree()
@@ -230,9 +230,9 @@ namespace VOfficeProject.Mobile.VBDi
                 if (rdXLC.Checked == true) sQuyen = "Xử lý chính";
                 if (rbCD.Checked == true) sQuyen = "Chỉ đạo";
                 if (rdCT.Checked == true) sQuyen = "Chủ trì";
-                // An entry is added only when no existing NodeID contains this id as a substring.
+                // An entry is added only when no existing NodeID equals this id.
                 // Re-checking an already listed person changes nothing.
-                if (listLuongXuLy.Where(o => o.NodeID.Contains(selectedNodeRowID.NodeID)).Count() < 1)
+                if (listLuongXuLy.Where(o => o.NodeID == selectedNodeRowID.NodeID).Count() < 1)
                 {
                     // Neu roleID chi tồn tại 1.(Xử lý chính)
                     
@@ -315,7 +315,7 @@ namespace VOfficeProject.Mobile.VBDi
             {
                 selectedNode.ImageUrl = null;
                 //Loại bỏ Node trong cây root
-                var t = listLuongXuLy.FirstOrDefault(o => o.NodeID.Contains(selectedNodeRowID.NodeID));
+                var t = listLuongXuLy.FirstOrDefault(o => o.NodeID == selectedNodeRowID.NodeID);
                 if (t != null) listLuongXuLy.Remove(t);
                 // Mở node trạng thái tich
                 selectedNode.ForeColor = System.Drawing.Color.Black;
@@ -349,6 +349,7 @@ namespace VOfficeProject.Mobile.VBDi
         protected void rtvUserByPhongBan_NodeClick(object sender, RadTreeNodeEventArgs e)
         {
             e.Node.Checked = true;
+            checkNode(e.Node);
         }
         protected void hlSubmit_Click(object sender, EventArgs e)
         {

@@ -458,7 +458,7 @@ namespace VOfficeProject.Mobile.VBDi
                 item.Title = Node["Title"].InnerText;
                 if (!Node["Body"].IsEmpty)
                 {
-                    item.Body = "   <div class=\"form-group\"> <label class=\"col-4 col-form-label\">Nội dung:</label><label class=\"col-8 col-form-label\">" + Node["Body"].InnerText + "</label></div>";
+                    item.Body = "   <div class=\"form-group\"> <label class=\"col-4 col-form-label\">Nội dung:</label><label class=\"col-8 col-form-label\">" + HttpUtility.HtmlEncode(Node["Body"].InnerText) + "</label></div>";
                 }
 
                 if (!Node["ATT"].IsEmpty)

@@ -98,7 +98,7 @@ namespace VOfficeProject.Mobile.VBNoiBo
                 var htmlControl = control as HtmlGenericControl;
                 if (htmlControl != null)
                 {
-                    var attribute = htmlControl.Attributes["id"];
+                    var attribute = htmlControl.ID;
                     if (attribute != null && attribute.Equals(className))
                     {
                         yield return htmlControl;

@@ -122,7 +122,7 @@ namespace VOfficeProject.Mobile.VBNoiBo
             {              
                 string xemString = "normal";
                 xemString = (!(v.DanhSachNguoiXem ?? "").StartsWith(username + ";") && !(v.DanhSachNguoiXem ?? "").Contains(";" + username + ";")) ? "bold" : "normal";
-                rs.Add(new clsListviewRow(v.Id, v.SoGhiSo, v.TrichYeu, v.NgayDen.Value.ToString("d/M/yyyy"), v.DanhSachNguoiXem, xemString));
+                rs.Add(new clsListviewRow(v.Id, v.SoGhiSo, v.TrichYeu, v.NgayDen.HasValue ? v.NgayDen.Value.ToString("d/M/yyyy") : string.Empty, v.DanhSachNguoiXem, xemString));
             }
             return rs;
         }

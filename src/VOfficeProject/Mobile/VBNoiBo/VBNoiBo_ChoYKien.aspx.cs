@@ -58,7 +58,7 @@ namespace VOfficeProject.Mobile.VBNoiBo
             var people = doccument.DanhBas.FirstOrDefault(o => o.MaDanhBa == User.Identity.Name);
 
             var LuongXuLy = XuLy.Convert_LuongXuLy_toList(detail.LuongXuLy);
-            if (!LuongXuLy.Any(o => o.NodeID != ";root;" && o.NodeID.Contains(User.Identity.Name)))
+            if (!LuongXuLy.Any(o => o.NodeID != ";root;" && o.NodeID.Split(';').Contains(User.Identity.Name)))
             {
                 lblStatus.Visible = true;
                 lblStatus.Text = "Bạn không thực hiện được thao tác này vì không có tên trong cây nhân lực";
@@ -68,13 +68,13 @@ namespace VOfficeProject.Mobile.VBNoiBo
             var LuongXuLyIssue = LuongXuLy.FirstOrDefault(o => o.Title.Contains(people.HoVaTen));
 
             if (detail.DanhSachNguoiDangXuLy != null)
-                detail.DanhSachNguoiDangXuLy = detail.DanhSachNguoiDangXuLy.Replace(User.Identity.Name + ";", "");
+                detail.DanhSachNguoiDangXuLy = RemoveUser(detail.DanhSachNguoiDangXuLy, User.Identity.Name);
             if (detail.DanhSachNguoiChuaXuLy!=null)
-                detail.DanhSachNguoiChuaXuLy= detail.DanhSachNguoiChuaXuLy.Replace(User.Identity.Name + ";", "");
+                detail.DanhSachNguoiChuaXuLy= RemoveUser(detail.DanhSachNguoiChuaXuLy, User.Identity.Name);
             if (detail.DanhSachNguoiDaXuLy != null)
-                detail.DanhSachNguoiDaXuLy = detail.DanhSachNguoiDaXuLy.Replace(User.Identity.Name + ";", "");
+                detail.DanhSachNguoiDaXuLy = RemoveUser(detail.DanhSachNguoiDaXuLy, User.Identity.Name);
             if (detail.DanhSachNguoiKhongXuLy != null)
-                detail.DanhSachNguoiKhongXuLy = detail.DanhSachNguoiKhongXuLy.Replace(User.Identity.Name + ";", "");
+                detail.DanhSachNguoiKhongXuLy = RemoveUser(detail.DanhSachNguoiKhongXuLy, User.Identity.Name);
             switch (rcbTrangThaiXuLy.SelectedItem.Text)
             {
                 case "Đang xử lý":
@@ -139,6 +139,11 @@ namespace VOfficeProject.Mobile.VBNoiBo
             doccument.SubmitChanges();
             RedirectPrePage();
 
+        }
+
+        private static string RemoveUser(string list, string name)
+        {
+            return (";" + list).Replace(";" + name + ";", ";").Substring(1);
         }
 
         protected void hlClose_Click(object sender, EventArgs e)

@@ -307,7 +307,7 @@ namespace VOfficeProject.Mobile.VBNoiBo
                 e.Node.ImageUrl = "/images/Tree/luong.gif";
             }
 
-            if (usr.Title.Contains("Ý kiến:"))
+            if (usr.Title != null && usr.Title.Contains("Ý kiến:"))
             {
                 e.Node.CssClass = "orange";
             }
@@ -349,7 +349,7 @@ namespace VOfficeProject.Mobile.VBNoiBo
                 item.Title = node["Title"].InnerText;
                 if (!node["Body"].IsEmpty)
                 {
-                    item.Body = "   <div class=\"form-group row\"> <label class=\"col-4 col-form-label\">Nội dung:</label><label class=\"col-8 col-form-label\">" + node["Body"].InnerText + "</label></div>";
+                    item.Body = "   <div class=\"form-group row\"> <label class=\"col-4 col-form-label\">Nội dung:</label><label class=\"col-8 col-form-label\">" + HttpUtility.HtmlEncode(node["Body"].InnerText) + "</label></div>";
                 }
                 if (!node["ATT"].IsEmpty)
                 {

@@ -29,7 +29,7 @@ namespace VOfficeProject
 
             User user = db.Users.FirstOrDefault(o => o.Account == username);
             DanhBa uDanhbaUser = db.DanhBas.FirstOrDefault(o => o.MaDanhBa == username);
-            if (user == null && uDanhbaUser == null)
+            if (user == null || uDanhbaUser == null)
             {
                 Response.Redirect("/SignIn.aspx");
             }
@@ -152,7 +152,8 @@ namespace VOfficeProject
         private static bool IsImageFile(string fileName)
         {
             var mimeType = MimeMapping.GetMimeMapping(fileName ?? string.Empty);
-            return mimeType != null && mimeType.StartsWith("image/", StringComparison.OrdinalIgnoreCase);
+            return mimeType != null && mimeType.StartsWith("image/", StringComparison.OrdinalIgnoreCase)
+                && !mimeType.Equals("image/svg+xml", StringComparison.OrdinalIgnoreCase);
         }
 
        

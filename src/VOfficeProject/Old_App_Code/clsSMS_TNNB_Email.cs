@@ -36,7 +36,7 @@ namespace VOfficeProject.Old_App_Code
             {
                 NhomXuLyTiep = NhomXuLyTiep.Replace(",", ";");
             }
-            if (NhomXuLyTiep != null && NhomXuLyTiep.Contains(";"))
+            if (!string.IsNullOrEmpty(NhomXuLyTiep))
             {
                 string[] lst = NhomXuLyTiep.Replace(" ", "").Split(';');
                 foreach (string item in lst)

@@ -38,7 +38,8 @@ namespace VOfficeProject.Old_App_Code
             oItem.Loai = "Văn bản gửi";
 
             // Sender shown as "Full name<username>".
-            oItem.DanhSachNguoiXem = mDataTable.DanhBas.FirstOrDefault(o => o.MaDanhBa.Equals(username)).HoVaTen + "<" + username + ">";
+            var oDanhBa = mDataTable.DanhBas.FirstOrDefault(o => o.MaDanhBa.Equals(username));
+            oItem.DanhSachNguoiXem = (oDanhBa != null ? oDanhBa.HoVaTen : "") + "<" + username + ">";
             oItem.NgayGui = DateTime.Now;
             oItem.TrangThai = false;
             mDataTable.TinNhanNoiBos.InsertOnSubmit(oItem);

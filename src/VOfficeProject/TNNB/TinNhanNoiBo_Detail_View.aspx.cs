@@ -62,7 +62,7 @@ namespace VOfficeProject.TNNB
         {
             int thisId = Convert.ToInt32(Request.QueryString["Id"]);
             TinNhanNoiBo itemData = db.TinNhanNoiBos.FirstOrDefault(o => o.Id == thisId);
-            lblTieuDe.Text = itemData.Chude;
+            lblTieuDe.Text = Server.HtmlEncode(itemData.Chude);
             lblNgayGui.Text = ((DateTime)itemData.NgayGui).ToString("dd/MM/yyyy HH:mm");
             reNoiDung.Content = itemData.NoiDung;
             bindgrid(itemData.NhomNhan);

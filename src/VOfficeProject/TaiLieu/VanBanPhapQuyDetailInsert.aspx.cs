@@ -449,7 +449,7 @@ namespace VOfficeProject.TaiLieu
             {
                 int Id = Convert.ToInt32(Request.QueryString["Id"].ToString());
                 ThongTin vb = db.ThongTins.Where(o => o.Id == Id).FirstOrDefault();
-                if (Quyen.Where(o => o == "vanthu").Count() <= 0 && !(vb.NguoiLap == Page.User.Identity.Name))
+                if ((Quyen == null || Quyen.Where(o => o == "vanthu").Count() <= 0) && !(vb != null && vb.NguoiLap == Page.User.Identity.Name))
                 {
                     rgDinhKem.MasterTableView.GetColumn("Delete").Visible = false;
                 }

@@ -85,7 +85,7 @@ namespace VOfficeProject.TaiLieu
 
         protected void hlXoa_Click(object sender, EventArgs e)
         {
-            if (((List<string>)Session["Quyen" + (this.ViewState["_PageID"] as string)]).Where(o => o == "vanthu").Count() > 0)
+            if ((Session["Quyen" + (this.ViewState["_PageID"] as string)] as List<string> ?? new List<string>()).Where(o => o == "vanthu").Count() > 0)
             {
                 // With no selection nothing is queued, but the grid still rebinds.
                 foreach (GridDataItem item in RadGrid1.SelectedItems)
@@ -109,7 +109,7 @@ namespace VOfficeProject.TaiLieu
 
         protected void hlSua_Click(object sender, EventArgs e)
         {
-            if (((List<string>)Session["Quyen" + (this.ViewState["_PageID"] as string)]).Where(o => o == "vanthu").Count() > 0)
+            if ((Session["Quyen" + (this.ViewState["_PageID"] as string)] as List<string> ?? new List<string>()).Where(o => o == "vanthu").Count() > 0)
             {
                 try
                 {

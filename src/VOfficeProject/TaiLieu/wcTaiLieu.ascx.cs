@@ -68,7 +68,7 @@ namespace VOfficeProject.TaiLieu
             string _dinhKemFile = null;
             foreach (var file in lstFileAttach)
             {
-                _dinhKemFile += "<a href='" + file.Path + "' target='_blank'>" + file.Name + "</a><br />";
+                _dinhKemFile += "<a href='" + HttpUtility.HtmlAttributeEncode(file.Path) + "' target='_blank'>" + HttpUtility.HtmlEncode(file.Name) + "</a><br />";
             }
             if (lstFileAttach != null)
                 lblDinhKem.Text = _dinhKemFile;

@@ -311,7 +311,7 @@ namespace VOfficeProject.VBDen
                 {
                     DataRow row;
                     row = temp.NewRow();
-                    row["NgayDen"] = item.NgayDen.Value.ToString("dd/MM/yyyy"); 
+                    row["NgayDen"] = item.NgayDen.HasValue ? item.NgayDen.Value.ToString("dd/MM/yyyy") : "";
                     row["SoVBDen"] = item.SoVanBanDen;
                     row["KyHieuVB"] = item.SoGhiSo;
                     row["NoiGui"] = item.NoiGui;

@@ -104,7 +104,7 @@ namespace VOfficeProject.VBDen
                 // Rows are numbered from 1 in NgayDen order, since the query is already sorted.
                 tk.STT = ++cout;
                 tk.NgayGiao = item.NgayDen.Value.ToString("dd/MM/yyyy");
-                tk.NgayVanBan = item.NgayVanBan.Value.ToString("dd/MM/yyyy");
+                tk.NgayVanBan = item.NgayVanBan.HasValue ? item.NgayVanBan.Value.ToString("dd/MM/yyyy") : null;
                 tk.TrichYeu = item.TrichYeu;
                 tk.YKienNguoiPhe = item.GhiChu;
                 tk.NoiGui = item.NoiGui;

@@ -32,6 +32,11 @@ namespace VOfficeProject.VBDen
         /// </summary>
         protected void RadGrid1_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
         {
+            if (!rdpTuNgay.SelectedDate.HasValue || !rdpDenNgay.SelectedDate.HasValue)
+            {
+                RadGrid1.DataSource = new List<clsThongKeXuLy>();
+                return;
+            }
             clsSession session = new clsSession();
             var DsNhom = session.getGroupsByUserName(Page.User.Identity.Name);
             List<string> lstRole = new List<string>();

@@ -74,6 +74,17 @@ namespace VOfficeProject.VBDen
 
         }
 
+        private static string RemoveEntry(string list, string name)
+        {
+            List<string> parts = list.Split(';').ToList();
+            for (int i = parts.Count - 2; i >= 0; i--)
+            {
+                if (parts[i] == name)
+                    parts.RemoveAt(i);
+            }
+            return string.Join(";", parts);
+        }
+
         protected void rgVBList_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
         {
             string Id = Request.QueryString["AllId"];
@@ -113,11 +124,11 @@ namespace VOfficeProject.VBDen
                     int Id = Convert.ToInt32(((GridEditableItem)(item)).GetDataKeyValue("Id"));
                     var q = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == Id);
 
-                    q.DanhSachNguoiChuaXuLy = q.DanhSachNguoiChuaXuLy.Replace(this.User.Identity.Name + ";", "");
+                    q.DanhSachNguoiChuaXuLy = RemoveEntry(q.DanhSachNguoiChuaXuLy, this.User.Identity.Name);
                     if (q.DanhSachNguoiDangXuLy != null)
-                        q.DanhSachNguoiDangXuLy = q.DanhSachNguoiDangXuLy.Replace(this.User.Identity.Name + ";", "");
+                        q.DanhSachNguoiDangXuLy = RemoveEntry(q.DanhSachNguoiDangXuLy, this.User.Identity.Name);
                     if (q.DanhSachNguoiKhongXuLy != null)
-                        q.DanhSachNguoiKhongXuLy = q.DanhSachNguoiKhongXuLy.Replace(this.User.Identity.Name + ";", "");
+                        q.DanhSachNguoiKhongXuLy = RemoveEntry(q.DanhSachNguoiKhongXuLy, this.User.Identity.Name);
 
                     //lưu luồng
                     List<clsLuongXuLy> luongLst = XuLy.Convert_LuongXuLy_toList(q.LuongXuLy);

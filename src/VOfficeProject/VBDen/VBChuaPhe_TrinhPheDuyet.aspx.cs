@@ -208,6 +208,11 @@ namespace VOfficeProject.VBDen
 
             //lưu luồng xử lý
             List<clsLuongXuLy> luongLst = (List<clsLuongXuLy>)Session["LuongXuLy" + this.ViewState["_PageID"]];
+            if (luongLst == null)
+            {
+                loadTreeView(null);
+                luongLst = (List<clsLuongXuLy>)Session["LuongXuLy" + this.ViewState["_PageID"]];
+            }
             foreach (clsLuongXuLy item in luongLst)
             {
                 if (item.RoleID != null)

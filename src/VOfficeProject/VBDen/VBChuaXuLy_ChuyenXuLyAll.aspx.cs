@@ -589,7 +589,7 @@ namespace VOfficeProject.VBDen
         {
             var lstLuongXuLy = (List<clsLuongXuLy>)Session["LuongXuLy" + ViewState["_PageID"]];
 
-            foreach (RadTreeNode childNode in selectedNode.Nodes)
+            foreach (RadTreeNode childNode in selectedNode.GetAllNodes())
             {
                 lstLuongXuLy.Remove(lstLuongXuLy.FirstOrDefault(o => o.Title == childNode.Text));
             }

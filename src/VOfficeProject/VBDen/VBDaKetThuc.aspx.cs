@@ -308,9 +308,9 @@ namespace VOfficeProject.VBDen
                 VanBanDen_garlero vbd = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == Id);
                 // Toggles the user's star. An existing "name;" entry is removed, otherwise it is
                 // appended. A null list starts with just this entry.
-                if (vbd.VanBanDanhDau != null && vbd.VanBanDanhDau.Contains(this.User.Identity.Name + ";"))
+                if (vbd.VanBanDanhDau != null && (vbd.VanBanDanhDau.StartsWith(this.User.Identity.Name + ";") || vbd.VanBanDanhDau.Contains(";" + this.User.Identity.Name + ";")))
                 {
-                    vbd.VanBanDanhDau = vbd.VanBanDanhDau.Replace(this.User.Identity.Name + ";", "");
+                    vbd.VanBanDanhDau = (";" + vbd.VanBanDanhDau).Replace(";" + this.User.Identity.Name + ";", ";").Substring(1);
                 }
                 else if (vbd.VanBanDanhDau != null)
                 {

@@ -176,7 +176,7 @@ namespace VOfficeProject.VBDen
                 searchS = txtSearchKey.Text;
             }
 
-            List<string> quyen = (List<string>)Session["Quyen" + ViewState["_PageID"]];
+            List<string> quyen = (List<string>)Session["Quyen" + ViewState["_PageID"]] ?? new List<string>();
             bool xemFull = false;
             if (quyen.Where(o => o == "vanthu").Count() > 0)
             {

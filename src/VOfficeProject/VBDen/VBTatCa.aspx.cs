@@ -395,9 +395,9 @@ namespace VOfficeProject.VBDen
                               select o).FirstOrDefault();
                 // Toggles the user's entry in the favourites list. A null list starts a new one
                 // holding just this user.
-                if (vbdGARLERO.VanBanDanhDau != null && vbdGARLERO.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+                if (vbdGARLERO.VanBanDanhDau != null && (vbdGARLERO.VanBanDanhDau.StartsWith(User.Identity.Name + ";") || vbdGARLERO.VanBanDanhDau.Contains(";" + User.Identity.Name + ";")))
                 {
-                    vbdGARLERO.VanBanDanhDau = vbdGARLERO.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                    vbdGARLERO.VanBanDanhDau = vbdGARLERO.VanBanDanhDau.StartsWith(User.Identity.Name + ";") ? vbdGARLERO.VanBanDanhDau.Substring((User.Identity.Name + ";").Length) : vbdGARLERO.VanBanDanhDau.Replace(";" + User.Identity.Name + ";", ";");
                 }
                 else
                     if (vbdGARLERO.VanBanDanhDau != null)

@@ -71,7 +71,11 @@ namespace VOfficeProject.VBDi
                         // Each ChucVu entry has the form "id#...". Only the id before '#' is used
                         // to look up the title code.
                         var arrChuVu = t.Split('#');
-                        tencv += dscv.FirstOrDefault(o => o.Id == Convert.ToInt32(arrChuVu[0])).MaChucVu+",";
+                        var cv = dscv.FirstOrDefault(o => o.Id == Convert.ToInt32(arrChuVu[0]));
+                        if (cv != null)
+                        {
+                            tencv += cv.MaChucVu + ",";
+                        }
 
                     }
 

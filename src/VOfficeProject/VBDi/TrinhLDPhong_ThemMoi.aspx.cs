@@ -326,7 +326,7 @@ namespace VOfficeProject.VBDi
             vbdi.NguoiKy = rcbLD.SelectedValue;
             vbdi.NguoiTao = this.User.Identity.Name;
             vbdi.LuongXuLy = XuLy.Convert_LuongXuLy_ToXML_VBD(listLuongXuLy);
-            vbdi.KyNhan = db.DanhBas.FirstOrDefault(o => o.MaDanhBa.Equals(rcbLD.SelectedValue)).HoVaTen;
+            vbdi.KyNhan = db.DanhBas.FirstOrDefault(o => o.MaDanhBa.Equals(rcbLD.SelectedValue))?.HoVaTen;
             vbdi.GhiChu = txtYKien.Text;
 
             vbdi.TrichYeuKhongDau = XuLy.ConvertVN(txtTrichYeu.Text);
@@ -433,6 +433,8 @@ namespace VOfficeProject.VBDi
 
                 foreach (string item in phongban.Split(';'))
                 {
+                    if (!item.Contains("#"))
+                        continue;
                     string TenPB = item.Split('#')[1];
                     DM_PhongBan itemPB = db.DM_PhongBans.FirstOrDefault(p => p.TenPhongBan == TenPB && (p.IsDang == null || p.IsDang == false));
                     if (itemPB != null)
@@ -509,7 +511,7 @@ namespace VOfficeProject.VBDi
                 itemUser.UserName = item.MaDanhBa;
                 itemUser.TenTaiKhoan = item.HoVaTen;
                 string strChucVuView = "-";
-                foreach (string strChucVu in item.ChucVu.Split(';'))
+                foreach (string strChucVu in (item.ChucVu ?? "").Split(';'))
                 {
                     if (strChucVu != null & strChucVu != "")
                         strChucVuView += (objChucvu.FirstOrDefault(o => o.Id == Convert.ToInt32(strChucVu.Split('#')[0])).MaChucVu) + ",";

@@ -133,7 +133,7 @@ namespace VOfficeProject.VBDi
             string lstItemList = null;
             foreach (var i in item_File)
             {
-                lstItemList += "<a href='" + i.Path + "' target='_blank'>" + i.Name + "</a>,";
+                lstItemList += "<a href='" + HttpUtility.HtmlEncode(i.Path) + "' target='_blank'>" + HttpUtility.HtmlEncode(i.Name) + "</a>,";
             }
             if (lstItemList != null)
             {

@@ -136,6 +136,7 @@ namespace VOfficeProject
                 if (_vanban.IsDang.Value)
                 {
                     rbIsDang.SelectedValue = "1";
+                    bindCanBoTree();
                 }
         }
         private void bindCanBoTree()
@@ -453,20 +454,22 @@ namespace VOfficeProject
                 // luu luồng xử lý
                 if (rcbTrangThaiXuLy.SelectedItem.Text == "Đã giao xử lý")
                 {
-                    lxlNguoiGui.TrangThai = "Đã giao xử lý " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
+                    if (lxlNguoiGui != null)
+                        lxlNguoiGui.TrangThai = "Đã giao xử lý " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
                     _vanban.DanhSachNguoiDangXuLy += User.Identity.Name + ";";
                 }
                 else if (rcbTrangThaiXuLy.SelectedItem.Text == "Đã xử lý")
                 {
                     _vanban.DanhSachNguoiDaXuLy += User.Identity.Name + ";";
                     _vanban.DanhSachNguoiChoYKien += User.Identity.Name + ";";
-                    lxlNguoiGui.TrangThai = "Đã xử lý " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
+                    if (lxlNguoiGui != null)
+                        lxlNguoiGui.TrangThai = "Đã xử lý " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
                 }
                 else
                 {
                     _vanban.DanhSachNguoiKhongXuLy += User.Identity.Name + ";";
                 }
-                if (txtYKienXuLy.Text != null && txtYKienXuLy.Text.Length > 0) {
+                if (lxlNguoiGui != null && txtYKienXuLy.Text != null && txtYKienXuLy.Text.Length > 0) {
                     lxlNguoiGui.DaChoYKien = txtYKienXuLy.Text;
                     lxlNguoiGui.ThoiGianChoYKien = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
                 }

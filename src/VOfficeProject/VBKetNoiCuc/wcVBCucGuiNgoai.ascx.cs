@@ -57,7 +57,7 @@ namespace VOfficeProject.VBKetNoiCuc
             if (detail.SoVanBanDen.HasValue)
                 lblSoVanBanDen.Text = detail.SoVanBanDen.ToString();
             if (detail.TrichYeu != null && detail.TrichYeu != "")
-                lblTrichYeu.Text = detail.TrichYeu;
+                lblTrichYeu.Text = HttpUtility.HtmlEncode(detail.TrichYeu);
             else
                 lblTrichYeu.Text = "";
             DM_DoMat dm = null;
@@ -121,6 +121,10 @@ namespace VOfficeProject.VBKetNoiCuc
                     if (node["ATT"].InnerText.Contains(",") == false)
                     {
                         itemYKien.ATT += HttpUtility.HtmlEncode(node["ATT"].InnerText);
+                    }
+                    else
+                    {
+                        itemYKien.ATT += string.Join(", ", node["ATT"].InnerText.Split(',').Select(s => HttpUtility.HtmlEncode(s.Trim())));
                     }
                     itemYKien.ATT += "</td></tr>";
                 }
@@ -273,7 +277,7 @@ namespace VOfficeProject.VBKetNoiCuc
             }
             else
             {
-                if (dataItem.Title.Contains("Người gửi") && dataItem.Title.Contains("Ý kiến:"))
+                if (dataItem.Title != null && dataItem.Title.Contains("Người gửi") && dataItem.Title.Contains("Ý kiến:"))
                 {
                     e.Node.CssClass = "orange";
                 }

@@ -135,15 +135,19 @@ namespace VOfficeProject.VBNoiBo
             // compared by date only.
             DateTime tungay = rdpTuNgay.SelectedDate.Value;
             DateTime dengay = rdpDenNgay.SelectedDate.Value;
-            // A row is included when the user name followed by ';' appears in any of the four
+            // A row is included when the user name appears as a whole entry in any of the four
             // handler lists, so each entry in those lists must end with ';'.
             var data = db.VanBanNoiBo_nqts
                                 .Where(vbd => vbd.NgayDen.Value.Date >= tungay
                                 && vbd.NgayDen.Value.Date <= dengay
-                                && (vbd.DanhSachNguoiChuaXuLy.Contains(User.Identity.Name + ";")
-                                        || vbd.DanhSachNguoiDangXuLy.Contains(User.Identity.Name + ";")
-                                        || vbd.DanhSachNguoiDaXuLy.Contains(User.Identity.Name + ";")
-                                        || vbd.DanhSachNguoiKhongXuLy.Contains(User.Identity.Name + ";"))
+                                && (vbd.DanhSachNguoiChuaXuLy.StartsWith(User.Identity.Name + ";")
+                                        || vbd.DanhSachNguoiChuaXuLy.Contains(";" + User.Identity.Name + ";")
+                                        || vbd.DanhSachNguoiDangXuLy.StartsWith(User.Identity.Name + ";")
+                                        || vbd.DanhSachNguoiDangXuLy.Contains(";" + User.Identity.Name + ";")
+                                        || vbd.DanhSachNguoiDaXuLy.StartsWith(User.Identity.Name + ";")
+                                        || vbd.DanhSachNguoiDaXuLy.Contains(";" + User.Identity.Name + ";")
+                                        || vbd.DanhSachNguoiKhongXuLy.StartsWith(User.Identity.Name + ";")
+                                        || vbd.DanhSachNguoiKhongXuLy.Contains(";" + User.Identity.Name + ";"))
                                 )
                                 .Select(vbd => new
                                 {

@@ -129,16 +129,16 @@ namespace VOfficeProject.VBNoiBo
 
                 }
                 //Remove NguoiChuaXuLy
-                vbn.DanhSachNguoiChuaXuLy = vbn.DanhSachNguoiChuaXuLy.Replace(User.Identity.Name + ";", "");
+                vbn.DanhSachNguoiChuaXuLy = RemoveEntry(vbn.DanhSachNguoiChuaXuLy, User.Identity.Name);
                 //Remove NguoiDangXuLy
                 if (vbn.DanhSachNguoiDangXuLy != null)
                 {
-                    vbn.DanhSachNguoiDangXuLy = vbn.DanhSachNguoiDangXuLy.Replace(User.Identity.Name + ";", "");
+                    vbn.DanhSachNguoiDangXuLy = RemoveEntry(vbn.DanhSachNguoiDangXuLy, User.Identity.Name);
                 }
                 //Remove NguoiKhongXuLy
                 if (vbn.DanhSachNguoiKhongXuLy != null)
                 {
-                    vbn.DanhSachNguoiKhongXuLy = vbn.DanhSachNguoiKhongXuLy.Replace(User.Identity.Name + ";", "");
+                    vbn.DanhSachNguoiKhongXuLy = RemoveEntry(vbn.DanhSachNguoiKhongXuLy, User.Identity.Name);
                 }
                 //Add NguoiDaXuLy
                 if (!(vbn.DanhSachNguoiDaXuLy != null && (vbn.DanhSachNguoiDaXuLy.StartsWith(User.Identity.Name + ";")
@@ -182,6 +182,16 @@ namespace VOfficeProject.VBNoiBo
             db.SubmitChanges();
             RadGrid1.MasterTableView.CurrentPageIndex = 0;
             RadGrid1.Rebind();
+        }
+
+        private static string RemoveEntry(string list, string name)
+        {
+            string s = ";" + list;
+            while (s.Contains(";" + name + ";"))
+            {
+                s = s.Replace(";" + name + ";", ";");
+            }
+            return s.Substring(1);
         }
 
         protected void hlXoa_Click(object sender, EventArgs e)

@@ -85,11 +85,11 @@ namespace VOfficeProject.VBNoiBo
                     if (LXL.DaDoc == null || LXL.DaDoc.Length < 3)
                         LXL.DaDoc = "Đã đọc " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
                 if (v.DanhSachNguoiChuaXuLy != null)
-                    v.DanhSachNguoiChuaXuLy = v.DanhSachNguoiChuaXuLy.Replace(this.User.Identity.Name + ";", "");
+                    v.DanhSachNguoiChuaXuLy = RemoveAccount(v.DanhSachNguoiChuaXuLy, this.User.Identity.Name);
                 if (v.DanhSachNguoiDangXuLy != null)
-                    v.DanhSachNguoiDangXuLy = v.DanhSachNguoiDangXuLy.Replace(this.User.Identity.Name + ";", "");
+                    v.DanhSachNguoiDangXuLy = RemoveAccount(v.DanhSachNguoiDangXuLy, this.User.Identity.Name);
                 if (v.DanhSachNguoiKhongXuLy != null)
-                    v.DanhSachNguoiKhongXuLy = v.DanhSachNguoiKhongXuLy.Replace(this.User.Identity.Name + ";", "");
+                    v.DanhSachNguoiKhongXuLy = RemoveAccount(v.DanhSachNguoiKhongXuLy, this.User.Identity.Name);
                 if (v.DanhSachNguoiDaXuLy == null || !(v.DanhSachNguoiDaXuLy.StartsWith(this.User.Identity.Name + ";") || v.DanhSachNguoiDaXuLy.Contains(";" + this.User.Identity.Name + ";")))
                     v.DanhSachNguoiDaXuLy += this.User.Identity.Name + ";";
                 if (LXL != null)
@@ -163,6 +163,10 @@ namespace VOfficeProject.VBNoiBo
             var gridItem = (GridDataItem)RadGrid1.SelectedItems[0];
             int i = gridItem.ItemIndex;
             ((WebControl)RadGrid1.MasterTableView.Items[i]).Font.Bold = false;
+        }
+        private static string RemoveAccount(string list, string account)
+        {
+            return String.Join(";", list.Split(';').Where(s => s != account));
         }
         protected void btnSearch_Click(object sender, EventArgs e)
         {

@@ -116,7 +116,7 @@ namespace VOfficeProject.VBNoiBo
             {
                 // Same three-day cutoff as in hlXoa_Click. It hides update, forward and delete for
                 // the selected document.
-                if (ccxl.NgayChuyen.Value <= DateTime.Now.Date.AddDays(-3))
+                if (ccxl.NgayChuyen.HasValue && ccxl.NgayChuyen.Value <= DateTime.Now.Date.AddDays(-3))
                 {
                     hlCapNhat.Visible = false;
                     hlChuyenXuLy.Visible = false;

@@ -124,41 +124,41 @@ namespace VOfficeProject.VBNoiBo {
             }
 
             if (vbDetail.DanhSachNguoiKhongXuLy != null) {
-                vbDetail.DanhSachNguoiKhongXuLy = vbDetail.DanhSachNguoiKhongXuLy.Replace(this.User.Identity.Name + ";", "");
+                vbDetail.DanhSachNguoiKhongXuLy = XoaTen(vbDetail.DanhSachNguoiKhongXuLy, this.User.Identity.Name);
             }
 
             if (vbDetail.DanhSachNguoiDangXuLy != null) {
-                vbDetail.DanhSachNguoiDangXuLy = vbDetail.DanhSachNguoiDangXuLy.Replace(this.User.Identity.Name + ";", "");
+                vbDetail.DanhSachNguoiDangXuLy = XoaTen(vbDetail.DanhSachNguoiDangXuLy, this.User.Identity.Name);
             }
 
             if (vbDetail.DanhSachNguoiChuaXuLy != null) {
-                vbDetail.DanhSachNguoiChuaXuLy = vbDetail.DanhSachNguoiChuaXuLy.Replace(this.User.Identity.Name + ";", "");
+                vbDetail.DanhSachNguoiChuaXuLy = XoaTen(vbDetail.DanhSachNguoiChuaXuLy, this.User.Identity.Name);
             }
 
             if (vbDetail.DanhSachNguoiDaXuLy != null) {
-                vbDetail.DanhSachNguoiDaXuLy = vbDetail.DanhSachNguoiDaXuLy.Replace(this.User.Identity.Name + ";", "");
+                vbDetail.DanhSachNguoiDaXuLy = XoaTen(vbDetail.DanhSachNguoiDaXuLy, this.User.Identity.Name);
             }
 
             switch (rcbTrangThaiXuLy.SelectedItem.Text) {
                 case "Đang xử lý":
-                    nodeYKien.TrangThai = "Đang xử lý " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
+                    if (nodeYKien != null) nodeYKien.TrangThai = "Đang xử lý " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
                     vbDetail.DanhSachNguoiDangXuLy = vbDetail.DanhSachNguoiDangXuLy + this.User.Identity.Name + ";";
                     break;
                 case "Đã giao xử lý":
-                    nodeYKien.TrangThai = "Đã chuyển xử lý " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
+                    if (nodeYKien != null) nodeYKien.TrangThai = "Đã chuyển xử lý " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
                     vbDetail.DanhSachNguoiDangXuLy = vbDetail.DanhSachNguoiDangXuLy + this.User.Identity.Name + ";";
                     break;
                 case "Đã xử lý":
                     vbDetail.DanhSachNguoiDaXuLy = vbDetail.DanhSachNguoiDaXuLy + this.User.Identity.Name + ";";
-                    nodeYKien.TrangThai = "Đã xử lý " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
+                    if (nodeYKien != null) nodeYKien.TrangThai = "Đã xử lý " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
                     break;
                 case "Không xử lý":
                     vbDetail.DanhSachNguoiKhongXuLy = vbDetail.DanhSachNguoiKhongXuLy + this.User.Identity.Name + ";";
-                    nodeYKien.TrangThai = "Không xử lý " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
+                    if (nodeYKien != null) nodeYKien.TrangThai = "Không xử lý " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
                     break;
                 case "Để biết":
                     vbDetail.DanhSachNguoiKhongXuLy = vbDetail.DanhSachNguoiKhongXuLy + this.User.Identity.Name + ";";
-                    nodeYKien.TrangThai = "Không xử lý " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
+                    if (nodeYKien != null) nodeYKien.TrangThai = "Không xử lý " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
                     break;
             }
 
@@ -226,6 +226,14 @@ namespace VOfficeProject.VBNoiBo {
 
             db.SubmitChanges();
             this.ClientScript.RegisterStartupScript(this.Page.GetType(), "mykey", "CloseAndRebind();", true);
+        }
+
+        private static string XoaTen(string ds, string ten) {
+            string s = ";" + ds;
+            while (s.Contains(";" + ten + ";")) {
+                s = s.Replace(";" + ten + ";", ";");
+            }
+            return s.Substring(1);
         }
     }
 }

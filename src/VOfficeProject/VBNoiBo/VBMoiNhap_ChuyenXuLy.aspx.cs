@@ -379,7 +379,7 @@ namespace VOfficeProject.VBNoiBo
                 }
 
                 #endregion
-                var myInfo = lstNhanLuc.FirstOrDefault(o => o.NodeID.Contains(User.Identity.Name));
+                var myInfo = lstNhanLuc.FirstOrDefault(o => o.NodeID == (";" + User.Identity.Name + ";") || o.NodeID == User.Identity.Name) ?? new clsLuongXuLy();
                 if (rcbTrangThaiXuLy.SelectedItem.Text == "Đang xử lý")
                 {
                     myInfo.TrangThai = "Đang xử lý " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");

@@ -141,7 +141,7 @@ namespace VOfficeProject.VBNoiBo
                 List<clsLuongXuLy> List_LXL = XuLy.Convert_LuongXuLy_toList(objVB.LuongXuLy);
                 foreach (var item in List_LXL)
                 {
-                    if (item.NodeID.Contains(this.User.Identity.Name))
+                    if (item.NodeID == ";" + this.User.Identity.Name + ";" || item.NodeID == this.User.Identity.Name)
                     {
                         if (item.DaDoc == null || item.DaDoc.Length < 3)
                         {

@@ -153,11 +153,11 @@ namespace VOfficeProject.VBNoiBo
                 detail.DanhSachNguoiXem += this.Page.User.Identity.Name + ";";
                 db.SubmitChanges();
             }
-            rlvNhatKy.Rebind();
-            rlvYKienXuLy.Rebind();
             loadTreeView(detail.LuongXuLy);
             bindYKien();
             bindNhatKy();
+            rlvNhatKy.Rebind();
+            rlvYKienXuLy.Rebind();
         }
         private void bindYKien()
         {
@@ -205,13 +205,13 @@ namespace VOfficeProject.VBNoiBo
                                 if (fileattack != null)
                                 {
                                     item.ATT += "<a href=\"" + fileattack.Path + "\" target=\"_blank\">";
-                                    item.ATT += s;
+                                    item.ATT += System.Web.HttpUtility.HtmlEncode(s);
                                     item.ATT += "</a>";
 
                                 }
                                 else
                                 {
-                                    item.ATT += s;
+                                    item.ATT += System.Web.HttpUtility.HtmlEncode(s);
                                 }
 
                             }
@@ -220,7 +220,7 @@ namespace VOfficeProject.VBNoiBo
                     }
                     else
                     {
-                        item.ATT += node["ATT"].InnerText;
+                        item.ATT += System.Web.HttpUtility.HtmlEncode(node["ATT"].InnerText);
                     }
                     item.ATT += "</td></tr>";
                 }
@@ -255,7 +255,7 @@ namespace VOfficeProject.VBNoiBo
                     node["ATT"].InnerText = node["ATT"].InnerText.Replace(";#", "");
                     if (node["ATT"].InnerText.Length > 0)
                     {
-                        item.ATT = "<tr><td><b>Tệp đính kèm</b>:" + node["ATT"].InnerText + "</td></tr>";
+                        item.ATT = "<tr><td><b>Tệp đính kèm</b>:" + System.Web.HttpUtility.HtmlEncode(node["ATT"].InnerText) + "</td></tr>";
                     }
                 }
                 if (!node["NhomXuLy"].IsEmpty)
@@ -263,7 +263,7 @@ namespace VOfficeProject.VBNoiBo
                     if (node["NhomXuLy"].InnerText.Length > 0)
                     {
                         item.NhomXuLy = "<table  style=\"background-color: navajowhite; width: 100%\"><tbody> <tr> <td><b>Thông tin nhóm xử lý văn bản </b></td></tr>"
-                            + "<tr><td><b>Nhóm xử lý:</b>" + node["NhomXuLy"].InnerText + "</td> </tr><tr><td><b>Người chủ trì:</b>" + (!node["NguoiChuTri"].IsEmpty ? node["NguoiChuTri"].InnerText : "") + "</td> </tr> </tbody> </table>";
+                            + "<tr><td><b>Nhóm xử lý:</b>" + System.Web.HttpUtility.HtmlEncode(node["NhomXuLy"].InnerText) + "</td> </tr><tr><td><b>Người chủ trì:</b>" + System.Web.HttpUtility.HtmlEncode(!node["NguoiChuTri"].IsEmpty ? node["NguoiChuTri"].InnerText : "") + "</td> </tr> </tbody> </table>";
                     }
                 }
                 lstYKien.Add(item);

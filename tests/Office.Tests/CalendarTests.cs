@@ -133,18 +133,22 @@ public class CalendarTests(SiteFixture site)
     public async Task AddLeaderScheduleForARangeOfDays()
     {
         string ld = Person();
+        var room = Room();
         var b = await site.SignIn("vanthu", "vanthu123");
         var page = await b.Get("/LichCongTac/ThemLichTheoNgay.aspx");
         page = await b.Post(page, new()
         {
             ["rcbLD"] = Opt(page, "rcbLD", "Người " + ld), ["rdpTuNgay"] = Day(1), ["rdpDenNgay"] = Day(2),
             ["rcbGio1"] = Opt(page, "rcbGio1", "8"), ["rcbPhut1"] = Opt(page, "rcbPhut1", "30"), ["txtNoiDung1"] = "Họp " + ld, ["txtDiaDiem1"] = "Hội trường",
-            ["rcbGio2"] = Opt(page, "rcbGio2", "14"), ["txtNoiDung2"] = "Tiếp khách " + ld,
+            ["rcbGio2"] = Opt(page, "rcbGio2", "14"), ["txtNoiDung2"] = "Tiếp khách " + ld, ["rcbDiaDiem2"] = Opt(page, "rcbDiaDiem2", room.name),
         }, eventTarget: "hlSubmit");
         Assert.Contains("CloseAndRebind();", page.Html);
         Assert.Equal(2, Count("SELECT COUNT(*) FROM lichcongtac WHERE tenlanhdao = @p0 AND chucvu = 'LanhDao'", ld));
         Assert.Contains("<TieuDe>Tiếp khách " + ld, ChiTiet(ld, 2));
         Assert.Contains("<DiaDiem>Hội trường</DiaDiem>", ChiTiet(ld, 1));
+        // An entry in a meeting room books the room on each day; an entry elsewhere books none.
+        Assert.Equal(2, Count("SELECT COUNT(*) FROM datphonghop WHERE phonghopid = @p0 AND ten = @p1", room.id, "Tiếp khách " + ld));
+        Assert.Equal(0, Count("SELECT COUNT(*) FROM datphonghop WHERE ten = @p0", "Họp " + ld));
     }
 
     [Fact]
@@ -200,14 +204,16 @@ public class CalendarTests(SiteFixture site)
     public async Task OfficerAddsOwnEntriesAndDeletesOne()
     {
         string tag = Uniq("");
+        var room = Room();
         var b = await site.SignIn("truongphong", "truongphong123");
         var page = await b.Get("/LichCongTac/LDPThemLichTheoNgay.aspx");
         page = await b.Post(page, new()
         {
             ["rdpTuNgay"] = Day(5), ["rdpDenNgay"] = Day(5), ["rcbGio1"] = Opt(page, "rcbGio1", "8"), ["txtNoiDung1"] = "Đi tàu " + tag,
-            ["rcbGio2"] = Opt(page, "rcbGio2", "9"), ["txtNoiDung2"] = "Về " + tag,
+            ["rcbGio2"] = Opt(page, "rcbGio2", "9"), ["txtNoiDung2"] = "Về " + tag, ["rcbDiaDiem2"] = Opt(page, "rcbDiaDiem2", room.name),
         }, eventTarget: "hlSubmit");
         Assert.Contains("Đi tàu " + tag, ChiTiet("truongphong", 5, "CanBo"));
+        Assert.Equal(1, Count("SELECT COUNT(*) FROM datphonghop WHERE phonghopid = @p0 AND ten = @p1", room.id, "Về " + tag));
         page = await b.Get("/LichCongTac/LDPQuanLyLichLamViec.aspx");
         page = await b.Post(page, new() { ["rdpTuNgay"] = Day(5), ["rdpDenNgay"] = Day(5) }, button: "btnTimKiem");
         page = await b.Post(page, new() { ["rgLichLamViec"] = Row(page, "Đi tàu " + tag) }, eventTarget: "hlXoa");

@@ -256,6 +256,17 @@ public class InternalTests(SiteFixture site)
     }
 
     [Fact]
+    public async Task FinishingAllTakesOnlyTheUserOffThePendingList()
+    {
+        string t = Unique("Hoàn thành");
+        long id = await Create(t);
+        site.Execute("UPDATE vanbannoibo_garlero SET danhsachnguoichuaxuly = ';binhchuyenvien;chuyenvien;' WHERE id = @p0", id);
+        var b = await As("chuyenvien");
+        await b.Post(await b.Get("/VBNoiBo/VBChuaXuLy.aspx"), new() { ["txtSearchKey"] = t }, eventTarget: "lnkHoanThanhTatCa");
+        Assert.Equal(";binhchuyenvien;", Column(id, "danhsachnguoichuaxuly"));
+    }
+
+    [Fact]
     public async Task TheWorklistsShowEachDocumentWhereTheUserStands()
     {
         string t = Unique("Danh sách"), d = Unique("Đảng");

@@ -1643,7 +1643,7 @@ public class VBDi_VBDaDaKy_PhatHanh : System.Web.UI.Page
             }
             byte[] sigImagebyte = System.IO.File.ReadAllBytes(sigImage);
             System.Net.ServicePointManager.Expect100Continue = true;
-            System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+            System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
             System.Net.ServicePointManager.ServerCertificateValidationCallback += (_sender, certificate, chain, policyErrors) => { return policyErrors == SslPolicyErrors.None; };
             var cer = new X509Certificate2(Server.MapPath("~/3108937_VGCA_Application_Provider_certificate.p12"), "YOUR_CERTIFICATE_PASSWORD");
             var ws = new VOfficeProject.Old_App_Code.WSSignPDF.SignPDF()

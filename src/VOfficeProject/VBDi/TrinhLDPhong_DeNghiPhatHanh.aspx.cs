@@ -805,7 +805,7 @@ namespace VOfficeProject.VBDi
                 imageBytes = File.ReadAllBytes(_strserverAddImg);
                 //setup giao thuc truyen thong an toan
                 ServicePointManager.Expect100Continue = true;
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                 ServicePointManager.ServerCertificateValidationCallback += delegate (object _sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors policyErrors)
                 {
                     return policyErrors == SslPolicyErrors.None;

@@ -393,7 +393,7 @@ namespace VOfficeProject.Mobile.VBDi
                 userSigImage = File.ReadAllBytes(sigImagePath);
 
                 ServicePointManager.Expect100Continue = true;
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                 ServicePointManager.ServerCertificateValidationCallback += (_sender, certificate, chain, policyErrors) => { return policyErrors == SslPolicyErrors.None; };
 
                 X509Certificate2 _certificate = new X509Certificate2(Server.MapPath("~/3108937_VGCA_Application_Provider_certificate.p12"), "<certificate-password>");

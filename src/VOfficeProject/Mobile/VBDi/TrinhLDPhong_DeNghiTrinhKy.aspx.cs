@@ -487,7 +487,7 @@ namespace VOfficeProject.Mobile.VBDi
                 rsigimage = System.IO.File.ReadAllBytes(imgPath);
 
                 ServicePointManager.Expect100Continue = true;
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
                 X509Certificate2 cert = new X509Certificate2(Server.MapPath("~/3108937_VGCA_Application_Provider_certificate.p12"), "CERTIFICATE_PASSWORD_PLACEHOLDER");
                 VOfficeProject.Old_App_Code.WSSignPDF.SignPDF sp = new VOfficeProject.Old_App_Code.WSSignPDF.SignPDF();

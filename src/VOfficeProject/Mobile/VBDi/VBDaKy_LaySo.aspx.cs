@@ -1086,7 +1086,7 @@ namespace VOfficeProject.Mobile.VBDi
                 sigbuffer = File.ReadAllBytes(pathImg);
 
                 ServicePointManager.Expect100Continue = true;
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                 X509Certificate2 clientCertificate = new X509Certificate2(Server.MapPath("~/3108937_VGCA_Application_Provider_certificate.p12"), "<certificate-password>");
                 SignPDF fff = new SignPDF();
                 fff.Url = System.Configuration.ConfigurationManager.AppSettings["SignMobileURL"];

@@ -71,7 +71,7 @@ namespace VOfficeProject.Mobile.QuanLyNghiepVu
                 var godKnows = control as HtmlGenericControl;
                 if (godKnows != null)
                 {
-                    var nameVar = godKnows.Attributes["id"];
+                    var nameVar = godKnows.ID;
                     if (nameVar != null && nameVar.Equals(className))
                     {
                         yield return godKnows;

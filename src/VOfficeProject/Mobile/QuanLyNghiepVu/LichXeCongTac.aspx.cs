@@ -78,7 +78,7 @@ namespace VOfficeProject.Mobile.QuanLyNghiepVu
                 HtmlGenericControl c = control as System.Web.UI.HtmlControls.HtmlGenericControl;
                 if (c != null)
                 {
-                    String a = c.Attributes["id"];
+                    String a = c.ID;
                     if (a != null && a.Equals(className))
                         yield return c;
                 }

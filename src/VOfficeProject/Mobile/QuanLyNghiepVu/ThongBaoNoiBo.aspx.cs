@@ -83,8 +83,8 @@ namespace VOfficeProject.Mobile.QuanLyNghiepVu
             foreach (var ctrl in controls)
             {
                 HtmlGenericControl divCtrl = ctrl as HtmlGenericControl;
-                if (divCtrl != null && divCtrl.Attributes["id"] != null &&
-                    divCtrl.Attributes["id"].Equals(className))
+                if (divCtrl != null && divCtrl.ID != null &&
+                    divCtrl.ID.Equals(className))
                 {
                     yield return divCtrl;
                 }

@@ -108,7 +108,7 @@ namespace VOfficeProject.Mobile.VBDen
 
                 if (htmlControl != null)
                 {
-                    var id = htmlControl.Attributes["id"];
+                    var id = htmlControl.ID;
                     if (id != null && id.Equals(className))
                     {
                         yield return htmlControl;

@@ -110,7 +110,7 @@ namespace VOfficeProject.Mobile.VBDi
                 var gc = control as HtmlGenericControl;
                 if (gc != null)
                 {
-                    var classes = gc.Attributes["id"];
+                    var classes = gc.ID;
                     if (classes != null && classes.Equals(className))
                         yield return gc;
                 }

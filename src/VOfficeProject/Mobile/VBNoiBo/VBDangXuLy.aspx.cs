@@ -84,7 +84,7 @@ namespace VOfficeProject.Mobile.VBNoiBo
                 HtmlGenericControl item = control as HtmlGenericControl;
                 if (item != null)
                 {
-                    var attr = item.Attributes["id"];
+                    var attr = item.ID;
                     if (attr != null && attr.Equals(className))
                     {
                         yield return item;

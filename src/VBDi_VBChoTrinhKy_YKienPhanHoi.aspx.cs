@@ -616,7 +616,7 @@ public partial class VBDi_VBChoTrinhKy_YKienPhanHoi : System.Web.UI.Page
         List<clsLuongXuLy> cls = (List<clsLuongXuLy>)Session["LuongXuLy" + this.ViewState["_PageID"]];
 
         // if chilnode count >0 remove child node
-        foreach (RadTreeNode childNode in selectedNode.Nodes)
+        foreach (RadTreeNode childNode in selectedNode.GetAllNodes())
         {
 
             cls.Remove(cls.FirstOrDefault(o => o.Title == childNode.Text));

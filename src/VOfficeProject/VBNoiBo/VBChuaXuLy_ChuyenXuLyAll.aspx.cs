@@ -733,7 +733,7 @@ namespace VOfficeProject.VBNoiBo
             // lay luồng xử lý
             List<clsLuongXuLy> vblist = (List<clsLuongXuLy>)Session["LuongXuLy" + ViewState["_PageID"]];
             // xóa nutd con trước
-            foreach (RadTreeNode childNode in selectedNode.Nodes)
+            foreach (RadTreeNode childNode in selectedNode.GetAllNodes())
             {
                 vblist.Remove(vblist.FirstOrDefault(o => o.Title == childNode.Text));
             }

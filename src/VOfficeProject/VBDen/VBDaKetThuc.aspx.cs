@@ -286,7 +286,7 @@ namespace VOfficeProject.VBDen
                     dataItem.Font.Bold = true;
                 }
 
-                if (dataItem["VanBanDanhDau"].Text.Length > 0 && dataItem["VanBanDanhDau"].Text.Contains(this.User.Identity.Name + ";"))
+                if (dataItem["VanBanDanhDau"].Text.Length > 0 && (dataItem["VanBanDanhDau"].Text.StartsWith(this.User.Identity.Name + ";") || dataItem["VanBanDanhDau"].Text.Contains(";" + this.User.Identity.Name + ";")))
                 {
                     (dataItem["Farvorite"].Controls[0] as ImageButton).ImageUrl = "/images/star-lit4.png";
                 }

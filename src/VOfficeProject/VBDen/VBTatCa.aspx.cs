@@ -332,7 +332,7 @@ namespace VOfficeProject.VBDen
                     item.Font.Bold = !item["DanhSachNguoiXem"].Text.Contains(User.Identity.Name + ";");
                 else
                     item.Font.Bold = true;
-                if (item["VanBanDanhDau"].Text.Length > 0 && item["VanBanDanhDau"].Text.Contains(User.Identity.Name + ";"))
+                if (item["VanBanDanhDau"].Text.Length > 0 && (item["VanBanDanhDau"].Text.StartsWith(User.Identity.Name + ";") || item["VanBanDanhDau"].Text.Contains(";" + User.Identity.Name + ";")))
                 {
                     ((ImageButton)item["Farvorite"].Controls[0]).ImageUrl = "/images/star-lit4.png";
                 }

@@ -308,7 +308,7 @@ namespace VOfficeProject.VBNoiBo
                 {
                     item.Font.Bold = true;
                 }
-                if (((GridEditableItem)item)["VanBanDanhDau"].Text.Length > 0 && ((GridEditableItem)item)["VanBanDanhDau"].Text.Contains(User.Identity.Name + ";"))
+                if (((GridEditableItem)item)["VanBanDanhDau"].Text.Length > 0 && (((GridEditableItem)item)["VanBanDanhDau"].Text.StartsWith(User.Identity.Name + ";") || ((GridEditableItem)item)["VanBanDanhDau"].Text.Contains(";" + User.Identity.Name + ";")))
                 {
                     ((ImageButton)((GridEditableItem)item)["Farvorite"].Controls[0] as ImageButton).ImageUrl = "/images/star-lit4.png";
                 }
@@ -333,9 +333,9 @@ namespace VOfficeProject.VBNoiBo
                 int Id = Convert.ToInt32(((GridEditableItem)item).GetDataKeyValue("Id"));
 
                 var File = db.VanBanNoiBo_nqts.FirstOrDefault(o => o.Id == Id);
-                if (File.VanBanDanhDau != null && File.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+                if (File.VanBanDanhDau != null && (File.VanBanDanhDau.StartsWith(User.Identity.Name + ";") || File.VanBanDanhDau.Contains(";" + User.Identity.Name + ";")))
                 {
-                    File.VanBanDanhDau = File.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                    File.VanBanDanhDau = (";" + File.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
                 }
                 else if (File.VanBanDanhDau != null)
                 {

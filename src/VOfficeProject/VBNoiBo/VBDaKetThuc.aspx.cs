@@ -222,7 +222,7 @@ namespace VOfficeProject.VBNoiBo
                     gdi.Font.Bold = true;
                 }
 
-                if (gdi["VanBanDanhDau"].Text.Length > 0 && gdi["VanBanDanhDau"].Text.Contains(this.User.Identity.Name + ";"))
+                if (gdi["VanBanDanhDau"].Text.Length > 0 && (gdi["VanBanDanhDau"].Text.StartsWith(this.User.Identity.Name + ";") || gdi["VanBanDanhDau"].Text.Contains(";" + this.User.Identity.Name + ";")))
                 {
                     ((System.Web.UI.WebControls.ImageButton)gdi["Farvorite"].Controls[0]).ImageUrl = "/images/star-lit4.png";
                 }
@@ -243,9 +243,9 @@ namespace VOfficeProject.VBNoiBo
                 GridDataItem item = (GridDataItem)e.Item;
                 int Id = Convert.ToInt32(item.GetDataKeyValue("Id"));
                 VanBanNoiBo_garlero vbdetail = db.VanBanNoiBo_nqts.FirstOrDefault(o => o.Id == Id);
-                if (vbdetail.VanBanDanhDau != null && vbdetail.VanBanDanhDau.Contains(this.User.Identity.Name + ";"))
+                if (vbdetail.VanBanDanhDau != null && (vbdetail.VanBanDanhDau.StartsWith(this.User.Identity.Name + ";") || vbdetail.VanBanDanhDau.Contains(";" + this.User.Identity.Name + ";")))
                 {
-                    vbdetail.VanBanDanhDau = vbdetail.VanBanDanhDau.Replace(this.User.Identity.Name + ";", "");
+                    vbdetail.VanBanDanhDau = (";" + vbdetail.VanBanDanhDau).Replace(";" + this.User.Identity.Name + ";", ";").Substring(1);
                 }
                 else if (vbdetail.VanBanDanhDau != null)
                 {

@@ -66,7 +66,13 @@ public partial class Admin_DM_LaiXe_Detail : System.Web.UI.Page
             details.TenLaiXe = txtName.Text;
             details.DiaChi = txtDiaChi.Text;
             details.DienThoai = txtDienThoai.Text;
-            details.ThuTu = Convert.ToInt32(txtThuTu.Text);
+            int thuTu;
+            if (!int.TryParse(txtThuTu.Text, out thuTu))
+            {
+                lblStatus.Text = "Thứ tự phải là số";
+                return;
+            }
+            details.ThuTu = thuTu;
             details.TrangThai = cbTrangThai.Checked;
             // Only idx "add" queues an insert. An edited row is saved through the change tracking
             // of the row loaded above.

@@ -67,7 +67,13 @@ public partial class Admin_DM_PhongHop_Detail : System.Web.UI.Page
             item.TenPhongHop = txtName.Text;
             item.MoTa = txtMoTa.Text;
             // ThuTu must be an integer string; Convert.ToInt32 throws on other text.
-            item.ThuTu = Convert.ToInt32(txtThuTu.Text);
+            int thuTu;
+            if (!int.TryParse(txtThuTu.Text, out thuTu))
+            {
+                lblStatus.Text = "Thứ tự phải là số";
+                return;
+            }
+            item.ThuTu = thuTu;
             item.TrangThai = cbTrangThai.Checked;
 
             if (Request.QueryString["idx"] == "add")

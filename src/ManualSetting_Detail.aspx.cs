@@ -70,7 +70,13 @@ public partial class Admin_ManualSetting_Detail : System.Web.UI.Page
             _obj.Ten = txtName.Text;
             _obj.GiaTri = txtGiaTri.Text;
             _obj.MoTa = txtMoTa.Text;
-            _obj.ThuTu = Convert.ToInt32(txtThuTu.Text);
+            int thuTu;
+            if (!int.TryParse(txtThuTu.Text, out thuTu))
+            {
+                lblStatus.Text = "Thứ tự phải là số";
+                return;
+            }
+            _obj.ThuTu = thuTu;
             _obj.TrangThai = cbTrangThai.Checked;
             // Edit rows are already tracked by dc, so setting their properties is enough for
             // SubmitChanges to update them.

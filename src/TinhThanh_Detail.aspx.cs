@@ -65,7 +65,13 @@ public partial class Admin_DM_TinhThanh_Detail : System.Web.UI.Page
             }
             data.Ma_TinhThanh = txtMa.Text;          
             data.TenTinhThanh = txtName.Text;            
-            data.ThuTu = Convert.ToInt32(txtThuTu.Text);
+            int thuTu;
+            if (!int.TryParse(txtThuTu.Text, out thuTu))
+            {
+                lblStatus.Text = "Thứ tự phải là số";
+                return;
+            }
+            data.ThuTu = thuTu;
             data.TrangThai = cbTrangThai.Checked;
             // Only add mode inserts. An edited row is already tracked by this context, so
             // SubmitChanges writes its new values.

@@ -170,7 +170,7 @@ public partial class LichCongTac_Default : System.Web.UI.Page
             // ChucVu holds ';'-separated pieces whose part before '#' is a DM_ChucVu Id. A
             // trailing ';' yields an empty piece, which is skipped. Two pieces become two position
             // names joined with commas.
-            string[] plitArr = danhBa.ChucVu.Split(';');
+            string[] plitArr = (danhBa.ChucVu ?? "").Split(';');
             foreach (string cvstr in plitArr)
             {
                 if (cvstr != null & cvstr !="")

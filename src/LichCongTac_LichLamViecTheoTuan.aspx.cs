@@ -71,7 +71,7 @@ public partial class LichCongTac_LichLamViecTheoTuan : System.Web.UI.Page
             string chucVu = "";
             // ChucVu holds ";"-separated "id#…" pieces. Empty pieces from a trailing ";" are
             // skipped, and the number before "#" is looked up in DM_ChucVus.
-            foreach (string x in item.ChucVu.Split(new char[1] { ';' }))
+            foreach (string x in (item.ChucVu ?? "").Split(new char[1] { ';' }))
             {
                 if (x != null & x != "")
                 {

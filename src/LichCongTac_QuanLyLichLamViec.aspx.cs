@@ -34,7 +34,7 @@ public partial class LichCongTac_QuanLyLichLamViec : System.Web.UI.Page
             obj.UserName = item.MaDanhBa;
             obj.TenTaiKhoan = item.HoVaTen;
             string chucVu = "-";
-            foreach (string x in item.ChucVu.Split(new char[1] { ';' }))
+            foreach (string x in (item.ChucVu ?? "").Split(new char[1] { ';' }))
             {
                 if (x != null & x != "")
                 {

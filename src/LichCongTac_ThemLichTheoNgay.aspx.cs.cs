@@ -134,7 +134,7 @@ public partial class LichCongTac_ThemLichTheoNgay : System.Web.UI.Page
             string tenChucVus = "-";
             // ChucVu holds entries separated by ';', each starting with a numeric position id
             // before '#'. Empty pieces, such as the one after a trailing ';', are skipped.
-            string[] mChuVus = item.ChucVu.Split(';');
+            string[] mChuVus = (item.ChucVu ?? "").Split(';');
             foreach (String chucvu in mChuVus)
                 if (chucvu != null && chucvu != "")
                 {

@@ -580,7 +580,7 @@ namespace VOfficeProject.VBDi
                 uitem.UserName = item.MaDanhBa;
                 uitem.TenTaiKhoan = item.HoVaTen;
                 string chucvu = "-";
-                foreach (string cv in item.ChucVu.Split(';'))
+                foreach (string cv in (item.ChucVu ?? "").Split(';'))
                 {
                     if (cv != null & cv != "")
                     {

@@ -104,7 +104,9 @@ public partial class LichCongTac_LDPThemLichTheoNgay : Page
                         // The text before '#' must be a DM_ChucVu Id, because it is converted to
                         // int and looked up.
                         string[] mChuVu = stemp.Split(new char[] { '#' });
-                        strChucVu += lstDMChucVu.FirstOrDefault(o => o.Id == Convert.ToInt32(mChuVu[0])).MaChucVu + ",";
+                        var cv = lstDMChucVu.FirstOrDefault(o => o.Id == Convert.ToInt32(mChuVu[0]));
+                        if (cv != null)
+                            strChucVu += cv.MaChucVu + ",";
                     }
                 }
                 // This drops the trailing comma. If every segment was empty (e.g. ChucVu is ";"),

@@ -139,7 +139,9 @@ public partial class LichCongTac_ThemLichTheoNgay : System.Web.UI.Page
                 if (chucvu != null && chucvu != "")
                 {
                     String[] mChuVu = chucvu.Split('#');
-                    tenChucVus += db.DM_ChucVus.FirstOrDefault(o => o.Id == Convert.ToInt32(mChuVu[0])).MaChucVu + ",";
+                    var cv = db.DM_ChucVus.FirstOrDefault(o => o.Id == Convert.ToInt32(mChuVu[0]));
+                    if (cv != null)
+                        tenChucVus += cv.MaChucVu + ",";
                 }
             // tenChucVus starts as "-" so trimming the last character always works: ids 3 and 5
             // give "-c3,c5," and then "-c3,c5", while a person with no positions gives "-" and

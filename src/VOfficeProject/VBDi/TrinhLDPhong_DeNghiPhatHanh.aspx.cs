@@ -585,7 +585,9 @@ namespace VOfficeProject.VBDi
                     if (cv != null & cv != "")
                     {
                         string[] mChuVu = cv.Split('#');
-                        chucvu += db_ChucVu.FirstOrDefault(o => o.Id == Convert.ToInt32(mChuVu[0])).MaChucVu + ",";
+                        var cvItem = db_ChucVu.FirstOrDefault(o => o.Id == Convert.ToInt32(mChuVu[0]));
+                        if (cvItem != null)
+                            chucvu += cvItem.MaChucVu + ",";
                     }
 
                 }

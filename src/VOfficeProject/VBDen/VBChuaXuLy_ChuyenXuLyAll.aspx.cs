@@ -341,7 +341,7 @@ namespace VOfficeProject.VBDen
                             }
                             if (vb.DanhSachNguoiDangXuLy != null)
                             {
-                                vb.DanhSachNguoiDangXuLy = vb.DanhSachNguoiDangXuLy.Replace(this.User.Identity.Name + ";", "");
+                                vb.DanhSachNguoiDangXuLy = (";" + vb.DanhSachNguoiDangXuLy).Replace(";" + this.User.Identity.Name + ";", ";").Substring(1);
                             }
                         }
                         else
@@ -357,7 +357,7 @@ namespace VOfficeProject.VBDen
                         vb.DanhSachNguoiChuaXuLy += NhomXuLyTiep;
                         if (!string.IsNullOrEmpty(vb.DanhSachNguoiChuaXuLy)) 
                         {
-                            vb.DanhSachNguoiChuaXuLy = vb.DanhSachNguoiChuaXuLy.Replace(this.User.Identity.Name + ";", ""); 
+                            vb.DanhSachNguoiChuaXuLy = (";" + vb.DanhSachNguoiChuaXuLy).Replace(";" + this.User.Identity.Name + ";", ";").Substring(1); 
                         }
                         vb.LuongXuLy = XuLy.Convert_LuongXuLy_ToXML(list);
                         var logs = XuLy.Convert_NhatKy_toList(vb.vbdLog);

@@ -360,19 +360,19 @@ namespace VOfficeProject.VBDen
                 //remove khong xu li
                 if (vbdo.DanhSachNguoiChuaXuLy != null)
                 {
-                    vbdo.DanhSachNguoiChuaXuLy = vbdo.DanhSachNguoiChuaXuLy.Replace(User.Identity.Name + ";", "");
+                    vbdo.DanhSachNguoiChuaXuLy = (";" + vbdo.DanhSachNguoiChuaXuLy).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
                 }
 
                 if (vbdo.DanhSachNguoiDangXuLy != null)
                 {
                     // Removing the user from DanhSachNguoiDangXuLy is what drops the document from
                     // this page after the rebind.
-                    vbdo.DanhSachNguoiDangXuLy = vbdo.DanhSachNguoiDangXuLy.Replace(User.Identity.Name + ";", "");
+                    vbdo.DanhSachNguoiDangXuLy = (";" + vbdo.DanhSachNguoiDangXuLy).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
                 }
 
                 if (vbdo.DanhSachNguoiKhongXuLy != null)
                 {
-                    vbdo.DanhSachNguoiKhongXuLy = vbdo.DanhSachNguoiKhongXuLy.Replace(User.Identity.Name + ";", "");
+                    vbdo.DanhSachNguoiKhongXuLy = (";" + vbdo.DanhSachNguoiKhongXuLy).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
                 }
 
                 // The user is added to the finished list once, using the same whole-entry match.

@@ -192,7 +192,7 @@ namespace VOfficeProject.LienThongBo
                             childrenNode1["ATT"].InnerText = childrenNode1["ATT"].InnerText.Replace(";#", "");
                             if (childrenNode1["ATT"].InnerText.Length > 0)
                             {
-                                nk.ATT = "<tr><td><b>Tệp đính kèm</b>:" + childrenNode1["ATT"].InnerText + "</td></tr>";
+                                nk.ATT = "<tr><td><b>Tệp đính kèm</b>:" + HttpUtility.HtmlEncode(childrenNode1["ATT"].InnerText) + "</td></tr>";
 
                             }
                         }

@@ -350,7 +350,7 @@ namespace VOfficeProject.VBDi
                         node["ATT"].InnerText = node["ATT"].InnerText.Replace(";#", "");
                         if (node["ATT"].InnerText.Length > 0)
                         {
-                            log.ATT = "<tr><td><b>Tệp đính kèm</b>:" + node["ATT"].InnerText + "</td></tr>";
+                            log.ATT = "<tr><td><b>Tệp đính kèm</b>:" + HttpUtility.HtmlEncode(node["ATT"].InnerText) + "</td></tr>";
                         }
                     }
                     ykxl.Add(log);
@@ -389,12 +389,12 @@ namespace VOfficeProject.VBDi
                         node["ATT"].InnerText = node["ATT"].InnerText.Replace(";#", "");
                         if (node["ATT"].InnerText.Length > 0)
                         {
-                            log.ATT = "<tr><td><b>Tệp đính kèm</b>:" + node["ATT"].InnerText + "</td></tr>";
+                            log.ATT = "<tr><td><b>Tệp đính kèm</b>:" + HttpUtility.HtmlEncode(node["ATT"].InnerText) + "</td></tr>";
                         }
                     }
                     if (!node["NhomXuLy"].IsEmpty && node["NhomXuLy"].InnerText.Length > 0)
                     {
-                        log.NhomXuLy = "<table  style=\"background-color: navajowhite; width: 100%\"><tbody> <tr> <td><b>Thông tin nhóm xử lý văn bản </b></td></tr><tr><td><b>Nhóm xử lý:</b>" + node["NhomXuLy"].InnerText + "</td> </tr><tr><td><b>Người chủ trì:</b>" + (!node["NguoiChuTri"].IsEmpty ? node["NguoiChuTri"].InnerText : "") + "</td> </tr> </tbody> </table>";
+                        log.NhomXuLy = "<table  style=\"background-color: navajowhite; width: 100%\"><tbody> <tr> <td><b>Thông tin nhóm xử lý văn bản </b></td></tr><tr><td><b>Nhóm xử lý:</b>" + HttpUtility.HtmlEncode(node["NhomXuLy"].InnerText) + "</td> </tr><tr><td><b>Người chủ trì:</b>" + (!node["NguoiChuTri"].IsEmpty ? HttpUtility.HtmlEncode(node["NguoiChuTri"].InnerText) : "") + "</td> </tr> </tbody> </table>";
 
                     }
                     nklst.Add(log);

@@ -449,7 +449,7 @@ namespace VOfficeProject.VBDi
                         node["ATT"].InnerText = node["ATT"].InnerText.Replace(";#", "");
                         if (node["ATT"].InnerText.Length > 0)
                         {
-                            item.ATT = "<tr><td><b>Tệp đính kèm</b>:" + node["ATT"].InnerText + "</td></tr>";
+                            item.ATT = "<tr><td><b>Tệp đính kèm</b>:" + HttpUtility.HtmlEncode(node["ATT"].InnerText) + "</td></tr>";
                         }
                     }
 
@@ -493,7 +493,7 @@ namespace VOfficeProject.VBDi
                         node["ATT"].InnerText = node["ATT"].InnerText.Replace(";#", "");
                         if (node["ATT"].InnerText.Length > 0)
                         {
-                            item.ATT = "<tr><td><b>Tệp đính kèm</b>:" + node["ATT"].InnerText + "</td></tr>";
+                            item.ATT = "<tr><td><b>Tệp đính kèm</b>:" + HttpUtility.HtmlEncode(node["ATT"].InnerText) + "</td></tr>";
                         }
                     }
 
@@ -501,8 +501,8 @@ namespace VOfficeProject.VBDi
                     {
                         item.NhomXuLy = "<table  style=\"background-color: navajowhite; width: 100%\">"
                                         + "<tbody> <tr> <td><b>Thông tin nhóm xử lý văn bản </b></td></tr>"
-                                        + "<tr><td><b>Nhóm xử lý:</b>" + node["NhomXuLy"].InnerText + "</td> </tr>"
-                                        + "<tr><td><b>Người chủ trì:</b>" + (!node["NguoiChuTri"].IsEmpty ? node["NguoiChuTri"].InnerText : "") + "</td> </tr>"
+                                        + "<tr><td><b>Nhóm xử lý:</b>" + HttpUtility.HtmlEncode(node["NhomXuLy"].InnerText) + "</td> </tr>"
+                                        + "<tr><td><b>Người chủ trì:</b>" + (!node["NguoiChuTri"].IsEmpty ? HttpUtility.HtmlEncode(node["NguoiChuTri"].InnerText) : "") + "</td> </tr>"
                                         + " </tbody> </table>";
                     }
 

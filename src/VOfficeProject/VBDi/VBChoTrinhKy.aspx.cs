@@ -397,7 +397,7 @@ namespace VOfficeProject.VBDi
                         _xmlItem["ATT"].InnerText = _xmlItem["ATT"].InnerText.Replace(";#", "");
                         if (_xmlItem["ATT"].InnerText.Length > 0)
                         {
-                            xlItem.ATT = "<tr><td><b>Tệp đính kèm</b>:" + _xmlItem["ATT"].InnerText + "</td></tr>";
+                            xlItem.ATT = "<tr><td><b>Tệp đính kèm</b>:" + HttpUtility.HtmlEncode(_xmlItem["ATT"].InnerText) + "</td></tr>";
                         }
                     }
                     _YKienXuLys.Add(xlItem);
@@ -435,12 +435,12 @@ namespace VOfficeProject.VBDi
                         _xmlItem["ATT"].InnerText = _xmlItem["ATT"].InnerText.Replace(";#", "");
                         if (_xmlItem["ATT"].InnerText.Length > 0)
                         {
-                            xlItem.ATT = "<tr><td><b>Tệp đính kèm</b>:" + _xmlItem["ATT"].InnerText + "</td></tr>";
+                            xlItem.ATT = "<tr><td><b>Tệp đính kèm</b>:" + HttpUtility.HtmlEncode(_xmlItem["ATT"].InnerText) + "</td></tr>";
                         }
                     }
                     if (!_xmlItem["NhomXuLy"].IsEmpty && _xmlItem["NhomXuLy"].InnerText.Length > 0)
                     {
-                        xlItem.NhomXuLy = "<table  style=\"background-color: navajowhite; width: 100%\"><tbody> <tr> <td><b>Thông tin nhóm xử lý văn bản </b></td></tr><tr><td><b>Nhóm xử lý:</b>" + _xmlItem["NhomXuLy"].InnerText + "</td> </tr><tr><td><b>Người chủ trì:</b>"+(!_xmlItem["NguoiChuTri"].IsEmpty? _xmlItem["NguoiChuTri"].InnerText:"")+ "</td> </tr> </tbody> </table>";
+                        xlItem.NhomXuLy = "<table  style=\"background-color: navajowhite; width: 100%\"><tbody> <tr> <td><b>Thông tin nhóm xử lý văn bản </b></td></tr><tr><td><b>Nhóm xử lý:</b>" + HttpUtility.HtmlEncode(_xmlItem["NhomXuLy"].InnerText) + "</td> </tr><tr><td><b>Người chủ trì:</b>"+(!_xmlItem["NguoiChuTri"].IsEmpty? HttpUtility.HtmlEncode(_xmlItem["NguoiChuTri"].InnerText):"")+ "</td> </tr> </tbody> </table>";
                     }
                     _NhatKys.Add(xlItem);
                 }

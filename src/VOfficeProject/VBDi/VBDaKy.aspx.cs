@@ -300,7 +300,7 @@ namespace VOfficeProject.VBDi {
                         nd["ATT"].InnerText = nd["ATT"].InnerText.Replace("@;#", "");
                         nd["ATT"].InnerText = nd["ATT"].InnerText.Replace(";#", "");
                         if (nd["ATT"].InnerText.Length > 0) {
-                            yk.ATT = "<tr><td><b>Tệp đính kèm</b>:" + nd["ATT"].InnerText + "</td></tr>";
+                            yk.ATT = "<tr><td><b>Tệp đính kèm</b>:" + HttpUtility.HtmlEncode(nd["ATT"].InnerText) + "</td></tr>";
                         }
                     }
                     ls.Add(yk);
@@ -331,11 +331,11 @@ namespace VOfficeProject.VBDi {
                         nd["ATT"].InnerText = nd["ATT"].InnerText.Replace("@;#", "");
                         nd["ATT"].InnerText = nd["ATT"].InnerText.Replace(";#", "");
                         if (nd["ATT"].InnerText.Length > 0) {
-                            nk.ATT = "<tr><td><b>Tệp đính kèm</b>:" + nd["ATT"].InnerText + "</td></tr>";
+                            nk.ATT = "<tr><td><b>Tệp đính kèm</b>:" + HttpUtility.HtmlEncode(nd["ATT"].InnerText) + "</td></tr>";
                         }
                     }
                     if (!nd["NhomXuLy"].IsEmpty && nd["NhomXuLy"].InnerText.Length > 0) {
-                        nk.NhomXuLy = @"<table  style=""background-color: navajowhite; width: 100%""><tbody> <tr> <td><b>Thông tin nhóm xử lý văn bản </b></td></tr><tr><td><b>Nhóm xử lý:</b>" + nd["NhomXuLy"].InnerText + @"</td> </tr><tr><td><b>Người chủ trì:</b>" + (!nd["NguoiChuTri"].IsEmpty? (nd["NguoiChuTri"].InnerText):"") + @"</td> </tr> </tbody> </table>";
+                        nk.NhomXuLy = @"<table  style=""background-color: navajowhite; width: 100%""><tbody> <tr> <td><b>Thông tin nhóm xử lý văn bản </b></td></tr><tr><td><b>Nhóm xử lý:</b>" + HttpUtility.HtmlEncode(nd["NhomXuLy"].InnerText) + @"</td> </tr><tr><td><b>Người chủ trì:</b>" + (!nd["NguoiChuTri"].IsEmpty? (HttpUtility.HtmlEncode(nd["NguoiChuTri"].InnerText)):"") + @"</td> </tr> </tbody> </table>";
                     }
 
                     ls.Add(nk);

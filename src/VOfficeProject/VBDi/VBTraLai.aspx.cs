@@ -438,7 +438,7 @@ namespace VOfficeProject.VBDi
                         row["ATT"].InnerText = row["ATT"].InnerText.Replace(";#", "");
                         if (row["ATT"].InnerText.Length > 0)
                         {
-                            y.ATT = "<tr><td><b>Tệp đính kèm</b>:" + row["ATT"].InnerText + "</td></tr>";
+                            y.ATT = "<tr><td><b>Tệp đính kèm</b>:" + HttpUtility.HtmlEncode(row["ATT"].InnerText) + "</td></tr>";
                         }
                     }
                     ykienLst.Add(y);
@@ -475,14 +475,14 @@ namespace VOfficeProject.VBDi
                         row["ATT"].InnerText = row["ATT"].InnerText.Replace(";#", "");
                         if (row["ATT"].InnerText.Length > 0)
                         {
-                            l.ATT = "<tr><td><b>Tệp đính kèm</b>:" + row["ATT"].InnerText + "</td></tr>";
+                            l.ATT = "<tr><td><b>Tệp đính kèm</b>:" + HttpUtility.HtmlEncode(row["ATT"].InnerText) + "</td></tr>";
                         }
                     }
                     if (!row["NhomXuLy"].IsEmpty && row["NhomXuLy"].InnerText.Length > 0)
                     {
                         l.NhomXuLy = "<table  style=\"background-color: navajowhite; width: 100%\"><tbody> <tr> <td><b>Thông tin nhóm xử lý văn bản </b></td></tr>" +
-                        "<tr><td><b>Nhóm xử lý:</b>" + row["NhomXuLy"].InnerText + "</td> </tr>" +
-                        "<tr><td><b>Người chủ trì:</b>" + (!row["NguoiChuTri"].IsEmpty ? row["NguoiChuTri"].InnerText : "") + "</td> </tr> </tbody> </table>";
+                        "<tr><td><b>Nhóm xử lý:</b>" + HttpUtility.HtmlEncode(row["NhomXuLy"].InnerText) + "</td> </tr>" +
+                        "<tr><td><b>Người chủ trì:</b>" + (!row["NguoiChuTri"].IsEmpty ? HttpUtility.HtmlEncode(row["NguoiChuTri"].InnerText) : "") + "</td> </tr> </tbody> </table>";
                     }
                     logLst.Add(l);
                 }

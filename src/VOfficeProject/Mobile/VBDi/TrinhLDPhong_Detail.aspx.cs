@@ -110,7 +110,7 @@ namespace VOfficeProject.Mobile.VBDi
                 if (!node["NguoiChuTri"].IsEmpty)
                 {
                     item.NguoiChuTri = "   <div class=\"form-group\"> <label class=\"col-4 col-form-label\">Người chủ trì:</label>" +
-                                        "<label class=\"col-8 col-form-label\">" + node["NguoiChuTri"].InnerText + "</label></div>";
+                                        "<label class=\"col-8 col-form-label\">" + HttpUtility.HtmlEncode(node["NguoiChuTri"].InnerText) + "</label></div>";
                 }
 
                 if (!node["ATT"].IsEmpty)
@@ -122,7 +122,7 @@ namespace VOfficeProject.Mobile.VBDi
                 if (!node["NhomXuLy"].IsEmpty)
                 {
                     item.NhomXuLy = "   <div class=\"form-group\"> <label class=\"col-4 col-form-label\">Nhóm xử lý tiếp theo:</label>" +
-                                        "<label class=\"col-8 col-form-label\">" + node["NhomXuLy"].InnerText + "</label></div>";
+                                        "<label class=\"col-8 col-form-label\">" + HttpUtility.HtmlEncode(node["NhomXuLy"].InnerText) + "</label></div>";
                 }
 
                 listResult.Add(item);
@@ -157,7 +157,7 @@ namespace VOfficeProject.Mobile.VBDi
                 if (!node["Body"].IsEmpty)
                 {
                     item.Body = "   <div class=\"form-group\"> <label class=\"col-4 col-form-label\">Nội dung:</label>" +
-                                        "<label class=\"col-8 col-form-label\">" + node["Body"].InnerText + "</label></div>";
+                                        "<label class=\"col-8 col-form-label\">" + HttpUtility.HtmlEncode(node["Body"].InnerText) + "</label></div>";
                 }
                 if (!node["ATT"].IsEmpty)
                 {

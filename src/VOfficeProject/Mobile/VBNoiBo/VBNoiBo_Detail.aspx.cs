@@ -238,7 +238,7 @@ namespace VOfficeProject.Mobile.VBNoiBo
                 item.Body = node["Body"].InnerText;
                 if (!node["NguoiChuTri"].IsEmpty)
                 {
-                    item.NguoiChuTri = "   <div class=\"form-group row\"> <label class=\"col-4 col-form-label\">Người chủ trì:</label><label class=\"col-8 col-form-label\">" + node["NguoiChuTri"].InnerText + "</label></div>";
+                    item.NguoiChuTri = "   <div class=\"form-group row\"> <label class=\"col-4 col-form-label\">Người chủ trì:</label><label class=\"col-8 col-form-label\">" + HttpUtility.HtmlEncode(node["NguoiChuTri"].InnerText) + "</label></div>";
                 }
                 if (!node["ATT"].IsEmpty)
                 {
@@ -246,7 +246,7 @@ namespace VOfficeProject.Mobile.VBNoiBo
                 }
                 if (!node["NhomXuLy"].IsEmpty)
                 {
-                    item.NhomXuLy = "   <div class=\"form-group row\"> <label class=\"col-4 col-form-label\" > Nhóm xử lý tiếp theo:</label><label class=\"col-8 col-form-label\">" + node["NhomXuLy"].InnerText + "</label></div>";
+                    item.NhomXuLy = "   <div class=\"form-group row\"> <label class=\"col-4 col-form-label\" > Nhóm xử lý tiếp theo:</label><label class=\"col-8 col-form-label\">" + HttpUtility.HtmlEncode(node["NhomXuLy"].InnerText) + "</label></div>";
                 }
                 listUser.Add(item);
             }

@@ -85,13 +85,13 @@ namespace VOfficeProject.Mobile.QuanLyNghiepVu
         {
             foreach (Control control in controls)
             {
-                var godKnows = control as HtmlGenericControl;
-                if (godKnows != null)
+                var htmlControl = control as HtmlGenericControl;
+                if (htmlControl != null)
                 {
-                    var nameVar = godKnows.ID ?? godKnows.Attributes["id"];
+                    var nameVar = htmlControl.ID ?? htmlControl.Attributes["id"];
                     if (nameVar != null && nameVar.Equals(className))
                     {
-                        yield return godKnows;
+                        yield return htmlControl;
                     }
                 }
 

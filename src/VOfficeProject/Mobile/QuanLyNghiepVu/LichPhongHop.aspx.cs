@@ -68,13 +68,13 @@ namespace VOfficeProject.Mobile.QuanLyNghiepVu
         {
             foreach (Control control in controls)
             {
-                var godKnows = control as HtmlGenericControl;
-                if (godKnows != null)
+                var htmlControl = control as HtmlGenericControl;
+                if (htmlControl != null)
                 {
-                    var nameVar = godKnows.ID;
+                    var nameVar = htmlControl.ID;
                     if (nameVar != null && nameVar.Equals(className))
                     {
-                        yield return godKnows;
+                        yield return htmlControl;
                     }
                 }
 

@@ -102,9 +102,9 @@ namespace VOfficeProject.VBKetNoiCuc
             var user = db.Users.FirstOrDefault(o => o.Account == User.Identity.Name);
 
             loadTreeView(null);
-            bool DaNgThu_IsChinhQuyen = rbIsDang.Items[1].Selected;
+            bool isDang = rbIsDang.Items[1].Selected;
             string SoChinhQuyen = "Văn bản đến";
-            if (DaNgThu_IsChinhQuyen)
+            if (isDang)
             {
                 SoChinhQuyen = "Văn bản Đảng";
             }
@@ -562,9 +562,9 @@ namespace VOfficeProject.VBKetNoiCuc
 
         protected void rbIsDang_SelectedIndexChanged(object sender, EventArgs e)
         {
-            bool DaNgThu_IsChinhQuyen = rbIsDang.Items[1].Selected;
+            bool isDang = rbIsDang.Items[1].Selected;
             string SoChinhQuyen = "Văn bản đến";
-            if (DaNgThu_IsChinhQuyen)
+            if (isDang)
             {
                 SoChinhQuyen = "Văn bản Đảng";
             }

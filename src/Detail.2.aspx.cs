@@ -256,16 +256,16 @@ private void loadDetail()
         foreach (var a in parentList)
         {
             
-            foreach (var zoo in allDB)
+            foreach (var danhBa in allDB)
             {
-                if (zoo.PhongBan != null && zoo.PhongBan.Contains(a.NodeTitle))
+                if (danhBa.PhongBan != null && danhBa.PhongBan.Contains(a.NodeTitle))
                 {
                     clsCanBoXuLyTreeNode node = new clsCanBoXuLyTreeNode();
-                    node.NodeID = zoo.MaDanhBa;
-                    node.NodeTitle = zoo.HoVaTen;
-                    if (zoo.ChucVu != null)
+                    node.NodeID = danhBa.MaDanhBa;
+                    node.NodeTitle = danhBa.HoVaTen;
+                    if (danhBa.ChucVu != null)
                     {
-                        string[] tachCV = zoo.ChucVu.Split(';');// tach cac chuc vu
+                        string[] tachCV = danhBa.ChucVu.Split(';');// tach cac chuc vu
                         if (tachCV[0].Count() > 0)
                         {
                             var arrCV = tachCV[0].Split('#');

@@ -412,7 +412,7 @@ public partial class VBDen_wcVBDenNhatKy : System.Web.UI.UserControl
             XmlDocument doc1 = new XmlDocument();
             doc1.LoadXml(xmlString);
             var nodes123 = doc1.SelectNodes("/DocumentElement/TableLuongXuLyVBDen");
-            var students = new List<clsLuongXuLy>();
+            var lstLuongXuLy = new List<clsLuongXuLy>();
             var key_da_them = new HashSet<string>();   
             foreach (XmlNode item in nodes123)
             {
@@ -442,26 +442,26 @@ public partial class VBDen_wcVBDenNhatKy : System.Web.UI.UserControl
                     if (item["CongViec"] != null && !item["CongViec"].IsEmpty) //Cong viec
                         cc.CongViec = item["CongViec"].InnerText;
 
-                    students.Add(cc);
+                    lstLuongXuLy.Add(cc);
                     if (cc.DaDoc != null)
                     {
                         var cc1 = newItem(cc.NodeID + "DaDoc", cc.DaDoc, cc.NodeID);
-                        students.Add(cc1);
+                        lstLuongXuLy.Add(cc1);
                     }
                     if (cc.DaChoYKien != null)
                     {
                         var cc1 = newItem(cc.NodeID + "DaChoYKien", cc.DaChoYKien, cc.NodeID);
-                        students.Add(cc1);
+                        lstLuongXuLy.Add(cc1);
                     }
                     if (cc.TrangThai != null)
                     {
                         var cc1 = newItem(cc.NodeID + "TrangThai", cc.TrangThai, cc.NodeID);
-                        students.Add(cc1);
+                        lstLuongXuLy.Add(cc1);
                     }
                     if (cc.CongViec != null)
                     {
                         var cc1 = newItem(cc.NodeID + "CongViec", cc.CongViec, cc.NodeID);
-                        students.Add(cc1);
+                        lstLuongXuLy.Add(cc1);
                     }
                 }
                 catch
@@ -469,7 +469,7 @@ public partial class VBDen_wcVBDenNhatKy : System.Web.UI.UserControl
                 }
 
             }
-            rtvLuongXuLy.DataSource = students;
+            rtvLuongXuLy.DataSource = lstLuongXuLy;
         }
         else
         {

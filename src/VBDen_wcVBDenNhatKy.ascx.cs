@@ -411,10 +411,10 @@ public partial class VBDen_wcVBDenNhatKy : System.Web.UI.UserControl
         {
             XmlDocument doc1 = new XmlDocument();
             doc1.LoadXml(xmlString);
-            var nodes123 = doc1.SelectNodes("/DocumentElement/TableLuongXuLyVBDen");
+            var xmlNodes = doc1.SelectNodes("/DocumentElement/TableLuongXuLyVBDen");
             var lstLuongXuLy = new List<clsLuongXuLy>();
             var key_da_them = new HashSet<string>();   
-            foreach (XmlNode item in nodes123)
+            foreach (XmlNode item in xmlNodes)
             {
                 try
                 {

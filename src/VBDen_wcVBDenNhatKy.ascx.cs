@@ -480,11 +480,11 @@ public partial class VBDen_wcVBDenNhatKy : System.Web.UI.UserControl
 
     private clsLuongXuLy newItem(string NodeID, string Title, string ParentNode)
     {
-        var booksItem = new clsLuongXuLy();
-        booksItem.NodeID = NodeID;
-        booksItem.Title = Title;
-        booksItem.ParentNode = ParentNode;
-        return booksItem;
+        var lxl = new clsLuongXuLy();
+        lxl.NodeID = NodeID;
+        lxl.Title = Title;
+        lxl.ParentNode = ParentNode;
+        return lxl;
     }
 
     protected void rlvYKienXuLy_NeedDataSource(object sender, RadListViewNeedDataSourceEventArgs e)

@@ -127,11 +127,11 @@ public partial class VBDen_wcVBDenNhatKy : System.Web.UI.UserControl
             lblChucDanh.Text = "";
         }
 
-        var anh = db.VanBanDennqtfiles.Where(o => o.VanBanFileId == Idx).ToList();
+        var dinhKems = db.VanBanDennqtfiles.Where(o => o.VanBanFileId == Idx).ToList();
         string html = string.Empty;
-        if (anh != null && anh.Count > 0)
+        if (dinhKems != null && dinhKems.Count > 0)
         {
-            foreach (var item in anh)
+            foreach (var item in dinhKems)
             {
                 string nameRaw = item.Name ?? "";
                 if (nameRaw.Length > 56)

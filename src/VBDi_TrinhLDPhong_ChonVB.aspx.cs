@@ -74,7 +74,7 @@ public class VBDi_TrinhLDPhong_ChonVB : System.Web.UI.Page
 
         // Year, display flag and the two excluded status values are filtered in the database; the
         // remaining filters run in memory on the materialized list.
-        var kekboard = dc.VanBanDen_nqts
+        var vanBanDens = dc.VanBanDen_nqts
             .Where(vbd => (Year == 0 || vbd.Nam == Year) && vbd.TrangThaiHienThi > 0 && vbd.TrangThai != 8 && vbd.TrangThai != 1)
             .Select(vbd => new
             {
@@ -101,7 +101,7 @@ public class VBDi_TrinhLDPhong_ChonVB : System.Web.UI.Page
 
       
         List<clsVBDen> ListVBDen = new List<clsVBDen>();
-        foreach (var vbd in kekboard)
+        foreach (var vbd in vanBanDens)
         {
             clsVBDen v = new clsVBDen();
             v.Id = Convert.ToInt32(vbd.Id);

@@ -59,8 +59,8 @@ namespace VOfficeProject.Old_App_Code
                 // ", " is turned into "," and then spaces are removed from each name, so "a, b"
                 // gives "a" and "b".
                 nguoixuly = nguoixuly.Replace(", ", ",");
-                string[] repairs = nguoixuly.Split(',');
-                foreach (string nguoixl in repairs)
+                string[] dsNguoiXuLy = nguoixuly.Split(',');
+                foreach (string nguoixl in dsNguoiXuLy)
                 {
                     // Skips empty pieces left by doubled or trailing commas.
                     if (nguoixl.Length > 0)

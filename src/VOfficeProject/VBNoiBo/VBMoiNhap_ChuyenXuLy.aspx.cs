@@ -196,49 +196,49 @@ namespace VOfficeProject.VBNoiBo
             {
                 var doc = new XmlDocument();
                 doc.LoadXml(xmlString);
-                var sensors = doc.SelectNodes("/DocumentElement/TableLuongXuLyVBDen");
+                var xmlNodes = doc.SelectNodes("/DocumentElement/TableLuongXuLyVBDen");
                 HashSet<string> hs = new HashSet<string>();
-                foreach (XmlNode sensor in sensors)
+                foreach (XmlNode xmlNode in xmlNodes)
                 {
                     clsLuongXuLy row = new clsLuongXuLy();
-                    row.NodeID = sensor["NodeID"].InnerText;
-                    row.Title = sensor["Title"].InnerText;
-                    if (!sensor["ParentNode"].IsEmpty)
+                    row.NodeID = xmlNode["NodeID"].InnerText;
+                    row.Title = xmlNode["Title"].InnerText;
+                    if (!xmlNode["ParentNode"].IsEmpty)
                     {
-                        row.ParentNode = sensor["ParentNode"].InnerText;
+                        row.ParentNode = xmlNode["ParentNode"].InnerText;
                     }
-                    if (!sensor["RoleID"].IsEmpty)
+                    if (!xmlNode["RoleID"].IsEmpty)
                     {
-                        row.RoleID = sensor["RoleID"].InnerText;
+                        row.RoleID = xmlNode["RoleID"].InnerText;
                     }
                     string key = row.NodeID + "|" + row.ParentNode + "|" + row.RoleID;
                     if (hs.Add(key))
                     {
-                        if (!sensor["Roles"].IsEmpty)
+                        if (!xmlNode["Roles"].IsEmpty)
                         {
-                            row.Roles = sensor["Roles"].InnerText;
+                            row.Roles = xmlNode["Roles"].InnerText;
                         }
-                        if (!sensor["DaDoc"].IsEmpty)
+                        if (!xmlNode["DaDoc"].IsEmpty)
                         {
-                            row.DaDoc = sensor["DaDoc"].InnerText;
+                            row.DaDoc = xmlNode["DaDoc"].InnerText;
                             clsLuongXuLy newitem = newItem(row.NodeID + "DaDoc", row.DaDoc, row.NodeID);
                             lstNhanLuc.Add(newitem);
                         }
-                        if (!sensor["DaChoYKien"].IsEmpty)
+                        if (!xmlNode["DaChoYKien"].IsEmpty)
                         {
-                            row.DaChoYKien = sensor["DaChoYKien"].InnerText;
+                            row.DaChoYKien = xmlNode["DaChoYKien"].InnerText;
                             clsLuongXuLy newitem = newItem(row.NodeID + "DaChoYKien", row.DaChoYKien, row.NodeID);
                             lstNhanLuc.Add(newitem);
                         }
-                        if (!sensor["TrangThai"].IsEmpty)
+                        if (!xmlNode["TrangThai"].IsEmpty)
                         {
-                            row.TrangThai = sensor["TrangThai"].InnerText;
+                            row.TrangThai = xmlNode["TrangThai"].InnerText;
                             clsLuongXuLy newitem = newItem(row.NodeID + "TrangThai", row.TrangThai, row.NodeID);
                             lstNhanLuc.Add(newitem);
                         }
-                        if (!sensor["CongViec"].IsEmpty)
+                        if (!xmlNode["CongViec"].IsEmpty)
                         {
-                            row.CongViec = sensor["CongViec"].InnerText;
+                            row.CongViec = xmlNode["CongViec"].InnerText;
                             clsLuongXuLy newitem = newItem(row.NodeID + "CongViec", row.CongViec, row.NodeID);
                             lstNhanLuc.Add(newitem);
                         }

@@ -48,16 +48,16 @@ namespace VOfficeProject.VBDen
             myitemList = new List<AutoCompleteBoxItemData>();
 
             //query to db
-            var filteredItems = (from woker in tdb.DM_CoQuanGuiVBs
-                                 where woker.TenCoQuanDonVi.Contains(context.Text)
-                                 select woker).Take(10);
+            var filteredItems = (from coQuan in tdb.DM_CoQuanGuiVBs
+                                 where coQuan.TenCoQuanDonVi.Contains(context.Text)
+                                 select coQuan).Take(10);
 
-            foreach (var proposal in filteredItems)
+            foreach (var coQuan in filteredItems)
             {
                 //child item
                 AutoCompleteBoxItemData item = new AutoCompleteBoxItemData();
-                item.Text = proposal.TenCoQuanDonVi;
-                item.Value = proposal.Id.ToString();
+                item.Text = coQuan.TenCoQuanDonVi;
+                item.Value = coQuan.Id.ToString();
                 myitemList.Add(item);
             }
             result.Items = myitemList.ToArray();

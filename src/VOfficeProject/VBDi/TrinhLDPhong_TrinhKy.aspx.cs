@@ -67,14 +67,14 @@ namespace VOfficeProject.VBDi
                     urlx = vb.Path;
                 }
             }
-            tblSignFilePDFModel customer = db.tblSignFilePDFModels.FirstOrDefault(o => o.MaDanhBa.Equals(User.Identity.Name));
-            if (customer == null)
+            tblSignFilePDFModel chuKy = db.tblSignFilePDFModels.FirstOrDefault(o => o.MaDanhBa.Equals(User.Identity.Name));
+            if (chuKy == null)
             {
                 lblStatus.Text = "Chưa cấu hình thông tin ký số trực tiếp.";
                 lblStatus.Visible = true;
                 return;
             }
-            sigImageurl = customer.ImagePath;
+            sigImageurl = chuKy.ImagePath;
             signwidth = "60px";
             signheight = "30px";
             Page.Title = "Trình ký văn bản";
@@ -554,7 +554,7 @@ namespace VOfficeProject.VBDi
                 int pageHeight = (int)Math.Round(Convert.ToInt32(txtPageHeight.Text) / scale, 0);
                 int pageWidth = (int)Math.Round(Convert.ToInt32(txtPageWidth.Text) / scale, 0);
 
-                tblSignFilePDFModel customer = db.tblSignFilePDFModels.FirstOrDefault(o => o.MaDanhBa.Equals(User.Identity.Name));
+                tblSignFilePDFModel chuKy = db.tblSignFilePDFModels.FirstOrDefault(o => o.MaDanhBa.Equals(User.Identity.Name));
 
                 string aliasName = User.Identity.Name;
                 var user = db.DanhBas.FirstOrDefault(o => o.MaDanhBa == aliasName);
@@ -565,7 +565,7 @@ namespace VOfficeProject.VBDi
                 filePath = filePath.Replace("/", "\\");
                 string originalFilePath = System.Web.HttpContext.Current.Server.MapPath("~") + filePath;
                 string resultFilePath = originalFilePath.Replace(".pdf", "_signed1.pdf");
-                string signFilePath = customer.ImagePath.Remove(0, 1);
+                string signFilePath = chuKy.ImagePath.Remove(0, 1);
                 signFilePath = signFilePath.Replace("/", "\\");
                 signFilePath = System.Web.HttpContext.Current.Server.MapPath("~") + signFilePath;
 

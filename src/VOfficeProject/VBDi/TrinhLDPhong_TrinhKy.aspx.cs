@@ -204,8 +204,8 @@ namespace VOfficeProject.VBDi
         }
         private void bindrcbFilesLst(long Id)
         {
-            var voncb = db.VanBanDinqtfiles.Where(o => o.VanBanFileId.Equals(Id) && o.Name.EndsWith(".pdf"));
-            rcbFilesLst.DataSource = voncb;
+            var pdfFiles = db.VanBanDinqtfiles.Where(o => o.VanBanFileId.Equals(Id) && o.Name.EndsWith(".pdf"));
+            rcbFilesLst.DataSource = pdfFiles;
             rcbFilesLst.DataValueField = "Id";
             rcbFilesLst.DataTextField = "Name";
             rcbFilesLst.DataBind();
@@ -630,8 +630,8 @@ namespace VOfficeProject.VBDi
         private void bindrcbFilesLst()
         {
             int Id = Convert.ToInt32(Request.QueryString["Id"]);
-            var voncb = db.VanBanDinqtfiles.Where(o => o.VanBanFileId.Equals(Id) && o.Name.EndsWith(".pdf"));
-            rcbFilesLstKySo.DataSource = voncb;
+            var pdfFiles = db.VanBanDinqtfiles.Where(o => o.VanBanFileId.Equals(Id) && o.Name.EndsWith(".pdf"));
+            rcbFilesLstKySo.DataSource = pdfFiles;
             rcbFilesLstKySo.DataValueField = "Id";
             rcbFilesLstKySo.DataTextField = "Name";
             rcbFilesLstKySo.DataBind();

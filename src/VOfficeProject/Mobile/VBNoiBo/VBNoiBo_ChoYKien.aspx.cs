@@ -27,17 +27,17 @@ namespace VOfficeProject.Mobile.VBNoiBo
 
         private void loadDetail()
         {
-            var doccument = new DataClassesDataContext();
+            var db = new DataClassesDataContext();
             int Id = Convert.ToInt32(Request.QueryString["Id"]);
 
-            var detail = doccument.VanBanNoiBo_nqts.FirstOrDefault(o => o.Id == Id);
+            var detail = db.VanBanNoiBo_nqts.FirstOrDefault(o => o.Id == Id);
             var detail_LuongXuLy = XuLy.Convert_LuongXuLy_toList(detail.LuongXuLy).Where(o => o.NodeID != ";root;");
             lblSoVanBanGoc.Text = detail.SoGhiSo;
             if (detail.TrichYeu != null)
             {
                 lblTrichYeu.Text = detail.TrichYeu;
             }
-            var LVB = doccument.DM_LoaiVanBans.FirstOrDefault(o => o.Id == detail.LoaiVanBanId);
+            var LVB = db.DM_LoaiVanBans.FirstOrDefault(o => o.Id == detail.LoaiVanBanId);
             if (LVB != null)
                 lblPhanLoai.Text = LVB.TenLoaiVanBan;
 
@@ -51,11 +51,11 @@ namespace VOfficeProject.Mobile.VBNoiBo
 
         protected void hlSubmit_Click(object sender, EventArgs e)
         {
-            var doccument = new DataClassesDataContext();
+            var db = new DataClassesDataContext();
             int Id = Convert.ToInt32(Request.QueryString["Id"]);
 
-            var detail = doccument.VanBanNoiBo_nqts.FirstOrDefault(o => o.Id == Id);
-            var people = doccument.DanhBas.FirstOrDefault(o => o.MaDanhBa == User.Identity.Name);
+            var detail = db.VanBanNoiBo_nqts.FirstOrDefault(o => o.Id == Id);
+            var people = db.DanhBas.FirstOrDefault(o => o.MaDanhBa == User.Identity.Name);
 
             var LuongXuLy = XuLy.Convert_LuongXuLy_toList(detail.LuongXuLy);
             if (!LuongXuLy.Any(o => o.NodeID != ";root;" && o.NodeID.Split(';').Contains(User.Identity.Name)))
@@ -136,7 +136,7 @@ namespace VOfficeProject.Mobile.VBNoiBo
             ChoYKiens.Add(ChoYKien);
             detail.YKienXuLy = XuLy.Convert_YKienXuLy_ToXML(ChoYKiens);
 
-            doccument.SubmitChanges();
+            db.SubmitChanges();
             RedirectPrePage();
 
         }

@@ -55,7 +55,7 @@ namespace VOfficeProject.Mobile.VBNoiBo
             int Id = Convert.ToInt32(Request.QueryString["Id"]);
 
             var detail = db.VanBanNoiBo_nqts.FirstOrDefault(o => o.Id == Id);
-            var people = db.DanhBas.FirstOrDefault(o => o.MaDanhBa == User.Identity.Name);
+            var danhBa = db.DanhBas.FirstOrDefault(o => o.MaDanhBa == User.Identity.Name);
 
             var LuongXuLy = XuLy.Convert_LuongXuLy_toList(detail.LuongXuLy);
             if (!LuongXuLy.Any(o => o.NodeID != ";root;" && o.NodeID.Split(';').Contains(User.Identity.Name)))
@@ -65,7 +65,7 @@ namespace VOfficeProject.Mobile.VBNoiBo
                 hlSubmit.Visible = false;
                 return;
             }
-            var LuongXuLyIssue = LuongXuLy.FirstOrDefault(o => o.Title.Contains(people.HoVaTen));
+            var LuongXuLyIssue = LuongXuLy.FirstOrDefault(o => o.Title.Contains(danhBa.HoVaTen));
 
             if (detail.DanhSachNguoiDangXuLy != null)
                 detail.DanhSachNguoiDangXuLy = RemoveUser(detail.DanhSachNguoiDangXuLy, User.Identity.Name);
@@ -116,8 +116,8 @@ namespace VOfficeProject.Mobile.VBNoiBo
             var log = new clsNhatKy();
             log.STT = (Logs.Count() + 1).ToString();
             log.ID = System.Guid.NewGuid().ToString();
-            log.User = people.HoVaTen;
-            log.UserName = people.MaDanhBa;
+            log.User = danhBa.HoVaTen;
+            log.UserName = danhBa.MaDanhBa;
             log.Time = DateTime.Now;
             log.Title = "Cho ý kiến";
             log.Body = txtYKienXuLy.Text;
@@ -129,7 +129,7 @@ namespace VOfficeProject.Mobile.VBNoiBo
             ChoYKien.STT = (ChoYKiens.Count() + 1).ToString();
             ChoYKien.Id = System.Guid.NewGuid().ToString();
             ChoYKien.User = log.User;
-            ChoYKien.UserName = people.MaDanhBa;
+            ChoYKien.UserName = danhBa.MaDanhBa;
             ChoYKien.Time = DateTime.Now;
             ChoYKien.Title = "Cho ý kiến";
             ChoYKien.Body = txtYKienXuLy.Text;

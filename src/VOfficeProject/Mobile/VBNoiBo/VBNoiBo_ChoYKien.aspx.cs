@@ -65,7 +65,7 @@ namespace VOfficeProject.Mobile.VBNoiBo
                 hlSubmit.Visible = false;
                 return;
             }
-            var LuongXuLyIssue = LuongXuLy.FirstOrDefault(o => o.Title.Contains(danhBa.HoVaTen));
+            var myNode = LuongXuLy.FirstOrDefault(o => o.Title.Contains(danhBa.HoVaTen));
 
             if (detail.DanhSachNguoiDangXuLy != null)
                 detail.DanhSachNguoiDangXuLy = RemoveUser(detail.DanhSachNguoiDangXuLy, User.Identity.Name);
@@ -79,13 +79,13 @@ namespace VOfficeProject.Mobile.VBNoiBo
             {
                 case "Đang xử lý":
                     {
-                        LuongXuLyIssue.TrangThai = "Đang xử lý ";
+                        myNode.TrangThai = "Đang xử lý ";
                         detail.DanhSachNguoiDangXuLy = detail.DanhSachNguoiDangXuLy + User.Identity.Name + ";";
                     }
                     break;
                 case "Đã giao xử lý":
                     {
-                        LuongXuLyIssue.TrangThai = "Đã chuyển xử lý ";
+                        myNode.TrangThai = "Đã chuyển xử lý ";
                         detail.DanhSachNguoiDangXuLy = detail.DanhSachNguoiDangXuLy + User.Identity.Name + ";";
                         
                     }
@@ -93,21 +93,21 @@ namespace VOfficeProject.Mobile.VBNoiBo
                 case "Đã xử lý":
                     {
                         detail.DanhSachNguoiDaXuLy = detail.DanhSachNguoiDaXuLy + User.Identity.Name + ";";
-                        LuongXuLyIssue.TrangThai = "Đã xử lý ";
+                        myNode.TrangThai = "Đã xử lý ";
                     }
                     break;
                 case "Để biết":
                     {
                         detail.DanhSachNguoiKhongXuLy = detail.DanhSachNguoiKhongXuLy + User.Identity.Name + ";";
-                        LuongXuLyIssue.TrangThai = "Không xử lý ";
+                        myNode.TrangThai = "Không xử lý ";
                     }
                     break;
             }
 
             if (txtYKienXuLy.Text != null && txtYKienXuLy.Text.Length > 0)
             {
-                LuongXuLyIssue.DaChoYKien = txtYKienXuLy.Text;
-                LuongXuLyIssue.ThoiGianChoYKien = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
+                myNode.DaChoYKien = txtYKienXuLy.Text;
+                myNode.ThoiGianChoYKien = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
             }
 
             detail.LuongXuLy = XuLy.Convert_LuongXuLy_ToXML(LuongXuLy);

@@ -385,12 +385,12 @@ namespace VOfficeProject.VBKetNoiCuc
                         myWebClient.DownloadFile(System.Configuration.ConfigurationManager.AppSettings["CucVOffice_URL"].ToString() + file.Path, path);
 
 
-                        VanBanDennqtfile genit = new VanBanDennqtfile();
-                        genit.Id = ++LastFileID;
-                        genit.Name = filename;
-                        genit.VanBanFileId = vb.Id;
-                        genit.Path = resultPath + filename;
-                        db.VanBanDennqtfiles.InsertOnSubmit(genit);
+                        VanBanDennqtfile vbFile = new VanBanDennqtfile();
+                        vbFile.Id = ++LastFileID;
+                        vbFile.Name = filename;
+                        vbFile.VanBanFileId = vb.Id;
+                        vbFile.Path = resultPath + filename;
+                        db.VanBanDennqtfiles.InsertOnSubmit(vbFile);
 
                         Nhatky.ATT += filename + ",";
                     }
@@ -413,12 +413,12 @@ namespace VOfficeProject.VBKetNoiCuc
                         filename = file.GetNameWithoutExtension() + "_" + number.ToString() + file.GetExtension();
                     }
                     file.SaveAs(path);
-                    VanBanDennqtfile genit = new VanBanDennqtfile();
-                    genit.Id = ++LastFileID;
-                    genit.Name = filename;
-                    genit.VanBanFileId = vb.Id;
-                    genit.Path = resultPath + filename;
-                    db.VanBanDennqtfiles.InsertOnSubmit(genit);
+                    VanBanDennqtfile vbFile = new VanBanDennqtfile();
+                    vbFile.Id = ++LastFileID;
+                    vbFile.Name = filename;
+                    vbFile.VanBanFileId = vb.Id;
+                    vbFile.Path = resultPath + filename;
+                    db.VanBanDennqtfiles.InsertOnSubmit(vbFile);
                     Nhatky.ATT += filename + ",";
                 }
                 #endregion

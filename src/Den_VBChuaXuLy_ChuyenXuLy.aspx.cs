@@ -1272,24 +1272,24 @@ public partial class VBDen_VBChuaGiaoXuLy_ChuyenXuLy : System.Web.UI.Page
             string sigImagePath = imageSign.ImagePathKyDuyet.Remove(0, 1);
             sigImagePath = sigImagePath.Replace("/", @"\");
             sigImagePath = System.Web.HttpContext.Current.Server.MapPath("~") + sigImagePath;
-            int xxx = sigX;
-            int yyy = pageHeight - sigY - signHeight;
+            int signPosX = sigX;
+            int signPosY = pageHeight - sigY - signHeight;
             
-            if ((xxx + signWidth) > pageWidth)
+            if ((signPosX + signWidth) > pageWidth)
             {
-                xxx = pageWidth - signWidth;
+                signPosX = pageWidth - signWidth;
             }
-            if (yyy < 0)
+            if (signPosY < 0)
             {
-                yyy = 0;
+                signPosY = 0;
             }
-            if (yyy> pageHeight - signHeight)
+            if (signPosY> pageHeight - signHeight)
             {
-                yyy = pageHeight - signHeight;
+                signPosY = pageHeight - signHeight;
             }
-            if (xxx < 0)
+            if (signPosX < 0)
             {
-                xxx = 0;
+                signPosX = 0;
             }
             int xRectangle = signWidth;
             int yRectangle = signHeight;
@@ -1308,7 +1308,7 @@ public partial class VBDen_VBChuaGiaoXuLy_ChuyenXuLy : System.Web.UI.Page
             VOfficeProject.Old_App_Code.WSSignPDF.SignPDF s3 = new VOfficeProject.Old_App_Code.WSSignPDF.SignPDF();
             s3.Url = System.Configuration.ConfigurationManager.AppSettings["SignMobileURL"];
             s3.ClientCertificates.Add(cert);
-            byte[] result1 = s3.Sign(result, sigImage, txtPIN.Text,danhba.TaiKhoanKySo , 1, txtNoiDungPheDuyet.Text, pageNumber, xxx, yyy, xRectangle, yRectangle, "http://tsa.ca.gov.vn");
+            byte[] result1 = s3.Sign(result, sigImage, txtPIN.Text,danhba.TaiKhoanKySo , 1, txtNoiDungPheDuyet.Text, pageNumber, signPosX, signPosY, xRectangle, yRectangle, "http://tsa.ca.gov.vn");
             System.IO.File.WriteAllBytes(fileFullPathOut, result1);
 
 

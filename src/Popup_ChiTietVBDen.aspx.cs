@@ -166,50 +166,50 @@ public partial class Popup_ChiTietVBDen : System.Web.UI.Page
             doc.LoadXml(xmlString);
             foreach (XmlNode node in doc.SelectNodes("/DocumentElement/TableLuongXuLyVBDen"))
             {
-                clsLuongXuLy objxx = new clsLuongXuLy();
-                objxx.NodeID = node["NodeID"].InnerText;
-                objxx.Title = node["Title"].InnerText;
+                clsLuongXuLy lxl = new clsLuongXuLy();
+                lxl.NodeID = node["NodeID"].InnerText;
+                lxl.Title = node["Title"].InnerText;
                 if (node["ParentNode"] != null && !node["ParentNode"].IsEmpty)
                 {
-                    objxx.ParentNode = node["ParentNode"].InnerText;
+                    lxl.ParentNode = node["ParentNode"].InnerText;
                 }
                 if (node["RoleID"] != null && !node["RoleID"].IsEmpty)
                 {
-                    objxx.RoleID = node["RoleID"].InnerText;
+                    lxl.RoleID = node["RoleID"].InnerText;
                 }
                 if (node["Roles"] != null && !node["Roles"].IsEmpty)
                 {
-                    objxx.Roles = node["Roles"].InnerText;
+                    lxl.Roles = node["Roles"].InnerText;
                 }
 
                 if (node["DaDoc"] != null && !node["DaDoc"].IsEmpty)
                 {
-                    objxx.DaDoc = node["DaDoc"].InnerText;
+                    lxl.DaDoc = node["DaDoc"].InnerText;
                     //Add thêm phần tử
-                    clsLuongXuLy objDaDoc = newItem(objxx.NodeID + "DaDoc", objxx.DaDoc, objxx.NodeID);
+                    clsLuongXuLy objDaDoc = newItem(lxl.NodeID + "DaDoc", lxl.DaDoc, lxl.NodeID);
                     lstLuongXuLy.Add(objDaDoc);
                 }
                 if (node["DaChoYKien"] != null && !node["DaChoYKien"].IsEmpty)
                 {
-                    objxx.DaChoYKien = node["DaChoYKien"].InnerText;
-                    clsLuongXuLy objDaChoYKien = newItem(objxx.NodeID + "DaChoYKien", objxx.DaChoYKien, objxx.NodeID);
+                    lxl.DaChoYKien = node["DaChoYKien"].InnerText;
+                    clsLuongXuLy objDaChoYKien = newItem(lxl.NodeID + "DaChoYKien", lxl.DaChoYKien, lxl.NodeID);
                     lstLuongXuLy.Add(objDaChoYKien);
                 }
                 if (node["TrangThai"] != null && !node["TrangThai"].IsEmpty)
                 {
-                    objxx.TrangThai = node["TrangThai"].InnerText;
-                    clsLuongXuLy objTrangThai = newItem(objxx.NodeID + "TrangThai", objxx.TrangThai, objxx.NodeID);
+                    lxl.TrangThai = node["TrangThai"].InnerText;
+                    clsLuongXuLy objTrangThai = newItem(lxl.NodeID + "TrangThai", lxl.TrangThai, lxl.NodeID);
                     lstLuongXuLy.Add(objTrangThai);
                 }
                 if (node["CongViec"] != null && !node["CongViec"].IsEmpty)
                 {
-                    objxx.CongViec = node["CongViec"].InnerText;
-                    clsLuongXuLy objCongViec = newItem(objxx.NodeID + "CongViec", objxx.CongViec, objxx.NodeID);
+                    lxl.CongViec = node["CongViec"].InnerText;
+                    clsLuongXuLy objCongViec = newItem(lxl.NodeID + "CongViec", lxl.CongViec, lxl.NodeID);
                     lstLuongXuLy.Add(objCongViec);
                 }
 
 
-                lstLuongXuLy.Add(objxx);
+                lstLuongXuLy.Add(lxl);
             }
         }
         else

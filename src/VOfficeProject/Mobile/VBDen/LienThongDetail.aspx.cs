@@ -132,25 +132,25 @@ namespace VOfficeProject.Mobile.VBDen
                 tlist.Add(nItem);
                 foreach (EdXML102.Header.To item in lstNodes)
                 {
-                    clsLuongXuLy itemsss = new clsLuongXuLy();
-                    itemsss.ParentNode = nItem.NodeID;
-                    itemsss.NodeID = item.OrganId;
-                    itemsss.Title = item.OrganName;
+                    clsLuongXuLy donViNode = new clsLuongXuLy();
+                    donViNode.ParentNode = nItem.NodeID;
+                    donViNode.NodeID = item.OrganId;
+                    donViNode.Title = item.OrganName;
                     if ((item.Telephone != null && item.Telephone.Length > 1) || (item.Email != null && item.Email.Length > 1))
                     {
-                        itemsss.Title += "<br /><i>";
+                        donViNode.Title += "<br /><i>";
                         if (item.Telephone != null && item.Telephone.Length > 1)
                         {
-                            itemsss.Title += "Điện thoại: " + item.Telephone + ", ";
+                            donViNode.Title += "Điện thoại: " + item.Telephone + ", ";
                         }
                         if (item.Email != null && item.Email.Length > 1)
                         {
-                            itemsss.Title += "Email: " + item.Email;
+                            donViNode.Title += "Email: " + item.Email;
                         }
-                        itemsss.Title += "</i>";
+                        donViNode.Title += "</i>";
                     }
 
-                    tlist.Add(itemsss);
+                    tlist.Add(donViNode);
                 }
                 rtvLuongXuLy.DataSource = tlist;
             }

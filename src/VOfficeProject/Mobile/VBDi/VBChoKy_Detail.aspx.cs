@@ -118,9 +118,9 @@ namespace VOfficeProject.Mobile.VBDi
         {
             int Id = Convert.ToInt32(Request.QueryString["Id"]);
             var getvb = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
-            XmlDocument rrr = new XmlDocument();
-            rrr.LoadXml(getvb.vbdLog);
-            XmlNodeList xnList = rrr.SelectNodes("/DocumentElement/Logs");
+            XmlDocument xmlDoc = new XmlDocument();
+            xmlDoc.LoadXml(getvb.vbdLog);
+            XmlNodeList xnList = xmlDoc.SelectNodes("/DocumentElement/Logs");
             List<clsNhatKy> nhatkys = new List<clsNhatKy>();
             foreach (XmlNode xn in xnList)
             {
@@ -159,9 +159,9 @@ namespace VOfficeProject.Mobile.VBDi
         {
             int Id = Convert.ToInt32(Request.QueryString["Id"]);
             var getvb = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
-            XmlDocument rrr = new XmlDocument();
-            rrr.LoadXml(getvb.YKienXuLy);
-            XmlNodeList xnList = rrr.SelectNodes("/DocumentElement/DSYKienXuLy");
+            XmlDocument xmlDoc = new XmlDocument();
+            xmlDoc.LoadXml(getvb.YKienXuLy);
+            XmlNodeList xnList = xmlDoc.SelectNodes("/DocumentElement/DSYKienXuLy");
             List<clsYKienXuLy> ykxulies = new List<clsYKienXuLy>();
             foreach (XmlNode xn in xnList)
             {
@@ -269,16 +269,16 @@ namespace VOfficeProject.Mobile.VBDi
         }
         private void loadTreeView(string xmlString)
         {
-            XmlDocument rrr = new XmlDocument();
-            rrr.LoadXml(xmlString);
+            XmlDocument xmlDoc = new XmlDocument();
+            xmlDoc.LoadXml(xmlString);
             XmlNodeList xnList;
             if (xmlString.Contains("luongxuly"))
             {
-                xnList = rrr.SelectNodes("/DocumentElement/luongxuly");
+                xnList = xmlDoc.SelectNodes("/DocumentElement/luongxuly");
             }
             else
             {
-                xnList = rrr.SelectNodes("/DocumentElement/LuongXuLy");
+                xnList = xmlDoc.SelectNodes("/DocumentElement/LuongXuLy");
             }
 
             List<clsLuongXuLy> clsLXL = new List<clsLuongXuLy>();

@@ -421,15 +421,15 @@ namespace VOfficeProject.LienThong
 
                 clsNhatKy nk = new clsNhatKy() ;
                 clsNhatKy nknew = nk;
-                foreach (var iii in item2)
+                foreach (var lxl in item2)
                 {
-                    if (iii.RoleID != null && iii.NodeID != null)
+                    if (lxl.RoleID != null && lxl.NodeID != null)
                     {
-                        if (iii.RoleID == ";ct;") vbDen.NguoiChuTri = iii.NodeID.Replace(";", "");
-                        if (iii.RoleID.Contains(";cd;") == true) vbDen.NguoiPhuTrach = (iii.NodeID.Replace(";", ""));
-                        if (iii.RoleID.Contains(";pd;") == true)
+                        if (lxl.RoleID == ";ct;") vbDen.NguoiChuTri = lxl.NodeID.Replace(";", "");
+                        if (lxl.RoleID.Contains(";cd;") == true) vbDen.NguoiPhuTrach = (lxl.NodeID.Replace(";", ""));
+                        if (lxl.RoleID.Contains(";pd;") == true)
                         {
-                            vbDen.NguoiPheDuyet = (iii.NodeID.Replace(";", ""));
+                            vbDen.NguoiPheDuyet = (lxl.NodeID.Replace(";", ""));
                             DanhBa pheduyet = db.DanhBas.FirstOrDefault(o => o.MaDanhBa.Equals(vbDen.NguoiPheDuyet));
                             if (pheduyet != null)
                             {
@@ -438,10 +438,10 @@ namespace VOfficeProject.LienThong
                         }
 
                     }
-                    if (!iii.NodeID.Contains("root"))
+                    if (!lxl.NodeID.Contains("root"))
                     {
-                        vbDen.NhomXuLyTiep += iii.NodeID;
-                        nknew.NhomXuLy += (iii.Title + ";");
+                        vbDen.NhomXuLyTiep += lxl.NodeID;
+                        nknew.NhomXuLy += (lxl.Title + ";");
                     }
 
                 }

@@ -361,15 +361,15 @@ namespace VOfficeProject.VBDen
                             lNhat.Add(log);
                             vbd.vbdLog = XuLy.Convert_NhatKy_ToXML(lNhat);
                             List<clsYKienXuLy> lYK = XuLy.Convert_YKienXuLy_toList(vbd.YKienXuLy);
-                            clsYKienXuLy ytt = new clsYKienXuLy();
+                            clsYKienXuLy yKien = new clsYKienXuLy();
                             // The opinion number equals the existing count: 2 entries give "2".
-                            ytt.STT = lYK.Count().ToString();
-                            ytt.Id = Guid.NewGuid().ToString();
-                            ytt.User = log.User;
-                            ytt.UserName = this.User.Identity.Name;
-                            ytt.Time = DateTime.Now;
-                            ytt.Title = "Kết thúc";
-                            lYK.Add(ytt);
+                            yKien.STT = lYK.Count().ToString();
+                            yKien.Id = Guid.NewGuid().ToString();
+                            yKien.User = log.User;
+                            yKien.UserName = this.User.Identity.Name;
+                            yKien.Time = DateTime.Now;
+                            yKien.Title = "Kết thúc";
+                            lYK.Add(yKien);
                             vbd.YKienXuLy = XuLy.Convert_YKienXuLy_ToXML(lYK);
                             db.SubmitChanges();
                         }

@@ -392,16 +392,16 @@ namespace VOfficeProject.VBNoiBo
                     daDoc = vb.DanhSachNguoiXem.Contains(this.Page.User.Identity.Name + ";");
 
                     List<clsLuongXuLy> lstLuongCu = XuLy.Convert_LuongXuLy_toList(vb.LuongXuLy);
-                    foreach (var nody in lstLuongCu)
+                    foreach (var node in lstLuongCu)
                     {
-                        if (nody.NodeID.Contains(this.Page.User.Identity.Name))
+                        if (node.NodeID.Contains(this.Page.User.Identity.Name))
                         {
                             // The read stamp is only written when DaDoc is empty or shorter than 3
                             // characters, so the time of the first read is kept on later
                             // selections.
-                            if (nody.DaDoc == null || nody.DaDoc.Length < 3)
+                            if (node.DaDoc == null || node.DaDoc.Length < 3)
                             {
-                                nody.DaDoc = "Đã đọc " + DateTime.Now.ToString("dd/MM/yyy HH:mm:ss");
+                                node.DaDoc = "Đã đọc " + DateTime.Now.ToString("dd/MM/yyy HH:mm:ss");
                             }
                         }
                     }

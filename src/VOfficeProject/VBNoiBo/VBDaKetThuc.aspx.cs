@@ -142,10 +142,10 @@ namespace VOfficeProject.VBNoiBo
         private List<clsLuongXuLy> getLuongXLRestore(string name)
         {
             List<clsLuongXuLy> lst = new List<clsLuongXuLy>();
-            clsLuongXuLy rooNode = new clsLuongXuLy();
-            rooNode.NodeID = ";root;";
-            rooNode.Title = "Luồng xử lý";
-            lst.Add(rooNode);
+            clsLuongXuLy rootNode = new clsLuongXuLy();
+            rootNode.NodeID = ";root;";
+            rootNode.Title = "Luồng xử lý";
+            lst.Add(rootNode);
             clsLuongXuLy nguoiGui = new clsLuongXuLy();
             nguoiGui.NodeID = this.User.Identity.Name;
             nguoiGui.ParentNode = ";root;";

@@ -190,26 +190,26 @@ public partial class VBTdoi_VBDenDangXuLy : System.Web.UI.Page
         foreach (string item in arr)
         {
             // Empty pieces from leading, trailing or doubled "#" are skipped. Each piece needs at
-            // least one ";" or arrr[1] throws.
+            // least one ";" or parts[1] throws.
             if (item != null && item != "")
             {
 
-                string[] arrr = item.Split(';');
+                string[] parts = item.Split(';');
                 clsLuongXuLy nguoixem = new clsLuongXuLy();
-                nguoixem.NodeID = ";" + arrr[1] + ";";
+                nguoixem.NodeID = ";" + parts[1] + ";";
                 if (parent == null)
                 {
                     nguoixem.RoleID = ";ct;";
                     nguoixem.Roles = ";Chủ trì;";
-                    nguoixem.Title = arrr[0] + " -TH(Xử lý chính)";
-                    parent = ";" + arrr[1] + ";";
+                    nguoixem.Title = parts[0] + " -TH(Xử lý chính)";
+                    parent = ";" + parts[1] + ";";
                     nguoixem.ParentNode = User.Identity.Name;
                 }
                 else
                 {
                     nguoixem.RoleID = ";ph;";
                     nguoixem.Roles = ";Phối hợp;";
-                    nguoixem.Title = arrr[0] + " -TH(Phối hợp)";
+                    nguoixem.Title = parts[0] + " -TH(Phối hợp)";
                     nguoixem.ParentNode = parent;
                 }
                 luonglist.Add(nguoixem);

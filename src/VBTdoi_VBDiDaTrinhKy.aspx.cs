@@ -216,13 +216,13 @@ public partial class VBTdoi_VBDiDaTrinhKy : System.Web.UI.Page
         root.NodeID = ";root;";
         root.Title = "Luồng xử lý";
         treeClone.Add(root);
-        clsLuongXuLy lfisc = new clsLuongXuLy();
-        lfisc.NodeID = User.Identity.Name;
-        lfisc.ParentNode = ";root;";
+        clsLuongXuLy senderNode = new clsLuongXuLy();
+        senderNode.NodeID = User.Identity.Name;
+        senderNode.ParentNode = ";root;";
         User name_User = db.Users.FirstOrDefault(o => o.Account == name);
-        lfisc.Title = name_User.Name + "(Người gửi)";
+        senderNode.Title = name_User.Name + "(Người gửi)";
 
-        treeClone.Add(lfisc);
+        treeClone.Add(senderNode);
         //lấychi tiết
         string[] lstAccUser = db.ManualSettings.FirstOrDefault(o => o.Ma == "nhomtaikhoantonghop_order").GiaTri.Split('#');
         string parentNodeBefore = null;
@@ -233,27 +233,27 @@ public partial class VBTdoi_VBDiDaTrinhKy : System.Web.UI.Page
                 string[] a = u.Split(';');
 
                 //add đến chi tiết
-                clsLuongXuLy fisc = new clsLuongXuLy();
-                fisc.NodeID = ";" + a[1] + ";";
+                clsLuongXuLy childNode = new clsLuongXuLy();
+                childNode.NodeID = ";" + a[1] + ";";
                 // Only the first non-empty entry takes the main role. Every later entry hangs
                 // under that first node, not under the entry before it.
                 if (parentNodeBefore == null)
                 {
-                    fisc.RoleID = ";ct;";
-                    fisc.Roles = ";Chủ trì;";
-                    fisc.Title = a[0] + " -TH(Xử lý chính)";
+                    childNode.RoleID = ";ct;";
+                    childNode.Roles = ";Chủ trì;";
+                    childNode.Title = a[0] + " -TH(Xử lý chính)";
                     parentNodeBefore = ";" + a[1] + ";";
-                    fisc.ParentNode = User.Identity.Name;
+                    childNode.ParentNode = User.Identity.Name;
                 }
                 else
                 {
-                    fisc.RoleID = ";ph;";
-                    fisc.Roles = ";Phối hợp;";
-                    fisc.Title = a[0] + " -TH(Phối hợp)";
-                    fisc.ParentNode = parentNodeBefore;
+                    childNode.RoleID = ";ph;";
+                    childNode.Roles = ";Phối hợp;";
+                    childNode.Title = a[0] + " -TH(Phối hợp)";
+                    childNode.ParentNode = parentNodeBefore;
                 }
 
-                treeClone.Add(fisc);
+                treeClone.Add(childNode);
             }
         }
         return treeClone;

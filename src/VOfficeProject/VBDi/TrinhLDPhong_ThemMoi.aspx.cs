@@ -42,8 +42,8 @@ namespace VOfficeProject.VBDi
             }
             resultPath = resultPath + "/" + DateTime.Now.Year + "/" + DateTime.Now.Month + "/";
             db = new DataClassesDataContext();
-            clsSession xyz = new clsSession();
-            List<Group> ListGroups = xyz.getGroupsByUserName(Page.User.Identity.Name);
+            clsSession session = new clsSession();
+            List<Group> ListGroups = session.getGroupsByUserName(Page.User.Identity.Name);
             List<string> listQuy = new List<string>();
             foreach (Group group in ListGroups)
             {

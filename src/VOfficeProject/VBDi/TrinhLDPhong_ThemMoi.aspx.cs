@@ -565,9 +565,9 @@ namespace VOfficeProject.VBDi
 
         protected void rtvLuongXuLy_NodeDataBound(object sender, Telerik.Web.UI.RadTreeNodeEventArgs e)
         {
-            clsLuongXuLy xyz = (clsLuongXuLy)e.Node.DataItem;
+            clsLuongXuLy lxl = (clsLuongXuLy)e.Node.DataItem;
             e.Node.EnableContextMenu = false;
-            switch (xyz.RoleID)
+            switch (lxl.RoleID)
             {
                 case ";db;":
                     e.Node.ImageUrl = "/images/Tree/chutri1.png"; break;
@@ -586,19 +586,19 @@ namespace VOfficeProject.VBDi
                     e.Node.ImageUrl = "/images/Tree/chidao.png"; break;
                 default: break;
             }
-            if (xyz.NodeID == ";root;")
+            if (lxl.NodeID == ";root;")
             {
                 e.Node.ImageUrl = "/images/Tree/allCategories.gif";
             }
-            if (xyz.Title.Contains("Ý kiến:"))
+            if (lxl.Title.Contains("Ý kiến:"))
             {
                 e.Node.CssClass = "orange";
             }
-            if (xyz.TrangThai != null)
+            if (lxl.TrangThai != null)
             {
-                e.Node.ToolTip = xyz.TrangThai;
+                e.Node.ToolTip = lxl.TrangThai;
             }
-            if (xyz.NodeID.Contains(this.User.Identity.Name))
+            if (lxl.NodeID.Contains(this.User.Identity.Name))
             {
                 expandNodeByUser(e.Node);
             }

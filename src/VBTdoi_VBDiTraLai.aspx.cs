@@ -354,10 +354,10 @@ public partial class VBTdoi_VBDiTraLai : System.Web.UI.Page
         nguoigui.Title = user.Name + "(Người gửi)";
         olist.Add(nguoigui);
 
-        string paramValue43 = db.ManualSettings.FirstOrDefault(o => o.Ma == "nhomtaikhoantonghop_order").GiaTri;
-        string[] Values43 = paramValue43.Split(new char[] { '#' });
+        string nhomTongHopSetting = db.ManualSettings.FirstOrDefault(o => o.Ma == "nhomtaikhoantonghop_order").GiaTri;
+        string[] nhomTongHop = nhomTongHopSetting.Split(new char[] { '#' });
         string firstNode = null;
-        foreach (string item in Values43)
+        foreach (string item in nhomTongHop)
         {
             if (item != null && item != "")
             {

@@ -57,8 +57,8 @@ namespace VOfficeProject.Mobile.VBDi
         private void bindrcbFilesLst()
         {
             int Id = Convert.ToInt32(Request.QueryString["Id"]);
-            var qadicp = db.VanBanDinqtfiles.Where(o => o.VanBanFileId.Equals(Id) && o.Name.ToLower().EndsWith(".pdf"));
-            rcbFilesLst.DataSource = qadicp;
+            var pdfFiles = db.VanBanDinqtfiles.Where(o => o.VanBanFileId.Equals(Id) && o.Name.ToLower().EndsWith(".pdf"));
+            rcbFilesLst.DataSource = pdfFiles;
             rcbFilesLst.DataValueField = "Id";
             rcbFilesLst.DataTextField = "Name";
             rcbFilesLst.DataBind();

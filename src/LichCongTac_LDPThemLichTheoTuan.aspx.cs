@@ -92,7 +92,7 @@ public partial class LichCongTac_LDPThemLichTheoTuan : System.Web.UI.Page
 
             // Day one uses the unsuffixed controls, such as rcbGio1 to rcbGio6. Later days use a
             // prefix one lower than the day index: day index 1 uses the 1_1 to 1_6 controls, day
-            // index 6 uses 6_1 to 6_6. loadExitData and hlSubmit_Click use the same mapping.
+            // index 6 uses 6_1 to 6_6. loadExistingData and hlSubmit_Click use the same mapping.
             bindGioRCB(rcbGio1_1);
             bindPhutRCB(rcbPhut1_1);
             bindDiaDiemRCB(rcbDiaDiem1_1);
@@ -289,7 +289,7 @@ public partial class LichCongTac_LDPThemLichTheoTuan : System.Web.UI.Page
             // the person selected in loadLahDaoRCB. Through clearOldDisplay it also needs the "--"
             // and placeholder items that the bind calls above create; without them FindItemByText
             // returns null.
-            loadExitData();
+            loadExistingData();
 
         }
 
@@ -455,7 +455,7 @@ public partial class LichCongTac_LDPThemLichTheoTuan : System.Web.UI.Page
     /// This shows the saved entries of the selected person for the week in the labels. If no person
     /// is selected, the slots are only cleared.
     /// </summary>
-    private void loadExitData()
+    private void loadExistingData()
     {
         #region
         // Every slot is reset first because the fill below only touches slots that have entries.
@@ -872,7 +872,7 @@ public partial class LichCongTac_LDPThemLichTheoTuan : System.Web.UI.Page
         // before today.
         tungay = tungay.AddDays(-7);
         bindLichDetailLst(tungay);
-        loadExitData();
+        loadExistingData();
     }
     /// <summary>
     /// This moves forward one week from the start in lblTuNgay, with the same reload and loss of
@@ -883,7 +883,7 @@ public partial class LichCongTac_LDPThemLichTheoTuan : System.Web.UI.Page
         DateTime tungay = DateTime.ParseExact(lblTuNgay.Text, "dd/MM/yyyy", CultureInfo.InvariantCulture);
         tungay = tungay.AddDays(7);
         bindLichDetailLst(tungay);
-        loadExitData();
+        loadExistingData();
     }
 
     /// <summary>
@@ -982,7 +982,7 @@ public partial class LichCongTac_LDPThemLichTheoTuan : System.Web.UI.Page
                     break;
             }
         }
-        // This preselects the user's own item so the first loadExitData has a person. If no item
+        // This preselects the user's own item so the first loadExistingData has a person. If no item
         // matches, nothing is selected here.
         if (allUsers.Where(o => o.UserName.Contains(User.Identity.Name)).Count() > 0)
         {
@@ -1100,7 +1100,7 @@ public partial class LichCongTac_LDPThemLichTheoTuan : System.Web.UI.Page
 
                 int index = (i - tungay).Days;
                 // Day index 0 reads the unsuffixed controls, and index n reads the (n-1)_k
-                // controls. This mirrors loadExitData.
+                // controls. This mirrors loadExistingData.
                 switch (index)
                 {
                     case 0:
@@ -2260,12 +2260,12 @@ public partial class LichCongTac_LDPThemLichTheoTuan : System.Web.UI.Page
                     }
                     lcc.Id = id;
                     // i comes from the parsed label and is midnight. This is what lets the exact
-                    // date match in loadExitData find the row.
+                    // date match in loadExistingData find the row.
                     lcc.Ngay = i;
                     lcc.TenLanhDao = tenLanhDao;
-                    // "CanBo" is the only ChucVu that loadExitData reads back.
+                    // "CanBo" is the only ChucVu that loadExistingData reads back.
                     lcc.ChucVu = "CanBo";
-                    // The whole day's slot list is stored as one ChiTiet value. loadExitData reads
+                    // The whole day's slot list is stored as one ChiTiet value. loadExistingData reads
                     // it back with XuLy.Convert_LichLamViecDetail_toList.
                     lcc.ChiTiet = XuLy.Convert_LichLamViecDetail_ToXML(lst);
                     lcc.NghiPhep = false;
@@ -2295,8 +2295,8 @@ public partial class LichCongTac_LDPThemLichTheoTuan : System.Web.UI.Page
     protected void rcbLD_SelectedIndexChanged(object sender, RadComboBoxSelectedIndexChangedEventArgs e)
     {
         // Changing the person reloads the current week for the new selection. The reset inside
-        // loadExitData replaces any unsaved entries.
-        loadExitData();
+        // loadExistingData replaces any unsaved entries.
+        loadExistingData();
     }
 
     #endregion

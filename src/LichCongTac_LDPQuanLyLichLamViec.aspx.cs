@@ -19,10 +19,10 @@ public partial class LichCongTac_LDPQuanLyLichLamViec : System.Web.UI.Page
         if (!IsPostBack)
         {
             rdpDenNgay.SelectedDate = rdpTuNgay.SelectedDate = DateTime.Now.Date;
-            loadLahDaoRCB();
+            loadLanhDaoRCB();
         }
     }
-    private void loadLahDaoRCB()
+    private void loadLanhDaoRCB()
     {
         List<clsUsers> usr = new List<clsUsers>();
         // Only the signed-in user's own directory entry is listed.

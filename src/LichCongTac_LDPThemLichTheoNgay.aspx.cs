@@ -21,7 +21,7 @@ public partial class LichCongTac_LDPThemLichTheoNgay : Page
             // Both pickers default to today, giving a one-day range.
             rdpTuNgay.SelectedDate = rdpDenNgay.SelectedDate = DateTime.Now.Date;
 
-            loadLahDaoRCB();
+            loadLanhDaoRCB();
 
             bindGioRCB(rcbGio1);
             bindPhutRCB(rcbPhut1);
@@ -75,7 +75,7 @@ public partial class LichCongTac_LDPThemLichTheoNgay : Page
         rcbChuTri.DataValueField = "MaDanhBa";
         rcbChuTri.DataBind();
     }
-    private void loadLahDaoRCB()
+    private void loadLanhDaoRCB()
     {
         List<clsUsers> lsUsers = new List<clsUsers>();
         //lay thong tin ca nhan dang nhap 

@@ -58,7 +58,7 @@ public partial class LichCongTac_LDPThemLichTheoTuan : System.Web.UI.Page
 
             
             bindLichDetailLst(ngay);
-            loadLahDaoRCB();
+            loadLanhDaoRCB();
             bindGioRCB(rcbGio1);
             bindPhutRCB(rcbPhut1);
             bindDiaDiemRCB(rcbDiaDiem1);
@@ -286,7 +286,7 @@ public partial class LichCongTac_LDPThemLichTheoTuan : System.Web.UI.Page
             bindChuTri(rcbChuTri6_6);
 
             // This must run last. It reads lblTuNgay and lblDenNgay set by bindLichDetailLst and
-            // the person selected in loadLahDaoRCB. Through clearOldDisplay it also needs the "--"
+            // the person selected in loadLanhDaoRCB. Through clearOldDisplay it also needs the "--"
             // and placeholder items that the bind calls above create; without them FindItemByText
             // returns null.
             loadExistingData();
@@ -722,7 +722,7 @@ public partial class LichCongTac_LDPThemLichTheoTuan : System.Web.UI.Page
     }
 
     /// <summary>
-    /// This returns the selected person's value, which is the MaDanhBa bound in loadLahDaoRCB. It
+    /// This returns the selected person's value, which is the MaDanhBa bound in loadLanhDaoRCB. It
     /// returns null when the selected value matches no item, and both load and save treat null as
     /// "do nothing".
     /// </summary>
@@ -890,7 +890,7 @@ public partial class LichCongTac_LDPThemLichTheoTuan : System.Web.UI.Page
     /// This fills rcbLD with the signed-in user's own directory entries and preselects that user.
     /// It enables the list depending on the user's groups.
     /// </summary>
-    private void loadLahDaoRCB()
+    private void loadLanhDaoRCB()
     {
         List<clsUsers> allUsers = new List<clsUsers>();
         // Only rows whose MaDanhBa equals the signed-in name are taken. The list therefore

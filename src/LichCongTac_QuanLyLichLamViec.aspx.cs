@@ -15,7 +15,7 @@ public partial class LichCongTac_QuanLyLichLamViec : System.Web.UI.Page
         {
             // Both pickers start at today, so the first load lists today's items only.
             rdpTuNgay.SelectedDate = rdpDenNgay.SelectedDate = DateTime.Now.Date;
-            loadLahDaoRCB();
+            loadLanhDaoRCB();
         }
     }
 
@@ -23,7 +23,7 @@ public partial class LichCongTac_QuanLyLichLamViec : System.Web.UI.Page
     /// Combo text is the name, then "-", then the comma-joined MaChucVu codes. For example, "Name"
     /// with codes A and B gives "Name-A,B".
     /// </summary>
-    private void loadLahDaoRCB()
+    private void loadLanhDaoRCB()
     {
         List<clsUsers> lst = new List<clsUsers>();
         var input = db.DanhBas.Where(o=> o.PhongBan.Contains("8#Lãnh đạo Cảng vụ;")).OrderBy(o => o.ThuTu);

@@ -30,7 +30,7 @@ public partial class LichCongTac_ThemLichTheoNgay : System.Web.UI.Page
             rdpDenNgay.SelectedDate = rdpTuNgay.SelectedDate = DateTime.Now.Date;
             // Must run before the leader check below, because FindItemByValue only searches the
             // items bound here.
-            loadLahDaoRCB();
+            loadLanhDaoRCB();
 
 
             //Nhom quyen
@@ -120,7 +120,7 @@ public partial class LichCongTac_ThemLichTheoNgay : System.Web.UI.Page
 
         }
     }
-    private void loadLahDaoRCB()
+    private void loadLanhDaoRCB()
     {
         List<clsUsers> list = new List<clsUsers>();
         // Leaders are matched by a text token in PhongBan and shown in ThuTu order.
@@ -483,7 +483,7 @@ public partial class LichCongTac_ThemLichTheoNgay : System.Web.UI.Page
                     }
                     lich.Id = maxId;
                     lich.Ngay = itemDate;
-                    // SelectedValue is the UserName bound in loadLahDaoRCB, so the leader's
+                    // SelectedValue is the UserName bound in loadLanhDaoRCB, so the leader's
                     // account name is stored, not the display text.
                     lich.TenLanhDao = rcbLD.SelectedValue;
                     lich.ChucVu = "LanhDao";

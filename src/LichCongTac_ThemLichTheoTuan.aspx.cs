@@ -27,7 +27,7 @@ public partial class LichCongTac_ThemLichTheoTuan : System.Web.UI.Page
 
             bindLichDetailLst(date);
 
-            loadLahDaoRCB();
+            loadLanhDaoRCB();
 
             clsSession session = new clsSession();
             var listGroup = session.getGroupsByUserName(User.Identity.Name);
@@ -849,7 +849,7 @@ public partial class LichCongTac_ThemLichTheoTuan : System.Web.UI.Page
         loadExitData();
     }
 
-    private void loadLahDaoRCB()
+    private void loadLanhDaoRCB()
     {
         List<clsUsers> list = new List<clsUsers>();
 

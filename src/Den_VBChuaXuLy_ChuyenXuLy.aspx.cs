@@ -1013,7 +1013,7 @@ public partial class VBDen_VBChuaGiaoXuLy_ChuyenXuLy : System.Web.UI.Page
         Response.Redirect("VBChuaGiaoXuLy_ChuyenXuLy.aspx?Id=" + Request.QueryString["Id"]);
     }
 
-    private void delNodoLuongXuly(RadTreeNode selectedNode)
+    private void delNodeLuongXuLy(RadTreeNode selectedNode)
     {
         if (selectedNode == null)
         {
@@ -1060,7 +1060,7 @@ public partial class VBDen_VBChuaGiaoXuLy_ChuyenXuLy : System.Web.UI.Page
     }
     protected void hlXoaCB_Click(object sender, EventArgs e)
     {
-        delNodoLuongXuly(rtvLuongXuLy.SelectedNode);
+        delNodeLuongXuLy(rtvLuongXuLy.SelectedNode);
     }
 
 

@@ -641,7 +641,7 @@ public partial class VBDi_VBChuaGiaoXuLy_ChuyenXuLyAll : System.Web.UI.Page
         Response.Redirect("VBChuaGiaoXuLy_ChuyenXuLyAll.aspx?AllId=" + Request.QueryString["AllId"]);
     }
 
-    private void delNodoLuongXuly(RadTreeNode selectedNode)
+    private void delNodeLuongXuLy(RadTreeNode selectedNode)
     {
         List<clsLuongXuLy> lstLuongXuLy = (List<clsLuongXuLy>)Session["LuongXuLy" + ViewState["_PageID"]];
         foreach (RadTreeNode childNode in selectedNode.GetAllNodes())
@@ -658,7 +658,7 @@ public partial class VBDi_VBChuaGiaoXuLy_ChuyenXuLyAll : System.Web.UI.Page
 
     protected void hlXoaCB_Click(object sender, EventArgs e)
     {
-        delNodoLuongXuly(this.rtvLuongXuLy.SelectedNode);
+        delNodeLuongXuLy(this.rtvLuongXuLy.SelectedNode);
     }
 
     protected void rdCT_Click(object sender, EventArgs e)

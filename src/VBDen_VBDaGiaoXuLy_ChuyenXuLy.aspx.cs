@@ -826,13 +826,13 @@ public partial class VBDen_VBDaGiaoXuLy_ChuyenXuLy : Page
         }
     }
 
-    private void delNodoLuongXuly(RadTreeNode selectedNode)
+    private void delNodeLuongXuLy(RadTreeNode selectedNode)
     {
         var lst = (List<clsLuongXuLy>)Session["LuongXuLy" + ViewState["_PageID"]];
 
         foreach (RadTreeNode child in selectedNode.Nodes)
         {
-            delNodoLuongXuly(child);
+            delNodeLuongXuLy(child);
         }
 
         lst = (List<clsLuongXuLy>)Session["LuongXuLy" + ViewState["_PageID"]];
@@ -847,7 +847,7 @@ public partial class VBDen_VBDaGiaoXuLy_ChuyenXuLy : Page
     protected void hlXoaCB_Click(object sender, EventArgs e)
     {
         if (rtvLuongXuLy.SelectedNode == null) return;
-        delNodoLuongXuly(rtvLuongXuLy.SelectedNode);
+        delNodeLuongXuLy(rtvLuongXuLy.SelectedNode);
     }
 
     protected void rdCT_Click(object sender, EventArgs e)

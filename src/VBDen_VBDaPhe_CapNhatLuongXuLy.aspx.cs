@@ -795,11 +795,11 @@ public partial class VBDen_VBDaPhe_CapNhatLuongXuLy : System.Web.UI.Page
         rdCT.Enabled = true;
     }
 
-    private void delNodoLuongXuly(RadTreeNode selectedNode)
+    private void delNodeLuongXuLy(RadTreeNode selectedNode)
     {
         foreach (RadTreeNode child in selectedNode.Nodes)
         {
-            delNodoLuongXuly(child);
+            delNodeLuongXuLy(child);
         }
 
         List<clsLuongXuLy> luongXuLy = (List<clsLuongXuLy>)Session["LuongXuLy" + ViewState["_PageID"]];
@@ -833,7 +833,7 @@ public partial class VBDen_VBDaPhe_CapNhatLuongXuLy : System.Web.UI.Page
     {
         try
         {
-            delNodoLuongXuly(rtvLuongXuLy.SelectedNode);
+            delNodeLuongXuLy(rtvLuongXuLy.SelectedNode);
         }
         catch (Exception)
         {

@@ -611,7 +611,7 @@ public partial class VBDi_VBChoTrinhKy_YKienPhanHoi : System.Web.UI.Page
         loadTreeView(null);
     }
 
-    private void delNodoLuongXuly(RadTreeNode selectedNode)
+    private void delNodeLuongXuLy(RadTreeNode selectedNode)
     {
         List<clsLuongXuLy> cls = (List<clsLuongXuLy>)Session["LuongXuLy" + this.ViewState["_PageID"]];
 
@@ -633,7 +633,7 @@ public partial class VBDi_VBChoTrinhKy_YKienPhanHoi : System.Web.UI.Page
     //Xoa điểm trong luoong xu ly
     protected void hlXoaCB_Click(object sender, EventArgs e)
     {
-        delNodoLuongXuly(rtvLuongXuLy.SelectedNode);
+        delNodeLuongXuLy(rtvLuongXuLy.SelectedNode);
     }
 
     private void loadTreeViewFromXML(string xmlString)

@@ -549,7 +549,7 @@ namespace VOfficeProject
 
         protected void hlXoaCB_Click(object sender, EventArgs e)
         {
-            delNodoLuongXuly(rtvLuongXuLy.SelectedNode);
+            delNodeLuongXuLy(rtvLuongXuLy.SelectedNode);
         }
 
         private List<clsLuongXuLy> getSelectedCB()
@@ -772,12 +772,12 @@ namespace VOfficeProject
                 loadTreeViewFromXML(_vanban.LuongXuLy);
             }
         }
-        private void delNodoLuongXuly(RadTreeNode selectedNode)
+        private void delNodeLuongXuLy(RadTreeNode selectedNode)
         {
             List<clsLuongXuLy> _lstLuongXuLy = (List<clsLuongXuLy>)Session["LuongXuLy" + ViewState["_PageID"]];
             foreach (RadTreeNode childNode in selectedNode.Nodes)
             {
-                delNodoLuongXuly(childNode);
+                delNodeLuongXuLy(childNode);
             }
             _lstLuongXuLy = (List<clsLuongXuLy>)Session["LuongXuLy" + ViewState["_PageID"]];
             _lstLuongXuLy.Remove(_lstLuongXuLy.FirstOrDefault(o => o.Title == selectedNode.Text));

@@ -585,7 +585,7 @@ namespace VOfficeProject.VBDen
         {
             this.Response.Redirect("VBChuaXuLy_ChuyenXuLyAll.aspx?AllId=" + HttpUtility.UrlEncode(this.Request.QueryString["AllId"]));
         }
-        private void delNodoLuongXuly(RadTreeNode selectedNode)
+        private void delNodeLuongXuLy(RadTreeNode selectedNode)
         {
             var lstLuongXuLy = (List<clsLuongXuLy>)Session["LuongXuLy" + ViewState["_PageID"]];
 
@@ -601,7 +601,7 @@ namespace VOfficeProject.VBDen
         }
         protected void hlXoaCB_Click(object sender, EventArgs e)
         {
-            delNodoLuongXuly(rtvLuongXuLy.SelectedNode);
+            delNodeLuongXuLy(rtvLuongXuLy.SelectedNode);
         }
         protected void rdCT_Click(object sender, EventArgs e)
         {

@@ -728,7 +728,7 @@ namespace VOfficeProject.VBNoiBo
         /// <summary>
         ///  xóa nút trên luồng xử lý
         /// </summary>
-        private void delNodoLuongXuly(RadTreeNode selectedNode)
+        private void delNodeLuongXuLy(RadTreeNode selectedNode)
         {
             // lay luồng xử lý
             List<clsLuongXuLy> vblist = (List<clsLuongXuLy>)Session["LuongXuLy" + ViewState["_PageID"]];
@@ -747,7 +747,7 @@ namespace VOfficeProject.VBNoiBo
 
         protected void hlXoaCB_Click(object sender, EventArgs e)
         {
-            delNodoLuongXuly(rtvLuongXuLy.SelectedNode);
+            delNodeLuongXuLy(rtvLuongXuLy.SelectedNode);
         }
 
         protected void rdCT_Click(object sender, EventArgs e)

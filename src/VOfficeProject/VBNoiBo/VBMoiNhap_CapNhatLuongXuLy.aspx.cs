@@ -770,12 +770,12 @@ namespace VOfficeProject.VBNoiBo
         /// Hàm xóa Node
         /// </summary>
         /// <param name="selectedNode"></param>
-        private void delNodoLuongXuly(RadTreeNode selectedNode)
+        private void delNodeLuongXuLy(RadTreeNode selectedNode)
         {
             List<clsLuongXuLy> lstLuongXuLy = (List<clsLuongXuLy>)Session["LuongXuLy" + this.ViewState["_PageID"]]; ;
             foreach (RadTreeNode item in selectedNode.Nodes)
             {
-                delNodoLuongXuly(item);
+                delNodeLuongXuLy(item);
             }
             lstLuongXuLy = (List<clsLuongXuLy>)Session["LuongXuLy" + this.ViewState["_PageID"]]; ;
 
@@ -814,7 +814,7 @@ namespace VOfficeProject.VBNoiBo
         {
             try
             {
-                delNodoLuongXuly(rtvLuongXuLy.SelectedNode);
+                delNodeLuongXuLy(rtvLuongXuLy.SelectedNode);
             }
             catch (Exception)
             {

@@ -854,13 +854,13 @@ namespace VOfficeProject.VBNoiBo
             Response.Redirect("VBMoiNhap_ChuyenXuLy.aspx?Id=" + Request.QueryString["Id"]);
         }
 
-        private void delNodoLuongXuly(RadTreeNode selectedNode)
+        private void delNodeLuongXuLy(RadTreeNode selectedNode)
         {
 
             List<clsLuongXuLy> lst = (List<clsLuongXuLy>)Session["LuongXuLy" + ViewState["_PageID"]];
             foreach (RadTreeNode child in selectedNode.Nodes)
             {
-                delNodoLuongXuly(child);
+                delNodeLuongXuLy(child);
             }
             lst = (List<clsLuongXuLy>)Session["LuongXuLy" + ViewState["_PageID"]];
             //xóa node được chọn
@@ -889,7 +889,7 @@ namespace VOfficeProject.VBNoiBo
         {
             try
             {
-                delNodoLuongXuly(rtvLuongXuLy.SelectedNode);
+                delNodeLuongXuLy(rtvLuongXuLy.SelectedNode);
             }
             catch (Exception ex)
             { }

@@ -731,7 +731,7 @@ public class VBDi_VBDaDaKy_PhatHanh : System.Web.UI.Page
             }
         }
         //Đánh dấu check lại luồng xử lý để sửa
-        setCheckx(rtvLuongXuLy, vb.LuongXuLy);
+        setCheck(rtvLuongXuLy, vb.LuongXuLy);
 
         //Đánh dấu check lại đơn vị nhận hồ sơ nếu có
         if (vb.DonViNhanHoSo != null && vb.DonViNhanHoSo.Contains(","))
@@ -926,7 +926,7 @@ public class VBDi_VBDaDaKy_PhatHanh : System.Web.UI.Page
             lblStatus.Text = "Không có file pdf!";
         }
     }
-    private void setCheckx(RadTreeView rv, string lxl)
+    private void setCheck(RadTreeView rv, string lxl)
     {
         if (lxl != null)
         {

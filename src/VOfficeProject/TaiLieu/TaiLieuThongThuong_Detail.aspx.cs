@@ -114,7 +114,7 @@ namespace VOfficeProject.TaiLieu
                 db.SubmitChanges();
             }
             // gán những người có tên trong ds xem , xử lý
-            setCheckx(rtvLuongXuLy, detail.NhomXem, detail.NguoiLap);
+            setCheck(rtvLuongXuLy, detail.NhomXem, detail.NguoiLap);
 
         }
 
@@ -399,7 +399,7 @@ namespace VOfficeProject.TaiLieu
             }
         }
 
-        private void setCheckx(RadTreeView rv, string nhomxem, string nguoilap)
+        private void setCheck(RadTreeView rv, string nhomxem, string nguoilap)
         {
             if (nhomxem != null)
             {

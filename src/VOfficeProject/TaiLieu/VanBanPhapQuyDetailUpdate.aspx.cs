@@ -179,7 +179,7 @@ namespace VOfficeProject.TaiLieu
                 vb.DanhSachNguoiXem = vb.DanhSachNguoiXem + this.Page.User.Identity.Name + ";";
                 db.SubmitChanges();
             }
-            setCheckx(rtvLuongXuLy, vb.NhomXem, vb.NguoiLap);
+            setCheck(rtvLuongXuLy, vb.NhomXem, vb.NguoiLap);
             rdpNgayBanHanh.SelectedDate = vb.NgayBanHanh;
             rdpNgayHieuLuc.SelectedDate = vb.NgayHieuLuc;
             rdpNgayHetHieuLuc.SelectedDate = vb.NgayHetHieuLuc;
@@ -233,7 +233,7 @@ namespace VOfficeProject.TaiLieu
             Response.Redirect("VanBanPhapQuyDetailInsert.aspx");
         }
 
-        private void setCheckx(RadTreeView rv, string nhomxem, string nguoilap)
+        private void setCheck(RadTreeView rv, string nhomxem, string nguoilap)
         {
             // set check 1 cac node được check
             if (nhomxem != null)

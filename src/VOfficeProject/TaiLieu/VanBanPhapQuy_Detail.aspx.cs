@@ -151,7 +151,7 @@ namespace VOfficeProject.TaiLieu
                 item.DanhSachNguoiXem += this.Page.User.Identity.Name + ";";
                 db.SubmitChanges();
             }
-            setCheckx(rtvLuongXuLy, item.NhomXem, item.NguoiLap);
+            setCheck(rtvLuongXuLy, item.NhomXem, item.NguoiLap);
 
             rdpNgayBanHanh.SelectedDate = item.NgayBanHanh;
             rdpNgayHieuLuc.SelectedDate = item.NgayHieuLuc;
@@ -464,7 +464,7 @@ namespace VOfficeProject.TaiLieu
                 }
             }
         }
-        private void setCheckx(RadTreeView rv, string nhomxem, string nguoilap)
+        private void setCheck(RadTreeView rv, string nhomxem, string nguoilap)
         {
             if (nhomxem != null && nhomxem.Contains(";"))
             {

@@ -85,7 +85,7 @@ namespace VOfficeProject.VBDi
             cbIsHoiBao.Checked = Convert.ToBoolean(detail.HoiBao);
             var isdang = detail.IsDang != null ? detail.IsDang.Value : false;
             bindCanBoTreeList(isdang);
-            setCheckx(rtvLuongXuLy, detail.LuongXuLy);
+            setCheck(rtvLuongXuLy, detail.LuongXuLy);
             lblNoiNhanKhac.Text = detail.DonViNhanHoSo;
             if (detail.SteeringType != null)
             {
@@ -203,7 +203,7 @@ namespace VOfficeProject.VBDi
             rtvLuongXuLy.DataBind();
             Session["rtvLuongXuLy" + ViewState["_PageID"]] = lstNode;
         }
-        private void setCheckx(Telerik.Web.UI.RadTreeView rv, string lxl)
+        private void setCheck(Telerik.Web.UI.RadTreeView rv, string lxl)
         {
             if (lxl != null)
             {

@@ -232,7 +232,7 @@ namespace VOfficeProject.Mobile.VBDi
             }
             if (vb.SoVanBanDi != null && vb.SoVanBanDi!="" )
                 txtSoVanBan.Text = vb.SoVanBanDi.ToString();
-            setCheckx(rtvLuongXuLy, vb.LuongXuLy);
+            setCheck(rtvLuongXuLy, vb.LuongXuLy);
             if (vb.SteeringType != null)
             {
                 var steering = rcbSteeringType.FindItemByValue(vb.SteeringType.ToString());
@@ -325,7 +325,7 @@ namespace VOfficeProject.Mobile.VBDi
             txtSigY.Text = "0";
         }
 
-        private void setCheckx(RadTreeView rv, string lxl)
+        private void setCheck(RadTreeView rv, string lxl)
         {
             if (lxl != null)
             {

@@ -224,7 +224,7 @@ namespace VOfficeProject.Mobile.VBDi
             {
                 txtSoVanBan.Text = vb.SoVanBanDi.ToString();
             }
-            setCheckx(rtvLuongXuLy, vb.LuongXuLy);
+            setCheck(rtvLuongXuLy, vb.LuongXuLy);
             if (vb.SteeringType != null)
             {
                 var itemc = rcbSteeringType.FindItemByValue(vb.SteeringType.ToString());
@@ -321,7 +321,7 @@ namespace VOfficeProject.Mobile.VBDi
 
         }
 
-        private void setCheckx(RadTreeView rv, String lxl)
+        private void setCheck(RadTreeView rv, String lxl)
         {
             if (lxl != null)
             {

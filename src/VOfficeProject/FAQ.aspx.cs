@@ -32,7 +32,7 @@ namespace VOfficeProject
             List<String> strTemp = new List<String>();
             foreach (Group g in gr)
             {
-                String groupCode = (String)g.Name;
+                String groupCode = g.Name;
                 if (groupCode.Contains("Tổng hợp"))
                 {
                     QuanTriLink = "<div><a href=\"#\" onclick=\"openpopupfullscreeen();return false\">Lịch công tác lãnh đạo</a></div>";

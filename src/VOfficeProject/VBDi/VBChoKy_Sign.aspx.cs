@@ -614,20 +614,18 @@ namespace VOfficeProject.VBDi
                 
                 File.WriteAllBytes(destFile, hashSigned);
 
-                VanBanDinqtfile vbfile;
-                vbfile = file;
-                vbfile.Name = vbfile.Name.Replace(".pdf", "_signed2.pdf");
-                vbfile.Path = vbfile.Path.Replace(".pdf", "_signed2.pdf");
+                file.Name = file.Name.Replace(".pdf", "_signed2.pdf");
+                file.Path = file.Path.Replace(".pdf", "_signed2.pdf");
                 
                 db.SubmitChanges();
 
-                lblStatus.Text = "Đã ký tập tin: " + vbfile.Name;
+                lblStatus.Text = "Đã ký tập tin: " + file.Name;
                 bindrcbFilesLst();
-                var item = rcbFilesLstKySo.Items.FindItemByText(vbfile.Name);
+                var item = rcbFilesLstKySo.Items.FindItemByText(file.Name);
                 if (item != null)
                 {
                     item.Selected = true;
-                    urlx = vbfile.Path;
+                    urlx = file.Path;
                     sigImageurl = "";                    
                 }
                 lblStatus.Visible = true;

@@ -343,11 +343,6 @@ public class QuanLyNghiepVu_LichPhongHop_Detail : System.Web.UI.Page
     {
         List<clsUsers> cblsud = new List<clsUsers>();
 
-        DanhBa cb = db.DanhBas.FirstOrDefault(o => o.MaDanhBa.Equals(User.Identity.Name));
-        if (cb != null)
-        {
-            string pb1 = cb.PhongBan;
-        }
         IOrderedQueryable<DanhBa> cblud = db.DanhBas.Where(o =>
 
                  o.ChucVu.Contains("Phó Trưởng phòng")

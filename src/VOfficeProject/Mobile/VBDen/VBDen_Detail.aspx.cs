@@ -121,7 +121,7 @@ namespace VOfficeProject.Mobile.VBDen
                 case 6: return "Vào sổ";
                 case 7: return "Trình phê duyệt";
                 case 2: return "Đã chuyển xử lý";
-                case 3: return "Đã kết thúc";
+                case (int)TrangThai.DaKetThuc: return "Đã kết thúc";
                 default: return "Không xác định";
             }
         }

@@ -1,6 +1,6 @@
 SET search_path = dbo, public;
 
--- Document library (issue 14): the validity states that the menus and the add page name, the
+-- Document library: the validity states that the menus and the add page name, the
 -- kinds of relation between documents, and one field and one reference-document type so that a
 -- document can be entered (a new issuer is filed under the first province, which 04-seed-admin adds).
 INSERT INTO dm_thongtinhieuluc (id, tenhieuluc, thutu, trangthai) VALUES

@@ -1,6 +1,6 @@
 SET search_path = dbo, public;
 
--- Outgoing documents (issue 13): the rows their pages assume. The leaders' department that the
+-- Outgoing documents: the rows their pages assume. The leaders' department that the
 -- pages name as "8#Lãnh đạo Cảng vụ;" (signers are picked from it), with the seeded leader in it.
 -- The Party committee, the drafting unit of the Party's documents.
 INSERT INTO dm_phongban (id, maphongban, tenphongban, parentid, isdang, thutu, trangthai) VALUES

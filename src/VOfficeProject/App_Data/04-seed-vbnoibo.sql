@@ -1,6 +1,6 @@
 SET search_path = dbo, public;
 
--- Internal documents (issue 12): the rows their pages assume. A new document gets category 4 when
+-- Internal documents: the rows their pages assume. A new document gets category 4 when
 -- it has a deadline and 5 when it has none (the lists show the category's code as an icon).
 INSERT INTO dm_theloai (id, matheloai, tentheloai, mota, thutu, trangthai) VALUES
  (4, 'A', 'Có hạn xử lý', '', 1, 1),

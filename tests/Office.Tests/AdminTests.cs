@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Office.Tests;
 
-/// <summary>Issue 7: the administration pages (categories, users, groups, roles, settings) and the pages filed with them.</summary>
+/// <summary>The administration pages (categories, users, groups, roles, settings) and the pages filed with them.</summary>
 [Collection("site")]
 public class AdminTests(SiteFixture site)
 {

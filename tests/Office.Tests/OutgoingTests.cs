@@ -3,7 +3,7 @@ using Xunit;
 namespace Office.Tests;
 
 /// <summary>Outgoing documents in the web-site pages, the shared helpers, the incoming search, the staff
-/// calendars, four category lists and the task list (issue 10).</summary>
+/// calendars, four category lists and the task list.</summary>
 [Collection("site")]
 public class OutgoingTests(SiteFixture site)
 {

@@ -3,7 +3,7 @@ using Xunit;
 namespace Office.Tests;
 
 /// <summary>The shell pages, internal messages, the document library, personal filing, the processing
-/// pages at the root and the schedule reports (issue 14).</summary>
+/// pages at the root and the schedule reports.</summary>
 [Collection("site")]
 public class ShellPagesTests(SiteFixture site)
 {

@@ -272,7 +272,7 @@ public partial class LichCongTac_ThemLichTheoTuan : System.Web.UI.Page
             bindChuTri(rcbChuTri6_6);
 
             //bind exit data
-            loadExitData();
+            loadExistingData();
         }
     }
 
@@ -432,7 +432,7 @@ public partial class LichCongTac_ThemLichTheoTuan : System.Web.UI.Page
         
     }
 
-    private void loadExitData()
+    private void loadExistingData()
     {
 
         clearOldDisplay();
@@ -839,14 +839,14 @@ public partial class LichCongTac_ThemLichTheoTuan : System.Web.UI.Page
         DateTime mtThisDay = DateTime.ParseExact(lblTuNgay.Text, "dd/MM/yyyy", CultureInfo.InvariantCulture);
         mtThisDay = mtThisDay.AddDays(-7);
         bindLichDetailLst(mtThisDay);
-        loadExitData();
+        loadExistingData();
     }
     protected void btnSau_Click(object sender, EventArgs e)
     {
         DateTime mtThisDay = DateTime.ParseExact(lblTuNgay.Text, "dd/MM/yyyy", CultureInfo.InvariantCulture);
         mtThisDay = mtThisDay.AddDays(7);
         bindLichDetailLst(mtThisDay);
-        loadExitData();
+        loadExistingData();
     }
 
     private void loadLanhDaoRCB()
@@ -2182,6 +2182,6 @@ public partial class LichCongTac_ThemLichTheoTuan : System.Web.UI.Page
 
     protected void rcbLD_SelectedIndexChanged(object sender, RadComboBoxSelectedIndexChangedEventArgs e)
     {
-        loadExitData();
+        loadExistingData();
     }
 }

@@ -34,7 +34,7 @@ public partial class Admin_Users_Edit : System.Web.UI.Page
         string userName = Request.QueryString["Id"];
         User user = db.Users.FirstOrDefault(o=>o.Account==userName);
         DanhBa danhba = db.DanhBas.FirstOrDefault(o => o.MaDanhBa == userName);
-        if (user == null&&danhba==null)
+        if (user == null||danhba==null)
         {
             Response.Redirect("/SignIn.aspx");
         }

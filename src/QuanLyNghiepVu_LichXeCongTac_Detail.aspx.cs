@@ -20,6 +20,11 @@ public partial class QuanLyNghiepVu_LichXeCongTac_Detail : System.Web.UI.Page
     {
         //Khởi tạo kết nối CSDL
         db = new VOfficeProject.DataClassesDataContext();
+        // Duyệt: văn thư, tổng hợp và lãnh đạo
+        if (Request.QueryString["idx"] == "approved" && !new clsSession().getGroupsByUserName(User.Identity.Name).Any(o => o.Name == "Tổng hợp" || o.Name == "Văn thư" || o.Name == "Lãnh đạo"))
+        {
+            Response.Redirect("/NotPermission.html");
+        }
 
         if (!IsPostBack)
         {

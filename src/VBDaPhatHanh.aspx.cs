@@ -748,7 +748,7 @@ public partial class VBDi_VBDaPhatHanh : System.Web.UI.Page
                     //xoa tung FILE JUNK
                     foreach (var item1 in lc)
                     {
-                        File.Delete(des + item1.Name);
+                        File.Delete(Server.MapPath("~" + item1.Path));
                     }
 
                     //xoa thong tin trong DINQTFILE

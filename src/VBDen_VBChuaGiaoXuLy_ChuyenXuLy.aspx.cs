@@ -1304,7 +1304,7 @@ public partial class VBDen_VBChuaGiaoXuLy_ChuyenXuLy : System.Web.UI.Page
             System.Net.ServicePointManager.Expect100Continue = true;
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12;
 
-            System.Security.Cryptography.X509Certificates.X509Certificate2 cert = new System.Security.Cryptography.X509Certificates.X509Certificate2(Server.MapPath("~/3108937_VGCA_Application_Provider_certificate.p12"), "CERTIFICATE_PASSWORD");
+            System.Security.Cryptography.X509Certificates.X509Certificate2 cert = new System.Security.Cryptography.X509Certificates.X509Certificate2(Server.MapPath("~/App_Data/3108937_VGCA_Application_Provider_certificate.p12"), System.Configuration.ConfigurationManager.AppSettings["SignCertificatePassword"]);
             VOfficeProject.Old_App_Code.WSSignPDF.SignPDF s3 = new VOfficeProject.Old_App_Code.WSSignPDF.SignPDF();
             s3.Url = System.Configuration.ConfigurationManager.AppSettings["SignMobileURL"];
             s3.ClientCertificates.Add(cert);

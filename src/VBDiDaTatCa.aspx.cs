@@ -295,7 +295,7 @@ public partial class VBTdoi_VBDiDaTatCa : System.Web.UI.Page
                 try
                 {
                     int strKey = Convert.ToInt32(((GridEditableItem)item).GetDataKeyValue("Id"));
-                    VOfficeProject.VanBanDen_garlero vb = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == strKey);
+                    VOfficeProject.VanBanDi_garlero vb = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == strKey);
                     // Only the user named as main handler can finish an item; selected rows
                     // handled by someone else are passed over without any message.
                     if (vb.NguoiChuTri == User.Identity.Name)

@@ -360,6 +360,10 @@ public partial class VBDi_VBChoTrinhKy_YKienPhanHoi : System.Web.UI.Page
         #region "Lưu luồng xử lý"
         int Id = Convert.ToInt32(Request.QueryString["Id"]);
         VanBanDi_garlero detail = db1.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
+        if (detail.NguoiKy != User.Identity.Name && !new clsSession().getGroupsByUserName(User.Identity.Name).Any(g => g.Name == "Văn thư" || g.Name == "CVP" || g.Name == "PCVP"))
+        {
+            Response.Redirect("/NotPermission.html");
+        }
         detail.TrangThai = 2; // Da dong y
         detail.DanhSachNguoiXem = "";
         detail.DanhSachNguoiDangXuLy = "";

@@ -1645,7 +1645,7 @@ public class VBDi_VBDaDaKy_PhatHanh : System.Web.UI.Page
             System.Net.ServicePointManager.Expect100Continue = true;
             System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
             System.Net.ServicePointManager.ServerCertificateValidationCallback += (_sender, certificate, chain, policyErrors) => { return policyErrors == SslPolicyErrors.None; };
-            var cer = new X509Certificate2(Server.MapPath("~/3108937_VGCA_Application_Provider_certificate.p12"), "YOUR_CERTIFICATE_PASSWORD");
+            var cer = new X509Certificate2(Server.MapPath("~/App_Data/3108937_VGCA_Application_Provider_certificate.p12"), System.Configuration.ConfigurationManager.AppSettings["SignCertificatePassword"]);
             var ws = new VOfficeProject.Old_App_Code.WSSignPDF.SignPDF()
             {
                 Url = ConfigurationManager.AppSettings["SignMobileURL"],

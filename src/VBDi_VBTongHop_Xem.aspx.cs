@@ -83,7 +83,7 @@ public partial class VBDi_VBTongHop_Xem : System.Web.UI.Page
             int Id = Convert.ToInt32(item.GetDataKeyValue("Id"));
             var vanbanfile = db.VanBanDinqtfiles.FirstOrDefault(o => o.Id == Id);
             //xóa file trong host
-            System.IO.File.Delete(des + vanbanfile.Name);
+            System.IO.File.Delete(Server.MapPath("~" + vanbanfile.Path));
             //xóa trong db
             db.VanBanDinqtfiles.DeleteOnSubmit(vanbanfile);
             db.SubmitChanges();

@@ -89,7 +89,12 @@ public class VBDi_VBDuocGiaoXuLy_CapNhatTrangThai : System.Web.UI.Page
         DataClassesDataContext db = new DataClassesDataContext();
         int Id = Convert.ToInt32(Request.QueryString["Id"]);
         VanBanDi_garlero detail = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
-
+        string u = User.Identity.Name;
+        if (detail.NguoiTao != u && !new[] { detail.DanhSachNguoiChuaXuLy, detail.DanhSachNguoiDangXuLy, detail.DanhSachNguoiDaXuLy, detail.DanhSachNguoiKhongXuLy }.Any(l => l != null && (l.StartsWith(u + ";") || l.Contains(";" + u + ";")))
+            && !new clsSession().getGroupsByUserName(u).Any(g => g.Name == "Văn thư"))
+        {
+            Response.Redirect("/NotPermission.html");
+        }
 
         if (detail.DanhSachNguoiChuaXuLy != null && detail.DanhSachNguoiChuaXuLy.Length > 1)
         {

@@ -264,7 +264,7 @@ public partial class VBTdoi_VBDiDaKy : System.Web.UI.Page
                 try
                 {
                     int strKey = Convert.ToInt32(((GridEditableItem)dataItem).GetDataKeyValue("Id"));
-                    var vbd = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == strKey);
+                    var vbd = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == strKey);
                     // Selected items where the current user is not NguoiChuTri are passed over
                     // without any change or message.
                     if (vbd.NguoiChuTri == User.Identity.Name)

@@ -312,7 +312,7 @@ public partial class VBTdoi_VBDiDaPhatHanh : System.Web.UI.Page
                 try
                 {
                     int strKey = Convert.ToInt32(((GridEditableItem)item).GetDataKeyValue("Id"));
-                    VanBanDen_garlero vbd = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == strKey);
+                    VanBanDi_garlero vbd = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == strKey);
                     if (vbd.NguoiChuTri == User.Identity.Name)
                     {
                         vbd.TrangThai = 3;

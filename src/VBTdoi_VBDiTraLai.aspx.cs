@@ -625,7 +625,7 @@ public partial class VBTdoi_VBDiTraLai : System.Web.UI.Page
                 try
                 {
                     int strKey = Convert.ToInt32(item.GetDataKeyValue("Id"));
-                    VOfficeProject.VanBanDen_garlero row = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == strKey);
+                    VOfficeProject.VanBanDi_garlero row = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == strKey);
 
                     if (row.NguoiChuTri == User.Identity.Name)
                     {

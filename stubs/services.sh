@@ -32,8 +32,8 @@ start)
     $PSQL -tAc "SELECT 1 FROM pg_namespace WHERE nspname = '${s%%:*}'" | grep -q 1 || $PSQL -f "${s#*:}" >/dev/null
   done
   for cert in 3108937_VGCA_Application_Provider_certificate.p12 APP_ID_VGCA_Application_Provider_certificate.p12; do
-    [ -f "src/VOfficeProject/$cert" ] || openssl req -x509 -newkey rsa:2048 -nodes -keyout /dev/null -days 3650 \
-      -subj "/CN=Office test client" -outform DER -out "src/VOfficeProject/$cert" 2>/dev/null
+    [ -f "src/VOfficeProject/App_Data/$cert" ] || openssl req -x509 -newkey rsa:2048 -nodes -keyout /dev/null -days 3650 \
+      -subj "/CN=Office test client" -outform DER -out "src/VOfficeProject/App_Data/$cert" 2>/dev/null
   done
   for s in $SERVICES; do
     IFS=: read -r name port asmx <<< "$s"

@@ -254,6 +254,14 @@ namespace VOfficeProject
             DataClassesDataContext tempDb = new DataClassesDataContext();
             int Id = Convert.ToInt32(Request.QueryString["Id"]);
             var vbDen = tempDb.VanBanDen_nqts.FirstOrDefault(o => o.Id == Id);
+            // Văn thư, chánh văn phòng và trưởng phòng xử lý
+            var nhom = new clsSession().getGroupsByUserName(User.Identity.Name);
+            var canBo = tempDb.DanhBas.FirstOrDefault(o => o.MaDanhBa == User.Identity.Name);
+            if (!nhom.Any(o => o.Name == "Văn thư" || o.Name == "CVP" || o.Name == "PCVP")
+                && !(nhom.Any(o => o.Name == "LDP" || o.Name == "Phó trưởng phòng") && canBo != null && canBo.PhongBan != null && canBo.PhongBan.Contains("#" + vbDen.PhongXuLy + ";")))
+            {
+                Response.Redirect("/NotPermission.html");
+            }
             vbDen.TrichYeu = txtTrichYeu.Text;
             vbDen.NgayVanBan = rdpNgayBanHanh.SelectedDate.Value;
             vbDen.HanXuLy = rdpHanXuLy.SelectedDate;

@@ -193,6 +193,11 @@ public class AdminTests(SiteFixture site)
         Assert.Equal(0, Count("danhba", "madanhba", account));
         Assert.Equal(0, Count("users", "account", account));
         Assert.Equal(0, Count("membership_users", "username", account));
+
+        // An account whose user row is gone is not opened for editing.
+        account = await AddUser(admin, "pw1");
+        site.Execute("DELETE FROM users WHERE account = @p0", account);
+        Assert.EndsWith("/SignIn.aspx", (await admin.Get("/Admin/Users_Edit.aspx?Id=" + account)).Url);
     }
 
     [Fact]
@@ -332,6 +337,7 @@ public class AdminTests(SiteFixture site)
         int id = (int)site.Scalar("SELECT id FROM datxe WHERE ten = @p0 AND nguoidatxe = 'chuyenvien' AND trangthai = 0 AND tungay = current_date + interval '9 hours'", title);
         Assert.Contains(title, (await b.Get("/QuanLyNghiepVu/LichXeCongTac.aspx")).Text);
 
+        Assert.Equal("/NotPermission.html", (await b.Get($"{dialog}?idx=approved&Id={id}")).Url);
         var leader = await site.SignIn("lanhdao", "lanhdao123");
         var approve = await leader.Get($"{dialog}?idx=approved&Id={id}");
         int Index(string combo, string text) => approve.FindAll($"select[name$={combo}] option").Select(o => o.TextContent.Trim()).ToList().IndexOf(text);

@@ -363,8 +363,9 @@ public class IncomingAppTests(SiteFixture site)
     public async Task BulkForwardOfSeveralDocuments()
     {
         long a = Doc(Unique("Chuyển một"), 10, "nguoipheduyet = 'lanhdao'"), c = Doc(Unique("Chuyển hai"), 10, "nguoipheduyet = 'lanhdao'");
+        long other = Doc(Unique("Chuyển của người khác"), 10, "nguoipheduyet = 'truongphong'");
         var b = await site.SignIn("lanhdao", "lanhdao123");
-        var page = await b.Get($"/VBDen/VBChuaXuLy_ChuyenXuLyAll.aspx?AllId={a},{c},");
+        var page = await b.Get($"/VBDen/VBChuaXuLy_ChuyenXuLyAll.aspx?AllId={a},{c},{other}");
         var head = page.FindAll("input[name$=rtvUserByPhongBan][type=checkbox]").First(i => i.ParentElement.TextContent.Contains("Lê Trưởng Phòng"));
         string chuTri = page.FindAll("input[name=VaiTro]").Select(i => i.GetAttribute("value")).First(v => v.EndsWith("$rdCT"));
         page = await b.Post(page, new() { ["VaiTro"] = chuTri }, eventTarget: "hlThemCB", lists: new() { ["rtvUserByPhongBan"] = ["", head.GetAttribute("value")] });
@@ -372,5 +373,8 @@ public class IncomingAppTests(SiteFixture site)
         Closed(await b.Post(page, new() { ["txtYKienXuLy"] = "Giao phòng" }, eventTarget: "hlSubmit"));
         foreach (long id in new[] { a, c })
             Assert.Equal(("truongphong", "Văn phòng", "truongphong;"), ((string)Col(id, "nguoichutri"), (string)Col(id, "phongxuly"), (string)Col(id, "danhsachnguoichuaxuly")));
+        // A document the user does not handle is left as it was.
+        Assert.Equal("<DocumentElement />", Col(other, "vbdlog"));
+        Assert.Null(Col(other, "danhsachnguoichuaxuly"));
     }
 }

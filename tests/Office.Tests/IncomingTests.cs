@@ -221,7 +221,7 @@ public class IncomingTests(SiteFixture site)
     /// <summary>Signing set up for the leader: the client certificate the page loads, his signature image and signing account.</summary>
     void SignSetup()
     {
-        string cert = Path.Combine(Web, "3108937_VGCA_Application_Provider_certificate.p12");
+        string cert = Path.Combine(Web, "App_Data", "3108937_VGCA_Application_Provider_certificate.p12");
         if (!File.Exists(cert))
         {
             using var key = RSA.Create(2048);

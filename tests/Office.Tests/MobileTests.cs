@@ -69,7 +69,7 @@ public class MobileTests(SiteFixture site)
     /// <summary>Signing set up for the users: signature images, signing accounts and the client certificate.</summary>
     void SignSetup(params string[] users)
     {
-        string cert = Path.Combine(Web, "3108937_VGCA_Application_Provider_certificate.p12");
+        string cert = Path.Combine(Web, "App_Data", "3108937_VGCA_Application_Provider_certificate.p12");
         if (!File.Exists(cert))
         {
             using var rsa = RSA.Create(2048);
@@ -233,6 +233,8 @@ public class MobileTests(SiteFixture site)
         Assert.Contains($"Đã ký tập tin: pheduyet{id}_signed.pdf", signed.Text);
         Assert.Equal(2, Convert.ToInt32(site.Scalar("SELECT signstatus FROM vanbanden_garlero WHERE id = @p0", id)));
         Assert.True(File.Exists(Path.Combine(Web, "Uploads", "VanBanDennqtfile", "test", $"pheduyet{id}_signed.pdf")));
+        // The client certificate is kept where the site serves nothing.
+        Assert.Equal(System.Net.HttpStatusCode.NotFound, (await b.Get("/3108937_VGCA_Application_Provider_certificate.p12")).Status);
 
         signed = await Pick(b, signed, "Lê Trưởng Phòng", "rdCT");
         await b.Post(signed, eventTarget: "hlSubmit");
@@ -304,6 +306,7 @@ public class MobileTests(SiteFixture site)
         var propose = await head.Post(await head.Get($"/Mobile/VBDi/TrinhLDPhong_Detail.aspx?Id={id}"), eventTarget: "lnkDeNghiTrinhKy");
         await head.Post(propose, new() { ["rcbLD"] = Option(propose, "rcbLD", "Trần Lãnh Đạo") }, eventTarget: "hlSubmit");
         Assert.Equal("lanhdao", site.Scalar("SELECT nguoiky FROM vanbandi_garlero WHERE id = @p0 AND trangthai = 5", id));
+        Assert.Equal("/NotPermission.html", (await (await site.SignIn("chuyenvien", "chuyenvien123")).Get($"/Mobile/VBDi/VBChoKy_TraLai.aspx?Id={id}")).Url);
 
         var leader = await site.SignIn("lanhdao", "lanhdao123");
         Assert.Contains(id, Ids(await leader.Get("/Mobile/VBDi/VBChoKy.aspx"), "VBChoKy_Detail"));
@@ -323,12 +326,15 @@ public class MobileTests(SiteFixture site)
         Assert.Equal(4, Convert.ToInt32(site.Scalar("SELECT trangthai FROM vanbandi_garlero WHERE id = @p0 AND isrelease = 0 AND strpos(soghiso COLLATE \"C\", '/') > 0", id)));
         var author = await site.SignIn("chuyenvien", "chuyenvien123");
         Assert.Contains(id, Ids(await author.Get("/Mobile/VBDi/VBDaPhatHanh.aspx"), "VBDi_Detail"));
+        site.Execute("UPDATE vanbandinqtfile SET name = 'di<i>.pdf' WHERE vanbanfileid = @p0", id);
+        Assert.Contains("di&lt;i&gt;.pdf", (await head.Get($"/Mobile/VBDi/TrinhLDPhong_Detail.aspx?Id={id}")).Html);
     }
 
     [Fact]
     public async Task InternalDocumentOpinionAndForward()
     {
-        long id = Received("vanbannoibo_garlero", Unique("Nội bộ di động"), 2, "truongphong;",
+        string title = Unique("Nội bộ di động");
+        long id = Received("vanbannoibo_garlero", title, 2, "truongphong;",
             Flow("TableLuongXuLyVBDen", ";root;|Luồng xử lý", ";vanthu;|Nguyễn Văn Thư(Người gửi)|;root;", ";truongphong;|Lê Trưởng Phòng(Chủ trì)|;vanthu;|;ct;"));
         var b = await site.SignIn("truongphong", "truongphong123");
         Assert.Contains(id, Ids(await b.Get("/Mobile/VBNoiBo/VBChuaXuLy.aspx"), "VBNoiBo_Detail"));
@@ -342,6 +348,11 @@ public class MobileTests(SiteFixture site)
         var opinion = await c.Get($"/Mobile/VBNoiBo/VBNoiBo_ChoYKien.aspx?Id={id}");
         await c.Post(opinion, new() { ["rcbTrangThaiXuLy"] = "Đã xử lý", ["txtYKienXuLy"] = "Đã phối hợp" }, eventTarget: "hlSubmit");
         Assert.Contains(id, Ids(await c.Get("/Mobile/VBNoiBo/VBDaXuLy.aspx"), "VBNoiBo_Detail"));
+
+        // Someone outside the flow is sent back without the document's details.
+        var outside = await site.SignIn("lanhdao", "lanhdao123");
+        await outside.Get("/Mobile/VBNoiBo/VBChuaXuLy.aspx");
+        Assert.DoesNotContain(title, (await outside.Get($"/Mobile/VBNoiBo/VBNoiBo_ChuyenXuLy.aspx?Id={id}", follow: false)).Html);
     }
 
     [Fact]

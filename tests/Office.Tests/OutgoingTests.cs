@@ -219,6 +219,10 @@ public class OutgoingTests(SiteFixture site)
     public async Task LeaderFeedbackOnADraftKeepsEarlierOpinionsAndListsThePendingAccounts()
     {
         long id = Doc(Unique("Chờ trình ký"), 1);
+        var other = await site.SignIn("chuyenvien", "chuyenvien123");
+        var refused = await other.Post(await other.Get("/VBDi/VBChoTrinhKy_YKienPhanHoi.aspx?Id=" + id), new() { ["txtYKienXuLy"] = "Không phải người ký" }, eventTarget: "hlSubmit");
+        Assert.Equal("/NotPermission.html", refused.Url);
+        Assert.Equal(1, Convert.ToInt32(Column(id, "trangthai")));
         var b = await site.SignIn("lanhdao", "lanhdao123");
         var page = await b.Get("/VBDi/VBChoTrinhKy_YKienPhanHoi.aspx?Id=" + id);
         page = await b.Post(page, new() { ["txtYKienXuLy"] = "Sửa đoạn hai" }, eventTarget: "hlSubmit");
@@ -252,6 +256,10 @@ public class OutgoingTests(SiteFixture site)
     public async Task UpdateOwnStateToForInformation()
     {
         long id = Doc(Unique("Cập nhật trạng thái"), 2);
+        var other = await site.SignIn("truongphong", "truongphong123");
+        var form = await other.Get("/VBDi/VBDuocGiaoXuLy_CapNhatTrangThai.aspx?Id=" + id);
+        Assert.Equal("/NotPermission.html", (await other.Post(form, new() { ["rcbTrangThaiXuLy"] = Option(form, "rcbTrangThaiXuLy", "Đã xử lý") }, eventTarget: "hlSubmit")).Url);
+        Assert.Null(Column(id, "danhsachnguoidaxuly"));
         var b = await site.SignIn("vanthu", "vanthu123");
         var page = await b.Get("/VBDi/VBDuocGiaoXuLy_CapNhatTrangThai.aspx?Id=" + id);
         page = await b.Post(page, new() { ["rcbTrangThaiXuLy"] = Option(page, "rcbTrangThaiXuLy", "Để biết") }, eventTarget: "hlSubmit");
@@ -365,9 +373,35 @@ public class OutgoingTests(SiteFixture site)
     {
         string t = Unique("Xem văn bản");
         long id = Doc(t, 4);
-        var page = await (await site.SignIn("vanthu", "vanthu123")).Get("/VBDi/VBTongHop_Xem.aspx?Id=" + id);
+        // A file attached in an earlier month is deleted from its own folder.
+        string dir = Path.Combine(site.Root, "src", "VOfficeProject", "Uploads", "VanBanDinqtfile", "2020", "1"), name = $"xem{id}.pdf";
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, name), "tệp");
+        site.Execute("INSERT INTO vanbandinqtfile (id, vanbanfileid, name, path) SELECT COALESCE(MAX(id), 0) + 1, @p0, @p1, @p2 FROM vanbandinqtfile", id, name, "/Uploads/VanBanDinqtfile/2020/1/" + name);
+        var b = await site.SignIn("vanthu", "vanthu123");
+        var page = await b.Get("/VBDi/VBTongHop_Xem.aspx?Id=" + id);
         Assert.Equal(t, page.ById("txtTrichYeu").TextContent.Trim());
         Assert.Contains("Phạm Chuyên Viên(Phối hợp)", page.Text);
+        await b.Post(page, eventTarget: Browser.PostbackName(page, "rgDinhKem$i0$b1"));
+        Assert.Null(site.Scalar("SELECT id FROM vanbandinqtfile WHERE vanbanfileid = @p0", id));
+        Assert.False(File.Exists(Path.Combine(dir, name)));
+    }
+
+    [Theory]
+    [InlineData("VBDiDaKy", 3)]
+    [InlineData("VBDiDaPhatHanh", 4)]
+    [InlineData("VBDiDaTatCa", 4)]
+    [InlineData("VBDiTraLai", 8)]
+    public async Task TrackedOutgoingDocumentIsFinishedByItsLead(string list, int state)
+    {
+        string t = Unique("Kết thúc");
+        long id = Doc(t, state);
+        site.Execute("UPDATE vanbandi_garlero SET vanbandanhdau = 'vanthu;', nguoichutri = 'vanthu' WHERE id = @p0", id);
+        var b = await site.SignIn("vanthu", "vanthu123");
+        var page = await b.Get($"/VBTdoi/{list}.aspx");
+        await b.Post(page, eventTarget: "hlKetThuc", lists: new() { ["RadGrid1"] = new[] { Row(page, t) } });
+        Assert.Equal(3, Convert.ToInt32(Column(id, "trangthai")));
+        Assert.Contains("<Title>Kết thúc</Title>", (string)Column(id, "vbdlog"));
     }
 
     [Fact]

@@ -112,7 +112,11 @@ public class ShellPagesTests(SiteFixture site)
             var view = await r.Get($"/TNNB/TinNhanNoiBo_Detail_View.aspx?idx=detail&Id={MessageId(title, "Văn bản nhận", user)}");
             Assert.Contains(file, view.Text);
         }
-        Assert.DoesNotContain(title, (await (await site.SignIn("truongphong", "truongphong123")).Get("/TNNB/TinNhanDaNhan.aspx")).Text);
+        var other = await site.SignIn("truongphong", "truongphong123");
+        Assert.DoesNotContain(title, (await other.Get("/TNNB/TinNhanDaNhan.aspx")).Text);
+        // Neither the view nor the reply form opens another person's message.
+        Assert.Equal("/NotPermission.html", (await other.Get($"/TNNB/TinNhanNoiBo_Detail_View.aspx?idx=detail&Id={MessageId(title, "Văn bản nhận", "vanthu")}")).Url);
+        Assert.Equal("/NotPermission.html", (await other.Get($"/TNNB/TinNhanNoiBo_Detail.aspx?idx=reply&Id={sent}")).Url);
     }
 
     [Fact]
@@ -261,7 +265,10 @@ public class ShellPagesTests(SiteFixture site)
         page = await b.Post(page, new() { ["txtTenTaiLieu"] = renamed, ["rblHieuLuc"] = "2" }, eventTarget: "hlSubmit");
         Assert.Contains(renamed, (await b.Get("/TaiLieu/VanBanPhapQuyHieuLuc1Phan.aspx")).Text);
 
+        // Opening the address only asks; the page's own button deletes.
         page = await b.Get($"/TaiLieu/VanBanPhapQuyDetailDelete.aspx?Id={id}");
+        Assert.Equal(1L, site.Scalar("SELECT COUNT(*) FROM thongtin WHERE id = @p0", id));
+        page = await b.Post(page, button: "btnXoa");
         Assert.EndsWith("/TaiLieu/VanBanPhapQuy.aspx", page.Url);
         Assert.Equal(0L, site.Scalar("SELECT COUNT(*) FROM thongtin WHERE id = @p0", id));
     }
@@ -309,7 +316,9 @@ public class ShellPagesTests(SiteFixture site)
         page = await other.Get($"/Popup/LuuTruCaNhan_Add.aspx?Loai=VBDen&Id={doc}");
         Closed(await other.Post(page, new() { ["racLinhVuc"] = category }, eventTarget: "hlSubmit"));
         Assert.Equal(1L, site.Scalar("SELECT COUNT(*) FROM luutrucanhan l JOIN dm_linhvuccanhan c ON c.id = l.id_linhvuccanhan WHERE l.madanhba = 'lanhdao' AND c.madanhba = 'lanhdao' AND c.ten = @p0", category));
-        Assert.DoesNotContain(category, (await other.PostJson("/Popup/LuuTruCaNhan_Add.aspx/GetLinhVucCaNhan", "{\"context\":{\"Text\":\"Kiểm\",\"UserName\":\"truongphong\"}}")).Html);
+        // The categories offered are the signed-in user's, whatever user name the client sends.
+        var third = await site.SignIn("truongphong", "truongphong123");
+        Assert.DoesNotContain(category, (await third.PostJson("/Popup/LuuTruCaNhan_Add.aspx/GetLinhVucCaNhan", "{\"context\":{\"Text\":\"Kiểm\",\"UserName\":\"chuyenvien\"}}")).Html);
 
         var list = await b.Get("/Popup/DanhMucLinhVucCaNhan.aspx");
         Assert.Contains(category, list.ById("RadGrid1").TextContent);
@@ -378,6 +387,10 @@ public class ShellPagesTests(SiteFixture site)
         var b = await site.SignIn("vanthu", "vanthu123");
         var page = await b.Get($"/VBDen_VBTongHop_Xem.aspx?Id={doc}");
         Assert.Contains("vanthu;", (string)site.Scalar("SELECT danhsachnguoixem FROM vanbanden_garlero WHERE id = @p0", doc));
+        // A specialist can open the view but not save corrections to it.
+        var specialist = await site.SignIn("chuyenvien", "chuyenvien123");
+        var refused = await specialist.Post(await specialist.Get($"/VBDen_VBTongHop_Xem.aspx?Id={doc}"), new() { ["txtTrichYeu"] = "Sửa trái phép" }, eventTarget: "hlSubmit");
+        Assert.Equal("/NotPermission.html", refused.Url);
         page = await b.Post(page, new() { ["txtSoVanBanDen"] = "" }, eventTarget: "hlSubmit");
         Assert.Contains("Chưa nhập số văn bản đến", page.ById("lblStatus").TextContent);
         Closed(await b.Post(page, new() { ["txtSoVanBanDen"] = "21", ["txtTrichYeu"] = "Về việc an toàn hàng hải" }, eventTarget: "hlSubmit"));

@@ -78,7 +78,7 @@ namespace VOfficeProject.Popup
 
             DataClassesDataContext dt = new DataClassesDataContext();
             Items = new List<AutoCompleteBoxItemData>();
-            string UserName = context["UserName"].ToString();
+            string UserName = HttpContext.Current.User.Identity.Name;
 
             foreach (var item in dt.DM_LinhVucCaNhans.Where(o => o.Ten.Contains(context.Text) && o.MaDanhBa.Equals(UserName)).Take(10))
             {

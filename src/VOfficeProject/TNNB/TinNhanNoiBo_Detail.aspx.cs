@@ -21,6 +21,14 @@ namespace VOfficeProject.TNNB
         protected void Page_Load(object sender, EventArgs e)
         {
             db = new DataClassesDataContext();
+            if (!string.IsNullOrEmpty(Request.QueryString["Id"]))
+            {
+                int Id = Convert.ToInt32(Request.QueryString["Id"]);
+                if (!db.TinNhanNoiBos.Any(o => o.Id == Id && (o.NguoiGui == User.Identity.Name || o.NguoiNhan == User.Identity.Name)))
+                {
+                    Response.Redirect("/NotPermission.html");
+                }
+            }
             des = des + System.DateTime.Now.Year.ToString();
             if (!Directory.Exists(des))
             {

@@ -21,6 +21,11 @@ namespace VOfficeProject.TNNB
         protected void Page_Load(object sender, EventArgs e)
         {
             db = new DataClassesDataContext();
+            int Id = Convert.ToInt32(Request.QueryString["Id"]);
+            if (!db.TinNhanNoiBos.Any(o => o.Id == Id && (o.NguoiGui == User.Identity.Name || o.NguoiNhan == User.Identity.Name)))
+            {
+                Response.Redirect("/NotPermission.html");
+            }
             des = des + System.DateTime.Now.Year.ToString();
             if (!Directory.Exists(des))
             {

@@ -3,7 +3,7 @@
     <div id="nav" runat="server">
         <a id="hlBack" runat="server" href="/TaiLieu/VanBanPhapQuy.aspx">Quay lại</a>
         <asp:HyperLink ID="lnkCapNhat" runat="server" Visible="false">Sửa</asp:HyperLink>
-        <asp:HyperLink ID="hlXoa" runat="server" Visible="false" onclick="return confirm('Xóa văn bản này?');">Xóa</asp:HyperLink>
+        <asp:HyperLink ID="hlXoa" runat="server" Visible="false">Xóa</asp:HyperLink>
     </div>
     <telerik:RadTabStrip ID="RadTabStrip1" runat="server" MultiPageID="RadMultiPage1">
         <Tabs>

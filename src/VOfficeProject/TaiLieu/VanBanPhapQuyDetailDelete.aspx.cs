@@ -51,6 +51,11 @@ namespace VOfficeProject.TaiLieu
             {
                 Response.Redirect("/NotPermission.html");
             }
+            // Văn bản chỉ bị xóa khi văn thư bấm nút Xóa của trang này
+            if (!IsPostBack)
+            {
+                return;
+            }
 
             int Id = Convert.ToInt32(Request.QueryString["Id"].ToString());
             var vb = db.ThongTins.FirstOrDefault(o => o.Id.Equals(Id));

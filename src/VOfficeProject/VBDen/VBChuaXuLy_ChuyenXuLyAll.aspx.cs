@@ -265,6 +265,12 @@ namespace VOfficeProject.VBDen
                     if (vb != null)
                     {
                         var list = XuLy.Convert_LuongXuLy_toList(vb.LuongXuLy) ?? new List<clsLuongXuLy>();
+                        string u = this.User.Identity.Name;
+                        if (vb.NguoiPheDuyet != u && !list.Any(o => o.NodeID == u || o.NodeID.Contains(";" + u + ";"))
+                            && !new[] { vb.DanhSachNguoiChuaXuLy, vb.DanhSachNguoiDangXuLy, vb.DanhSachNguoiDaXuLy, vb.DanhSachNguoiKhongXuLy }.Any(l => l != null && (l.StartsWith(u + ";") || l.Contains(";" + u + ";"))))
+                        {
+                            continue;
+                        }
                         var lstLuongXuLy = (List<clsLuongXuLy>)Session["LuongXuLy" + ViewState["_PageID"]];
                         var NhomXuLyTiep = "";
                         foreach (var node in lstLuongXuLy)

@@ -812,7 +812,7 @@ namespace VOfficeProject.VBDi
                 {
                     return policyErrors == SslPolicyErrors.None;
                 };
-                X509Certificate2 clientcert = new X509Certificate2(Server.MapPath("~/3108937_VGCA_Application_Provider_certificate.p12"), "CERTIFICATE_PASSWORD");
+                X509Certificate2 clientcert = new X509Certificate2(Server.MapPath("~/App_Data/3108937_VGCA_Application_Provider_certificate.p12"), System.Configuration.ConfigurationManager.AppSettings["SignCertificatePassword"]);
                 VOfficeProject.Old_App_Code.WSSignPDF.SignPDF signws = new VOfficeProject.Old_App_Code.WSSignPDF.SignPDF();
 
                 signws.Url = System.Configuration.ConfigurationManager.AppSettings["SignMobileURL"];

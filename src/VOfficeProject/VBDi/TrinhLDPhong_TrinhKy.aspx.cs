@@ -599,7 +599,7 @@ namespace VOfficeProject.VBDi
                 signature = System.IO.File.ReadAllBytes(signFilePath);
                 System.Net.ServicePointManager.Expect100Continue = true;
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12;
-                var cert = new X509Certificate2(Server.MapPath("~/3108937_VGCA_Application_Provider_certificate.p12"), "CERTIFICATE_PASSWORD_PLACEHOLDER");
+                var cert = new X509Certificate2(Server.MapPath("~/App_Data/3108937_VGCA_Application_Provider_certificate.p12"), System.Configuration.ConfigurationManager.AppSettings["SignCertificatePassword"]);
                 VOfficeProject.Old_App_Code.WSSignPDF.SignPDF d = new VOfficeProject.Old_App_Code.WSSignPDF.SignPDF();
                 d.Url = ConfigurationManager.AppSettings["SignMobileURL"];
                 d.ClientCertificates.Add(cert);

@@ -606,7 +606,7 @@ namespace VOfficeProject.VBDi
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
                 SignPDF signPDF = new SignPDF();
-                X509Certificate2 cert = new X509Certificate2(Server.MapPath("~/3108937_VGCA_Application_Provider_certificate.p12"), "CERT_PASSWORD");
+                X509Certificate2 cert = new X509Certificate2(Server.MapPath("~/App_Data/3108937_VGCA_Application_Provider_certificate.p12"), System.Configuration.ConfigurationManager.AppSettings["SignCertificatePassword"]);
                 signPDF.Url = ConfigurationManager.AppSettings["SignMobileURL"];
                 signPDF.ClientCertificates.Add(cert);
                 string signerName = danhBa.HoVaTen;

@@ -210,8 +210,8 @@ namespace VOfficeProject.VBKetNoiCuc
                     if (item["NhomXuLy"].InnerText.Length > 0)
                     {
                         itemYK.NhomXuLy = "<table  style=\"background-color: navajowhite; width: 100%\"><tbody> <tr> <td><b>Thông tin nhóm xử lý văn bản </b></td></tr>" +
-                                         "<tr><td><b>Nhóm xử lý:</b>" + item["NhomXuLy"].InnerText + "</td> </tr>" +
-                                          "<tr><td><b>Người chủ trì:</b>" + (item["NguoiChuTri"].IsEmpty == false ? item["NguoiChuTri"].InnerText : "")
+                                         "<tr><td><b>Nhóm xử lý:</b>" + HttpUtility.HtmlEncode(item["NhomXuLy"].InnerText) + "</td> </tr>" +
+                                          "<tr><td><b>Người chủ trì:</b>" + HttpUtility.HtmlEncode(item["NguoiChuTri"].IsEmpty == false ? item["NguoiChuTri"].InnerText : "")
                                          + "</td> </tr> </tbody> </table>";
                     }
                 }

@@ -261,6 +261,12 @@ namespace VOfficeProject.VBNoiBo
             DataClassesDataContext db = new DataClassesDataContext();
             int Id = Convert.ToInt32(Request.QueryString["Id"]);
             VanBanNoiBo_garlero oVanBanDen = db.VanBanNoiBo_nqts.FirstOrDefault(o => o.Id == Id);
+            string u = User.Identity.Name;
+            if (oVanBanDen.NguoiTao != u && !new[] { oVanBanDen.DanhSachNguoiChuaXuLy, oVanBanDen.DanhSachNguoiDangXuLy, oVanBanDen.DanhSachNguoiDaXuLy, oVanBanDen.DanhSachNguoiKhongXuLy }.Any(l => l != null && (l.StartsWith(u + ";") || l.Contains(";" + u + ";")))
+                && !new clsSession().getGroupsByUserName(u).Any(g => g.Name == "Văn thư" || g.Name == "Lãnh đạo"))
+            {
+                Response.Redirect("/NotPermission.html");
+            }
 
             oVanBanDen.TrichYeu = txtTrichYeu.Text;
             oVanBanDen.NgayVanBan = (DateTime)rdpNgayBanHanh.SelectedDate;
@@ -353,7 +359,7 @@ namespace VOfficeProject.VBNoiBo
                 GridDataItem item = e.Item as GridDataItem;
                 int Id = Convert.ToInt32(item.GetDataKeyValue("Id"));
                 VanBanNoiBonqtfile objfilevb = db.VanBanNoiBonqtfiles.FirstOrDefault(o => o.Id == Id);
-                System.IO.File.Delete(des + "\\" + objfilevb.Name);
+                System.IO.File.Delete(Server.MapPath("~" + objfilevb.Path));
                 db.VanBanNoiBonqtfiles.DeleteOnSubmit(objfilevb);
                 db.SubmitChanges();
             }

@@ -105,7 +105,7 @@ namespace VOfficeProject.Mobile.VBDen
                         }
                         if (!itemnode["NhomXuLy"].IsEmpty && itemnode["NhomXuLy"].InnerText.Length > 0)
                         {
-                            item.NhomXuLy = "<table  style=\"background-color: navajowhite; width: 100%\"><tbody> <tr> <td><b>Thông tin nhóm xử lý văn bản </b></td></tr><tr><td><b>Nhóm xử lý:</b>" + itemnode["NhomXuLy"].InnerText + "</td> </tr><tr><td><b>Người chủ trì:</b>" + (!itemnode["NguoiChuTri"].IsEmpty ? itemnode["NguoiChuTri"].InnerText : "") + "</td> </tr> </tbody> </table>";
+                            item.NhomXuLy = "<table  style=\"background-color: navajowhite; width: 100%\"><tbody> <tr> <td><b>Thông tin nhóm xử lý văn bản </b></td></tr><tr><td><b>Nhóm xử lý:</b>" + HttpUtility.HtmlEncode(itemnode["NhomXuLy"].InnerText) + "</td> </tr><tr><td><b>Người chủ trì:</b>" + HttpUtility.HtmlEncode(!itemnode["NguoiChuTri"].IsEmpty ? itemnode["NguoiChuTri"].InnerText : "") + "</td> </tr> </tbody> </table>";
                         }
 
                         list.Add(item);

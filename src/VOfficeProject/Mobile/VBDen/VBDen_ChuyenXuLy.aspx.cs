@@ -127,6 +127,7 @@ namespace VOfficeProject.Mobile.VBDen
             else
             {
                 RedirectPrePage();
+                return;
             }
 
             lblSoVanBanGoc.Text = detail.SoGhiSo;
@@ -710,7 +711,7 @@ namespace VOfficeProject.Mobile.VBDen
                 System.Net.ServicePointManager.Expect100Continue = true;
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
-                X509Certificate2 cert = new X509Certificate2(Server.MapPath("~/3108937_VGCA_Application_Provider_certificate.p12"), "<certificate-password>");
+                X509Certificate2 cert = new X509Certificate2(Server.MapPath("~/App_Data/3108937_VGCA_Application_Provider_certificate.p12"), System.Configuration.ConfigurationManager.AppSettings["SignCertificatePassword"]);
 
                 VOfficeProject.Old_App_Code.WSSignPDF.SignPDF pdfsigner = new VOfficeProject.Old_App_Code.WSSignPDF.SignPDF();
                 pdfsigner.Url = System.Configuration.ConfigurationManager.AppSettings["SignMobileURL"];

@@ -396,7 +396,7 @@ namespace VOfficeProject.Mobile.VBDi
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                 ServicePointManager.ServerCertificateValidationCallback += (_sender, certificate, chain, policyErrors) => { return policyErrors == SslPolicyErrors.None; };
 
-                X509Certificate2 _certificate = new X509Certificate2(Server.MapPath("~/3108937_VGCA_Application_Provider_certificate.p12"), "<certificate-password>");
+                X509Certificate2 _certificate = new X509Certificate2(Server.MapPath("~/App_Data/3108937_VGCA_Application_Provider_certificate.p12"), System.Configuration.ConfigurationManager.AppSettings["SignCertificatePassword"]);
                 SignPDF ws = new SignPDF();
                 ws.Url = ConfigurationManager.AppSettings["SignMobileURL"];
                 ws.ClientCertificates.Add(_certificate);

@@ -489,7 +489,7 @@ namespace VOfficeProject.Mobile.VBDi
                 ServicePointManager.Expect100Continue = true;
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
-                X509Certificate2 cert = new X509Certificate2(Server.MapPath("~/3108937_VGCA_Application_Provider_certificate.p12"), "CERTIFICATE_PASSWORD_PLACEHOLDER");
+                X509Certificate2 cert = new X509Certificate2(Server.MapPath("~/App_Data/3108937_VGCA_Application_Provider_certificate.p12"), System.Configuration.ConfigurationManager.AppSettings["SignCertificatePassword"]);
                 VOfficeProject.Old_App_Code.WSSignPDF.SignPDF sp = new VOfficeProject.Old_App_Code.WSSignPDF.SignPDF();
                 sp.Url = ConfigurationManager.AppSettings["SignMobileURL"];
                 sp.ClientCertificates.Add(cert);

@@ -244,7 +244,7 @@ namespace VOfficeProject.Mobile.VBDi
             string FileAtc = "";
             foreach (var fileAtc in fileAtcs)
             {
-                FileAtc = FileAtc + "<a href='" + fileAtc.Path + "' target='_blank'>" + fileAtc.Name + "</a>, ";
+                FileAtc = FileAtc + "<a href='" + HttpUtility.HtmlAttributeEncode(fileAtc.Path) + "' target='_blank'>" + HttpUtility.HtmlEncode(fileAtc.Name) + "</a>, ";
             }
             if (!string.IsNullOrEmpty(FileAtc))
             {

@@ -325,7 +325,7 @@ namespace VOfficeProject.Mobile.VBDi
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls |
                                                        SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
-                X509Certificate2 certificate = new X509Certificate2(Server.MapPath("~/3108937_VGCA_Application_Provider_certificate.p12"), "CERTIFICATE_PASSWORD");
+                X509Certificate2 certificate = new X509Certificate2(Server.MapPath("~/App_Data/3108937_VGCA_Application_Provider_certificate.p12"), System.Configuration.ConfigurationManager.AppSettings["SignCertificatePassword"]);
 
 
                 SignPDF service = new SignPDF();

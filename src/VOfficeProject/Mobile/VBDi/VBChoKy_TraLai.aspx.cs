@@ -39,6 +39,12 @@ namespace VOfficeProject.Mobile.VBDi
             }
             resultPath += "/" + DateTime.Now.Year + "/" + DateTime.Now.Month + "/";
             db = new DataClassesDataContext();
+            int Id = Convert.ToInt32(Request.QueryString["Id"]);
+            if (db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id).NguoiKy != User.Identity.Name
+                && !new clsSession().getGroupsByUserName(User.Identity.Name).Any(g => g.Name == "Văn thư" || g.Name == "Tổng hợp" || g.Name == "CVP" || g.Name == "PCVP"))
+            {
+                Response.Redirect("/NotPermission.html");
+            }
             if(!IsPostBack)
             {
                 bindData();

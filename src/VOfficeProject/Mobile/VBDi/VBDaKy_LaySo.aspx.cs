@@ -1087,7 +1087,7 @@ namespace VOfficeProject.Mobile.VBDi
 
                 ServicePointManager.Expect100Continue = true;
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
-                X509Certificate2 clientCertificate = new X509Certificate2(Server.MapPath("~/3108937_VGCA_Application_Provider_certificate.p12"), "<certificate-password>");
+                X509Certificate2 clientCertificate = new X509Certificate2(Server.MapPath("~/App_Data/3108937_VGCA_Application_Provider_certificate.p12"), System.Configuration.ConfigurationManager.AppSettings["SignCertificatePassword"]);
                 SignPDF fff = new SignPDF();
                 fff.Url = System.Configuration.ConfigurationManager.AppSettings["SignMobileURL"];
                 fff.ClientCertificates.Add(clientCertificate);

@@ -1198,7 +1198,7 @@ namespace VOfficeProject.Mobile.VBDi
 
                 ServicePointManager.Expect100Continue = true;
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
-                X509Certificate2 myCertificate = new X509Certificate2(this.Server.MapPath("~/APP_ID_VGCA_Application_Provider_certificate.p12"), "CERTIFICATE_PASSWORD");
+                X509Certificate2 myCertificate = new X509Certificate2(this.Server.MapPath("~/App_Data/APP_ID_VGCA_Application_Provider_certificate.p12"), System.Configuration.ConfigurationManager.AppSettings["SignCertificatePassword"]);
                 byte[] outPDFArray;
                 Old_App_Code.WSSignPDF.SignPDF siginProxy = new Old_App_Code.WSSignPDF.SignPDF();
                 siginProxy.ClientCertificates.Add(myCertificate);

@@ -150,7 +150,10 @@ namespace VOfficeProject.Mobile.VBNoiBo
                     Session["ParentNode" + ViewState["_PageID"]] = parentNode;
                 }
                 else
+                {
                     RedirectPrePage();
+                    return;
+                }
             }
 
 

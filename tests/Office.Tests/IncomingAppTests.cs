@@ -105,9 +105,14 @@ public class IncomingAppTests(SiteFixture site)
     {
         string subject = Unique("Cục gửi");
         int id = HubDoc("di", subject, "22/QĐ");
+        // The Department's log names its group as text.
+        string log = System.Security.SecurityElement.Escape("<DocumentElement><Logs><STT>1</STT><ID>a</ID><User>Cục</User><UserName>cuc</UserName><Time>2024-05-01T00:00:00</Time>"
+            + "<Title>Chuyển</Title><Body /><ATT /><NhomXuLy>&lt;i&gt;Phong 1&lt;/i&gt;</NhomXuLy><NguoiChuTri>cuc</NguoiChuTri></Logs></DocumentElement>");
+        site.ServicesScalar("UPDATE hub.vanban SET du_lieu = replace(du_lieu, '<vbdLog>&lt;DocumentElement /&gt;</vbdLog>', '<vbdLog>' || @p1 || '</vbdLog>') WHERE id = @p0 RETURNING id", id, log);
         var b = await site.SignIn("vanthu", "vanthu123");
         var detail = await Select(b, await b.Get("/VBKetNoiCuc/VBCucGui.aspx"), subject);
         Assert.Contains("Cục trưởng", detail.ById("lblLanhDao").TextContent);
+        Assert.Contains("<b>Nhóm xử lý:</b>&lt;i&gt;Phong 1&lt;/i&gt;", detail.Html);
         Closed(await b.Post(await b.Get("/VBKetNoiCuc/VBCucGui_ChoYKien.aspx?Id=" + id), new() { ["txtYKienXuLy"] = "Đã nhận" }, eventTarget: "hlSubmit"));
         Assert.Equal("Đã nhận", site.ServicesScalar("SELECT y_kien FROM hub.vanban WHERE id = @p0", id));
 

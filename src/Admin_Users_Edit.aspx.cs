@@ -135,7 +135,7 @@ public partial class Admin_Users_Edit : System.Web.UI.Page
         }
         if (txtPasword.Text != null && txtPasword.Text.Length > 2 && txtPassword2.Text == txtPasword.Text)
         {
-            System.Web.Security.MembershipUser mem = System.Web.Security.Membership.GetUser(txtTenTaiKhoan.Text, false);
+            System.Web.Security.MembershipUser mem = System.Web.Security.Membership.GetUser(txtTenTaiKhoan.Text, false) ?? System.Web.Security.Membership.CreateUser(txtTenTaiKhoan.Text, txtPasword.Text);
             mem.UnlockUser();
             var strpa = mem.ResetPassword();
             mem.ChangePassword(strpa, txtPasword.Text);

@@ -813,11 +813,11 @@ public partial class VBDen_VBDaPhe_CapNhatLuongXuLy : System.Web.UI.Page
         if (selected == null)
         {
             selected = luongXuLy.FirstOrDefault(o => o.Title.Contains("Người gửi"));
-            rdCT.Enabled = true;
+            rbCD.Enabled = rdCT.Enabled = true;
         }
         else
         {
-            rbCD.Enabled = true;
+            rdCT.Enabled = true;
         }
         if (selected != null)
         {

@@ -320,7 +320,7 @@ public partial class VBTdoi_VBDiDaTrinhKy : System.Web.UI.Page
                 try
                 {
                     int strKey = Convert.ToInt32((item as GridEditableItem).GetDataKeyValue("Id"));
-                    VanBanDen_garlero dbVBDen = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == strKey);
+                    VanBanDi_garlero dbVBDen = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == strKey);
                     // Only documents that the current user leads are finished. Other selected rows
                     // are passed over unchanged.
                     if(dbVBDen.NguoiChuTri == User.Identity.Name)

@@ -187,6 +187,10 @@ public class AdminTests(SiteFixture site)
         Assert.Equal("Tên mới " + account, site.Scalar("SELECT hovaten FROM danhba WHERE madanhba = @p0", account));
         Assert.Contains("không đúng", (await site.Browser().SignIn(account, "pw1")).Text);
         Assert.DoesNotContain("SignIn.aspx", (await site.Browser().SignIn(account, "pw2")).Url);
+        // An account without a sign-in entry gets one with the password set here.
+        site.Execute("DELETE FROM membership_users WHERE username = @p0", account);
+        await admin.Post(await admin.Get("/Admin/Users_Edit.aspx?Id=" + account), new() { ["txtPasword"] = "pw3", ["txtPassword2"] = "pw3" }, eventTarget: "hlSubmit");
+        Assert.DoesNotContain("SignIn.aspx", (await site.Browser().SignIn(account, "pw3")).Url);
 
         var list = await Search(admin, "/Admin/Users.aspx", account);
         await admin.Post(list, new() { ["RadGrid1"] = "0" }, eventTarget: "hlXoa");

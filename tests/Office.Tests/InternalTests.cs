@@ -167,6 +167,11 @@ public class InternalTests(SiteFixture site)
         page = await Check(b, page, "Lê Trưởng Phòng", "rdCT");
         page = await Check(b, page, "Phạm Chuyên Viên", "rdCT");
         Assert.Contains("Đã có người chủ trì", page.Text);
+        // Once the director is taken out of the flow, the role can be given again.
+        page = await Check(b, page, "Trần Lãnh Đạo", "rbCD");
+        Assert.NotNull(page.FindAll("input[name=VaiTro]").First(i => i.GetAttribute("value").EndsWith("$rbCD")).GetAttribute("disabled"));
+        page = await b.Post(page, new() { ["rtvLuongXuLy"] = Node(page, "rtvLuongXuLy", "Trần Lãnh Đạo") }, eventTarget: "hlXoaCB");
+        Assert.Null(page.FindAll("input[name=VaiTro]").First(i => i.GetAttribute("value").EndsWith("$rbCD")).GetAttribute("disabled"));
         page = await b.Post(page, eventTarget: "hlThemCB");
         Assert.Contains("Chưa chọn cán bộ cần thêm", page.Text);
     }
@@ -212,6 +217,10 @@ public class InternalTests(SiteFixture site)
         Assert.Equal("truongphong;", Column(id, "danhsachnguoidangxuly"));
         // The handler in process keeps his role in the flow.
         Assert.Matches("<NodeID>;truongphong;</NodeID>(.|\\s)*?<RoleID>;ct;</RoleID>(.|\\s)*?<TrangThai>Đang xử lý", Column(id, "luongxuly"));
+        var leader = await As("lanhdao");
+        page = await leader.Get("/VBNoiBo/CapNhatTrangThaiVB.aspx?Id=" + id);
+        await leader.Post(page, new() { ["rcbTrangThaiXuLy"] = Option(page, "rcbTrangThaiXuLy", "Để biết") }, eventTarget: "hlSubmit");
+        Assert.Contains("<Title>Để biết (", Column(id, "vbdlog"));
     }
 
     [Fact]

@@ -334,14 +334,17 @@ public class MobileTests(SiteFixture site)
     public async Task InternalDocumentOpinionAndForward()
     {
         string title = Unique("Nội bộ di động");
-        long id = Received("vanbannoibo_garlero", title, 2, "truongphong;",
-            Flow("TableLuongXuLyVBDen", ";root;|Luồng xử lý", ";vanthu;|Nguyễn Văn Thư(Người gửi)|;root;", ";truongphong;|Lê Trưởng Phòng(Chủ trì)|;vanthu;|;ct;"));
+        long id = Received("vanbannoibo_garlero", title, 2, "xtruongphong;truongphong;", Flow("TableLuongXuLyVBDen", ";root;|Luồng xử lý",
+            ";vanthu;|Nguyễn Văn Thư(Người gửi)|;root;", ";xtruongphong;|X(Phối hợp)|;vanthu;|;ph;", ";truongphong;|Lê Trưởng Phòng(Chủ trì)|;vanthu;|;ct;"));
         var b = await site.SignIn("truongphong", "truongphong123");
         Assert.Contains(id, Ids(await b.Get("/Mobile/VBNoiBo/VBChuaXuLy.aspx"), "VBNoiBo_Detail"));
         var forward = await b.Post(await b.Get($"/Mobile/VBNoiBo/VBNoiBo_Detail.aspx?Id={id}"), eventTarget: "hlChuyen");
         forward = await Pick(b, forward, "Phạm Chuyên Viên", "rdPH");
         await b.Post(forward, new() { ["rcbTrangThaiXuLy"] = "Đang xử lý" }, eventTarget: "hlSubmit");
         Assert.Contains(id, Ids(await b.Get("/Mobile/VBNoiBo/VBDangXuLy.aspx"), "VBNoiBo_Detail"));
+        // An account whose name ends in the user's keeps its place in the lists and its flow state.
+        Assert.StartsWith("xtruongphong;", (string)site.Scalar("SELECT danhsachnguoichuaxuly FROM vanbannoibo_garlero WHERE id = @p0", id));
+        Assert.DoesNotMatch("<NodeID>;xtruongphong;</NodeID>((?!</TableLuongXuLyVBDen>)[\\s\\S])*Đang xử lý", (string)site.Scalar("SELECT luongxuly FROM vanbannoibo_garlero WHERE id = @p0", id));
 
         var c = await site.SignIn("chuyenvien", "chuyenvien123");
         Assert.Contains(id, Ids(await c.Get("/Mobile/VBNoiBo/VBChuaXuLy.aspx"), "VBNoiBo_Detail"));

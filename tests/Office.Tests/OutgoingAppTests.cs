@@ -142,13 +142,17 @@ public class OutgoingAppTests(SiteFixture site)
     public async Task UpdateADocumentWaitingForSubmission()
     {
         long id = await Draft(Unique("Văn bản trả lại"));
-        site.Execute("UPDATE vanbandi_garlero SET trangthai = 8 WHERE id = @p0", id);
+        long other = await Draft(Unique("Văn bản liên quan"));
+        site.Execute("UPDATE vanbandi_garlero SET trangthai = 8, vanbanlienquan = CASE WHEN id = @p1 THEN '5;vbden;' END WHERE id IN (@p0, @p1)", id, other);
         var b = await site.SignIn("truongphong", "truongphong123");
+        // The related documents of one document opened before stay with it.
+        await b.Get("/VBDi/VBChoTrinhKy_CapNhat.aspx?Id=" + other);
         string t = Unique("Văn bản đã sửa");
         var page = await b.Post(await b.Get("/VBDi/VBChoTrinhKy_CapNhat.aspx?Id=" + id), new() { ["txtTrichYeu"] = t }, eventTarget: "hlSubmit");
         Assert.Contains("CloseAndRebind()", page.Html);
         Assert.Equal(t, Column(id, "trichyeu"));
         Assert.Equal(2, Status(id));
+        Assert.Null(Column(id, "vanbanlienquan"));
     }
 
     [Fact]
@@ -219,6 +223,23 @@ public class OutgoingAppTests(SiteFixture site)
         }
         Assert.Equal(8, Status(leaderSigns));
         Assert.Equal(3, Status(departmentSigns));
+    }
+
+    [Theory]
+    [InlineData("TrinhLDPhong", "chuyenvien", 99)]
+    [InlineData("VBChoTrinhKy", "vanthu", 9)]
+    [InlineData("VBTraLai", "chuyenvien", 8)]
+    public async Task ForwardingToIssueKeepsTheEarlierOpinions(string list, string user, int state)
+    {
+        long id = await Draft(Unique("Giữ ý kiến"), departmentSigns: true);
+        var head = await site.SignIn("truongphong", "truongphong123");
+        await head.Post(await head.Get("/VBDi/VBTrinhLDPhong_ChoYKien.aspx?Id=" + id), new() { ["txtYKienXuLy"] = "Sửa lại đoạn hai" }, eventTarget: "hlSubmit");
+        site.Execute("UPDATE vanbandi_garlero SET trangthai = @p1 WHERE id = @p0", id, state);
+        var b = await site.SignIn(user, user + "123");
+        var page = await b.Get($"/VBDi/{list}.aspx");
+        await b.Post(page, new() { ["RadGrid1"] = Row(page, id) }, eventTarget: "lnkChuyenPhatHanh");
+        Assert.Equal(3, Status(id));
+        Assert.Contains("Sửa lại đoạn hai", (string)Column(id, "ykienxuly"));
     }
 
     [Fact]

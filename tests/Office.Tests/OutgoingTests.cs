@@ -388,6 +388,7 @@ public class OutgoingTests(SiteFixture site)
     }
 
     [Theory]
+    [InlineData("VBDiDaTrinhKy", 5)]
     [InlineData("VBDiDaKy", 3)]
     [InlineData("VBDiDaPhatHanh", 4)]
     [InlineData("VBDiDaTatCa", 4)]

@@ -261,9 +261,14 @@ public class ShellPagesTests(SiteFixture site)
         Assert.Equal("/NotPermission.html", (await other.Get($"/TaiLieu/VanBanPhapQuyDetailDelete.aspx?Id={id}")).Url);
 
         string renamed = Unique("Nội quy sửa");
+        // A document another user entered keeps its creator and its readers when the clerk edits it.
+        site.Execute("UPDATE thongtin SET nguoilap = 'chuyenvien', danhsachnguoixem = ';chuyenvien;' WHERE id = @p0", id);
         var page = await b.Get($"/TaiLieu/VanBanPhapQuyDetailUpdate.aspx?Id={id}");
         page = await b.Post(page, new() { ["txtTenTaiLieu"] = renamed, ["rblHieuLuc"] = "2" }, eventTarget: "hlSubmit");
         Assert.Contains(renamed, (await b.Get("/TaiLieu/VanBanPhapQuyHieuLuc1Phan.aspx")).Text);
+        Closed(await b.Post(await b.Get($"/TaiLieu/VanBanPhapQuy_Detail.aspx?Id={id}"), new() { ["txtTrichYeu"] = "Nội quy cơ quan" }, eventTarget: "hlSubmit"));
+        Assert.Equal("chuyenvien", site.Scalar("SELECT nguoilap FROM thongtin WHERE id = @p0", id));
+        Assert.StartsWith(";chuyenvien;", (string)site.Scalar("SELECT danhsachnguoixem FROM thongtin WHERE id = @p0", id));
 
         // Opening the address only asks; the page's own button deletes.
         page = await b.Get($"/TaiLieu/VanBanPhapQuyDetailDelete.aspx?Id={id}");

@@ -260,8 +260,9 @@ namespace VOfficeProject.TaiLieu
 
                 item.LinhVucId = Convert.ToInt32(rcbLinhVuc.SelectedValue);
                 item.NoiDung = reNoiDung.Content;
-                item.NguoiLap = this.User.Identity.Name;
-                item.NhomXem = item.DanhSachNguoiXem = ";" + this.User.Identity.Name + ";";
+                item.NguoiLap = item.NguoiLap ?? this.User.Identity.Name;
+                item.NhomXem = ";" + item.NguoiLap + ";";
+                item.DanhSachNguoiXem = item.DanhSachNguoiXem ?? item.NhomXem;
 
                 // xử lý đưa ds xử lý vào trường nhóm người xem
                 if (Session["rtvLuongXuLy" + ViewState["_PageID"]] != null)

@@ -413,8 +413,9 @@ namespace VOfficeProject.TaiLieu
                 {
                     vb.NgayHetHieuLuc = rdpNgayHetHieuLuc.SelectedDate.Value;
                 }
-                vb.NguoiLap = this.User.Identity.Name;
-                vb.NhomXem = vb.DanhSachNguoiXem = ";" + this.User.Identity.Name + ";";
+                vb.NguoiLap = vb.NguoiLap ?? this.User.Identity.Name;
+                vb.NhomXem = ";" + vb.NguoiLap + ";";
+                vb.DanhSachNguoiXem = vb.DanhSachNguoiXem ?? vb.NhomXem;
                 if (Session["rtvLuongXuLy" + this.ViewState["_PageID"]] != null)
                 {
                     List<clsLuongXuLy> result = new List<clsLuongXuLy>();

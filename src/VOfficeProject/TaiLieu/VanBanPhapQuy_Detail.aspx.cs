@@ -327,8 +327,9 @@ namespace VOfficeProject.TaiLieu
                 {
                     tt.NgayHetHieuLuc = rdpNgayHetHieuLuc.SelectedDate.Value;
                 }
-                tt.NguoiLap = this.User.Identity.Name;
-                tt.NhomXem = tt.DanhSachNguoiXem = ";" + this.User.Identity.Name + ";";
+                tt.NguoiLap = tt.NguoiLap ?? this.User.Identity.Name;
+                tt.NhomXem = ";" + tt.NguoiLap + ";";
+                tt.DanhSachNguoiXem = tt.DanhSachNguoiXem ?? tt.NhomXem;
                 if (Session["rtvLuongXuLy" + this.ViewState["_PageID"]] != null)
                 {
                     List<clsLuongXuLy> lstLXL = new List<clsLuongXuLy>();

@@ -731,9 +731,9 @@ namespace VOfficeProject.VBDi
                         dsNhatKy.Add(clsNk);
                         vbdi.vbdLog = XuLy.Convert_NhatKy_ToXML(dsNhatKy);
                        
-                        List<clsYKienXuLy> ykienxuly = new List<clsYKienXuLy>();
+                        List<clsYKienXuLy> ykienxuly = XuLy.Convert_YKienXuLy_toList(vbdi.YKienXuLy);
                         clsYKienXuLy yKXL = new clsYKienXuLy();
-                        yKXL.STT = "1";
+                        yKXL.STT = (ykienxuly.Count() + 1).ToString();
                         yKXL.Id = Guid.NewGuid().ToString();
                         yKXL.User=db.Users.FirstOrDefault(o => o.Account == User.Identity.Name).Name;
                         yKXL.UserName = User.Identity.Name;

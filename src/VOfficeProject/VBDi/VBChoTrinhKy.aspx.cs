@@ -79,9 +79,9 @@ namespace VOfficeProject.VBDi
                         vbDi.vbdLog = XuLy.Convert_NhatKy_ToXML(li);
 
                         //Cho ý kiến
-                        List<clsYKienXuLy> listY_Kien = new List<clsYKienXuLy>();
+                        List<clsYKienXuLy> listY_Kien = XuLy.Convert_YKienXuLy_toList(vbDi.YKienXuLy);
                         clsYKienXuLy _YKienXuLy = new clsYKienXuLy();
-                        _YKienXuLy.STT = "1";
+                        _YKienXuLy.STT = (listY_Kien.Count() + 1).ToString();
                         _YKienXuLy.Id = Guid.NewGuid().ToString();
                         _YKienXuLy.User = db.Users.FirstOrDefault(o => o.Account == this.User.Identity.Name).Name;
                         _YKienXuLy.UserName = this.User.Identity.Name;

@@ -38,6 +38,8 @@ namespace VOfficeProject.VBDi
             {
                 this.ViewState["_PageID"] = new Random().Next().ToString();
                 Session["LuongXuLy" + this.ViewState["_PageID"]] = null;
+                // The related documents come from the chooser on return from it, else from this document
+                if (Session["KhoiThaoVB"] == null) Session["VBDenSelected"] = null;
                 loadDetail();
                 //neu o/r trinh ky cong van den len lanh dao truong phong
                 if (Session["KhoiThaoVB"] != null)

@@ -689,9 +689,9 @@ namespace VOfficeProject.VBDi
                         ls.Add(nk);
                         row.vbdLog = XuLy.Convert_NhatKy_ToXML(ls);
                         //Tạo ý kiến xử lý
-                        List<clsYKienXuLy> ltYkx = new List<clsYKienXuLy>();
+                        List<clsYKienXuLy> ltYkx = XuLy.Convert_YKienXuLy_toList(row.YKienXuLy);
                         clsYKienXuLy ykx = new clsYKienXuLy();
-                        ykx.STT = "1";
+                        ykx.STT = (ltYkx.Count() + 1).ToString();
                         ykx.Id = Guid.NewGuid().ToString();
                         ykx.User = db.Users.FirstOrDefault(o => o.Account == User.Identity.Name).Name;
                         ykx.UserName = User.Identity.Name;

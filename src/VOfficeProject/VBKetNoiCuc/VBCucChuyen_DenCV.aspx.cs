@@ -488,7 +488,8 @@ namespace VOfficeProject.VBKetNoiCuc
             #region catch
             catch (Exception ex)
             {
-
+                lblStatus.Text = ex.Message;
+                lblStatus.Visible = true;
             }
             #endregion
         }

@@ -501,6 +501,8 @@ namespace VOfficeProject.VBKetNoiCuc
             }
             catch (Exception ex)
             {
+                lblStatus.Text = ex.Message;
+                lblStatus.Visible = true;
             }
 
 

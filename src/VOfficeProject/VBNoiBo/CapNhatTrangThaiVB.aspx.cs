@@ -147,7 +147,7 @@ namespace VOfficeProject.VBNoiBo
             nhatKy.User = tenNguoiXacNhan.HoVaTen;
             nhatKy.UserName = tenNguoiXacNhan.MaDanhBa;
             nhatKy.Time = DateTime.Now;
-            nhatKy.Title = xacNhan.TrangThai;
+            nhatKy.Title = rcbTrangThaiXuLy.SelectedItem.Text + " (" + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") + ")";
             vbdLog.Add(nhatKy);
             vanBan_garlero.vbdLog = XuLy.Convert_NhatKy_ToXML(vbdLog);
             db.SubmitChanges();

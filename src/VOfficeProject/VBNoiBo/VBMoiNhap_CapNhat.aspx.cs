@@ -314,6 +314,7 @@ namespace VOfficeProject.VBNoiBo
             }
             catch (Exception ex)
             {
+                lblStatus.Text = ex.Message;
             }
         }
         protected void rgDinhKem_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)

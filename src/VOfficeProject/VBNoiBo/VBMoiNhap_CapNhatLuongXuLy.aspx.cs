@@ -792,11 +792,11 @@ namespace VOfficeProject.VBNoiBo
             if (deletedNode == null)
             {
                 deletedNode = lstLuongXuLy.FirstOrDefault(o => o.Title.Contains("Người gửi"));
-                rdCT.Enabled = true;
+                rbCD.Enabled = rdCT.Enabled = true;
             }
             else
             {
-                rbCD.Enabled = true;
+                rdCT.Enabled = true;
             }
             if (deletedNode != null)
             {

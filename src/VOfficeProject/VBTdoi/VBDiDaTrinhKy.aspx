@@ -8,6 +8,7 @@
         <a href="/VBTdoi/VBDiDaPhatHanh.aspx">Đã phát hành</a> | <a href="/VBTdoi/VBDiTraLai.aspx">Trả lại</a> | <a href="/VBTdoi/VBDiDaTatCa.aspx">Tất cả</a></div>
     <h3>Văn bản đi đã trình ký theo dõi</h3>
     <div>
+        <asp:LinkButton ID="hlKetThuc" runat="server" OnClick="hlKetThuc_Click" Text="Kết thúc" />
         <asp:TextBox ID="txtSearchKey" runat="server" />
         <asp:Button ID="btnSearch" runat="server" Text="Tìm kiếm" OnClick="btnSearch_Click" />
     </div>

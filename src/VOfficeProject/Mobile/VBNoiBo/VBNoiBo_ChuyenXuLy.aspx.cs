@@ -204,18 +204,18 @@ namespace VOfficeProject.Mobile.VBNoiBo
                 }
             }
 
-            clsLuongXuLy lxl = luongxuly.FirstOrDefault(o => o.NodeID.Contains(User.Identity.Name));
+            clsLuongXuLy lxl = luongxuly.FirstOrDefault(o => o.NodeID.Equals(User.Identity.Name) || o.NodeID.Contains(";" + User.Identity.Name + ";"));
 
             // The current user is removed from all four status lists first, so the switch below
             // leaves them in at most one list.
             if (detail.DanhSachNguoiDangXuLy != null)
-                detail.DanhSachNguoiDangXuLy = detail.DanhSachNguoiDangXuLy.Replace(User.Identity.Name + ";", "");
+                detail.DanhSachNguoiDangXuLy = (";" + detail.DanhSachNguoiDangXuLy).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             if (detail.DanhSachNguoiChuaXuLy != null)
-                detail.DanhSachNguoiChuaXuLy = detail.DanhSachNguoiChuaXuLy.Replace(User.Identity.Name + ";", "");
+                detail.DanhSachNguoiChuaXuLy = (";" + detail.DanhSachNguoiChuaXuLy).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             if (detail.DanhSachNguoiDaXuLy != null)
-                detail.DanhSachNguoiDaXuLy = detail.DanhSachNguoiDaXuLy.Replace(User.Identity.Name + ";", "");
+                detail.DanhSachNguoiDaXuLy = (";" + detail.DanhSachNguoiDaXuLy).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             if (detail.DanhSachNguoiKhongXuLy != null)
-                detail.DanhSachNguoiKhongXuLy = detail.DanhSachNguoiKhongXuLy.Replace(User.Identity.Name + ";", "");
+                detail.DanhSachNguoiKhongXuLy = (";" + detail.DanhSachNguoiKhongXuLy).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
             // "Đã giao xử lý" is written to the flow as "Đã chuyển xử lý" but puts the user in the
             // in-progress list. Any other text leaves the user in no list.
             switch (rcbTrangThaiXuLy.SelectedItem.Text)
@@ -255,7 +255,7 @@ namespace VOfficeProject.Mobile.VBNoiBo
             // The newly chosen users start out as not yet handled. The current user is stripped
             // again in case they were among them.
             detail.DanhSachNguoiChuaXuLy += NodeIDChon;
-            detail.DanhSachNguoiChuaXuLy = detail.DanhSachNguoiChuaXuLy.Replace(User.Identity.Name + ";", "");
+            detail.DanhSachNguoiChuaXuLy = (";" + detail.DanhSachNguoiChuaXuLy).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
 
             detail.LuongXuLy = XuLy.Convert_LuongXuLy_ToXML(luongxuly);
 

@@ -218,7 +218,7 @@ public partial class VBDen_VBDaPhe_ChuyenXuLy : System.Web.UI.Page
                 {
                     vb.NguoiChuTri = item.NodeID.Replace(";", "");
 
-                    string cds = dtc.DanhBas.FirstOrDefault(o => o.MaDanhBa.Equals(vb.NguoiChuTri)).PhongBan;
+                    string cds = dtc.DanhBas.FirstOrDefault(o => o.MaDanhBa.Equals(vb.NguoiChuTri))?.PhongBan;
                     if (cds != null && cds.Contains("#"))
                     {
                         var arraycds = cds.Split(';')[0].Split('#');

@@ -51,6 +51,8 @@ public class IncomingAppTests(SiteFixture site)
     }
 
     static int Row(Page page, string text) => page.FindAll("tr[data-keys]").ToList().FindIndex(tr => tr.TextContent.Contains(text));
+    /// <summary>The star (the first image button) of the grid row holding the text.</summary>
+    internal static string Star(Page page, string text) => page.FindAll("tr[data-keys]").First(tr => tr.TextContent.Contains(text)).QuerySelector("input[type=image]").GetAttribute("name");
     static Task<Page> Select(Browser b, Page page, string text) => b.Post(page, eventTarget: "RadGrid1", eventArgument: "Select$" + Row(page, text));
     static void Closed(Page page) => Assert.Contains("CloseAndRebind();", page.Html);
     object Col(long id, string column) => site.Scalar($"SELECT {column} FROM vanbanden_garlero WHERE id = @p0", id);
@@ -328,17 +330,34 @@ public class IncomingAppTests(SiteFixture site)
         Assert.Contains(overdue, (await clerk.Get("/VBDen/VBDaPhe_QuaHan.aspx")).Text);
     }
 
+    const string DepartmentFlow = "luongxuly = '<DocumentElement><TableLuongXuLyVBDen><NodeID>;truongphong;</NodeID><Title>Chủ trì</Title></TableLuongXuLyVBDen></DocumentElement>', phongxuly = 'Văn phòng'";
+
     [Fact]
     public async Task DepartmentListShowsDocumentsDueWithinEightDaysOnly()
     {
         string soon = Unique("Sắp hạn phòng"), later = Unique("Còn xa phòng");
-        string flow = "luongxuly = '<DocumentElement><TableLuongXuLyVBDen><NodeID>;truongphong;</NodeID><Title>Chủ trì</Title></TableLuongXuLyVBDen></DocumentElement>', phongxuly = 'Văn phòng'";
-        Doc(soon, 7, flow);
-        Doc(later, 9, flow);
+        Doc(soon, 7, DepartmentFlow);
+        Doc(later, 9, DepartmentFlow);
         var b = await site.SignIn("truongphong", "truongphong123");
         var page = await b.Get("/VBDen/VBSapQuaHanTheoPhong.aspx");
         Assert.Contains(soon, page.Text);
         Assert.DoesNotContain(later, page.Text);
+    }
+
+    [Theory]
+    [InlineData("ThongKeQuaHan", "vanthu", -3, null)]
+    [InlineData("VBDaPhe_QuaHan", "vanthu", -3, null)]
+    [InlineData("VBDenDang", "vanthu", 5, "isdang = 1")]
+    [InlineData("TinhHinhXuLyVB", "truongphong", 3, "nguoixulychinh = 'truongphong;'")]
+    [InlineData("VBSapQuaHanTheoPhong", "truongphong", 7, DepartmentFlow)]
+    [InlineData("VBDangXuLy", "truongphong", 10, "danhsachnguoidangxuly = 'truongphong;'")]
+    public async Task TheStarTakesOffOnlyTheUsersOwnEntry(string list, string user, int due, string set)
+    {
+        string subject = Unique("Đánh dấu");
+        long id = Doc(subject, due, $"vanbandanhdau = 'x{user};'" + (set == null ? "" : ", " + set));
+        var b = await site.SignIn(user, user + "123");
+        await b.Post(await b.Get($"/VBDen/{list}.aspx"), button: Star(b.Last, subject));
+        Assert.Equal($"x{user};{user};", Col(id, "vanbandanhdau"));
     }
 
     [Fact]

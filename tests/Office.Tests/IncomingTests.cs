@@ -177,6 +177,11 @@ public class IncomingTests(SiteFixture site)
         page = await b.Post(page, eventTarget: Browser.PostbackName(page, $"rgDinhKem$i{row}$b1"));
         Assert.DoesNotContain("cu.pdf", page.ById("rgDinhKem").TextContent);
         Assert.Matches(@"^moi(_\d+)?\.pdf$", (string)site.Scalar("SELECT string_agg(name, ',') FROM vanbandennqtfile WHERE vanbanfileid = @p0", id));
+
+        // A lead whose directory entry was deleted keeps the document saveable.
+        long left = Document(trichYeu + " nghỉ", new() { ["luongxuly"] = Flow(Root, Sender, ";nghiviec;|Người đã nghỉ(Chủ trì)|;vanthu;|;ct;") });
+        Assert.Contains("CloseAndRebind", (await b.Post(await b.Get($"/VBDen/VBDaPhe_ChuyenXuLy.aspx?Id={left}&edit=1"), eventTarget: "hlSubmit")).Html);
+        Assert.Equal("nghiviec", Col(left, "nguoichutri"));
     }
 
     [Fact]

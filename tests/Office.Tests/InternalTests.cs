@@ -275,6 +275,21 @@ public class InternalTests(SiteFixture site)
         Assert.Equal(";binhchuyenvien;", Column(id, "danhsachnguoichuaxuly"));
     }
 
+    [Theory]
+    [InlineData("VBMoiNhap")]
+    [InlineData("VBNoiBo")]
+    [InlineData("VBDangXuLy")]
+    [InlineData("VBTongHop")]
+    public async Task TheStarTakesOffOnlyTheUsersOwnEntry(string list)
+    {
+        string t = Unique("Đánh dấu");
+        long id = await Create(t);
+        site.Execute("UPDATE vanbannoibo_garlero SET vanbandanhdau = 'xvanthu;', danhsachnguoidangxuly = 'vanthu;', trangthai = 2, trangthaihienthi = 1 WHERE id = @p0", id);
+        var b = await As("vanthu");
+        await b.Post(await b.Get($"/VBNoiBo/{list}.aspx"), button: IncomingAppTests.Star(b.Last, t));
+        Assert.Equal("xvanthu;vanthu;", Column(id, "vanbandanhdau"));
+    }
+
     [Fact]
     public async Task TheWorklistsShowEachDocumentWhereTheUserStands()
     {

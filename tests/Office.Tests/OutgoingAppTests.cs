@@ -278,8 +278,15 @@ public class OutgoingAppTests(SiteFixture site)
     {
         var b = await site.SignIn("vanthu", "vanthu123");
         string t = Unique("Nghị quyết Đảng ủy");
-        var page = await b.Post(await b.Get("/VBDi/VBDaPhatHanh_ThemMoi.aspx?dang=1"), new() { ["txtTrichYeu"] = t }, eventTarget: "hlDraft");
-        Assert.Contains("CloseAndRebind()", page.Html);
+        // The Party committee's head is the leader, who is in none of the Party's departments of the tree.
+        site.Execute("UPDATE dm_phongban SET tennguoilienhe = 'lanhdao' WHERE id = 9");
+        try
+        {
+            var page = await b.Get("/VBDi/VBDaPhatHanh_ThemMoi.aspx?dang=1");
+            page = await b.Post(page, new() { ["txtTrichYeu"] = t }, eventTarget: "hlDraft", lists: new() { ["rtvLuongXuLy"] = ["", OutgoingTests.Node(page, "rtvLuongXuLy", "Đảng ủy")] });
+            Assert.Contains("CloseAndRebind()", page.Html);
+        }
+        finally { site.Execute("UPDATE dm_phongban SET tennguoilienhe = '' WHERE id = 9"); }
         long id = IdOf(t);
         Assert.Equal(98, Status(id));
         Assert.Equal((short)1, Column(id, "isdang"));

@@ -50,7 +50,7 @@ public class OutgoingTests(SiteFixture site)
         page.FindAll("input[data-sel]").First(i => i.Closest("tr").TextContent.Contains(text)).GetAttribute("value");
 
     /// <summary>The posted value of the check box (of a tree node or a list item) whose text starts with the given text.</summary>
-    static string Node(Page page, string control, string text) => page.FindAll($"input[type=checkbox][name$='${control}']")
+    internal static string Node(Page page, string control, string text) => page.FindAll($"input[type=checkbox][name$='${control}']")
         .First(i => (i.ParentElement.TagName == "LABEL" ? i.ParentElement.TextContent : i.NextElementSibling?.TextContent ?? "").Trim().StartsWith(text)).GetAttribute("value");
 
     static string Option(Page page, string id, string text) => OutgoingAppTests.Option(page, id, text);
@@ -91,6 +91,25 @@ public class OutgoingTests(SiteFixture site)
         Assert.Equal("xchuyenvien;chuyenvien;", Column(id, "vanbandanhdau"));
         await b.Post(page, button: $"RadGrid1$i{Row(page, t)}$b1");
         Assert.Equal("xchuyenvien;", Column(id, "vanbandanhdau"));
+    }
+
+    [Theory]
+    [InlineData("VBDaKy", 3)]
+    [InlineData("ChoPhatHanh", 3)]
+    [InlineData("ChuyenVPTrinhKy", 5)]
+    [InlineData("VBChoKy", 5)]
+    [InlineData("VBTraLai", 8)]
+    [InlineData("VBChoTrinhKy", 9)]
+    [InlineData("TrinhLDPhong", 99)]
+    [InlineData("VBDiDang", 4)]
+    public async Task TheStarOfEachListTakesOffOnlyTheUsersOwnEntry(string list, int state)
+    {
+        string t = Unique("Đánh dấu");
+        long id = Doc(t, state);
+        site.Execute("UPDATE vanbandi_garlero SET vanbandanhdau = 'xvanthu;', isdang = @p1 WHERE id = @p0", id, list == "VBDiDang" ? 1 : 0);
+        var b = await site.SignIn("vanthu", "vanthu123");
+        await b.Post(await b.Get($"/VBDi/{list}.aspx"), button: IncomingAppTests.Star(b.Last, t));
+        Assert.Equal("xvanthu;vanthu;", Column(id, "vanbandanhdau"));
     }
 
     [Fact]

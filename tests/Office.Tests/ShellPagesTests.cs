@@ -305,6 +305,7 @@ public class ShellPagesTests(SiteFixture site)
         var b = await site.SignIn("chuyenvien", "chuyenvien123");
         var page = await b.Get($"/Popup/LuuTruCaNhan_Add.aspx?Loai=VBDen&Id={doc}");
         Assert.Contains("Về việc kiểm kê", page.Text);
+        Assert.Contains("Lỗi không tìm thấy văn bản", (await b.Get("/Popup/LuuTruCaNhan_Add.aspx?Loai=VBDen&Id=0")).Text);
         page = await b.Post(page, eventTarget: "hlSubmit");
         Assert.Contains("Chưa nhập lĩnh vực", page.Text);
         Closed(await b.Post(page, new() { ["racLinhVuc"] = category, ["txtGhiChu"] = "lưu" }, eventTarget: "hlSubmit"));

@@ -33,6 +33,7 @@ namespace VOfficeProject.Popup
             int Id = Convert.ToInt32(Request.QueryString["Id"]);
 
             VanBanDen_garlero detail = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == Id);
+            if (detail == null) { lblStatus.Text = "Lỗi không tìm thấy văn bản"; lblStatus.Visible = true; return; }
             lblSoVanBanGoc.Text = detail.SoGhiSo;
             if (detail.TrichYeu != null)
             {

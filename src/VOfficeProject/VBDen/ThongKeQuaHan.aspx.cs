@@ -359,9 +359,9 @@ namespace VOfficeProject.VBDen
                 VanBanDen_garlero cls = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == Id);
                 // Toggles the current user's star. The name with its ";" is removed if present,
                 // otherwise appended, and a null list starts a new one.
-                if (cls.VanBanDanhDau != null && cls.VanBanDanhDau.Contains(this.User.Identity.Name + ";"))
+                if (cls.VanBanDanhDau != null && (";" + cls.VanBanDanhDau).Contains(";" + this.User.Identity.Name + ";"))
                 {
-                    cls.VanBanDanhDau = cls.VanBanDanhDau.Replace(this.User.Identity.Name + ";", "");
+                    cls.VanBanDanhDau = (";" + cls.VanBanDanhDau).Replace(";" + this.User.Identity.Name + ";", ";").Substring(1);
                 }
                 else if (cls.VanBanDanhDau != null)
                 {

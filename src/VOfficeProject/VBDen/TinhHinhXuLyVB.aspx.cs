@@ -305,9 +305,9 @@ namespace VOfficeProject.VBDen
 
                 // The star toggles: an existing entry is removed (Replace drops every occurrence),
                 // otherwise the name is appended, and a null list starts as "name;".
-                if (vbd_favorite.VanBanDanhDau != null && vbd_favorite.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+                if (vbd_favorite.VanBanDanhDau != null && (";" + vbd_favorite.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
                 {
-                    vbd_favorite.VanBanDanhDau = vbd_favorite.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                    vbd_favorite.VanBanDanhDau = (";" + vbd_favorite.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
                 }
                 else if (vbd_favorite.VanBanDanhDau != null)
                 {

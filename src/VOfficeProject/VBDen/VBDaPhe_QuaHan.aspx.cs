@@ -396,9 +396,9 @@ namespace VOfficeProject.VBDen
                 int Id = Convert.ToInt32((dataItem as GridDataItem).GetDataKeyValue("Id"));
 
                 VanBanDen_garlero _detail = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == Id);
-                if (_detail.VanBanDanhDau != null && _detail.VanBanDanhDau.Contains(this.User.Identity.Name + ";"))
+                if (_detail.VanBanDanhDau != null && (";" + _detail.VanBanDanhDau).Contains(";" + this.User.Identity.Name + ";"))
                 {
-                    _detail.VanBanDanhDau = _detail.VanBanDanhDau.Replace(this.User.Identity.Name + ";", "");
+                    _detail.VanBanDanhDau = (";" + _detail.VanBanDanhDau).Replace(";" + this.User.Identity.Name + ";", ";").Substring(1);
                 }
                 else if (_detail.VanBanDanhDau != null)
                 {

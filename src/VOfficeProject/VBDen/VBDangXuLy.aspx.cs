@@ -293,9 +293,9 @@ namespace VOfficeProject.VBDen
                 VanBanDen_garlero vb = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == Id);
                 // Clicking toggles the star: an existing "name;" entry is removed, otherwise one
                 // is appended. A null list starts with just this user.
-                if (vb.VanBanDanhDau != null && vb.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+                if (vb.VanBanDanhDau != null && (";" + vb.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
                 {
-                    vb.VanBanDanhDau = vb.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                    vb.VanBanDanhDau = (";" + vb.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
                 }
                 else
                 {

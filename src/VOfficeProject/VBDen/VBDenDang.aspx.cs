@@ -466,9 +466,9 @@ namespace VOfficeProject.VBDen
                 GridDataItem dataItem = (GridDataItem)e.Item;
                 int Id = Convert.ToInt32(((GridEditableItem)dataItem).GetDataKeyValue("Id"));
                 VanBanDen_garlero detail = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == Id);
-                if (detail.VanBanDanhDau != null && detail.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+                if (detail.VanBanDanhDau != null && (";" + detail.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
                 {
-                    detail.VanBanDanhDau = detail.VanBanDanhDau.Replace((User.Identity.Name + ";"), "");
+                    detail.VanBanDanhDau = (";" + detail.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
                 }
                 else
                 {

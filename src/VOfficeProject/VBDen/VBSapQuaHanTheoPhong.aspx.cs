@@ -370,9 +370,9 @@ namespace VOfficeProject.VBDen
                 VanBanDen_garlero vbd = db.VanBanDen_nqts.FirstOrDefault(o => o.Id == Id);
                 // The favourite is a toggle. If "name;" is present it is removed, otherwise it is
                 // appended, and a null list starts as just "name;".
-                if (vbd.VanBanDanhDau != null && vbd.VanBanDanhDau.Contains(this.User.Identity.Name + ";"))
+                if (vbd.VanBanDanhDau != null && (";" + vbd.VanBanDanhDau).Contains(";" + this.User.Identity.Name + ";"))
                 {
-                    vbd.VanBanDanhDau = vbd.VanBanDanhDau.Replace(this.User.Identity.Name + ";", "");
+                    vbd.VanBanDanhDau = (";" + vbd.VanBanDanhDau).Replace(";" + this.User.Identity.Name + ";", ";").Substring(1);
                 }
                 else
                 {

@@ -420,9 +420,9 @@ namespace VOfficeProject.VBDi
                 GridDataItem item = (GridDataItem)e.Item;
                 int Id = Convert.ToInt32(item.GetDataKeyValue("Id"));
                 VanBanDi_garlero vb = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
-                if (vb.VanBanDanhDau != null && vb.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+                if (vb.VanBanDanhDau != null && (";" + vb.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
                 {
-                    vb.VanBanDanhDau = vb.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                    vb.VanBanDanhDau = (";" + vb.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
                 }
                 else
                 {

@@ -444,9 +444,9 @@ namespace VOfficeProject.VBDi
                 GridDataItem item = (GridDataItem)e.Item;
                 int Id = Convert.ToInt32(item.GetDataKeyValue("Id"));
                 VanBanDi_garlero file = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
-                if (file.VanBanDanhDau != null && file.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+                if (file.VanBanDanhDau != null && (";" + file.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
                 {
-                    file.VanBanDanhDau = file.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                    file.VanBanDanhDau = (";" + file.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
                 }
                 else if (file.VanBanDanhDau != null)
                 {

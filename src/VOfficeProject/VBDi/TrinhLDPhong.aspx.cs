@@ -559,9 +559,9 @@ namespace VOfficeProject.VBDi
 
                 VanBanDi_garlero row = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
 
-                if (row.VanBanDanhDau != null && row.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+                if (row.VanBanDanhDau != null && (";" + row.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
                 {
-                    row.VanBanDanhDau = row.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                    row.VanBanDanhDau = (";" + row.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
                 }
                 else if (row.VanBanDanhDau != null)
                 {

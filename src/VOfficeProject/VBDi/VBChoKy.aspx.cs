@@ -459,9 +459,9 @@ namespace VOfficeProject.VBDi
                 GridDataItem item = (GridDataItem)e.Item;
                 int Id = Convert.ToInt32(item.GetDataKeyValue("Id"));
                 VanBanDi_garlero detail = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
-                if (detail.VanBanDanhDau != null && detail.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+                if (detail.VanBanDanhDau != null && (";" + detail.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
                 {
-                    detail.VanBanDanhDau = detail.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                    detail.VanBanDanhDau = (";" + detail.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
                 }
                 else if (detail.VanBanDanhDau != null)
                 {

@@ -491,9 +491,9 @@ namespace VOfficeProject.VBDi
                 int Id = Convert.ToInt32(dataItem.GetDataKeyValue("Id"));
               
                 VanBanDi_garlero detail = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
-                if (detail.VanBanDanhDau != null && detail.VanBanDanhDau.Contains(this.User.Identity.Name + ";"))
+                if (detail.VanBanDanhDau != null && (";" + detail.VanBanDanhDau).Contains(";" + this.User.Identity.Name + ";"))
                 {
-                    detail.VanBanDanhDau = detail.VanBanDanhDau.Replace(this.User.Identity.Name + ";", "");
+                    detail.VanBanDanhDau = (";" + detail.VanBanDanhDau).Replace(";" + this.User.Identity.Name + ";", ";").Substring(1);
                 }
                 else
                 {

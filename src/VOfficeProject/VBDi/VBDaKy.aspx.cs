@@ -378,8 +378,8 @@ namespace VOfficeProject.VBDi {
                     GridDataItem im = (GridDataItem)e.Item;
                     int Id = Convert.ToInt32((im as GridDataItem).GetDataKeyValue("Id"));
                     VanBanDi_garlero d = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
-                    if (d.VanBanDanhDau != null && d.VanBanDanhDau.Contains(User.Identity.Name + ";")) {
-                        d.VanBanDanhDau = d.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                    if (d.VanBanDanhDau != null && (";" + d.VanBanDanhDau).Contains(";" + User.Identity.Name + ";")) {
+                        d.VanBanDanhDau = (";" + d.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
                     } else if (d.VanBanDanhDau != null) {
                         d.VanBanDanhDau += User.Identity.Name + ";";
                     } else {

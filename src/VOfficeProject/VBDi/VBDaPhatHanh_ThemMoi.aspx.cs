@@ -1072,6 +1072,7 @@ namespace VOfficeProject.VBDi
                         if (canbo.LienHe != null && canbo.LienHe != "")
                         {
                             canbo = canbos.FirstOrDefault(o => o.NodeID == canbo.LienHe);
+                            if (canbo == null) continue;
                         }
                         clsLuongXuLy luong = new clsLuongXuLy();
                         luong.NodeID = canbo.NodeID;

@@ -575,9 +575,9 @@ namespace VOfficeProject.VBDi
 
                 int Id = Convert.ToInt32(((GridEditableItem)dataitem).GetDataKeyValue("Id"));
                 var fileitem = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
-                if (fileitem.VanBanDanhDau != null && fileitem.VanBanDanhDau.Contains(this.User.Identity.Name + ";"))
+                if (fileitem.VanBanDanhDau != null && (";" + fileitem.VanBanDanhDau).Contains(";" + this.User.Identity.Name + ";"))
                 {
-                    fileitem.VanBanDanhDau = fileitem.VanBanDanhDau.Replace(this.User.Identity.Name + ";", "");
+                    fileitem.VanBanDanhDau = (";" + fileitem.VanBanDanhDau).Replace(";" + this.User.Identity.Name + ";", ";").Substring(1);
                 }
                 else if (fileitem.VanBanDanhDau != null)
                 {

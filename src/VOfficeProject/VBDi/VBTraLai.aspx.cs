@@ -533,9 +533,9 @@ namespace VOfficeProject.VBDi
                 GridDataItem item = (GridDataItem)e.Item;
                 var Id = Convert.ToInt32(item.GetDataKeyValue("Id"));
                 VanBanDi_garlero vbdHT = db.VanBanDi_nqts.FirstOrDefault(o => o.Id == Id);
-                if (vbdHT.VanBanDanhDau != null && vbdHT.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+                if (vbdHT.VanBanDanhDau != null && (";" + vbdHT.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
                 {
-                    vbdHT.VanBanDanhDau = vbdHT.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                    vbdHT.VanBanDanhDau = (";" + vbdHT.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
                 }
                 else if (vbdHT.VanBanDanhDau != null)
                 {

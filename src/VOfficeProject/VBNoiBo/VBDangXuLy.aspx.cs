@@ -264,8 +264,8 @@ namespace VOfficeProject.VBNoiBo
                 GridDataItem dataItem = (GridDataItem)e.Item;
                 int Id = Convert.ToInt32(((GridEditableItem)dataItem).GetDataKeyValue("Id"));
                 var vbd = db.VanBanNoiBo_nqts.Where(o => o.Id == Id).FirstOrDefault();
-                if (vbd.VanBanDanhDau != null && vbd.VanBanDanhDau.Contains(this.User.Identity.Name + ";"))
-                    vbd.VanBanDanhDau = vbd.VanBanDanhDau.Replace(this.User.Identity.Name + ";", "");
+                if (vbd.VanBanDanhDau != null && (";" + vbd.VanBanDanhDau).Contains(";" + this.User.Identity.Name + ";"))
+                    vbd.VanBanDanhDau = (";" + vbd.VanBanDanhDau).Replace(";" + this.User.Identity.Name + ";", ";").Substring(1);
                 else if (vbd.VanBanDanhDau != null)
                     vbd.VanBanDanhDau += this.User.Identity.Name + ";";
                 else vbd.VanBanDanhDau = this.User.Identity.Name + ";";

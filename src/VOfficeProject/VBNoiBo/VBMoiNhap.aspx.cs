@@ -233,9 +233,9 @@ namespace VOfficeProject.VBNoiBo
                 VanBanNoiBo_garlero vanBan = db.VanBanNoiBo_nqts.FirstOrDefault(o => o.Id == Id);
                 // VanBanDanhDau holds user names, each followed by ";". This toggles the current
                 // user. Example: "a;b;" toggled by b gives "a;", and by c gives "a;b;c;".
-                if (vanBan.VanBanDanhDau != null && vanBan.VanBanDanhDau.Contains(User.Identity.Name + ";"))
+                if (vanBan.VanBanDanhDau != null && (";" + vanBan.VanBanDanhDau).Contains(";" + User.Identity.Name + ";"))
                 {
-                    vanBan.VanBanDanhDau = vanBan.VanBanDanhDau.Replace(User.Identity.Name + ";", "");
+                    vanBan.VanBanDanhDau = (";" + vanBan.VanBanDanhDau).Replace(";" + User.Identity.Name + ";", ";").Substring(1);
                 }
                 else if (vanBan.VanBanDanhDau != null)
                 {

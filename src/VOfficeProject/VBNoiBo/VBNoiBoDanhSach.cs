@@ -99,7 +99,7 @@ namespace VOfficeProject.VBNoiBo
                 int Id = Convert.ToInt32(((GridDataItem)e.Item).GetDataKeyValue("Id"));
                 VanBanNoiBo_garlero vb = db.VanBanNoiBo_nqts.FirstOrDefault(o => o.Id == Id);
                 string me = User.Identity.Name + ";";
-                vb.VanBanDanhDau = vb.VanBanDanhDau != null && vb.VanBanDanhDau.Contains(me) ? vb.VanBanDanhDau.Replace(me, "") : vb.VanBanDanhDau + me;
+                vb.VanBanDanhDau = Trong(vb.VanBanDanhDau, User.Identity.Name) ? (";" + vb.VanBanDanhDau).Replace(";" + me, ";").Substring(1) : vb.VanBanDanhDau + me;
                 db.SubmitChanges();
                 RadGrid1.Rebind();
             }

@@ -342,9 +342,9 @@ namespace VOfficeProject.VBNoiBo
                 // VanBanDanhDau is a list of user names, each ending in ';'. Selecting the mark
                 // again toggles it. For example, "a;b;" becomes "a;" for user b and "a;b;c;" for
                 // user c, and null becomes "c;".
-                if (itemVB.VanBanDanhDau != null && itemVB.VanBanDanhDau.Contains(this.User.Identity.Name + ";"))
+                if (itemVB.VanBanDanhDau != null && (";" + itemVB.VanBanDanhDau).Contains(";" + this.User.Identity.Name + ";"))
                 {
-                    itemVB.VanBanDanhDau = itemVB.VanBanDanhDau.Replace(this.User.Identity.Name + ";", "");
+                    itemVB.VanBanDanhDau = (";" + itemVB.VanBanDanhDau).Replace(";" + this.User.Identity.Name + ";", ";").Substring(1);
                 }
                 else if (itemVB.VanBanDanhDau != null)
                 {
